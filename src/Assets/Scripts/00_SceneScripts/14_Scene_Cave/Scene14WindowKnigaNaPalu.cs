@@ -1,0 +1,93 @@
+using UnityEngine;
+
+public class Scene13WindowKnigaNaPalu : SceneWindow {
+
+	public Scene13Manager sceneManager;
+
+	public GameObject legushka;
+
+
+	protected override void Start ()
+	{
+		base.Start();
+	}
+
+	protected override void Update()
+	{
+		base.Update();
+	}
+
+	public override bool ShowWindow()
+	{
+		if (!sceneManager.IsAllowOperation())
+			return false;
+
+		DrawObjectByState();
+
+		base.ShowWindow();
+
+		return true;
+	}
+
+	public override bool HideWindow()
+	{
+		if (!sceneManager.IsAllowOperation())
+			return false;
+		
+		base.HideWindow();
+			
+		if (zakrytieOknaAudio)
+		{
+			audio.PlayOneShot(zakrytieOknaAudio);
+		}
+		
+		return true;
+	}
+
+
+	public override void DrawObjectByState()
+	{
+		target.gameObject.SetActive(true);
+		back.SetActive(true);
+
+		if(sceneManager.isLegushkaNameste)
+		{
+			legushka.SetActive(true);
+		}
+		else
+		{
+			legushka.SetActive(false);
+		}
+		
+		sceneManager.UpdateSceneObjectStates();
+	}
+
+	public override void AfterFadeWindow(bool isFadeStartToEnd)
+	{
+		base.AfterFadeWindow(isFadeStartToEnd);
+
+		if (isFadeStartToEnd)
+		{
+
+		}
+		else
+		{
+			target.gameObject.SetActive(false);
+		}
+	}
+
+	public override bool DragPredmetAndRemove(string predmetName)
+	{
+		return false;
+	}
+
+	public void ClickLegushka()
+	{
+		if (!sceneManager.IsAllowOperation())
+			return;
+		
+		sceneManager.VziatLegushka();
+		DrawObjectByState();
+	}
+	
+}

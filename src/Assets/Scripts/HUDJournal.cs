@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class HUDJournal : MonoBehaviour
+{
+	void Start ()
+	{
+	
+	}
+	
+	void Update () 
+	{
+	
+	}
+}

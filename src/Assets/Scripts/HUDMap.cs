@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class HUDMap : MonoBehaviour
+{
+	public HUDManager hudManager;
+	
+	void Start ()
+	{
+	
+	}
+	
+	void Update () 
+	{
+	
+	}
+}

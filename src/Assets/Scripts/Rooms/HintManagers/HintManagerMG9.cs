@@ -1,0 +1,77 @@
+using UnityEngine;
+using System.Collections;
+
+public class HintManagerMG9 : HintManager {
+
+    #region FIELDS
+
+    public MG9Manager mgManager;
+    public HUDManager hudManager;
+
+    #endregion FIELDS
+
+
+    #region CONSTRUCTOR
+
+    #endregion CONSTRUCTOR
+
+
+    #region METHODS
+
+    public override bool IsAllowOperation() {
+        if(!mgManager.IsAllowOperation()) return false;
+        return true;
+    }
+
+
+    public override IEnumerator ShowHint() {
+        base.ShowHint();
+        
+        if(!mgManager.IsAllowOperation()) return null;
+
+        string nameHint = string.Empty;
+        string[] names = hudManager.GetJacheikaPredmetNames();
+        nameHint = GetHintMG9(names);
+
+        int index = -1;
+        Vector2 pos = Vector2.zero;
+
+        if(!string.IsNullOrEmpty(nameHint)) {
+            switch (nameHint)
+            {
+                case "PutDisk":
+                    pos = hudManager.PredmetScreenPosAndSetVizibleGet("P_B33Disc");
+                    if (pos == Vector2.zero) print("Predmet with name " + "P_B33Disc" + " not found");
+                    break;
+                default:
+                    break;
+            }
+
+            for(int i = 0; i < sceneHintPoints.Length; i++) {
+                if(sceneHintPoints[i].name == nameHint) {
+                    index = i;
+                    break;
+                }
+            }
+
+        }
+        else
+        {
+            nameHint = "Back";
+            for (int i = 0; i < sceneHintPoints.Length; i++)
+            {
+                if (sceneHintPoints[i].name == nameHint)
+                {
+                    index = i;
+                    break;
+                }
+            }
+        }
+        StartCoroutine(CreateHints(index, nameHint, pos));
+
+        return null;
+    }
+
+    #endregion METHODS
+
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class Scene2WindowTemplate : SceneWindow 
+{
+	public Scene2Manager sceneManager;
+
+    protected override void Start()
+    {
+        base.Start();
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+    }
+
+    public override bool ShowWindow()
+    {
+        if (isInProcess)
+            return false;
+
+        DrawObjectByState();
+        base.ShowWindow();
+        return true;
+    }
+
+    public override bool HideWindow()
+    {
+        if (isInProcess)
+            return false;
+
+        base.HideWindow();
+        if (zakrytieOknaAudio != null)
+            audio.PlayOneShot(zakrytieOknaAudio);
+        return true;
+    }
+
+    public override void DrawObjectByState()
+    {
+        target.gameObject.SetActive(true);
+        back.SetActive(true);
+        sceneManager.UpdateSceneObjectStates();
+    }
+
+    public override void AfterFadeWindow(bool isFadeStartToEnd)
+    {
+        base.AfterFadeWindow(isFadeStartToEnd);
+        if (isFadeStartToEnd)
+        {
+        }
+        else
+        {
+            target.gameObject.SetActive(false);
+        }
+    }
+
+	public override bool DragPredmetAndRemove (string predmetName)
+	{
+		if (_otherProcesses)
+			return false;
+
+		return false;
+	}
+}

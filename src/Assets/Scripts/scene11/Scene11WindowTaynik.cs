@@ -1,0 +1,78 @@
+using UnityEngine;
+
+public class Scene11WindowTaynik : SceneWindow {
+
+	public Scene11Manager sceneManager;
+
+	public GameObject strelka, strelkaCollider, strelkaBlik;
+
+	protected override void Start() {
+		base.Start();
+	}
+
+
+	protected override void Update() {
+		base.Update();
+	}
+
+
+	public override bool ShowWindow() {
+		if (!sceneManager.IsAllowOperation()) return false;
+		DrawObjectByState();
+		base.ShowWindow();
+		return true;
+	}
+	
+	public override bool HideWindow() {
+		if (!sceneManager.IsAllowOperation()) return false;
+		
+		base.HideWindow();
+		if (zakrytieOknaAudio) audio.PlayOneShot(zakrytieOknaAudio);											
+		return true;
+	}
+	
+	public override void DrawObjectByState() {
+		target.gameObject.SetActive(true);
+		back.SetActive(true);
+		
+		
+		if (sceneManager.isStrelkaNameste) {
+			strelkaBlik.SetActive(true);
+			strelka.SetActive(true);
+			strelkaCollider.SetActive(true);
+		} else {
+			strelkaBlik.SetActive(false);
+			strelka.SetActive(false);
+			strelkaCollider.SetActive(false);
+		}
+		
+		
+		sceneManager.UpdateSceneObjectStates();
+	}
+	
+	/*
+the method is called after the window fade in/out process.
+(i.e. to make sure object invisible when the window fades out)
+*/
+	public override void AfterFadeWindow(bool isFadeStartToEnd) {
+		base.AfterFadeWindow(isFadeStartToEnd);
+		
+		if (isFadeStartToEnd) {	//if fade is from the visible(start) to hidden(end)
+			
+		} else {
+			target.gameObject.SetActive(false);
+		}
+	}
+
+	public override bool DragPredmetAndRemove(string predmetName) {
+		if (!sceneManager.IsAllowOperation()) return false;
+		return false;
+	}
+	
+	public void ClickStrelka() {
+		if (!sceneManager.IsAllowOperation()) return;
+		sceneManager.StrelkaVziat();
+		
+		DrawObjectByState();
+	}
+}

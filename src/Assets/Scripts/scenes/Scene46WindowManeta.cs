@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public class Scene46WindowManeta : SceneWindow 
+{
+	public Scene46Manager sceneManager;
+	
+	public GameObject moneta;
+	public GameObject monetaCollider;
+
+	// Use this for initialization
+	protected override void Start ()
+	{
+		base.Start ();
+	}
+	
+	// Update is called once per frame
+	protected override void Update ()
+	{
+		base.Update ();
+	}
+	
+	public override bool ShowWindow ()
+	{
+		if (!sceneManager.IsAllowOperation ()) return false;
+		DrawObjectByState ();
+		
+		base.ShowWindow ();
+		return true;
+	}
+	
+	public override bool HideWindow ()
+	{
+		if (!sceneManager.IsAllowOperation()) return false;
+		base.HideWindow ();
+		if (zakrytieOknaAudio) audio.PlayOneShot (zakrytieOknaAudio);
+		return true;
+	}
+	
+	public override void DrawObjectByState ()
+	{
+		target.gameObject.SetActive (true);
+		back.SetActive (true);
+		
+		if (sceneManager.isMonetaButulkePresent) {
+			moneta.SetActive(true);
+			monetaCollider.SetActive(true);
+		} else {
+			moneta.SetActive(false);
+			monetaCollider.SetActive(false);
+		}
+
+		sceneManager.UpdateSceneObjectStates ();
+	}
+	
+	public override void AfterFadeWindow (bool isFadeStartToEnd)
+	{
+		base.AfterFadeWindow (isFadeStartToEnd);
+		if (isFadeStartToEnd) {
+		} else {
+			target.gameObject.SetActive (false);
+		}
+	}
+	
+	public override bool DragPredmetAndRemove (string predmetName)
+	{
+		if (!sceneManager.IsAllowDragPredmet()) return false;
+		
+		return false;
+	}
+
+	public void ClickMoneta()
+	{
+		sceneManager.VziatMonetaButilka ();
+		DrawObjectByState ();
+	}
+}

@@ -1,0 +1,69 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class HintManagerScene5 : HintManager
+{
+	public Scene5Manager sceneManager;
+	public HUDManager hudManager;
+
+	public override bool IsAllowOperation()
+	{
+		if (!sceneManager.IsAllowOperation()) return false;
+		return true;
+	}
+
+	public override IEnumerator ShowHint()
+	{
+		base.ShowHint();
+		
+		if (!sceneManager.IsAllowOperation()) return null;
+
+		string predmetName = string.Empty;
+		string[] predmetsInJacheika = hudManager.GetJacheikaPredmetNames();
+		
+		predmetName = GetHintScene5(predmetsInJacheika);
+
+		// ищем индекс подсказки в массиве sceneHintPoints
+		int indexSceneHintPoints = -1;
+		
+		Scene5Manager.SceneWindow window = null;
+		Vector2 pos = Vector2.zero;
+
+		if (!string.IsNullOrEmpty(predmetName))
+		{
+			switch (predmetName)
+			{
+				case "GetUdochka":
+					if (!sceneManager.windowZapiska.isShow)
+					{
+						predmetName = "OpenWindowUdochka";
+					}
+					else
+					{
+						window = sceneManager.windowZapiska;
+					}
+					break;
+
+			}
+		}
+		else
+		{			
+			var navigateScene = GetNavigatePairScene(predmetsInJacheika, sceneManager.id);
+			print("navigateScene >>ww" + navigateScene);		
+			if (navigateScene != null) predmetName = "ww" + navigateScene;
+		}
+		
+		for (int i = 0; i < sceneHintPoints.Length; i++)
+		{
+			if (sceneHintPoints[i].name == predmetName)
+			{
+				indexSceneHintPoints = i;
+				break;
+			}
+		}
+
+		StartCoroutine(CreateHints(indexSceneHintPoints, predmetName, pos, sceneManager, window));
+		return null;
+	}
+}

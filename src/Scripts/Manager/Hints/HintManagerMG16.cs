@@ -1,0 +1,73 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class HintManagerMG16 : HintManager {
+	
+	public MG16Manager mgManager;
+	
+	public HUDManager hudManager;
+	
+	private static Dictionary<string, int> scenePoints;
+	
+	public override bool IsAllowOperation()
+	{
+		if (!mgManager.IsAllowOperation())
+			return false;
+		
+		return true;
+	}
+	
+	public override IEnumerator ShowHint () 
+	{
+		base.ShowHint();
+		
+		if (!mgManager.IsAllowOperation())
+			return null;
+		
+		string hintSceneName = string.Empty;
+		
+		string[] jachNames = hudManager.GetJacheikaPredmetNames();
+		hintSceneName = GetHintMG16(jachNames);
+		
+		int ind = -1;
+		
+		Vector2 placeScreenPos = Vector2.zero;		
+		if (!string.IsNullOrEmpty(hintSceneName))
+		{
+			switch (hintSceneName)
+			{
+				case "PutPazzle":
+					placeScreenPos = hudManager.PredmetScreenPosAndSetVizibleGet("P_B43Pazl");
+					if (placeScreenPos == Vector2.zero)
+						print("Predmet with name P_B43Pazl not found");
+					break;
+			}
+			
+			for (int i = 0; i < sceneHintPoints.Length; i++)
+			{
+				if (sceneHintPoints[i].name == hintSceneName)
+				{
+					ind = i;
+					break;
+				}
+			}
+		}
+		else
+		{
+			hintSceneName = "Back";
+			for (int i = 0; i < sceneHintPoints.Length; i++)
+			{
+				if (sceneHintPoints[i].name == hintSceneName)
+				{
+					ind = i;
+					break;
+				}
+			}
+		}
+		
+		StartCoroutine(CreateHints(ind, hintSceneName, placeScreenPos, null, null));
+		
+		return null;
+	}
+}

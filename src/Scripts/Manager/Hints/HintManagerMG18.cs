@@ -1,0 +1,78 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class HintManagerMG18 : HintManager {
+	
+	public MG18Manager mgManager;
+	
+	public HUDManager hudManager;
+	
+	private static Dictionary<string, int> scenePoints;
+	
+	public override bool IsAllowOperation()
+	{
+		if (!mgManager.IsAllowOperation())
+			return false;
+		
+		return true;
+	}
+	
+	public override IEnumerator ShowHint () 
+	{
+		base.ShowHint();
+		
+		if (!mgManager.IsAllowOperation())
+			return null;
+		
+		string hintSceneName = string.Empty;
+		
+		string[] jachNames = hudManager.GetJacheikaPredmetNames();
+		hintSceneName = GetHintMG18(jachNames);
+		
+		int ind = -1;
+		
+		Vector2 placeScreenPos = Vector2.zero;		
+		if (!string.IsNullOrEmpty(hintSceneName))
+		{
+			switch (hintSceneName)
+			{
+				case "PutBookUp":
+					placeScreenPos = hudManager.PredmetScreenPosAndSetVizibleGet("P_B47KnigaLev");
+					if (placeScreenPos == Vector2.zero)
+						print("Predmet with name P_B47KnigaLev not found");
+					break;
+				case "PutBookDown":
+					placeScreenPos = hudManager.PredmetScreenPosAndSetVizibleGet("P_B47KnigaScorp");
+					if (placeScreenPos == Vector2.zero)
+						print("Predmet with name P_B47KnigaScorp not found");
+					break;
+			}
+			
+			for (int i = 0; i < sceneHintPoints.Length; i++)
+			{
+				if (sceneHintPoints[i].name == hintSceneName)
+				{
+					ind = i;
+					break;
+				}
+			}
+		}
+		else
+		{
+			hintSceneName = "Back";
+			for (int i = 0; i < sceneHintPoints.Length; i++)
+			{
+				if (sceneHintPoints[i].name == hintSceneName)
+				{
+					ind = i;
+					break;
+				}
+			}
+		}
+		
+		StartCoroutine(CreateHints(ind, hintSceneName, placeScreenPos, null, null));
+		
+		return null;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Map : MapBase {
+	
+
+	public Map()
+	{
+	}
+}

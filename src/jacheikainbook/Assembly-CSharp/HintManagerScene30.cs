@@ -1,0 +1,83 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class HintManagerScene30 : HintManager
+{
+	public Scene30Manager sceneManager;
+	public HUDManager hudManager;
+
+	
+	public override bool IsAllowOperation()
+	{
+		if (!sceneManager.IsAllowOperation())
+		{
+			return false;
+		}
+
+		return true;
+	}
+
+	public override IEnumerator ShowHint()
+	{
+		base.ShowHint();
+
+		if (!sceneManager.IsAllowOperation())
+		{
+			return null;
+		}
+
+		string hName = string.Empty;
+
+		string[] predmetNames = hudManager.GetJacheikaPredmetNames();
+		hName = HintManager.GetHintScene30(predmetNames);
+
+		int hintNumber = -1;
+		SceneWindow sWindow = null;
+		Vector2 dragObjPosSc = Vector2.zero;
+
+		if (!string.IsNullOrEmpty(hName))
+		{
+			switch (hName)
+			{
+				case "PutPredoxranitel":
+					if (!sceneManager.windowLift.isShow)
+					{
+						hName = "OpenWindowList";
+					}
+					else
+					{
+						sWindow = sceneManager.windowLift;
+						
+						dragObjPosSc = hudManager.PredmetScreenPosAndSetVizibleGet("P_B30Predohranitel");
+						if (dragObjPosSc == Vector2.zero)
+						{
+							print("Predmet with name P_B30Predohranitel not found");
+						}
+					}
+				break;
+			}
+		}		
+		else
+		{
+			string navigateScene = this.GetNavigatePairScene(predmetNames, sceneManager.id);
+			print("navigateScene >>ww" + navigateScene);
+			if (navigateScene != null)
+			{
+				hName = "ww" + navigateScene;
+			}
+		}
+
+		for (int i = 0; i < this.sceneHintPoints.Length; i++)
+		{
+			if (sceneHintPoints[i].name == hName)
+			{
+				hintNumber = i;
+				break;
+			}
+		}
+
+		StartCoroutine(CreateHints(hintNumber, hName, dragObjPosSc, sceneManager, sWindow));
+		return null;
+	}
+}
