@@ -1,0 +1,102 @@
+// Does what Unity's scene and prefab files do: builds a level's root objects by the game's naming, and a prefab
+// by its root class, then fills every serialized reference left empty with a fresh object of its type named after
+// the field (re-using the level's own root objects where the field's type is one of them). What a level or prefab
+// needs beyond that comes from the table in Levels.cs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class LevelBuilder
+{
+	static readonly List<Component> roots = new List<Component>();
+	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+	public static Type GameType(string name) { return typeof(GSManager).Assembly.GetType(name); }
+
+	/// <summary>What builds the level, or null when its root class is not in the build.</summary>
+	public static Action Loader(string level)
+	{
+		Type main = GameType(Levels.RootClassName(level));
+		return main == null ? null : (Action)(() => Build(level, main));
+	}
+
+	static void Build(string level, Type main)
+	{
+		Debug.Log("Level: " + level);
+		roots.Clear();
+		var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+		camera.AddComponent<Camera>();
+		foreach (Type type in Levels.Common.Concat(new[] { main }).Concat(Levels.ExtraRoots(level)))
+			roots.Add(new GameObject(type.Name).AddComponent(type));
+		foreach (Component root in roots.ToList()) Fill(root, 0);
+		foreach (Component root in roots) Levels.Setup(root.GetType().Name, root.gameObject);
+	}
+
+	/// <summary>The prefab for a 'Prefabs/...' path from the table, built once.</summary>
+	public static GameObject Prefab(string path)
+	{
+		if (prefabs.TryGetValue(path, out GameObject prefab) && prefab) return prefab;
+		Type type = Levels.PrefabClass(path);
+		if (type == null) return null;
+		bool outer = Engine.BeginBatch();
+		prefab = new GameObject(type.Name);
+		Engine.MakeAsset(prefab);
+		Fill(prefab.AddComponent(type), 0);
+		Levels.Setup(type.Name, prefab);
+		if (outer) Engine.EndBatch();
+		return prefabs[path] = prefab;
+	}
+
+	public static void Forget() { prefabs.Clear(); roots.Clear(); }
+
+	static void Fill(object target, int depth)
+	{
+		GameObject owner = (target as Component)?.gameObject;
+		foreach (FieldInfo field in Engine.SerializedFields(target.GetType()))
+		{
+			if (field.GetValue(target) != null && !(field.GetValue(target) is Array array && array.Length == 0)) continue;
+			object value = Make(field.FieldType, field.Name, owner, target.GetType().Name + "." + field.Name, depth);
+			if (value != null) field.SetValue(target, value);
+		}
+	}
+
+	static object Make(Type type, string name, GameObject owner, string key, int depth)
+	{
+		if (type == typeof(string)) return string.Empty;
+		if (type.IsArray)
+		{
+			int length = Levels.ArrayLength(key);
+			Array array = Array.CreateInstance(type.GetElementType(), length);
+			for (int i = 0; i < length; i++) array.SetValue(Make(type.GetElementType(), name + i, owner, key, depth), i);
+			return array;
+		}
+		if (type.IsGenericType && typeof(IList).IsAssignableFrom(type)) return Activator.CreateInstance(type);
+		if (!typeof(UnityEngine.Object).IsAssignableFrom(type))
+		{
+			if (type.IsValueType || type.IsAbstract || !type.IsDefined(typeof(SerializableAttribute), false) || depth > 3) return null;
+			object plain = Activator.CreateInstance(type, true);
+			Fill(plain, depth + 1);
+			return plain;
+		}
+		if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
+		{
+			if (type.IsAbstract) return null;
+			var asset = (UnityEngine.Object)Activator.CreateInstance(type == typeof(Texture) ? typeof(Texture2D) : type);
+			asset.name = name;
+			return asset;
+		}
+		Component root = roots.FirstOrDefault(r => r && type.IsInstanceOfType(r) && type.Namespace != "UnityEngine");
+		if (root != null) return root;
+		if (depth > 3 || type.IsAbstract) return null;
+		var go = new GameObject(name);
+		if (owner != null) go.transform.parent = owner.transform;
+		if (type == typeof(GameObject)) return go;
+		if (type == typeof(Transform)) return go.transform;
+		Component component = go.AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
+		if (type.Namespace != "UnityEngine") Fill(component, depth + 1);
+		return component;
+	}
+}

@@ -1,0 +1,144 @@
+// Unity's part of running the game: starts the engine stand-in at a level, runs frames, and turns the typed
+// commands (press, click, drag, type, wait, list) into what a player's finger and keyboard would do.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Player
+{
+	public const float FrameTime = 1f / 30f;
+
+	/// <summary>Starts the game anew at the level: a fresh engine, with the level loader and prefabs of the table.</summary>
+	public static void Start(string level = "MainMenu")
+	{
+		Engine.LevelLoader = LevelBuilder.Loader;
+		Engine.PrefabLoader = LevelBuilder.Prefab;
+		LevelBuilder.Forget();
+		Engine.Reset();
+		Engine.LoadLevel(level);
+		Frames(FrameTime);
+	}
+
+	public static void Frames(float seconds)
+	{
+		for (float t = 0; t < seconds - 1e-4f; t += FrameTime) Engine.Frame(FrameTime);
+	}
+
+	/// <summary>The active object of that name (a window made from a prefab may be named without '(Clone)').</summary>
+	public static GameObject Find(string name)
+	{
+		return Engine.Alive().Where(g => g.activeInHierarchy).FirstOrDefault(g => g.name == name)
+			?? Engine.Alive().Where(g => g.activeInHierarchy).FirstOrDefault(g => g.name == name + "(Clone)");
+	}
+
+	static GameObject Need(string name)
+	{
+		GameObject go = Find(name);
+		if (go == null) Debug.Log("no active object '" + name + "'");
+		return go;
+	}
+
+	/// <summary>A button: calls the method on the object's script, as ClickOnGUI or ClickForward would.</summary>
+	public static void Press(string name, string method, string argument = null)
+	{
+		GameObject go = Need(name);
+		if (go == null) return;
+		MonoBehaviour target = go.GetComponents<MonoBehaviour>().FirstOrDefault(m => Engine.Method(m.GetType(), method) != null);
+		if (target == null) { Debug.Log(name + " has no method " + method); return; }
+		ParameterInfo[] parameters = Engine.Method(target.GetType(), method).GetParameters();
+		object[] args = argument == null || parameters.Length == 0 ? null
+			: new[] { Convert.ChangeType(argument, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
+		Engine.Call(target, method, args);
+		Frames(FrameTime);
+	}
+
+	static Vector2 ScreenPoint(GameObject go)
+	{
+		if (go.guiTexture) return go.guiTexture.GetScreenRect().center;
+		return Camera.main ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : Vector2.zero;
+	}
+
+	static Collider PutUnderPointer(GameObject go)
+	{
+		Collider collider = go.collider ?? go.AddComponent<BoxCollider>();
+		Physics.UnderPointer = collider;
+		return collider;
+	}
+
+	/// <summary>A mouse press on the object's collider, then the release.</summary>
+	public static void Click(string name)
+	{
+		GameObject go = Need(name);
+		if (go == null) return;
+		PutUnderPointer(go);
+		Input.Pointer(ScreenPoint(go), TouchPhase.Began);
+		go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+		Frames(FrameTime);
+		Input.Pointer(ScreenPoint(go), TouchPhase.Ended);
+		Frames(FrameTime);
+		Physics.UnderPointer = null;
+	}
+
+	/// <summary>The finger takes the inventory item and lets it go over the target object.</summary>
+	public static void Drag(string item, string target)
+	{
+		GameObject from = Need(item), to = Need(target);
+		if (from == null || to == null) return;
+		Vector2 start = ScreenPoint(from), end = ScreenPoint(to);
+		Input.Pointer(start, TouchPhase.Began);
+		Frames(FrameTime);
+		for (int i = 1; i <= 5; i++)
+		{
+			Input.Pointer(Vector2.Lerp(start, end, i / 5f), TouchPhase.Moved);
+			Frames(FrameTime);
+		}
+		PutUnderPointer(to);
+		Input.Pointer(end, TouchPhase.Ended);
+		Frames(FrameTime);
+		Physics.UnderPointer = null;
+	}
+
+	public static void Type(string text)
+	{
+		TouchScreenKeyboard.Type(text);
+		Frames(FrameTime);
+	}
+
+	/// <summary>The level's active objects, as a tree.</summary>
+	public static string List()
+	{
+		var text = new System.Text.StringBuilder();
+		foreach (GameObject go in Engine.Alive().Where(g => g.transform.parent == null && g.activeInHierarchy)) List(go.transform, 0, text);
+		return text.ToString();
+	}
+
+	static void List(Transform t, int depth, System.Text.StringBuilder text)
+	{
+		if (!t.gameObject.activeSelf) return;
+		text.Append(new string(' ', depth * 2)).Append(t.gameObject.name);
+		if (t.gameObject.guiText) text.Append(" \"").Append(t.gameObject.guiText.text).Append('"');
+		text.Append('\n');
+		foreach (Transform child in t) List(child, depth + 1, text);
+	}
+
+	/// <summary>Runs one command line; false for quit.</summary>
+	public static bool Command(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return true;
+		switch (words[0])
+		{
+			case "press" when words.Length >= 3: Press(words[1], words[2], words.Length > 3 ? words[3] : null); break;
+			case "click" when words.Length == 2: Click(words[1]); break;
+			case "drag" when words.Length == 3: Drag(words[1], words[2]); break;
+			case "type": Type(line.Trim().Length > 5 ? line.Trim().Substring(5) : string.Empty); break;
+			case "wait" when words.Length == 2: Frames(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
+			case "list": Console.Write(List()); break;
+			case "quit": return false;
+			default: Console.WriteLine("commands: press <object> <method> [argument] | click <object> | drag <item> <object> | type <text> | wait <seconds> | list | quit"); break;
+		}
+		return true;
+	}
+}

@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts the game anew, as the example does, with a save folder of its own.</summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	protected readonly StringBuilder log = new StringBuilder();
+
+	protected GameTest()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+		Debug.Output = line => log.AppendLine(line);
+	}
+
+	/// <summary>A new run of the program: the game's singletons are forgotten and the level is loaded.</summary>
+	protected void Start(string level = "MainMenu")
+	{
+		typeof(GSManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Player.Start(level);
+	}
+
+	protected static void Run(params string[] commands)
+	{
+		foreach (string command in commands) Player.Command(command);
+	}
+
+	protected static T Find<T>(string name) where T : class
+	{
+		GameObject go = Player.Find(name);
+		return go == null ? null : go.GetComponent<T>();
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		Debug.Output = Console.WriteLine;
+		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+	}
+}
