@@ -57,7 +57,14 @@ public static class LevelBuilder
 		GameObject owner = (target as Component)?.gameObject;
 		foreach (FieldInfo field in Engine.SerializedFields(target.GetType()))
 		{
-			if (field.GetValue(target) != null && !(field.GetValue(target) is Array array && array.Length == 0)) continue;
+			if (field.GetValue(target) is Array given && given.Length > 0)
+			{
+				// an array that the class sizes itself: its empty places are filled like single references
+				for (int i = 0; i < given.Length; i++)
+					if (given.GetValue(i) == null) given.SetValue(Make(given.GetType().GetElementType(), field.Name + i, owner, target.GetType().Name + "." + field.Name, depth), i);
+				continue;
+			}
+			if (field.GetValue(target) != null && !(field.GetValue(target) is Array)) continue;
 			object value = Make(field.FieldType, field.Name, owner, target.GetType().Name + "." + field.Name, depth);
 			if (value != null) field.SetValue(target, value);
 		}

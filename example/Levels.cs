@@ -35,6 +35,17 @@ public static class Levels
 		["Prefabs/DeletePlayerWindow"] = "DeletePlayerWindow",
 		["Prefabs/DublicatePlayerWindow"] = "DublicatePlayerWindow",
 		["Prefabs/RateNow"] = "RateNow",
+		["Prefabs/RateNowAndroidPhone"] = "RateNow",
+		["Prefabs/OptionsWindow"] = "OptionsWindow",
+		["Prefabs/OptionsWindowAndroidPhone"] = "OptionsWindow",
+		["Prefabs/CreditsWindow"] = "CreditsWindow",
+		["Prefabs/CreditsWindowAndroidPhone"] = "CreditsWindow",
+		["Prefabs/AboutWindow"] = "AboutWindow",
+		["Prefabs/UnlockNow"] = "UnlockNowWinodw",
+		["Prefabs/UnlockNowAndroidPhone"] = "UnlockNowWinodw",
+		["Prefabs/Extras"] = "Extras",
+		["Prefabs/ConceptArt"] = "ConceptArt",
+		["Prefabs/WallPapers"] = "Wallpapers",
 	};
 
 	public static Type PrefabClass(string path)
@@ -46,6 +57,8 @@ public static class Levels
 	{
 		["ChangePlayerWindow.currentUserLines"] = 10,
 		["ChangePlayerWindow.userNames"] = 10,
+		["ConceptArt.imagesBigNames"] = 13,
+		["Wallpapers.imagesBigNames"] = 9,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -55,7 +68,42 @@ public static class Levels
 	{
 		["MainMenuManager"] = go => go.AddComponent<AudioSource>(),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
+		["OptionsWindow"] = go =>
+		{
+			OptionsWindow options = go.GetComponent<OptionsWindow>();
+			options.slider1Btn.pixelInset = new Rect(365, 420, 40, 40);
+			options.slider2Btn.pixelInset = new Rect(365, 350, 40, 40);
+			options.supportBtn.pixelInset = new Rect(300, 220, 200, 60);
+			options.tellAFriendBtn.pixelInset = new Rect(524, 220, 200, 60);
+		},
+		["ConceptArt"] = go =>
+		{
+			ConceptArt art = go.GetComponent<ConceptArt>();
+			for (int i = 0; i < art.imagesBigNames.Length; i++) art.imagesBigNames[i] = "conceptArt" + (i + 1);
+			Button(art.big, art, "ClickBig");
+		},
+		["Wallpapers"] = go =>
+		{
+			Wallpapers wallpapers = go.GetComponent<Wallpapers>();
+			for (int i = 0; i < wallpapers.imagesBigNames.Length; i++) wallpapers.imagesBigNames[i] = "wallpaper" + (i + 1);
+			Button(wallpapers.big, wallpapers, "ClickBig");
+		},
+		// the strategy guide's pages 3-90 hold one picture each (pages 1-2 are the chapter menu)
+		["Extras"] = go =>
+		{
+			StrategyGuide guide = go.GetComponent<Extras>().strategyGuide;
+			for (int page = 3; page < guide.imgNames.Length; page++) guide.imgNames[page].imgs[0] = "page" + page;
+		},
 	};
+
+	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>
+	static void Button(GUITexture picture, MonoBehaviour target, string method)
+	{
+		ClickOnGUI button = picture.gameObject.AddComponent<ClickOnGUI>();
+		button.target = target;
+		button.methodName = method;
+		button.calculateAlpha = false;
+	}
 
 	public static void Setup(string rootClass, GameObject go)
 	{

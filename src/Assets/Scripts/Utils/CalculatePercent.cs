@@ -52,4 +52,18 @@ public class CalculatePercent : MonoBehaviour
 		}
 	}
 	
+	// alpha of a GUITexture: 0.5 is its full colour
+	public static void SetGUITextureAlpha (GUITexture texture, float alpha)
+	{
+		Color color = texture.color;
+		color.a = alpha * 0.5f;
+		texture.color = color;
+	}
+	
+	public static void SetGUITextAlpha (GUIText text, float alpha)
+	{
+		Color color = text.material.color;
+		color.a = alpha;
+		text.material.color = color;
+	}
 }

@@ -88,18 +88,4 @@ public class UIBaseElement : CalculatePercent
 	protected virtual void AfterFadeAnimateToHide()
 	{
 	}
-
-	public static void SetGUITextureAlpha(GUITexture texture, float alpha)
-	{
-		Color color = texture.color;
-		color.a = alpha * 0.5f;
-		texture.color = color;
-	}
-
-	public static void SetGUITextAlpha(GUIText text, float alpha)
-	{
-		Color color = text.material.color;
-		color.a = alpha;
-		text.material.color = color;
-	}
 }
