@@ -7,11 +7,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static class LevelBuilder
 {
 	static readonly List<Component> roots = new List<Component>();
+	static int buildingPrefab;
 	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
 	public static Type GameType(string name) { return typeof(GSManager).Assembly.GetType(name); }
@@ -29,25 +31,41 @@ public static class LevelBuilder
 		roots.Clear();
 		var camera = new GameObject("Main Camera") { tag = "MainCamera" };
 		camera.AddComponent<Camera>();
+		new GameObject("GUI Camera").AddComponent<Camera>();
 		foreach (Type type in Levels.Common.Concat(new[] { main }).Concat(Levels.ExtraRoots(level)))
-			roots.Add(new GameObject(type.Name).AddComponent(type));
+		{
+			var go = new GameObject(type.Name);
+			go.AddComponent<AudioSource>();
+			roots.Add(go.AddComponent(type));
+		}
+		SetId(roots.First(r => r.GetType() == main), level);
 		foreach (Component root in roots.ToList()) Fill(root, 0);
 		foreach (Component root in roots) Levels.Setup(root.GetType().Name, root.gameObject);
 	}
 
-	/// <summary>The prefab for a 'Prefabs/...' path from the table, built once.</summary>
+	/// <summary>The level's number (ww5_1 → "5_1", HOG3 → 3), that its scene file gives the manager's id.</summary>
+	static void SetId(Component manager, string level)
+	{
+		FieldInfo id = manager.GetType().GetField("id");
+		string number = Regex.Replace(level, "^(ww|HOG|MG)", "");
+		if (id == null || number == level) return;
+		id.SetValue(manager, id.FieldType == typeof(int) ? (object)int.Parse(number) : number);
+	}
+
+	/// <summary>The prefab for a 'Prefabs/...' path (or a 'Class.field' that holds a prefab) from the table, built once.</summary>
 	public static GameObject Prefab(string path)
 	{
 		if (prefabs.TryGetValue(path, out GameObject prefab) && prefab) return prefab;
 		Type type = Levels.PrefabClass(path);
 		if (type == null) return null;
 		bool outer = Engine.BeginBatch();
-		prefab = new GameObject(type.Name);
+		prefabs[path] = prefab = new GameObject(type.Name);
 		Engine.MakeAsset(prefab);
-		Fill(prefab.AddComponent(type), 0);
-		Levels.Setup(type.Name, prefab);
+		buildingPrefab++;
+		try { AddScript(prefab, type, -1); }
+		finally { buildingPrefab--; }
 		if (outer) Engine.EndBatch();
-		return prefabs[path] = prefab;
+		return prefab;
 	}
 
 	public static void Forget() { prefabs.Clear(); roots.Clear(); }
@@ -97,13 +115,30 @@ public static class LevelBuilder
 		}
 		Component root = roots.FirstOrDefault(r => r && type.IsInstanceOfType(r) && type.Namespace != "UnityEngine");
 		if (root != null) return root;
+		if (type == typeof(GameObject) && Levels.PrefabClass(key) != null) return Prefab(key);
+		// a prefab cannot point into the scene: the game's code hands it the scene's script
+		if (buildingPrefab > 0 && type.Namespace != "UnityEngine" && UnityEngine.Object.FindObjectOfType(type) != null) return null;
 		if (depth > 3 || type.IsAbstract) return null;
 		var go = new GameObject(name);
 		if (owner != null) go.transform.parent = owner.transform;
-		if (type == typeof(GameObject)) return go;
-		if (type == typeof(Transform)) return go.transform;
-		Component component = go.AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
-		if (type.Namespace != "UnityEngine") Fill(component, depth + 1);
+		if (type == typeof(GameObject) || type == typeof(Transform))
+		{
+			Type script = Levels.FieldClass(key);
+			if (script != null && script.Namespace == "UnityEngine") go.AddComponent(script);
+			else if (script != null) AddScript(go, script, depth);
+			return type == typeof(GameObject) ? (object)go : go.transform;
+		}
+		if (type.Namespace == "UnityEngine") return go.AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
+		return AddScript(go, type, depth);
+	}
+
+	/// <summary>A script's object, with the AudioSource that the game's scripted objects carry.</summary>
+	static Component AddScript(GameObject go, Type type, int depth)
+	{
+		if (go.audio == null) go.AddComponent<AudioSource>();
+		Component component = go.AddComponent(type);
+		Fill(component, depth + 1);
+		Levels.Setup(type.Name, go);
 		return component;
 	}
 }

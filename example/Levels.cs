@@ -18,18 +18,46 @@ public static class Levels
 		return level + "Manager";
 	}
 
+	/// <summary>Scene components that no field reaches, by level.</summary>
 	static readonly Dictionary<string, string[]> extraRoots = new Dictionary<string, string[]>
 	{
+		["ww0"] = new[] { "Pauk1", "Pauk2", "Scene0Aptechka" },
 	};
 
+	/// <summary>The level's HUD and hint manager by the game's naming, then the table's scene components.</summary>
 	public static IEnumerable<Type> ExtraRoots(string level)
 	{
-		if (!extraRoots.TryGetValue(level, out string[] names)) yield break;
-		foreach (string name in names) yield return LevelBuilder.GameType(name);
+		var names = new List<string>();
+		Match ww = Regex.Match(level, @"^ww(\d+(_\d+)?)$");
+		if (ww.Success) names.AddRange(new[] { "HUDManager", "HintManagerScene" + ww.Groups[1].Value });
+		if (level.StartsWith("HOG")) names.AddRange(new[] { "HUDManager", "HintManagerHOG" });
+		if (level.StartsWith("MG")) names.AddRange(new[] { "HUDManager", "HintManager" + level });
+		if (extraRoots.TryGetValue(level, out string[] extra)) names.AddRange(extra);
+		foreach (string name in names)
+			if (LevelBuilder.GameType(name) != null) yield return LevelBuilder.GameType(name);
+	}
+
+	/// <summary>The script that a field's object holds in the scene ('Class.field' → class).</summary>
+	static readonly Dictionary<string, string> fieldClasses = new Dictionary<string, string>
+	{
+		["Scene0Manager.rychka"] = "RychkaAnimation",
+		["HUDManager.strategyGuideBtn"] = "GUITexture",
+		["Scene0WindowUnderDoor.posterDragHandler"] = "DragHandler",
+		["Scene0WindowUnderDoor.posterKeyContainer"] = "LinerTransform",
+		["Scene0WindowDoorKey.back"] = "DragHandler",
+	};
+
+	public static Type FieldClass(string key)
+	{
+		if (!fieldClasses.TryGetValue(key, out string name)) return null;
+		return LevelBuilder.GameType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
 	}
 
 	static readonly Dictionary<string, string> prefabs = new Dictionary<string, string>
 	{
+		["JacheikaContainer.jacheikaPrefab"] = "Jacheika",
+		["Prefabs/MorfWindow"] = "MorfWindow",
+		["Prefabs/PauseWindow"] = "PauseWindow",
 		["Prefabs/CreatePlayerWindow"] = "CreatePlayerWindow",
 		["Prefabs/ChangePlayerWindow"] = "ChangePlayerWindow",
 		["Prefabs/DeletePlayerWindow"] = "DeletePlayerWindow",
@@ -55,6 +83,7 @@ public static class Levels
 
 	static readonly Dictionary<string, int> arrayLengths = new Dictionary<string, int>
 	{
+		["RotateMoveStepByStep.steps"] = 2,
 		["ChangePlayerWindow.currentUserLines"] = 10,
 		["ChangePlayerWindow.userNames"] = 10,
 		["ConceptArt.imagesBigNames"] = 13,
@@ -66,7 +95,23 @@ public static class Levels
 	/// <summary>Values that the scene or prefab file holds, by the root class.</summary>
 	static readonly Dictionary<string, Action<GameObject>> setups = new Dictionary<string, Action<GameObject>>
 	{
-		["MainMenuManager"] = go => go.AddComponent<AudioSource>(),
+		// scripts that show their own picture or text
+		// an inventory cell is its own picture, with the item's picture inside it
+		["Jacheika"] = go =>
+		{
+			Jacheika cell = go.GetComponent<Jacheika>();
+			UnityEngine.Object.DestroyImmediate(cell.jacheikaGUITex.gameObject);
+			cell.jacheikaGUITex = go.guiTexture ?? go.AddComponent<GUITexture>();
+			cell.jacheikaGUITex.pixelInset = new Rect(0, 0, 90, 90);
+			cell.predmetGUITex.pixelInset = new Rect(5, 5, 80, 80);
+		},
+		["HintFiller"] = go => go.AddComponent<GUITexture>(),
+		["SkipFiller"] = go => go.AddComponent<GUITexture>(),
+		["HUDBook"] = go => go.AddComponent<GUITexture>(),
+		["FontChangerByScreen"] = go => go.AddComponent<GUIText>(),
+		["SpriteSheet"] = go => go.AddComponent<MeshRenderer>(),
+		["Scene0WindowUnderDoor"] = go => Forward(go.GetComponent<Scene0WindowUnderDoor>().posterDragHandler, go.GetComponent<Scene0WindowUnderDoor>()),
+		["Scene0WindowDoorKey"] = go => Forward(go.GetComponent<Scene0WindowDoorKey>().back, go.GetComponent<Scene0WindowDoorKey>()),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{
@@ -95,6 +140,12 @@ public static class Levels
 			for (int page = 3; page < guide.imgNames.Length; page++) guide.imgNames[page].imgs[0] = "page" + page;
 		},
 	};
+
+	/// <summary>A drop target that hands the dragged item to the window or scene.</summary>
+	static void Forward(GameObject target, MonoBehaviour to)
+	{
+		target.GetComponent<DragHandler>().forwardGO = to;
+	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>
 	static void Button(GUITexture picture, MonoBehaviour target, string method)

@@ -81,10 +81,17 @@ public static class Player
 		Physics.UnderPointer = null;
 	}
 
-	/// <summary>The finger takes the inventory item and lets it go over the target object.</summary>
+	/// <summary>The object, or the inventory cell that holds the item of that name.</summary>
+	static GameObject Item(string item)
+	{
+		Jacheika cell = UnityEngine.Object.FindObjectsOfType(typeof(Jacheika)).Cast<Jacheika>().FirstOrDefault(j => j.predmetName == item);
+		return cell != null ? cell.gameObject : Need(item);
+	}
+
+	/// <summary>The finger takes the inventory item (or the object) and lets it go over the target object.</summary>
 	public static void Drag(string item, string target)
 	{
-		GameObject from = Need(item), to = Need(target);
+		GameObject from = Item(item), to = Need(target);
 		if (from == null || to == null) return;
 		Vector2 start = ScreenPoint(from), end = ScreenPoint(to);
 		Input.Pointer(start, TouchPhase.Began);

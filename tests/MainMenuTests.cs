@@ -99,7 +99,7 @@ public class MainMenuTests : GameTest
 		Start();
 		CreatePlayer("Bob");
 		Run("press MainMenuManager ClickPlay", "wait 2");
-		Assert.Contains("'ww0'", log.ToString());
+		Assert.Equal("ww0", Application.loadedLevelName);
 
 		GSManager.Instance.SaveMeAsCurrentScene("MainMenu");
 		Start();

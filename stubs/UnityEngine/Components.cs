@@ -21,6 +21,9 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
+		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
+		public void SetTextureOffset(string propertyName, Vector2 offset) { mainTextureOffset = offset; }
+		public void SetTextureScale(string propertyName, Vector2 scale) { mainTextureScale = scale; }
 	}
 
 	public class Font : Object { }
@@ -91,6 +94,8 @@ namespace UnityEngine
 			Vector3 p = transform.position;
 			return new Rect(p.x * Screen.width + pixelInset.x, p.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height);
 		}
+
+		public bool HitTest(Vector3 screenPosition, Camera camera) { return GetScreenRect().Contains(screenPosition); }
 	}
 
 	/// <summary>A line of screen text; its size is estimated from the number of characters.</summary>
@@ -104,7 +109,7 @@ namespace UnityEngine
 		public int fontSize = 16;
 		public Vector2 pixelOffset;
 
-		public Rect GetScreenRect()
+		public Rect GetScreenRect(Camera camera = null)
 		{
 			Vector3 p = transform.position;
 			string[] lines = (text ?? string.Empty).Split('\n');

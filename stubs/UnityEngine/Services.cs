@@ -35,7 +35,7 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, Escape = 27, F = 102 }
+	public enum KeyCode { None, F4 = 285 }
 
 	public static class Input
 	{
@@ -228,12 +228,14 @@ namespace UnityEngine
 		public GUIContent(string text) { this.text = text; }
 	}
 
+	[Serializable]
 	public class GUIStyleState
 	{
 		public Texture2D background = new Texture2D();
 		public Color textColor = Color.white;
 	}
 
+	[Serializable]
 	public class GUIStyle
 	{
 		public Font font;
@@ -266,7 +268,7 @@ namespace UnityEngine
 
 	public class UnassignedReferenceException : Exception { }
 
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
+	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)] public class HideInInspector : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 

@@ -108,6 +108,8 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 
+		public void RotateAround(Vector3 axis, float angle) { Rotate(axis, angle, Space.World); }
+
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);

@@ -58,6 +58,19 @@ public class LocalizationManager
 		return key;
 	}
 
+	/// <summary>
+	/// The fifteen names of the objects to find in a case of a hidden-object level (keys hog&lt;hog&gt;_case&lt;case&gt;_&lt;i&gt;).
+	/// </summary>
+	public string[] GetHogCaseNames(int hog, int caseIndex)
+	{
+		string[] names = new string[15];
+		for (int i = 0; i < names.Length; i++)
+		{
+			names[i] = GetKeyText("hog" + hog + "_case" + caseIndex + "_" + i);
+		}
+		return names;
+	}
+
 	public string GetPlayerLocalized()
 	{
 		return GetKeyText("player");

@@ -10,8 +10,8 @@ public class UIBaseElement : CalculatePercent
 
 	public bool IsShow { get; protected set; }
 
-	protected bool isAnimatingToShow = false;
-	protected bool isAnimatingToHide = false;
+	public bool isAnimatingToShow = false;
+	public bool isAnimatingToHide = false;
 
 	protected virtual void Awake()
 	{

@@ -1,0 +1,107 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The scene framework, the HUD and the inventory, through the first location ww0.</summary>
+public class Scene0Tests : GameTest
+{
+	Scene0Manager Scene { get { return Find<Scene0Manager>("Scene0Manager"); } }
+
+	static bool InInventory(string item)
+	{
+		return Object.FindObjectsOfType(typeof(Jacheika)).Cast<Jacheika>().Any(j => j.predmetName == item);
+	}
+
+	/// <summary>A new player presses Play on the main menu.</summary>
+	void PlayFirstGame()
+	{
+		Start();
+		Run("wait 1", "type Bob", "press CreatePlayerWindow ClickOkBtn", "wait 1", "press MainMenuManager ClickPlay", "wait 3");
+	}
+
+	void TakePoster()
+	{
+		Run("press Scene0Manager TakePoster", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+	}
+
+	[Fact]
+	public void Ww0OpensAfterItsVideoAndShowsItsSavedState()
+	{
+		PlayFirstGame();
+		Assert.Equal("ww0", Application.loadedLevelName);
+		Assert.Contains("VideoPlayer: rolik_01.mp4", log.ToString());
+		Assert.True(Scene.posterOnWall.activeSelf);
+		Assert.Equal("ww0", GSManager.Instance.GetCurrentSceneName());
+
+		TakePoster();
+		Start("ww0");
+		Run("wait 1");
+		Assert.False(Scene.posterOnWall.activeSelf);
+		Assert.True(InInventory("P_B01Plakat"));
+		Assert.Single(Regex.Matches(log.ToString(), "VideoPlayer"));
+	}
+
+	[Fact]
+	public void AnItemUsedOnItsTargetLeavesTheInventoryAndOnAWrongTargetStays()
+	{
+		PlayFirstGame();
+		TakePoster();
+		Assert.True(InInventory("P_B01Plakat"));
+
+		Run("press Scene0Manager ClickOnDoorFirstTime", "wait 3");
+		Assert.True(Scene.windowDoorKey.isShow);
+		Run("drag P_B01Plakat back", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+
+		Run("press Scene0Manager HideRuchkaWindow", "wait 1");
+		Assert.False(Scene.windowDoorKey.isShow);
+		Run("press Scene0Manager ClickOnUnderDoor", "wait 1", "drag P_B01Plakat posterDragHandler", "wait 3");
+		Assert.False(InInventory("P_B01Plakat"));
+		Assert.Equal(2, Scene.underDoorPoster);
+	}
+
+	[Fact]
+	public void LeavingByTheDoorAsksForTheNextLevelAndPlayComesBackToWw0()
+	{
+		PlayFirstGame();
+		TakePoster();
+		Run("press Scene0Manager SetDoorOpened", "press Scene0Manager EnterTheDoor", "wait 2");
+		Assert.Contains("'ww1'", log.ToString());
+
+		Start();
+		Run("press MainMenuManager ClickPlay", "wait 3");
+		Assert.Equal("ww0", Application.loadedLevelName);
+		Assert.True(Scene.goto1.activeSelf);
+		Assert.True(InInventory("P_B01Plakat"));
+	}
+
+	[Fact]
+	public void PauseResumesOrSavesAndReturnsToTheMainMenu()
+	{
+		PlayFirstGame();
+		Run("press HUDManager ClickMenu", "wait 1");
+		Assert.True(Find<PauseWindow>("PauseWindow").IsShow);
+		Run("press PauseWindow ClickResumeBtn", "wait 1");
+		Assert.Null(Find<PauseWindow>("PauseWindow"));
+		Assert.Equal("ww0", Application.loadedLevelName);
+
+		Run("press HUDManager ClickMenu", "wait 1", "press PauseWindow ClickSaveAndExitBtn", "wait 3");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheInventoryScrollsWhenItHoldsMoreThanItShows()
+	{
+		PlayFirstGame();
+		HUDManager hud = Find<HUDManager>("HUDManager");
+		for (int i = 0; i < 8; i++) hud.AddPredmetInsideMenu("P_" + i, "item" + i);
+		Run("wait 30");
+		Assert.False(hud.jacheikaContainer.rightButton.enabled);
+		Assert.True(hud.jacheikaContainer.leftButton.enabled);
+
+		Run("press HUDManager ClickLeft", "wait 30");
+		Assert.True(hud.jacheikaContainer.rightButton.enabled);
+		Assert.False(hud.jacheikaContainer.leftButton.enabled);
+	}
+}
