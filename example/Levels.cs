@@ -45,6 +45,10 @@ public static class Levels
 		["Scene0WindowUnderDoor.posterDragHandler"] = "DragHandler",
 		["Scene0WindowUnderDoor.posterKeyContainer"] = "LinerTransform",
 		["Scene0WindowDoorKey.back"] = "DragHandler",
+		// ww0's door-key window: the syringe that pushes the key out and the key that opens the door (issue 5's hint walk)
+		["Scene0WindowDoorKey.syringeOriginal"] = "RotateMoveStepByStep",
+		["Scene0WindowDoorKey.syringeShadow"] = "RotateMoveStepByStep",
+		["Scene0WindowDoorKey.key"] = "FadeListImgs",
 	};
 
 	public static Type FieldClass(string key)
@@ -74,11 +78,15 @@ public static class Levels
 		["Prefabs/Extras"] = "Extras",
 		["Prefabs/ConceptArt"] = "ConceptArt",
 		["Prefabs/WallPapers"] = "Wallpapers",
+		// hints (issue 5): the hint's sparkle is a particle prefab
+		["HintManagerScene0.hintShowerScenePrf"] = "ParticleSystem",
+		["HintManagerScene0.hintShowerOverPrf"] = "ParticleSystem",
 	};
 
 	public static Type PrefabClass(string path)
 	{
-		return prefabs.TryGetValue(path, out string name) ? LevelBuilder.GameType(name) : null;
+		if (!prefabs.TryGetValue(path, out string name)) return null;
+		return LevelBuilder.GameType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
 	}
 
 	static readonly Dictionary<string, int> arrayLengths = new Dictionary<string, int>
@@ -88,6 +96,9 @@ public static class Levels
 		["ChangePlayerWindow.userNames"] = 10,
 		["ConceptArt.imagesBigNames"] = 13,
 		["Wallpapers.imagesBigNames"] = 9,
+		["FadeListImgs.steps"] = 1,
+		// hints (issue 5): the points where a level's hint shows, named in setups
+		["HintManagerScene0.sceneHintPoints"] = 12,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -110,8 +121,12 @@ public static class Levels
 		["HUDBook"] = go => go.AddComponent<GUITexture>(),
 		["FontChangerByScreen"] = go => go.AddComponent<GUIText>(),
 		["SpriteSheet"] = go => go.AddComponent<MeshRenderer>(),
+		["ParticleSystem"] = go => go.name = "hintShower",
 		["Scene0WindowUnderDoor"] = go => Forward(go.GetComponent<Scene0WindowUnderDoor>().posterDragHandler, go.GetComponent<Scene0WindowUnderDoor>()),
 		["Scene0WindowDoorKey"] = go => Forward(go.GetComponent<Scene0WindowDoorKey>().back, go.GetComponent<Scene0WindowDoorKey>()),
+		// hints (issue 5): the points of the level named after its steps, windows to open and exits
+		["HintManagerScene0"] = go => HintPoints(go, "TakePoster", "ClickDoor", "OpenUnderDoorWindow", "OpenDoorKeyWindow", "ShpricWindow",
+			"PutPosterUnderDoor", "MoveKeyPoster", "TakeKey", "PutShpric", "OpenDoor", "Shpric", "ww1"),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{
@@ -145,6 +160,17 @@ public static class Levels
 	static void Forward(GameObject target, MonoBehaviour to)
 	{
 		target.GetComponent<DragHandler>().forwardGO = to;
+	}
+
+	/// <summary>Names the hint manager's points of the level, one place apart.</summary>
+	static void HintPoints(GameObject go, params string[] names)
+	{
+		HintManager hintManager = go.GetComponent<HintManager>();
+		for (int i = 0; i < names.Length; i++)
+		{
+			hintManager.sceneHintPoints[i].name = hintManager.sceneHintPoints[i].gameObject.name = names[i];
+			hintManager.sceneHintPoints[i].position = new Vector3(i - names.Length / 2, 0f, 0f);
+		}
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>

@@ -276,6 +276,8 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
+		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
+
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
 		public Coroutine StartCoroutine(string methodName, object value)

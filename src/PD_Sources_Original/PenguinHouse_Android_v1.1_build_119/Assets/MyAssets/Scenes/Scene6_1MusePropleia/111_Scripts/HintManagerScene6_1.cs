@@ -27,7 +27,7 @@ public class HintManagerScene6_1 : HintManager
 		// ищем индекс подсказки в массиве sceneHintPoints
 		int indexSceneHintPoints = -1;
 		
-		Scene6_1Manager.SceneWindow window = null;
+		SceneWindow window = null;
 		Vector2 pos = Vector2.zero;
 
 		if (!string.IsNullOrEmpty(predmetName))
