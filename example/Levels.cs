@@ -45,6 +45,10 @@ public static class Levels
 		["Scene0WindowUnderDoor.posterDragHandler"] = "DragHandler",
 		["Scene0WindowUnderDoor.posterKeyContainer"] = "LinerTransform",
 		["Scene0WindowDoorKey.back"] = "DragHandler",
+		// ww1-ww9
+		["Scene1WindowDoorSteklom.back"] = "DragHandler",
+		["Scene1WindowDoorSteklom.kamen"] = "RotateMoveStepByStep",
+		["Scene1WindowDoorSteklom.oskolki"] = "RotateMoveStepByStep",
 	};
 
 	public static Type FieldClass(string key)
@@ -88,6 +92,8 @@ public static class Levels
 		["ChangePlayerWindow.userNames"] = 10,
 		["ConceptArt.imagesBigNames"] = 13,
 		["Wallpapers.imagesBigNames"] = 9,
+		// ww1-ww9
+		["Scene1WindowDoorSteklom.oskolki"] = 2,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -112,6 +118,10 @@ public static class Levels
 		["SpriteSheet"] = go => go.AddComponent<MeshRenderer>(),
 		["Scene0WindowUnderDoor"] = go => Forward(go.GetComponent<Scene0WindowUnderDoor>().posterDragHandler, go.GetComponent<Scene0WindowUnderDoor>()),
 		["Scene0WindowDoorKey"] = go => Forward(go.GetComponent<Scene0WindowDoorKey>().back, go.GetComponent<Scene0WindowDoorKey>()),
+		// ww1-ww9
+		// an animation's step takes half a second
+		["RotateMoveStepByStep"] = go => { foreach (var step in go.GetComponent<RotateMoveStepByStep>().steps) step.time = 0.5f; },
+		["Scene1WindowDoorSteklom"] = go => Forward(go.GetComponent<Scene1WindowDoorSteklom>().back, go.GetComponent<Scene1WindowDoorSteklom>()),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{

@@ -62,15 +62,17 @@ public class Scene0Tests : GameTest
 	}
 
 	[Fact]
-	public void LeavingByTheDoorAsksForTheNextLevelAndPlayComesBackToWw0()
+	public void LeavingByTheDoorLoadsWw1AndItsBackButtonComesBackToWw0()
 	{
 		PlayFirstGame();
 		TakePoster();
 		Run("press Scene0Manager SetDoorOpened", "press Scene0Manager EnterTheDoor", "wait 2");
-		Assert.Contains("'ww1'", log.ToString());
+		Assert.Equal("ww1", Application.loadedLevelName);
 
 		Start();
 		Run("press MainMenuManager ClickPlay", "wait 3");
+		Assert.Equal("ww1", Application.loadedLevelName);
+		Run("press Scene1Manager ClickBackButton", "wait 2");
 		Assert.Equal("ww0", Application.loadedLevelName);
 		Assert.True(Scene.goto1.activeSelf);
 		Assert.True(InInventory("P_B01Plakat"));
