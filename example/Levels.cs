@@ -49,6 +49,11 @@ public static class Levels
 		["Scene1WindowDoorSteklom.back"] = "DragHandler",
 		["Scene1WindowDoorSteklom.kamen"] = "RotateMoveStepByStep",
 		["Scene1WindowDoorSteklom.oskolki"] = "RotateMoveStepByStep",
+		["Scene2WindowDver.back"] = "DragHandler",
+		["Scene2WindowKniga.back"] = "DragHandler",
+		["Scene2WindowTetrad.back"] = "DragHandler",
+		["Scene2WindowZerkalo.back"] = "DragHandler",
+		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 	};
 
 	public static Type FieldClass(string key)
@@ -78,6 +83,8 @@ public static class Levels
 		["Prefabs/Extras"] = "Extras",
 		["Prefabs/ConceptArt"] = "ConceptArt",
 		["Prefabs/WallPapers"] = "Wallpapers",
+		// ww1-ww9
+		["Angel/Angel"] = "Angel",
 	};
 
 	public static Type PrefabClass(string path)
@@ -119,9 +126,25 @@ public static class Levels
 		["Scene0WindowUnderDoor"] = go => Forward(go.GetComponent<Scene0WindowUnderDoor>().posterDragHandler, go.GetComponent<Scene0WindowUnderDoor>()),
 		["Scene0WindowDoorKey"] = go => Forward(go.GetComponent<Scene0WindowDoorKey>().back, go.GetComponent<Scene0WindowDoorKey>()),
 		// ww1-ww9
-		// an animation's step takes half a second
-		["RotateMoveStepByStep"] = go => { foreach (var step in go.GetComponent<RotateMoveStepByStep>().steps) step.time = 0.5f; },
-		["Scene1WindowDoorSteklom"] = go => Forward(go.GetComponent<Scene1WindowDoorSteklom>().back, go.GetComponent<Scene1WindowDoorSteklom>()),
+		// an animation's step takes a second
+		// the inventory's cells close up in half a second after an item leaves (the windows close after a used item)
+		["JacheikaContainer"] = go => go.GetComponent<JacheikaContainer>().jacheikaMoveHorTime = 0.5f,
+		["RotateMoveStepByStep"] = go => { foreach (var step in go.GetComponent<RotateMoveStepByStep>().steps) step.time = 1f; },
+		["Scene1WindowDoorSteklom"] = go => Back(go.GetComponent<Scene1WindowDoorSteklom>()),
+		["Scene2WindowDver"] = go => Back(go.GetComponent<Scene2WindowDver>()),
+		["Scene2WindowKniga"] = go => Back(go.GetComponent<Scene2WindowKniga>()),
+		["Scene2WindowTetrad"] = go => Back(go.GetComponent<Scene2WindowTetrad>()),
+		["Scene2WindowZerkalo"] = go => Back(go.GetComponent<Scene2WindowZerkalo>()),
+		// the angel's own glow (a prefab's script of a class that the scene holds is left empty) plays as it comes
+		["Angel"] = go =>
+		{
+			var glow = new GameObject("glow");
+			glow.transform.parent = go.transform;
+			RotateMoveStepByStep animation = go.GetComponent<Angel>().glow = glow.AddComponent<RotateMoveStepByStep>();
+			animation.target = glow.transform;
+			animation.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep { time = 1f } };
+			animation.autoStart = true;
+		},
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{
@@ -155,6 +178,13 @@ public static class Levels
 	static void Forward(GameObject target, MonoBehaviour to)
 	{
 		target.GetComponent<DragHandler>().forwardGO = to;
+	}
+
+	/// <summary>A window's back is a part of the window (shown with it) that takes the items dropped on the window.</summary>
+	static void Back(SceneWindow window)
+	{
+		window.back.transform.parent = window.target;
+		Forward(window.back, window);
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>

@@ -23,8 +23,6 @@ public class ScenesWw1To9Tests : GameTest
 		Run("wait 1");
 	}
 
-	/// <summary>The inventory's cells slide after an item leaves it (its jacheikaMoveHorTime): nothing may be done meanwhile.</summary>
-	const string SlideOfTheInventory = "wait 20";
 	const string TakeOffered = "press predmetAdder PredmetMoveToJacheika";
 
 	bool Refused(string level)
@@ -51,7 +49,6 @@ public class ScenesWw1To9Tests : GameTest
 		Run("drag P_B02Kamen back", "wait 3");
 		Assert.False(InInventory("P_B02Kamen"));
 		Assert.True(scene.enterTheDoorCollicer.activeSelf);
-		Run(SlideOfTheInventory, "press Scene1Manager ClickBackground", "wait 2");
 		Assert.False(scene.windowDverSteklom.isShow);
 
 		Run("press Scene1Manager ClickEnterTheDoor", "wait 2");
@@ -64,5 +61,34 @@ public class ScenesWw1To9Tests : GameTest
 		Assert.True(scene.razbitoeOkno.activeSelf);
 		Run("press Scene1Manager ClickDoorWithPlanets", "wait 2");
 		Assert.True(Refused("MG0"));
+	}
+
+	// ww2
+	[Fact]
+	public void Ww2TheWingsAndTheStatueOpenTheDoorWithTheAngel()
+	{
+		SavedGame("2", null);
+		Start("ww2");
+		Scene2Manager scene = Find<Scene2Manager>("Scene2Manager");
+		Run("wait 2", "press Scene2Manager ClickKniga", "wait 2", "press windowKniga ClickKrilja", "wait 1", TakeOffered, "wait 2");
+		Assert.True(InInventory("P_B2Wings___"));
+		Run("press Scene2Manager ClickBackground", "wait 2", "press Scene2Manager ClickDver", "wait 2");
+		Assert.True(scene.windowDver.isShow);
+
+		Give("P_B2Statija___");
+		Run("drag P_B2Wings___ back", "wait 2", "drag P_B2Statija___ back", "wait 2");
+		Assert.False(scene.windowDver.isShow);
+		Assert.NotNull(Player.Find("Angel(Clone)"));
+		Run("wait 3");
+		Assert.Null(Player.Find("Angel(Clone)"));
+		Assert.True(scene.bixodIzDveriCollider.activeSelf);
+
+		Run("press Scene2Manager ClickEnterTheDoor", "wait 2");
+		Assert.Equal("ww3", Application.loadedLevelName);
+		Start("ww2");
+		Run("wait 2");
+		Assert.True(Find<Scene2Manager>("Scene2Manager").bixodIzDveriCollider.activeSelf);
+		Run("press Scene2Manager ClickMiniGame", "wait 2");
+		Assert.True(Refused("MG1"));
 	}
 }
