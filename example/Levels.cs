@@ -49,6 +49,15 @@ public static class Levels
 		["Scene0WindowDoorKey.syringeOriginal"] = "RotateMoveStepByStep",
 		["Scene0WindowDoorKey.syringeShadow"] = "RotateMoveStepByStep",
 		["Scene0WindowDoorKey.key"] = "FadeListImgs",
+		// ww1-ww9
+		["Scene1WindowDoorSteklom.back"] = "DragHandler",
+		["Scene1WindowDoorSteklom.kamen"] = "RotateMoveStepByStep",
+		["Scene1WindowDoorSteklom.oskolki"] = "RotateMoveStepByStep",
+		["Scene2WindowDver.back"] = "DragHandler",
+		["Scene2WindowKniga.back"] = "DragHandler",
+		["Scene2WindowTetrad.back"] = "DragHandler",
+		["Scene2WindowZerkalo.back"] = "DragHandler",
+		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 	};
 
 	public static Type FieldClass(string key)
@@ -81,6 +90,8 @@ public static class Levels
 		// hints (issue 5): the hint's sparkle is a particle prefab
 		["HintManagerScene0.hintShowerScenePrf"] = "ParticleSystem",
 		["HintManagerScene0.hintShowerOverPrf"] = "ParticleSystem",
+		// ww1-ww9
+		["Angel/Angel"] = "Angel",
 	};
 
 	public static Type PrefabClass(string path)
@@ -99,6 +110,8 @@ public static class Levels
 		["FadeListImgs.steps"] = 1,
 		// hints (issue 5): the points where a level's hint shows, named in setups
 		["HintManagerScene0.sceneHintPoints"] = 12,
+		// ww1-ww9
+		["Scene1WindowDoorSteklom.oskolki"] = 2,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -127,6 +140,26 @@ public static class Levels
 		// hints (issue 5): the points of the level named after its steps, windows to open and exits
 		["HintManagerScene0"] = go => HintPoints(go, "TakePoster", "ClickDoor", "OpenUnderDoorWindow", "OpenDoorKeyWindow", "ShpricWindow",
 			"PutPosterUnderDoor", "MoveKeyPoster", "TakeKey", "PutShpric", "OpenDoor", "Shpric", "ww1"),
+		// ww1-ww9
+		// an animation's step takes a second
+		// the inventory's cells close up in half a second after an item leaves (the windows close after a used item)
+		["JacheikaContainer"] = go => go.GetComponent<JacheikaContainer>().jacheikaMoveHorTime = 0.5f,
+		["RotateMoveStepByStep"] = go => { foreach (var step in go.GetComponent<RotateMoveStepByStep>().steps) step.time = 1f; },
+		["Scene1WindowDoorSteklom"] = go => Back(go.GetComponent<Scene1WindowDoorSteklom>()),
+		["Scene2WindowDver"] = go => Back(go.GetComponent<Scene2WindowDver>()),
+		["Scene2WindowKniga"] = go => Back(go.GetComponent<Scene2WindowKniga>()),
+		["Scene2WindowTetrad"] = go => Back(go.GetComponent<Scene2WindowTetrad>()),
+		["Scene2WindowZerkalo"] = go => Back(go.GetComponent<Scene2WindowZerkalo>()),
+		// the angel's own glow (a prefab's script of a class that the scene holds is left empty) plays as it comes
+		["Angel"] = go =>
+		{
+			var glow = new GameObject("glow");
+			glow.transform.parent = go.transform;
+			RotateMoveStepByStep animation = go.GetComponent<Angel>().glow = glow.AddComponent<RotateMoveStepByStep>();
+			animation.target = glow.transform;
+			animation.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep { time = 1f } };
+			animation.autoStart = true;
+		},
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{
@@ -171,6 +204,11 @@ public static class Levels
 			hintManager.sceneHintPoints[i].name = hintManager.sceneHintPoints[i].gameObject.name = names[i];
 			hintManager.sceneHintPoints[i].position = new Vector3(i - names.Length / 2, 0f, 0f);
 		}
+	/// <summary>A window's back is a part of the window (shown with it) that takes the items dropped on the window.</summary>
+	static void Back(SceneWindow window)
+	{
+		window.back.transform.parent = window.target;
+		Forward(window.back, window);
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>
