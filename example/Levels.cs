@@ -45,6 +45,12 @@ public static class Levels
 		["Scene0WindowUnderDoor.posterDragHandler"] = "DragHandler",
 		["Scene0WindowUnderDoor.posterKeyContainer"] = "LinerTransform",
 		["Scene0WindowDoorKey.back"] = "DragHandler",
+		// ww10-ww20 with ww16_2
+		["Scene10WindowStul.cepDragHandler"] = "DragHandler",
+		["Scene10WindowChasi.strelkaDragHandler"] = "DragHandler",
+		["Scene11Manager.skalpelDragHandler"] = "DragHandler",
+		["Scene11WindowPodval.mask1DragHandler"] = "DragHandler",
+		["Scene12WindowTort.sprichDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -88,6 +94,8 @@ public static class Levels
 		["ChangePlayerWindow.userNames"] = 10,
 		["ConceptArt.imagesBigNames"] = 13,
 		["Wallpapers.imagesBigNames"] = 9,
+		// ww10-ww20 with ww16_2
+		["Scene10WindowChasi.tapHints"] = 3,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -112,6 +120,23 @@ public static class Levels
 		["SpriteSheet"] = go => go.AddComponent<MeshRenderer>(),
 		["Scene0WindowUnderDoor"] = go => Forward(go.GetComponent<Scene0WindowUnderDoor>().posterDragHandler, go.GetComponent<Scene0WindowUnderDoor>()),
 		["Scene0WindowDoorKey"] = go => Forward(go.GetComponent<Scene0WindowDoorKey>().back, go.GetComponent<Scene0WindowDoorKey>()),
+		// ww10-ww20 with ww16_2: drop targets, and the texts of the clock's board (the three times that it takes)
+		["Scene10WindowStul"] = go => Forward(go.GetComponent<Scene10WindowStul>().cepDragHandler, go.GetComponent<Scene10WindowStul>()),
+		["Scene10WindowChasi"] = go =>
+		{
+			Scene10WindowChasi chasi = go.GetComponent<Scene10WindowChasi>();
+			Forward(chasi.strelkaDragHandler, chasi);
+			chasi.tapHints = new[] { "scene10_clock9_10", "scene10_clock1_2", "scene10_clock5_6" };
+		},
+		["Scene11Manager"] = go => Forward(go.GetComponent<Scene11Manager>().skalpelDragHandler, go.GetComponent<Scene11Manager>()),
+		["Scene11WindowPodval"] = go => Forward(go.GetComponent<Scene11WindowPodval>().mask1DragHandler, go.GetComponent<Scene11WindowPodval>()),
+		// the syringe's animation has a third step, where the plunger goes down
+		["Scene12WindowTort"] = go =>
+		{
+			Scene12WindowTort tort = go.GetComponent<Scene12WindowTort>();
+			Forward(tort.sprichDragHandler, tort);
+			tort.sprichAnim.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
+		},
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{

@@ -126,7 +126,7 @@ public class MG0Manager : BaseMGManager {
 	public void ClickBlockSphere() {
         if(!IsAllowOperation()) return;
 
-        ShowHintCloseWindow("mg0_sphere");
+        ShowHintCloseWindow("mg0_sphere", null);
     }
 
     private void RotatePlanets(int index, float angle) {

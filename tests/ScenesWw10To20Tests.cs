@@ -1,0 +1,148 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The exploration scenes ww10-ww20 and ww16_2, each continued from a saved game as GSManager writes it.</summary>
+public class ScenesWw10To20Tests : GameTest
+{
+	static bool InInventory(string item)
+	{
+		return Object.FindObjectsOfType(typeof(Jacheika)).Cast<Jacheika>().Any(j => j.predmetName == item);
+	}
+
+	/// <summary>A player whose saved game holds these open map levels and items continues at the level.</summary>
+	void Continue(string level, string[] open, params string[] items)
+	{
+		Start();
+		Run("wait 1", "type Bob", "press CreatePlayerWindow ClickOkBtn", "wait 1");
+		StateList map = new StateList();
+		for (int i = 0; i < open.Length; i++) map.Add("level" + i, open[i]);
+		GSManager.Instance.SetOpenMapLevels(map);
+		StateList cells = new StateList();
+		for (int i = 0; i < items.Length; i++) cells.Add("jacheika" + i, items[i]);
+		cells.Add("count", items.Length);
+		GSManager.Instance.SetJacheikaState(cells);
+		GSManager.Instance.SaveMeAsCurrentScene(level);
+		Start();
+		Run("press MainMenuManager ClickPlay", "wait 3");
+	}
+
+	static bool MapOpen(string level)
+	{
+		return GSManager.Instance.GetOpenMapLevels().Any(pair => pair.Value == level);
+	}
+
+	void AssertRefused(string level, string stays)
+	{
+		Assert.Contains("Level '" + level + "' couldn't be loaded because it is not in the build", log.ToString());
+		Assert.Equal(stays, Application.loadedLevelName);
+	}
+
+	/// <summary>The finger takes the clock's minute hand and turns it by the degrees (clockwise) from where it shows.</summary>
+	static void TurnMinuteHand(Scene10WindowChasi chasi, float degrees)
+	{
+		Vector2 center = chasi.cam.WorldToScreenPoint(chasi.center.position);
+		float from = chasi.lastAngle;
+		for (float a = from; a <= from + degrees; a += 10)
+		{
+			Input.Pointer(center + 50 * new Vector2(Mathf.Sin(a * Mathf.Deg2Rad), Mathf.Cos(a * Mathf.Deg2Rad)), a == from ? TouchPhase.Began : TouchPhase.Moved);
+			if (a == from) Run("press windowChasi ClickMinutaStrelka");
+			else Player.Frames(Player.FrameTime);
+		}
+		Input.Pointer(center, TouchPhase.Ended);
+		Player.Frames(Player.FrameTime);
+	}
+
+	[Fact]
+	public void Ww10TheKeyFreesTheBookAndTheClockSetToOneOpensTheLevelsBeyond()
+	{
+		Continue("ww10", new[] { "ww4", "ww10" }, "P_B10SiniyKluch", "P_B10Strelka");
+		Scene10Manager scene = Find<Scene10Manager>("Scene10Manager");
+		Assert.Contains("VideoPlayer: feedback_02.mp4", log.ToString());
+		Assert.True(scene.cep.activeSelf);
+		Run("press Scene10Manager ClickListokWindow", "wait 1");
+		Assert.True(scene.windowListok.isShow);
+		Run("press Scene10Manager ClickBackground", "wait 1");
+		Assert.False(scene.windowListok.isShow);
+
+		Run("press Scene10Manager ClickKnigaWindow", "wait 1", "drag P_B10Strelka cepDragHandler", "wait 1");
+		Assert.True(InInventory("P_B10Strelka"));
+		Run("drag P_B10SiniyKluch cepDragHandler", "wait 21", "press windowKniga ClickKniga", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.False(InInventory("P_B10SiniyKluch"));
+		Assert.True(InInventory("P_B11Kniga2"));
+
+		Run("press Scene10Manager ClickChasiWindow", "wait 1", "drag P_B10Strelka strelkaDragHandler", "wait 21");
+		TurnMinuteHand(scene.windowChasi, 510);
+		Assert.True(MapOpen("ww12") && MapOpen("ww15"));
+		Run("wait 2", "press Scene10Manager ClickGoTo23", "wait 2");
+		Assert.Equal("ww10", Application.loadedLevelName);
+		Run("press Scene10Manager ClickGoTo11", "wait 2");
+		Assert.Equal("ww11", Application.loadedLevelName);
+
+		Start("ww10");
+		Run("wait 2");
+		scene = Find<Scene10Manager>("Scene10Manager");
+		Assert.False(scene.kniga.activeSelf || scene.chasiWindowCollider.activeSelf);
+		Assert.True(scene.minStrelka.activeSelf);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "feedback_02"));
+	}
+
+	[Fact]
+	public void Ww11TheScalpelCutsTheCarpetAndTheThreeStonesOpenTheCellarGame()
+	{
+		Continue("ww11", new[] { "ww10", "ww11" }, "P_B11Skalpel", "P_B11Kamushek1", "P_B11Kameshek2", "P_B11Kameshek3");
+		Scene11Manager scene = Find<Scene11Manager>("Scene11Manager");
+		Assert.True(scene.skalpelDragHandler.activeSelf && scene.stastoskop.activeSelf);
+		Run("press Scene11Manager ClickGazetaWindow", "wait 1", "press windowGazeta ClickStastoskop", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B08Statoskop"));
+		Run("press Scene11Manager ClickBackground", "wait 1");
+		Assert.False(scene.windowGazeta.isShow);
+
+		Run("drag P_B11Kamushek1 skalpelDragHandler", "drag P_B11Skalpel skalpelDragHandler", "wait 2");
+		Assert.True(InInventory("P_B11Kamushek1") && InInventory("P_B11Skalpel"));
+		Assert.True(scene.podvalCollider.activeSelf);
+		Run("press Scene11Manager ClickPodvalWindow", "wait 1", "drag P_B11Skalpel mask1DragHandler", "wait 1");
+		Assert.True(InInventory("P_B11Skalpel"));
+		foreach (string stone in new[] { "P_B11Kamushek1", "P_B11Kameshek2", "P_B11Kameshek3" })
+			Run("drag " + stone + " mask1DragHandler", "wait 21");
+		Assert.True(scene.windowPodval.mg13Collider.activeSelf && MapOpen("MG13"));
+		Run("press windowPodval ClickMG13", "wait 2");
+		AssertRefused("MG13", "ww11");
+
+		Start("ww11");
+		Run("wait 2", "press Scene11Manager ClickGoTo15", "wait 2");
+		scene = Find<Scene11Manager>("Scene11Manager");
+		Assert.True(scene.windowList.isShow);
+		Assert.False(scene.skalpelDragHandler.activeSelf || scene.stastoskop.activeSelf);
+		Run("press Scene11Manager ClickGoTo10", "wait 2", "press Scene11Manager ClickGoTo10", "wait 2");
+		Assert.Equal("ww10", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Ww12ThePotionGoesIntoTheCakeThatIsThenTaken()
+	{
+		Continue("ww12", new[] { "ww15", "ww12" }, "P_B12ShpricZelye", "P_B11Skalpel");
+		Scene12Manager scene = Find<Scene12Manager>("Scene12Manager");
+		Assert.True(scene.tort.activeSelf && scene.petrushka.activeSelf);
+		Run("press Scene12Manager ClickListokWindow", "wait 1", "press windowListok ClickXolodilnikRuchka", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B15RuchkaHolodilnika"));
+		Run("press Scene12Manager ClickBackground", "wait 1");
+		Assert.False(scene.windowListok.isShow);
+
+		Run("press Scene12Manager ClickTort", "wait 1", "drag P_B11Skalpel sprichDragHandler", "wait 1");
+		Assert.True(InInventory("P_B11Skalpel"));
+		Run("drag P_B12ShpricZelye sprichDragHandler", "wait 21", "press Scene12Manager ClickBackground", "wait 1");
+		Assert.False(InInventory("P_B12ShpricZelye"));
+		Run("press Scene12Manager ClickTort", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B15Tort"));
+		Assert.False(scene.tort.activeSelf);
+		Run("press Scene12Manager ClickMG7", "wait 2");
+		AssertRefused("MG7", "ww12");
+
+		Start("ww12");
+		Run("wait 2");
+		Assert.False(Find<Scene12Manager>("Scene12Manager").tort.activeSelf);
+		Run("press Scene12Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww15", Application.loadedLevelName);
+	}
+}
