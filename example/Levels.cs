@@ -2,6 +2,7 @@
 // a prefab's root class, an array's length, a value that a scene file would hold.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -51,6 +52,10 @@ public static class Levels
 		["Scene11Manager.skalpelDragHandler"] = "DragHandler",
 		["Scene11WindowPodval.mask1DragHandler"] = "DragHandler",
 		["Scene12WindowTort.sprichDragHandler"] = "DragHandler",
+		["Scene13WindowKamen.ognetushitelDragHandler"] = "DragHandler",
+		["Scene13WindowStatuetka.amuletDragHandler"] = "DragHandler",
+		["Scene14WindowManiken.skalpelDragHandler"] = "DragHandler",
+		["Scene14WindowReshotka.reshotkaDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -80,6 +85,8 @@ public static class Levels
 		["Prefabs/Extras"] = "Extras",
 		["Prefabs/ConceptArt"] = "ConceptArt",
 		["Prefabs/WallPapers"] = "Wallpapers",
+		// ww10-ww20 with ww16_2
+		["Angel/Angel"] = "Angel",
 	};
 
 	public static Type PrefabClass(string path)
@@ -96,6 +103,10 @@ public static class Levels
 		["Wallpapers.imagesBigNames"] = 9,
 		// ww10-ww20 with ww16_2
 		["Scene10WindowChasi.tapHints"] = 3,
+		["Scene14WindowReshotka.reshotkaDragHandler"] = 4,
+		["Scene14WindowReshotka.bolti"] = 4,
+		["Scene14WindowReshotka.kluchAnim"] = 4,
+		["Scene14WindowManiken.razrezi"] = 3,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -136,6 +147,34 @@ public static class Levels
 			Scene12WindowTort tort = go.GetComponent<Scene12WindowTort>();
 			Forward(tort.sprichDragHandler, tort);
 			tort.sprichAnim.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
+		},
+		["Scene13WindowKamen"] = go => Forward(go.GetComponent<Scene13WindowKamen>().ognetushitelDragHandler, go.GetComponent<Scene13WindowKamen>()),
+		["Scene13WindowStatuetka"] = go => Forward(go.GetComponent<Scene13WindowStatuetka>().amuletDragHandler, go.GetComponent<Scene13WindowStatuetka>()),
+		// the scalpel cuts three seams, at its steps 3, 4 and 5
+		["Scene14WindowManiken"] = go =>
+		{
+			Scene14WindowManiken maniken = go.GetComponent<Scene14WindowManiken>();
+			Forward(maniken.skalpelDragHandler, maniken);
+			maniken.skalpel.steps = Enumerable.Range(0, 6).Select(i => new RotateMoveStepByStep.StepByStep()).ToArray();
+		},
+		["Scene14WindowReshotka"] = go =>
+		{
+			Scene14WindowReshotka reshotka = go.GetComponent<Scene14WindowReshotka>();
+			foreach (GameObject target in reshotka.reshotkaDragHandler) Forward(target, reshotka);
+		},
+		// the angel that shows itself once: its glow runs by itself and ends it
+		["Angel"] = go =>
+		{
+			Angel angel = go.GetComponent<Angel>();
+			if (angel.glow == null)
+			{
+				var glow = new GameObject("glow");
+				glow.transform.parent = go.transform;
+				angel.glow = glow.AddComponent<RotateMoveStepByStep>();
+				angel.glow.target = glow.transform;
+				angel.glow.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
+			}
+			angel.glow.autoStart = true;
 		},
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>

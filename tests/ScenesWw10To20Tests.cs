@@ -145,4 +145,59 @@ public class ScenesWw10To20Tests : GameTest
 		Run("press Scene12Manager ClickBackButton", "wait 2");
 		Assert.Equal("ww15", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void Ww13TheExtinguisherPutsOutTheFireAndTheSolvedBookGameOpensTheDoorToWw14()
+	{
+		Continue("ww13", new[] { "ww11", "ww13" }, "P_B13Ognetushitel", "P_B13Medalyon");
+		Scene13Manager scene = Find<Scene13Manager>("Scene13Manager");
+		Assert.True(scene.kamenOgonGarit.activeSelf && scene.mg5Collider.activeSelf);
+		Run("press Scene13Manager ClickGoTo14", "wait 2");
+		Assert.Equal("ww13", Application.loadedLevelName);
+
+		Run("press Scene13Manager ClickKamenWindow", "wait 1", "drag P_B13Medalyon ognetushitelDragHandler", "wait 1");
+		Assert.True(InInventory("P_B13Medalyon"));
+		Run("drag P_B13Ognetushitel ognetushitelDragHandler", "wait 21", "press windowKamen ClickDrakon", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 3");
+		Assert.True(InInventory("P_B13Drakon"));
+		Assert.False(scene.windowKamen.isShow || scene.kamenOgonGarit.activeSelf);
+		Run("press Scene13Manager ClickMG5", "wait 2");
+		AssertRefused("MG5", "ww13");
+
+		Start();
+		GSManager.Instance.SetMG5ForScene11Done();
+		Start("ww13");
+		Run("wait 4");
+		scene = Find<Scene13Manager>("Scene13Manager");
+		Assert.True(MapOpen("ww14") && scene.dverOtkrito.gameObject.activeSelf);
+		Assert.False(scene.mg5Collider.activeSelf || scene.kamenOgonGarit.activeSelf);
+		Run("press Scene13Manager ClickGoTo14", "wait 2");
+		Assert.Equal("ww14", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Ww14AfterTheAngelTheScalpelFreesTheRuneAndTheWrenchOpensTheGrate()
+	{
+		Continue("ww14", new[] { "ww13", "ww14" }, "P_B11Skalpel", "P_B14GaechKluch");
+		Scene14Manager scene = Find<Scene14Manager>("Scene14Manager");
+		Assert.True(scene.molekul.activeSelf && scene.reshotka.activeSelf && scene.IsAllowOperation());
+		Run("press Scene14Manager ClickKartinaWindow", "wait 1", "press windowKartina ClickMaska", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B11Kamushek1"));
+		Run("press Scene14Manager ClickBackground", "wait 1");
+		Assert.False(scene.windowKartina.isShow || scene.maskaNaKartine.activeSelf);
+
+		Run("press Scene14Manager ClickManikenWindow", "wait 1", "drag P_B14GaechKluch skalpelDragHandler", "wait 1");
+		Assert.True(InInventory("P_B14GaechKluch"));
+		Run("drag P_B11Skalpel skalpelDragHandler", "wait 21", "press windowManiken ClickRuna", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 3");
+		Assert.True(InInventory("P_B6Runa4"));
+		Assert.True(scene.dirkaVManikene.activeSelf);
+		Run("press Scene14Manager ClickReshotka", "wait 1", "drag P_B14GaechKluch reshotkaDragHandler2", "wait 21");
+		Assert.False(scene.reshotka.activeSelf || InInventory("P_B14GaechKluch"));
+
+		Start("ww14");
+		Run("wait 4");
+		scene = Find<Scene14Manager>("Scene14Manager");
+		Assert.False(scene.reshotka.activeSelf || scene.windowManikenCollider.activeSelf || scene.maskaNaKartine.activeSelf);
+		Run("press Scene14Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww13", Application.loadedLevelName);
+	}
 }
