@@ -2,6 +2,7 @@
 // a prefab's root class, an array's length, a value that a scene file would hold.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -58,6 +59,16 @@ public static class Levels
 		["Scene2WindowTetrad.back"] = "DragHandler",
 		["Scene2WindowZerkalo.back"] = "DragHandler",
 		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
+		// ww10-ww20 with ww16_2
+		["Scene10WindowStul.cepDragHandler"] = "DragHandler",
+		["Scene10WindowChasi.strelkaDragHandler"] = "DragHandler",
+		["Scene11Manager.skalpelDragHandler"] = "DragHandler",
+		["Scene11WindowPodval.mask1DragHandler"] = "DragHandler",
+		["Scene12WindowTort.sprichDragHandler"] = "DragHandler",
+		["Scene13WindowKamen.ognetushitelDragHandler"] = "DragHandler",
+		["Scene13WindowStatuetka.amuletDragHandler"] = "DragHandler",
+		["Scene14WindowManiken.skalpelDragHandler"] = "DragHandler",
+		["Scene14WindowReshotka.reshotkaDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -91,6 +102,7 @@ public static class Levels
 		["HintManagerScene0.hintShowerScenePrf"] = "ParticleSystem",
 		["HintManagerScene0.hintShowerOverPrf"] = "ParticleSystem",
 		// ww1-ww9
+		// ww10-ww20 with ww16_2
 		["Angel/Angel"] = "Angel",
 	};
 
@@ -112,6 +124,12 @@ public static class Levels
 		["HintManagerScene0.sceneHintPoints"] = 12,
 		// ww1-ww9
 		["Scene1WindowDoorSteklom.oskolki"] = 2,
+		// ww10-ww20 with ww16_2
+		["Scene10WindowChasi.tapHints"] = 3,
+		["Scene14WindowReshotka.reshotkaDragHandler"] = 4,
+		["Scene14WindowReshotka.bolti"] = 4,
+		["Scene14WindowReshotka.kluchAnim"] = 4,
+		["Scene14WindowManiken.razrezi"] = 3,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -159,6 +177,50 @@ public static class Levels
 			animation.target = glow.transform;
 			animation.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep { time = 1f } };
 			animation.autoStart = true;
+		// ww10-ww20 with ww16_2: drop targets, and the texts of the clock's board (the three times that it takes)
+		["Scene10WindowStul"] = go => Forward(go.GetComponent<Scene10WindowStul>().cepDragHandler, go.GetComponent<Scene10WindowStul>()),
+		["Scene10WindowChasi"] = go =>
+		{
+			Scene10WindowChasi chasi = go.GetComponent<Scene10WindowChasi>();
+			Forward(chasi.strelkaDragHandler, chasi);
+			chasi.tapHints = new[] { "scene10_clock9_10", "scene10_clock1_2", "scene10_clock5_6" };
+		},
+		["Scene11Manager"] = go => Forward(go.GetComponent<Scene11Manager>().skalpelDragHandler, go.GetComponent<Scene11Manager>()),
+		["Scene11WindowPodval"] = go => Forward(go.GetComponent<Scene11WindowPodval>().mask1DragHandler, go.GetComponent<Scene11WindowPodval>()),
+		// the syringe's animation has a third step, where the plunger goes down
+		["Scene12WindowTort"] = go =>
+		{
+			Scene12WindowTort tort = go.GetComponent<Scene12WindowTort>();
+			Forward(tort.sprichDragHandler, tort);
+			tort.sprichAnim.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
+		},
+		["Scene13WindowKamen"] = go => Forward(go.GetComponent<Scene13WindowKamen>().ognetushitelDragHandler, go.GetComponent<Scene13WindowKamen>()),
+		["Scene13WindowStatuetka"] = go => Forward(go.GetComponent<Scene13WindowStatuetka>().amuletDragHandler, go.GetComponent<Scene13WindowStatuetka>()),
+		// the scalpel cuts three seams, at its steps 3, 4 and 5
+		["Scene14WindowManiken"] = go =>
+		{
+			Scene14WindowManiken maniken = go.GetComponent<Scene14WindowManiken>();
+			Forward(maniken.skalpelDragHandler, maniken);
+			maniken.skalpel.steps = Enumerable.Range(0, 6).Select(i => new RotateMoveStepByStep.StepByStep()).ToArray();
+		},
+		["Scene14WindowReshotka"] = go =>
+		{
+			Scene14WindowReshotka reshotka = go.GetComponent<Scene14WindowReshotka>();
+			foreach (GameObject target in reshotka.reshotkaDragHandler) Forward(target, reshotka);
+		},
+		// the angel that shows itself once: its glow runs by itself and ends it
+		["Angel"] = go =>
+		{
+			Angel angel = go.GetComponent<Angel>();
+			if (angel.glow == null)
+			{
+				var glow = new GameObject("glow");
+				glow.transform.parent = go.transform;
+				angel.glow = glow.AddComponent<RotateMoveStepByStep>();
+				angel.glow.target = glow.transform;
+				angel.glow.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
+			}
+			angel.glow.autoStart = true;
 		},
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
