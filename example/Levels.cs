@@ -45,6 +45,11 @@ public static class Levels
 		["Scene0WindowUnderDoor.posterDragHandler"] = "DragHandler",
 		["Scene0WindowUnderDoor.posterKeyContainer"] = "LinerTransform",
 		["Scene0WindowDoorKey.back"] = "DragHandler",
+		// ww21-ww35: drop targets of the windows and scenes
+		["Scene21WindowKolba.flakonDragHandler"] = "DragHandler",
+		["Scene21WindowSeif.molekuliDragHandler"] = "DragHandler",
+		["Scene21WindowZerkalo.jitkostDragHandler"] = "DragHandler",
+		["Scene21WindowZerkalo.stekloDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -112,6 +117,10 @@ public static class Levels
 		["SpriteSheet"] = go => go.AddComponent<MeshRenderer>(),
 		["Scene0WindowUnderDoor"] = go => Forward(go.GetComponent<Scene0WindowUnderDoor>().posterDragHandler, go.GetComponent<Scene0WindowUnderDoor>()),
 		["Scene0WindowDoorKey"] = go => Forward(go.GetComponent<Scene0WindowDoorKey>().back, go.GetComponent<Scene0WindowDoorKey>()),
+		// ww21-ww35: the drop targets hand the item to their window or scene
+		["Scene21WindowKolba"] = DropTargets<Scene21WindowKolba>("flakonDragHandler"),
+		["Scene21WindowSeif"] = DropTargets<Scene21WindowSeif>("molekuliDragHandler"),
+		["Scene21WindowZerkalo"] = DropTargets<Scene21WindowZerkalo>("jitkostDragHandler", "stekloDragHandler"),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{
@@ -145,6 +154,20 @@ public static class Levels
 	static void Forward(GameObject target, MonoBehaviour to)
 	{
 		target.GetComponent<DragHandler>().forwardGO = to;
+	}
+
+	/// <summary>The drop targets held in the fields of the window or scene T hand the item to it.</summary>
+	static Action<GameObject> DropTargets<T>(params string[] fields) where T : MonoBehaviour
+	{
+		return go =>
+		{
+			T to = go.GetComponent<T>();
+			foreach (string field in fields)
+			{
+				object target = typeof(T).GetField(field).GetValue(to);
+				Forward(target as GameObject ?? ((Component)target).gameObject, to);
+			}
+		};
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>
