@@ -50,6 +50,8 @@ public static class Levels
 		["Scene21WindowSeif.molekuliDragHandler"] = "DragHandler",
 		["Scene21WindowZerkalo.jitkostDragHandler"] = "DragHandler",
 		["Scene21WindowZerkalo.stekloDragHandler"] = "DragHandler",
+		["Scene22Manager.zerkaloDragHandler"] = "DragHandler",
+		["Scene22WindowPolka.steklorezDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -93,6 +95,8 @@ public static class Levels
 		["ChangePlayerWindow.userNames"] = 10,
 		["ConceptArt.imagesBigNames"] = 13,
 		["Wallpapers.imagesBigNames"] = 9,
+		// ww21-ww35: the hints a click on the demon picks from
+		["Scene22Manager.demonHintsList"] = 1,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -121,6 +125,8 @@ public static class Levels
 		["Scene21WindowKolba"] = DropTargets<Scene21WindowKolba>("flakonDragHandler"),
 		["Scene21WindowSeif"] = DropTargets<Scene21WindowSeif>("molekuliDragHandler"),
 		["Scene21WindowZerkalo"] = DropTargets<Scene21WindowZerkalo>("jitkostDragHandler", "stekloDragHandler"),
+		["Scene22Manager"] = DropTargets<Scene22Manager>("zerkaloDragHandler"),
+		["Scene22WindowPolka"] = DropTargets<Scene22WindowPolka>("steklorezDragHandler"),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{

@@ -57,4 +57,55 @@ public class ScenesWw21To35Tests : GameTest
 		Run("wait 1");
 		Assert.False(Find<Scene21Manager>("Scene21Manager").kolbaWindowCollider.activeSelf);
 	}
+
+	[Fact]
+	public void Ww22TheMirrorDrivesTheDemonOutAfterItsVideoAndTheLeverIsTaken()
+	{
+		SavedGame("P_B22Zerkalo", "P_B01Plakat");
+		Start("ww22");
+		Scene22Manager scene = Find<Scene22Manager>("Scene22Manager");
+		Run("wait 3");
+		Assert.Contains("VideoPlayer: demon_gnev_start.mp4", log.ToString());
+		Assert.True(scene.demon.activeSelf);
+
+		Run("drag P_B01Plakat zerkaloDragHandler", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+		Run("drag P_B22Zerkalo zerkaloDragHandler", "wait 21");
+		Assert.Contains("VideoPlayer: demons_gnev_death.mp4", log.ToString());
+		Assert.False(scene.demon.activeSelf);
+		Run("press Scene22Manager ClickRichag");
+		Take();
+		Assert.True(InInventory("P_B19Richag"));
+
+		Run("press Scene22Manager ClickBackButton", "wait 2");
+		AssertRefused("ww19");
+		Start("ww22");
+		Run("wait 2");
+		scene = Find<Scene22Manager>("Scene22Manager");
+		Assert.False(scene.demon.activeSelf);
+		Assert.False(scene.richag.activeSelf);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "demon_gnev_start"));
+	}
+
+	[Fact]
+	public void Ww23ItsNoteOpensAndClosesAndItsWaysLeadToWw25AndWw26()
+	{
+		SavedGame();
+		Start("ww23");
+		Scene23Manager scene = Find<Scene23Manager>("Scene23Manager");
+		Run("wait 2", "press Scene23Manager ClickListokWindow", "wait 2");
+		Assert.True(scene.windowListok.isShow);
+		Run("press Scene23Manager ClickBackground", "wait 2");
+		Assert.False(scene.windowListok.isShow);
+
+		Run("press Scene23Manager ClickGoTo25", "wait 2");
+		Assert.Equal("ww25", Application.loadedLevelName);
+		Start("ww23");
+		Run("wait 2", "press Scene23Manager ClickGoTo26", "wait 2");
+		Assert.Equal("ww26", Application.loadedLevelName);
+		Start("ww23");
+		Run("wait 2", "press Scene23Manager ClickBackButton", "wait 2");
+		AssertRefused("ww10");
+		Assert.Equal("ww23", GSManager.Instance.GetCurrentSceneName());
+	}
 }
