@@ -69,6 +69,13 @@ public static class Levels
 		["Scene13WindowStatuetka.amuletDragHandler"] = "DragHandler",
 		["Scene14WindowManiken.skalpelDragHandler"] = "DragHandler",
 		["Scene14WindowReshotka.reshotkaDragHandler"] = "DragHandler",
+		// ww21-ww35: drop targets of the windows and scenes
+		["Scene21WindowKolba.flakonDragHandler"] = "DragHandler",
+		["Scene21WindowSeif.molekuliDragHandler"] = "DragHandler",
+		["Scene21WindowZerkalo.jitkostDragHandler"] = "DragHandler",
+		["Scene21WindowZerkalo.stekloDragHandler"] = "DragHandler",
+		["Scene22Manager.zerkaloDragHandler"] = "DragHandler",
+		["Scene22WindowPolka.steklorezDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -130,6 +137,8 @@ public static class Levels
 		["Scene14WindowReshotka.bolti"] = 4,
 		["Scene14WindowReshotka.kluchAnim"] = 4,
 		["Scene14WindowManiken.razrezi"] = 3,
+		// ww21-ww35: the hints a click on the demon picks from
+		["Scene22Manager.demonHintsList"] = 1,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -222,6 +231,12 @@ public static class Levels
 			}
 			angel.glow.autoStart = true;
 		},
+		// ww21-ww35: the drop targets hand the item to their window or scene
+		["Scene21WindowKolba"] = DropTargets<Scene21WindowKolba>("flakonDragHandler"),
+		["Scene21WindowSeif"] = DropTargets<Scene21WindowSeif>("molekuliDragHandler"),
+		["Scene21WindowZerkalo"] = DropTargets<Scene21WindowZerkalo>("jitkostDragHandler", "stekloDragHandler"),
+		["Scene22Manager"] = DropTargets<Scene22Manager>("zerkaloDragHandler"),
+		["Scene22WindowPolka"] = DropTargets<Scene22WindowPolka>("steklorezDragHandler"),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{
@@ -271,6 +286,18 @@ public static class Levels
 	{
 		window.back.transform.parent = window.target;
 		Forward(window.back, window);
+	/// <summary>The drop targets held in the fields of the window or scene T hand the item to it.</summary>
+	static Action<GameObject> DropTargets<T>(params string[] fields) where T : MonoBehaviour
+	{
+		return go =>
+		{
+			T to = go.GetComponent<T>();
+			foreach (string field in fields)
+			{
+				object target = typeof(T).GetField(field).GetValue(to);
+				Forward(target as GameObject ?? ((Component)target).gameObject, to);
+			}
+		};
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>
