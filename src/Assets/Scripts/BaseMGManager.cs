@@ -87,13 +87,13 @@ public abstract class BaseMGManager : MonoBehaviour
 	    hint.HideAnimated();
 	}
 
-    public void ShowHintAlways(string text, AudioClip audio)
+    public void ShowHintAlways(string text, AudioClip audio = null)
     {
         string txt = LocalizationManager.Instance.GetKeyText(text);
         hint.ShowAnimated(txt, audio);
     }
 
-	public void ShowHint(string text, AudioClip audio)
+	public void ShowHint(string text, AudioClip audio = null)
 	{
         if (!IsAllowOperation())
             return;
@@ -102,7 +102,7 @@ public abstract class BaseMGManager : MonoBehaviour
 	    hint.ShowAnimated(txt, audio);
 	}
 
-	public void ShowHintCloseWindow(string text, AudioClip audio)
+	public void ShowHintCloseWindow(string text, AudioClip audio = null)
 	{
         if (!IsAllowOperation())
             return;
