@@ -21,6 +21,7 @@ public static class LevelBuilder
 	/// <summary>What builds the level, or null when its root class is not in the build.</summary>
 	public static Action Loader(string level)
 	{
+		level = Levels.BuildName(level);
 		Type main = GameType(Levels.RootClassName(level));
 		return main == null ? null : (Action)(() => Build(level, main));
 	}
@@ -102,7 +103,9 @@ public static class LevelBuilder
 		if (!typeof(UnityEngine.Object).IsAssignableFrom(type))
 		{
 			if (type.IsValueType || type.IsAbstract || !type.IsDefined(typeof(SerializableAttribute), false) || depth > 3) return null;
-			object plain = Activator.CreateInstance(type, true);
+			// as Unity's deserializer, a class without a parameterless constructor is made without calling one
+			object plain = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
+				? System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type) : Activator.CreateInstance(type, true);
 			Fill(plain, depth + 1);
 			return plain;
 		}

@@ -2,6 +2,7 @@
 // a prefab's root class, an array's length, a value that a scene file would hold.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -18,10 +19,23 @@ public static class Levels
 		return level + "Manager";
 	}
 
+	/// <summary>The build's name of a level asked for in another case: Unity finds a level by its name whatever the case,
+	/// and Scene9Manager asks for 'mg2', which the map and MG2Manager itself name 'MG2'.</summary>
+	public static string BuildName(string level)
+	{
+		Match mg = Regex.Match(level, @"^mg(\d+)$", RegexOptions.IgnoreCase);
+		return mg.Success ? "MG" + mg.Groups[1].Value : level;
+	}
+
 	/// <summary>Scene components that no field reaches, by level.</summary>
 	static readonly Dictionary<string, string[]> extraRoots = new Dictionary<string, string[]>
 	{
 		["ww0"] = new[] { "Pauk1", "Pauk2", "Scene0Aptechka" },
+		// mini-games MG0-MG18: the sound manager that outlives the level's own sounds
+		["MG0"] = new[] { "SoundManager" },
+		["MG5"] = new[] { "SoundManager" },
+		["MG11"] = new[] { "SoundManager" },
+		["MG14"] = new[] { "SoundManager" },
 	};
 
 	/// <summary>The level's HUD and hint manager by the game's naming, then the table's scene components.</summary>
@@ -45,6 +59,43 @@ public static class Levels
 		["Scene0WindowUnderDoor.posterDragHandler"] = "DragHandler",
 		["Scene0WindowUnderDoor.posterKeyContainer"] = "LinerTransform",
 		["Scene0WindowDoorKey.back"] = "DragHandler",
+		// mini-games MG0-MG18: the places where an item is dropped, the slots that take a piece, the pieces with a picture
+		["MG0Manager.hintCollider"] = "DragHandler",
+		["MG1Manager.doskaCollider"] = "DragHandler",
+		["MG3Manager.kartinaDragHandler"] = "DragHandler",
+		["MG4Manager.missingBook1Colloder"] = "DragHandler",
+		["MG4Manager.missingBook2Colloder"] = "DragHandler",
+		["MG5Manager.positions"] = "MG5ZveriDragHandler",
+		["MG6Manager.blackDragHandler"] = "DragHandler",
+		["MG6Manager.whiteDragHandler"] = "DragHandler",
+		["MG7Manager.shtoporDragHandler"] = "DragHandler",
+		["MG7Manager.orexDragHandler"] = "DragHandler",
+		["MG7Manager.koricaDragHandler"] = "DragHandler",
+		["MG7Manager.pestiDragHandler"] = "DragHandler",
+		["MG7Manager.perecDragHandler"] = "DragHandler",
+		["MG8Manager.monetiDragHandler"] = "DragHandler",
+		["MG8Manager.pos0"] = "MG8DragHandler",
+		["MG8Manager.pos1"] = "MG8DragHandler",
+		["MG8Manager.pos2"] = "MG8DragHandler",
+		["MG8Manager.pos3"] = "MG8DragHandler",
+		["MG9Manager.diskDragHandler"] = "DragHandler",
+		["MG11Manager.zvezdaDragHandler"] = "DragHandler",
+		["MG12Manager.suxoi_spichka_jitkost_dragHandler"] = "DragHandler",
+		["MG12Manager.spiralDragHandler"] = "DragHandler",
+		["MG12Manager.shpricDragHandler"] = "DragHandler",
+		["MG14Manager.statoskopDragHandler"] = "DragHandler",
+		["MG15Manager.monetiDragHandler"] = "DragHandler",
+		["MG16Manager.puzlDragHandler"] = "DragHandler",
+		["MG16Manager.kubiki0"] = "MeshRenderer",
+		["MG16Manager.kubiki1"] = "MeshRenderer",
+		["MG16Manager.kubiki2"] = "MeshRenderer",
+		["MG16Manager.kubiki3"] = "MeshRenderer",
+		["MG16Manager.kubiki4"] = "MeshRenderer",
+		["MG17Manager.pos0"] = "DragHandler",
+		["MG17Manager.pos1"] = "DragHandler",
+		["MG17Manager.pos2"] = "DragHandler",
+		["MG17Manager.pos3"] = "DragHandler",
+		["MG18Manager.knigaDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -88,6 +139,44 @@ public static class Levels
 		["ChangePlayerWindow.userNames"] = 10,
 		["ConceptArt.imagesBigNames"] = 13,
 		["Wallpapers.imagesBigNames"] = 9,
+		// mini-games MG0-MG18
+		["BlikAnimate.bliki"] = 3,
+		["MG1Manager.fishkaEffects"] = 7,
+		["MG1Manager.shkatulkaSegmentiAnims"] = 14,
+		["MG3Manager.buttons"] = 15,
+		["MG3Manager.overs"] = 15,
+		["MG3Manager.colliders"] = 15,
+		["MG4Manager.knigiVnutri"] = 8,
+		["MG4Manager.knigiVnaruje"] = 8,
+		["MG4Manager.knigiCollider"] = 8,
+		["MG4Manager.knigaEffect"] = 8,
+		["MG5Manager.positions"] = 6,
+		["MG5Manager.cursor"] = 6,
+		["MG5Manager.nameste"] = 6,
+		["MG7Manager.orexMustorAnims"] = 1,
+		["MG7Manager.orexiPodautIsOrta"] = 1,
+		["MG7Manager.perecAnims"] = 1,
+		["MG8Manager.effect"] = 1,
+		["MG9Manager.diskSvech"] = 1,
+		["MG9Manager.rounds"] = 1,
+		["MG10Manager.angels"] = 3,
+		["MG10Manager.serdcePos"] = 3,
+		["MG10Manager.serdce"] = 3,
+		["MG10Manager.strelka"] = 3,
+		["MG11Manager.elements"] = 16,
+		["MG13Manager.fishki"] = 11,
+		["MG13Manager.trubi"] = 3,
+		["MG14Manager.baraban"] = 3,
+		["MG14Manager.cifri0"] = 10,
+		["MG14Manager.cifri1"] = 10,
+		["MG14Manager.cifri2"] = 10,
+		["MG14Manager.barabanColliders"] = 3,
+		["MG15Manager.moneti"] = 12,
+		["MG15Manager.monetiAnims"] = 12,
+		["MG15Manager.svechenie"] = 1,
+		["MG17Manager.connections"] = 16,
+		["MG17Manager.lines"] = 16,
+		["MG17Manager.linesColor"] = 16,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -139,12 +228,263 @@ public static class Levels
 			StrategyGuide guide = go.GetComponent<Extras>().strategyGuide;
 			for (int page = 3; page < guide.imgNames.Length; page++) guide.imgNames[page].imgs[0] = "page" + page;
 		},
+		// mini-games MG0-MG18: drop places, the colliders that pass a piece's number (ClickForwardReflection), the pieces'
+		// starting order and the puzzles' own values
+		["MG0Manager"] = go =>
+		{
+			MG0Manager mg = go.GetComponent<MG0Manager>();
+			Forward(mg.hintCollider, mg);
+			for (int i = 0; i < 5; i++)
+			{
+				mg.correctAngle[i] = 10;
+				Handle(mg.center, "planets" + i + "_handle", 60 + 30 * i, mg, "ClickOnPlaneta", i);
+			}
+			mg.sh0.enabled = mg.sh1.enabled = mg.sh2.enabled = mg.sh3.enabled = false;
+		},
+		["MG1Manager"] = go =>
+		{
+			MG1Manager mg = go.GetComponent<MG1Manager>();
+			Forward(mg.doskaCollider, mg);
+			for (int i = 0; i < 7; i++)
+			{
+				Press(mg.fishkiNaStoleCollider[i], mg, "ClickFishkaNaStole", i);
+				// the board's sections, named by their number
+				Press(Target(mg.fishkiCollidersOnShkatulka.transform, i.ToString(), null), mg, "ClickFishkaNaDoske", i);
+			}
+		},
+		["MG2Manager"] = go =>
+		{
+			MG2Manager mg = go.GetComponent<MG2Manager>();
+			for (int i = 0; i < 10; i++)
+			{
+				mg.ustanovlennieObjectCollider[i].name = i.ToString();
+				Press(mg.naBackObjectCollider[i], mg, "ClickNaBackObject", i);
+			}
+		},
+		["MG3Manager"] = go => Forward(go.GetComponent<MG3Manager>().kartinaDragHandler, go.GetComponent<MG3Manager>()),
+		["MG4Manager"] = go =>
+		{
+			MG4Manager mg = go.GetComponent<MG4Manager>();
+			Forward(mg.missingBook1Colloder, mg);
+			Forward(mg.missingBook2Colloder, mg);
+		},
+		["MG5Manager"] = go =>
+		{
+			MG5Manager mg = go.GetComponent<MG5Manager>();
+			string[] zveri = { "P_B13Krokodil", "P_B13Jaba", "P_B13Slon", "P_B13Pingvin", "P_B13Drakon", "P_B13Kenguru" };
+			for (int i = 0; i < 6; i++)
+			{
+				MG5ZveriDragHandler place = mg.positions[i].GetComponent<MG5ZveriDragHandler>();
+				place.name = i.ToString();
+				place.pos = i;
+				place.predmetNames = zveri;
+				Press(place.gameObject, mg, "ClickPos", i);
+			}
+		},
+		["MG6Manager"] = go =>
+		{
+			MG6Manager mg = go.GetComponent<MG6Manager>();
+			Forward(mg.blackDragHandler, mg);
+			Forward(mg.whiteDragHandler, mg);
+			// the scales balance with black 0, 1, 3 and white 1, 2, 3 in the bowls
+			mg.blackWeight = new float[] { 1, 1, 1, 1 };
+			mg.whiteWeight = new float[] { 1, 1, 1, 1.5f };
+		},
+		["MG7Manager"] = go =>
+		{
+			MG7Manager mg = go.GetComponent<MG7Manager>();
+			foreach (GameObject place in new[] { mg.shtoporDragHandler, mg.orexDragHandler, mg.koricaDragHandler, mg.pestiDragHandler, mg.perecDragHandler })
+				Forward(place, mg);
+			// the pot and the cutting board take what is brought to them
+			Target(go.transform, "kastrulia", mg);
+			Target(go.transform, "doska", mg);
+		},
+		["MG8Manager"] = go =>
+		{
+			MG8Manager mg = go.GetComponent<MG8Manager>();
+			Forward(mg.monetiDragHandler, mg);
+			GameObject[][] polka = { mg.polkaMoneti0, mg.polkaMoneti1, mg.polkaMoneti2, mg.polkaMoneti3 };
+			GameObject[][] moneti = { mg.monetaVstavleni0, mg.monetaVstavleni1, mg.monetaVstavleni2, mg.monetaVstavleni3 };
+			Transform[][] pos = { mg.pos0, mg.pos1, mg.pos2, mg.pos3 };
+			for (int row = 0; row < 4; row++)
+			{
+				// a coin's name ends in its number, which its slot reads back
+				for (int i = 0; i < 5; i++) moneti[row][i].name = "m" + row + i;
+				for (int i = 0; i < 5; i++)
+				{
+					Press(polka[row][i], mg, "ClickMonetaNaPolke", row, i);
+					MG8DragHandler slot = pos[row][i].GetComponent<MG8DragHandler>();
+					slot.first = row;
+					slot.second = i;
+					slot.predmetNames = moneti[row].Select(m => m.name).ToArray();
+					Press(slot.gameObject, mg, "ClickMonetaNaDoske", row, i);
+				}
+			}
+		},
+		["MG9Manager"] = go =>
+		{
+			MG9Manager mg = go.GetComponent<MG9Manager>();
+			Forward(mg.diskDragHandler, mg);
+			// the outer and inner rings; the places at 9 and 3 o'clock, where a piece goes aside
+			Handle(mg.disk2, "disk2_handle", 200, mg, "ClickDisk2");
+			Handle(mg.disk3, "disk3_handle", 130, mg, "ClickDisk3");
+			foreach (var side in new[] { new { name = "disk_left_collider", x = 312 }, new { name = "disk_right_collider", x = 712 } })
+			{
+				var place = new GameObject(side.name);
+				place.transform.parent = go.transform;
+				At(place.transform, side.x, 384);
+				Press(place, mg, "ClickDisk3");
+			}
+		},
+		["MG10Manager"] = go =>
+		{
+			MG10Manager mg = go.GetComponent<MG10Manager>();
+			// each angel's heart finds its place 120 degrees on from the angel before it; the angel behind must not cover it
+			Vector2 place = new Vector2(100, 140), covered = new Vector2(-20, 20);
+			mg.angels0_1 = new[] { place };
+			mg.angels0_2 = new[] { covered };
+			mg.angels1_2 = new[] { place };
+			mg.angels2_0 = new[] { place };
+			mg.angels2_1 = new[] { covered };
+			for (int i = 0; i < 3; i++) Handle(mg.angels[0], "angels" + i + "_handle", 100 + 60 * i, mg, "ClickAngel", i);
+		},
+		["MG11Manager"] = go =>
+		{
+			MG11Manager mg = go.GetComponent<MG11Manager>();
+			Forward(mg.zvezdaDragHandler, mg);
+			// the centre disk and four around it; disk 1 stands a quarter turn on, disk 4 half a turn
+			int[][] screen = { new[] { 512, 384 }, new[] { 362, 534 }, new[] { 662, 534 }, new[] { 362, 234 }, new[] { 662, 234 } };
+			for (int i = 0; i < 5; i++)
+			{
+				At(mg.disks[i], screen[i][0], screen[i][1]);
+				Handle(mg.disks[i], "disks" + i + "_handle", 60, mg, "ClickShesterionka", i);
+			}
+			mg.disk1Elements = new[] { 2, 0, 1, 12 };
+			mg.disk2Elements = new[] { 3, 4, 5, 13 };
+			mg.disk3Elements = new[] { 6, 14, 7, 8 };
+			mg.disk4Elements = new[] { 10, 11, 15, 9 };
+		},
+		["MG12Manager"] = go =>
+		{
+			MG12Manager mg = go.GetComponent<MG12Manager>();
+			Forward(mg.suxoi_spichka_jitkost_dragHandler, mg);
+			Forward(mg.spiralDragHandler, mg);
+			Forward(mg.shpricDragHandler, mg);
+		},
+		["MG13Manager"] = go =>
+		{
+			MG13Manager mg = go.GetComponent<MG13Manager>();
+			// three columns, four rows; the three faces belong at the bottom row, one move or two away
+			int[][] start = { new[] { 1, 3 }, new[] { 2, 3 }, new[] { 2, 2 }, new[] { 0, 0 }, new[] { 1, 0 }, new[] { 2, 0 },
+				new[] { 0, 1 }, new[] { 1, 1 }, new[] { 2, 1 }, new[] { 0, 2 }, new[] { 1, 2 } };
+			for (int i = 0; i < mg.fishki.Length; i++)
+			{
+				mg.fishki[i].fishka.name = "fishka" + i;
+				mg.fishki[i].pos = new MG13Manager.VecInt2(start[i][0], start[i][1]);
+				ClickForward click = mg.fishki[i].fishka.AddComponent<ClickForward>();
+				click.forwardGO = mg;
+				click.methodName = "ClickFishka";
+				click.isSendOwnGO = true;
+			}
+			mg.freeFishkaPos = new MG13Manager.VecInt2(0, 3);
+			mg.movingSize = new Vector2(1, 1);
+		},
+		["MG14Manager"] = go => Forward(go.GetComponent<MG14Manager>().statoskopDragHandler, go.GetComponent<MG14Manager>()),
+		["MG15Manager"] = go =>
+		{
+			MG15Manager mg = go.GetComponent<MG15Manager>();
+			Forward(mg.monetiDragHandler, mg);
+			// one turn to the right, then 4 and 6 changed places
+			mg.monetiStates = new[] { 11, 0, 1, 2, 3, 6, 5, 4, 7, 8, 9, 10 };
+		},
+		["MG16Manager"] = go =>
+		{
+			MG16Manager mg = go.GetComponent<MG16Manager>();
+			Forward(mg.puzlDragHandler, mg);
+			PairInt[][] states = { mg.kubikiState0, mg.kubikiState1, mg.kubikiState2, mg.kubikiState3, mg.kubikiState4 };
+			Transform[][] pos = { mg.kubikiPos0, mg.kubikiPos1, mg.kubikiPos2, mg.kubikiPos3, mg.kubikiPos4 };
+			for (int row = 0; row < 5; row++)
+				for (int col = 0; col < 5; col++)
+				{
+					states[row][col] = new PairInt(row, col);
+					Press(pos[row][col].gameObject, mg, "ClickKubik", row, col);
+				}
+			// two pairs changed places
+			states[0][0].SetValues(0, 1);
+			states[0][1].SetValues(0, 0);
+			states[2][3].SetValues(3, 2);
+			states[3][2].SetValues(2, 3);
+		},
+		["MG17Manager"] = go =>
+		{
+			MG17Manager mg = go.GetComponent<MG17Manager>();
+			Transform[][] pos = { mg.pos0, mg.pos1, mg.pos2, mg.pos3 };
+			for (int row = 0; row < 4; row++)
+				for (int col = 0; col < 4; col++)
+				{
+					pos[row][col].name = row + "_" + col;
+					At(pos[row][col], 362 + 100 * col, 234 + 100 * row);
+					Press(pos[row][col].gameObject, mg, "ClickPoint", row, col);
+				}
+			// 11 clamps and 16 wires; points 5 and 7 stand out of place, so that wires cross
+			int[][] start = { new[] { 0, 0 }, new[] { 0, 1 }, new[] { 0, 2 }, new[] { 0, 3 }, new[] { 1, 0 }, new[] { 3, 2 },
+				new[] { 2, 0 }, new[] { 1, 1 }, new[] { 2, 3 }, new[] { 3, 1 }, new[] { 3, 3 } };
+			for (int i = 0; i < 11; i++) mg.states[i] = new PairInt(start[i][0], start[i][1]);
+			int[][] wires = { new[] { 0, 1 }, new[] { 1, 2 }, new[] { 2, 3 }, new[] { 0, 4 }, new[] { 4, 6 }, new[] { 6, 7 },
+				new[] { 7, 9 }, new[] { 9, 10 }, new[] { 10, 8 }, new[] { 8, 3 }, new[] { 2, 5 }, new[] { 5, 8 }, new[] { 5, 7 },
+				new[] { 1, 5 }, new[] { 4, 7 }, new[] { 7, 10 } };
+			for (int i = 0; i < 16; i++) mg.connections[i] = new PairInt(wires[i][0], wires[i][1]);
+		},
+		["MG18Manager"] = go =>
+		{
+			MG18Manager mg = go.GetComponent<MG18Manager>();
+			Forward(mg.knigaDragHandler, mg);
+			// books 0 and 2 changed places above, 3 and 5 below
+			mg.statesUp = new[] { 2, 1, 0, 3, 4, 5 };
+			mg.statesDown = new[] { 0, 1, 2, 5, 4, 3 };
+		},
 	};
 
 	/// <summary>A drop target that hands the dragged item to the window or scene.</summary>
 	static void Forward(GameObject target, MonoBehaviour to)
 	{
 		target.GetComponent<DragHandler>().forwardGO = to;
+	}
+
+	/// <summary>A new drop target under the parent, handing what is dropped to the script (or deciding itself by its name).</summary>
+	static GameObject Target(Transform parent, string name, MonoBehaviour to)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent;
+		go.AddComponent<DragHandler>().forwardGO = to;
+		return go;
+	}
+
+	/// <summary>A collider whose press calls the method with the numbers (the game's ClickForwardReflection).</summary>
+	static void Press(GameObject go, MonoBehaviour target, string method, params int[] args)
+	{
+		ClickForwardReflection click = go.AddComponent<ClickForwardReflection>();
+		click.target = target;
+		click.componentIndex = Array.IndexOf(target.GetComponents<MonoBehaviour>(), target);
+		click.methodName = method;
+		for (int i = 0; i < args.Length; i++) click.SetInt(args[i], i);
+	}
+
+	/// <summary>Places the object at a point of the screen (pixels).</summary>
+	static void At(Transform t, float x, float y)
+	{
+		Vector3 p = Camera.main.ScreenToWorldPoint(new Vector3(x, y, 0));
+		t.position = new Vector3(p.x, p.y, t.position.z);
+	}
+
+	/// <summary>Where the finger takes a ring that turns about the centre: a collider r pixels above the centre.</summary>
+	static void Handle(Transform center, string name, float r, MonoBehaviour target, string method, params int[] args)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = target.transform;
+		Vector3 c = Camera.main.WorldToScreenPoint(center.position);
+		At(go.transform, c.x, c.y + r);
+		Press(go, target, method, args);
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>

@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static class Player
@@ -88,20 +89,28 @@ public static class Player
 		return cell != null ? cell.gameObject : Need(item);
 	}
 
-	/// <summary>The finger takes the inventory item (or the object) and lets it go over the target object.</summary>
+	/// <summary>The finger takes the inventory item (or presses the object, as a mouse press on its collider) and lets it
+	/// go over the target object, or at the target's screen point 'x,y'.</summary>
 	public static void Drag(string item, string target)
 	{
-		GameObject from = Item(item), to = Need(target);
-		if (from == null || to == null) return;
-		Vector2 start = ScreenPoint(from), end = ScreenPoint(to);
+		Match point = Regex.Match(target, @"^(-?\d+),(-?\d+)$");
+		GameObject from = Item(item), to = point.Success ? null : Need(target);
+		if (from == null || (to == null && !point.Success)) return;
+		Vector2 start = ScreenPoint(from);
+		Vector2 end = point.Success ? new Vector2(int.Parse(point.Groups[1].Value), int.Parse(point.Groups[2].Value)) : ScreenPoint(to);
 		Input.Pointer(start, TouchPhase.Began);
+		if (from.GetComponent<Jacheika>() == null)
+		{
+			PutUnderPointer(from);
+			from.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+		}
 		Frames(FrameTime);
 		for (int i = 1; i <= 5; i++)
 		{
 			Input.Pointer(Vector2.Lerp(start, end, i / 5f), TouchPhase.Moved);
 			Frames(FrameTime);
 		}
-		PutUnderPointer(to);
+		if (to != null) PutUnderPointer(to); else Physics.UnderPointer = null;
 		Input.Pointer(end, TouchPhase.Ended);
 		Frames(FrameTime);
 		Physics.UnderPointer = null;
