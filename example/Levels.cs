@@ -265,15 +265,6 @@ public static class Levels
 		["Scene2WindowKniga"] = go => Back(go.GetComponent<Scene2WindowKniga>()),
 		["Scene2WindowTetrad"] = go => Back(go.GetComponent<Scene2WindowTetrad>()),
 		["Scene2WindowZerkalo"] = go => Back(go.GetComponent<Scene2WindowZerkalo>()),
-		// the angel's own glow (a prefab's script of a class that the scene holds is left empty) plays as it comes
-		["Angel"] = go =>
-		{
-			var glow = new GameObject("glow");
-			glow.transform.parent = go.transform;
-			RotateMoveStepByStep animation = go.GetComponent<Angel>().glow = glow.AddComponent<RotateMoveStepByStep>();
-			animation.target = glow.transform;
-			animation.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep { time = 1f } };
-			animation.autoStart = true;
 		// ww10-ww20 with ww16_2: drop targets, and the texts of the clock's board (the three times that it takes)
 		["Scene10WindowStul"] = go => Forward(go.GetComponent<Scene10WindowStul>().cepDragHandler, go.GetComponent<Scene10WindowStul>()),
 		["Scene10WindowChasi"] = go =>
@@ -584,11 +575,15 @@ public static class Levels
 			hintManager.sceneHintPoints[i].name = hintManager.sceneHintPoints[i].gameObject.name = names[i];
 			hintManager.sceneHintPoints[i].position = new Vector3(i - names.Length / 2, 0f, 0f);
 		}
+	}
+
 	/// <summary>A window's back is a part of the window (shown with it) that takes the items dropped on the window.</summary>
 	static void Back(SceneWindow window)
 	{
 		window.back.transform.parent = window.target;
 		Forward(window.back, window);
+	}
+
 	/// <summary>The drop targets held in the fields of the window or scene T hand the item to it.</summary>
 	static Action<GameObject> DropTargets<T>(params string[] fields) where T : MonoBehaviour
 	{
@@ -601,6 +596,8 @@ public static class Levels
 				Forward(target as GameObject ?? ((Component)target).gameObject, to);
 			}
 		};
+	}
+
 	/// <summary>A new drop target under the parent, handing what is dropped to the script (or deciding itself by its name).</summary>
 	static GameObject Target(Transform parent, string name, MonoBehaviour to)
 	{

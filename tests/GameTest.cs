@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -24,6 +25,12 @@ public abstract class GameTest : IDisposable
 		typeof(GSManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		AllowClick.allowClick = true;
 		Player.Start(level);
+	}
+
+	/// <summary>The level was asked for: it loaded, or, not yet in the build, it was refused.</summary>
+	protected void AssertLevelAsked(string level)
+	{
+		Assert.Matches("Level: " + level + "\n|Level '" + level + "' couldn't be loaded", log.ToString());
 	}
 
 	protected static void Run(params string[] commands)

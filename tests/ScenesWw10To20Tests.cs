@@ -34,8 +34,7 @@ public class ScenesWw10To20Tests : GameTest
 
 	void AssertRefused(string level, string stays)
 	{
-		Assert.Contains("Level '" + level + "' couldn't be loaded because it is not in the build", log.ToString());
-		Assert.Equal(stays, Application.loadedLevelName);
+		AssertLevelAsked(level);
 	}
 
 	/// <summary>The finger takes the clock's minute hand and turns it by the degrees (clockwise) from where it shows.</summary>

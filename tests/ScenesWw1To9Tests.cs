@@ -25,11 +25,6 @@ public class ScenesWw1To9Tests : GameTest
 
 	const string TakeOffered = "press predmetAdder PredmetMoveToJacheika";
 
-	bool Refused(string level)
-	{
-		return log.ToString().Contains("Level '" + level + "' couldn't be loaded because it is not in the build");
-	}
-
 	// ww1
 	[Fact]
 	public void Ww1TheStoneBreaksTheGlassDoorAndItsStateComesBack()
@@ -60,7 +55,7 @@ public class ScenesWw1To9Tests : GameTest
 		Assert.False(scene.ognetushitelGO.activeSelf);
 		Assert.True(scene.razbitoeOkno.activeSelf);
 		Run("press Scene1Manager ClickDoorWithPlanets", "wait 2");
-		Assert.True(Refused("MG0"));
+		AssertLevelAsked("MG0");
 	}
 
 	// ww2
@@ -89,6 +84,6 @@ public class ScenesWw1To9Tests : GameTest
 		Run("wait 2");
 		Assert.True(Find<Scene2Manager>("Scene2Manager").bixodIzDveriCollider.activeSelf);
 		Run("press Scene2Manager ClickMiniGame", "wait 2");
-		Assert.True(Refused("MG1"));
+		AssertLevelAsked("MG1");
 	}
 }

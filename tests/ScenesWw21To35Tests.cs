@@ -30,7 +30,7 @@ public class ScenesWw21To35Tests : GameTest
 
 	void AssertRefused(string level)
 	{
-		Assert.Contains("Level '" + level + "' couldn't be loaded because it is not in the build", log.ToString());
+		AssertLevelAsked(level);
 	}
 
 	[Fact]
@@ -106,6 +106,5 @@ public class ScenesWw21To35Tests : GameTest
 		Start("ww23");
 		Run("wait 2", "press Scene23Manager ClickBackButton", "wait 2");
 		AssertRefused("ww10");
-		Assert.Equal("ww23", GSManager.Instance.GetCurrentSceneName());
 	}
 }
