@@ -70,9 +70,10 @@ public static class LevelBuilder
 
 	public static void Forget() { prefabs.Clear(); roots.Clear(); }
 
-	static void Fill(object target, int depth)
+	static void Fill(object target, int depth, GameObject parent = null)
 	{
-		GameObject owner = (target as Component)?.gameObject;
+		// a plain [Serializable] object's references are made under the object that holds it
+		GameObject owner = (target as Component)?.gameObject ?? parent;
 		foreach (FieldInfo field in Engine.SerializedFields(target.GetType()))
 		{
 			if (field.GetValue(target) is Array given && given.Length > 0)
@@ -102,8 +103,10 @@ public static class LevelBuilder
 		if (!typeof(UnityEngine.Object).IsAssignableFrom(type))
 		{
 			if (type.IsValueType || type.IsAbstract || !type.IsDefined(typeof(SerializableAttribute), false) || depth > 3) return null;
-			object plain = Activator.CreateInstance(type, true);
-			Fill(plain, depth + 1);
+			// like Unity's serializer: a class without a parameterless constructor is made without calling one
+			object plain = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+			Fill(plain, depth + 1, owner);
 			return plain;
 		}
 		if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))

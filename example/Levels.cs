@@ -2,6 +2,8 @@
 // a prefab's root class, an array's length, a value that a scene file would hold.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -74,6 +76,10 @@ public static class Levels
 		["Prefabs/Extras"] = "Extras",
 		["Prefabs/ConceptArt"] = "ConceptArt",
 		["Prefabs/WallPapers"] = "Wallpapers",
+		// journal and map (issue 12)
+		["Prefabs/Journal"] = "Journal",
+		["Prefabs/Map"] = "Map",
+		["Prefabs/MapCE"] = "MapCE",
 	};
 
 	public static Type PrefabClass(string path)
@@ -88,6 +94,12 @@ public static class Levels
 		["ChangePlayerWindow.userNames"] = 10,
 		["ConceptArt.imagesBigNames"] = 13,
 		["Wallpapers.imagesBigNames"] = 9,
+		// the book button's opening animation, the map's rooms (issue 12)
+		["HUDBook.bookAnimFrames"] = 4,
+		["Map.podlojkaFrames"] = 4,
+		["MapCE.podlojkaFrames"] = 4,
+		["Map.roomStates"] = 43,
+		["MapCE.roomStates"] = 10,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -107,7 +119,7 @@ public static class Levels
 		},
 		["HintFiller"] = go => go.AddComponent<GUITexture>(),
 		["SkipFiller"] = go => go.AddComponent<GUITexture>(),
-		["HUDBook"] = go => go.AddComponent<GUITexture>(),
+		["HUDBook"] = go => Button(go.AddComponent<GUITexture>(), go.GetComponent<HUDBook>(), "ClickBook"),
 		["FontChangerByScreen"] = go => go.AddComponent<GUIText>(),
 		["SpriteSheet"] = go => go.AddComponent<MeshRenderer>(),
 		["Scene0WindowUnderDoor"] = go => Forward(go.GetComponent<Scene0WindowUnderDoor>().posterDragHandler, go.GetComponent<Scene0WindowUnderDoor>()),
@@ -139,7 +151,27 @@ public static class Levels
 			StrategyGuide guide = go.GetComponent<Extras>().strategyGuide;
 			for (int page = 3; page < guide.imgNames.Length; page++) guide.imgNames[page].imgs[0] = "page" + page;
 		},
+		// the map's rooms (issue 12): main map 0-40 with 3_1 and 16_2, the CE map 41-50 (MapHelper's outlines)
+		["Map"] = go => Rooms(go.GetComponent<MapBase>(), Enumerable.Range(0, 41).Select(i => i.ToString()).Concat(new[] { "3_1", "16_2" }).ToArray()),
+		["MapCE"] = go => Rooms(go.GetComponent<MapBase>(), Enumerable.Range(41, 10).Select(i => i.ToString()).ToArray()),
 	};
+
+	/// <summary>Each room's picture is named after its level and lies over the room's outline in MapHelper.</summary>
+	static void Rooms(MapBase map, string[] ids)
+	{
+		const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Static;
+		var points = (Vector2[])typeof(MapHelper).GetField("points", hidden).GetValue(null);
+		var polygons = (int[][])typeof(MapHelper).GetField("polygons", hidden).GetValue(null);
+		map.roomsCount = ids.Length;
+		for (int i = 0; i < ids.Length; i++)
+		{
+			int polygon = ids[i] == "3_1" ? 51 : ids[i] == "16_2" ? 52 : int.Parse(ids[i]);
+			Vector2[] outline = polygons[polygon].Select(p => points[p]).ToArray();
+			Vector2 center = new Vector2(outline.Average(p => p.x), outline.Average(p => p.y));
+			map.roomStates[i].target.name = ids[i];
+			map.roomStates[i].target.pixelInset = new Rect(center.x - 10, center.y - 10, 20, 20);
+		}
+	}
 
 	/// <summary>A drop target that hands the dragged item to the window or scene.</summary>
 	static void Forward(GameObject target, MonoBehaviour to)

@@ -338,7 +338,9 @@ namespace UnityEngine
 			}
 			if (value.GetType().IsDefined(typeof(SerializableAttribute), false) && !value.GetType().IsValueType)
 			{
-				object copy = Activator.CreateInstance(value.GetType(), true);
+				// as Unity's serializer does, a class without a parameterless constructor is made without one
+				object copy = value.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+					? Activator.CreateInstance(value.GetType(), true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
 				CopyFields(value, copy, map);
 				return copy;
 			}

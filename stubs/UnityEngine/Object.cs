@@ -14,7 +14,14 @@ namespace UnityEngine
 		static int nextId;
 		readonly int id = ++nextId;
 
-		public string name { get; set; }
+		string ownName;
+
+		/// <summary>A component's name is its object's name, as in Unity.</summary>
+		public string name
+		{
+			get { return this is Component c && c.gameObject != null ? c.gameObject.name : ownName; }
+			set { if (this is Component c && c.gameObject != null) c.gameObject.name = value; else ownName = value; }
+		}
 
 		public int GetInstanceID() { return id; }
 
