@@ -100,6 +100,7 @@ public static class Levels
 		["MapCE.podlojkaFrames"] = 4,
 		["Map.roomStates"] = 43,
 		["MapCE.roomStates"] = 10,
+		["ClusterManager.clusterMaterials"] = 5,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }

@@ -52,4 +52,48 @@ public class JournalMapClusterTests : GameTest
 		Assert.Null(Find<MapBase>("Map"));
 		Assert.NotNull(Find<Journal>("Journal"));
 	}
+
+	/// <summary>From ww0 a scene asks for ww10, a level of the second cluster, which is locked in an unpaid game.</summary>
+	void ReachTheLockedCluster()
+	{
+		PlayFirstGame();
+		Run("press Scene0Manager SwitchToScene ww10", "wait 3");
+		Assert.Equal("Cluster", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ALockedClusterStaysLockedWhenBuyingIsRefusedAndBackGoesToTheMainMenu()
+	{
+		ReachTheLockedCluster();
+		Run("press ClusterManager ClickUnlock", "press ClusterManager ClickEarn", "wait 3");
+		Assert.Equal("Cluster", Application.loadedLevelName);
+		Assert.False(Globals.IsPurchased() || ClusterController.Instance.IsClusterOpened(2));
+
+		Run("press ClusterManager ClickBack", "wait 3");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Run("press MainMenuManager ClickPlay", "wait 3");
+		Assert.Equal("Cluster", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void APurchaseOnTheClusterLevelReturnsToTheLevelItCameFromAndOpensTheCluster()
+	{
+		ReachTheLockedCluster();
+		OpenIABBilling.handlersPurchaseSuccessed("test purchase");
+		Run("wait 3");
+		Assert.Equal("ww0", Application.loadedLevelName);
+		Run("press Scene0Manager SwitchToScene ww10", "wait 3");
+		Assert.Contains("Level 'ww10' couldn't be loaded because it is not in the build", log.ToString());
+	}
+
+	[Fact]
+	public void AnEarnedClusterIsReachedWithoutAPurchase()
+	{
+		ReachTheLockedCluster();
+		Run("press ClusterManager EarchSuccessed", "wait 3");
+		Assert.Equal("ww0", Application.loadedLevelName);
+		Assert.False(Globals.IsPurchased());
+		Run("press Scene0Manager SwitchToScene ww15", "wait 3");
+		Assert.Contains("Level 'ww15' couldn't be loaded because it is not in the build", log.ToString());
+	}
 }

@@ -100,16 +100,17 @@ public abstract class BaseSceneManager : MonoBehaviour
 		hudManager.AfterSceneFadeBlack();
 	}
 
+	// a level of a locked cluster is not reached: the Cluster level offers to buy or earn it
 	protected virtual void SwitchToScene(string SceneName, float zoomSpeed, Vector2 dir)
 	{
 		isSceneFadeBlack = true;
-		SceneFaderBlack.Instance.SwitchToScene(SceneName, zoomSpeed, dir);
+		SceneFaderBlack.Instance.SwitchToScene(ClusterController.Instance.GetSceneToSwitch("ww" + id, SceneName), zoomSpeed, dir);
 	}
 
 	protected virtual void SwitchToScene(string SceneName)
 	{
 		isSceneFadeBlack = true;
-		SceneFaderBlack.Instance.SwitchToScene(SceneName);
+		SceneFaderBlack.Instance.SwitchToScene(ClusterController.Instance.GetSceneToSwitch("ww" + id, SceneName));
 	}
 
 	/// <summary>

@@ -242,6 +242,21 @@ public class ClusterManager : MonoBehaviour {
 	#endregion
 	
 	
+	private void OnEnable () {
+		OpenIABBilling.handlersPurchaseSuccessed += this.androidNotificationPurchaseSucceded;
+		OpenIABBilling.handlersRestoreSuccessed += this.androidNotificationRestoreSucceded;
+	}
+	private void OnDisable () {
+		OpenIABBilling.handlersPurchaseSuccessed -= this.androidNotificationPurchaseSucceded;
+		OpenIABBilling.handlersRestoreSuccessed -= this.androidNotificationRestoreSucceded;
+	}
+	void androidNotificationPurchaseSucceded (string notification) {
+		PurchaseSucceeded();
+	}
+	void androidNotificationRestoreSucceded (string notification) {
+		PurchaseRestoredSucceded();
+	}
+	
 	public void PurchaseRestoredSucceded () {
 		print("PurchaseRestoredSucceded");
 		PurchaseSucceeded();
