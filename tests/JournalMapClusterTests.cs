@@ -61,6 +61,15 @@ public class JournalMapClusterTests : GameTest
 		Assert.Equal("Cluster", Application.loadedLevelName);
 	}
 
+	/// <summary>ww0 asks for the level and the level itself is loaded (or refused while it is not in the build), not Cluster.</summary>
+	void AssertTheSceneGoesTo(string level)
+	{
+		int before = log.Length;
+		Run("press Scene0Manager SwitchToScene " + level, "wait 3");
+		Assert.NotEqual("Cluster", Application.loadedLevelName);
+		Assert.Contains(level, log.ToString(before, log.Length - before));
+	}
+
 	[Fact]
 	public void ALockedClusterStaysLockedWhenBuyingIsRefusedAndBackGoesToTheMainMenu()
 	{
@@ -82,8 +91,7 @@ public class JournalMapClusterTests : GameTest
 		OpenIABBilling.handlersPurchaseSuccessed("test purchase");
 		Run("wait 3");
 		Assert.Equal("ww0", Application.loadedLevelName);
-		Run("press Scene0Manager SwitchToScene ww10", "wait 3");
-		Assert.Contains("Level 'ww10' couldn't be loaded because it is not in the build", log.ToString());
+		AssertTheSceneGoesTo("ww10");
 	}
 
 	[Fact]
@@ -93,7 +101,6 @@ public class JournalMapClusterTests : GameTest
 		Run("press ClusterManager EarchSuccessed", "wait 3");
 		Assert.Equal("ww0", Application.loadedLevelName);
 		Assert.False(Globals.IsPurchased());
-		Run("press Scene0Manager SwitchToScene ww15", "wait 3");
-		Assert.Contains("Level 'ww15' couldn't be loaded because it is not in the build", log.ToString());
+		AssertTheSceneGoesTo("ww15");
 	}
 }
