@@ -22,6 +22,8 @@ public static class Levels
 	static readonly Dictionary<string, string[]> extraRoots = new Dictionary<string, string[]>
 	{
 		["ww0"] = new[] { "Pauk1", "Pauk2", "Scene0Aptechka" },
+		// hidden-object levels: HOG2's doll that blinks
+		["HOG2"] = new[] { "HOG2KuklaGlaz" },
 	};
 
 	/// <summary>The level's HUD and hint manager by the game's naming, then the table's scene components.</summary>
@@ -30,7 +32,7 @@ public static class Levels
 		var names = new List<string>();
 		Match ww = Regex.Match(level, @"^ww(\d+(_\d+)?)$");
 		if (ww.Success) names.AddRange(new[] { "HUDManager", "HintManagerScene" + ww.Groups[1].Value });
-		if (level.StartsWith("HOG")) names.AddRange(new[] { "HUDManager", "HintManagerHOG" });
+		if (level.StartsWith("HOG")) names.AddRange(new[] { "HUDManager", "HintManagerHOG", "Shtraf", "HOGTextContainer" });
 		if (level.StartsWith("MG")) names.AddRange(new[] { "HUDManager", "HintManager" + level });
 		if (extraRoots.TryGetValue(level, out string[] extra)) names.AddRange(extra);
 		foreach (string name in names)
@@ -45,6 +47,8 @@ public static class Levels
 		["Scene0WindowUnderDoor.posterDragHandler"] = "DragHandler",
 		["Scene0WindowUnderDoor.posterKeyContainer"] = "LinerTransform",
 		["Scene0WindowDoorKey.back"] = "DragHandler",
+		// hidden-object levels
+		["HOGTextContainer.findLeftBorder"] = "GUITexture",
 	};
 
 	public static Type FieldClass(string key)
@@ -74,6 +78,8 @@ public static class Levels
 		["Prefabs/Extras"] = "Extras",
 		["Prefabs/ConceptArt"] = "ConceptArt",
 		["Prefabs/WallPapers"] = "Wallpapers",
+		// hidden-object levels: the letters of a found object's name that fly to it
+		["HOGTextContainer.textAnimatorPref"] = "CharactersAnimateToTarget",
 	};
 
 	public static Type PrefabClass(string path)
@@ -154,6 +160,95 @@ public static class Levels
 		button.target = target;
 		button.methodName = method;
 		button.calculateAlpha = false;
+	}
+
+	/// <summary>
+	/// Hidden-object levels HOG1–HOG12, HOG42, HOG43, HOG46, HOG49: the scene that opens the level (where it goes back
+	/// to, SwitchToScene("HOGn") in that scene's manager), and per case (as many as the code activates with
+	/// GSManager.SetHOGCaseActive) the item that the case hands back. An item that the opening scene or the scene that
+	/// activates the case uses and that no code hands out; where none is left there, the nearest such item.
+	/// </summary>
+	static readonly Dictionary<string, (string back, string[] rewards)> hogLevels = new Dictionary<string, (string, string[])>
+	{
+		["HOG1"] = ("ww1", new[] { "P_B02Kamen", "P_B39ChashaSlez", "P_B11Kartina" }),
+		["HOG2"] = ("ww16_2", new[] { "P_B22Steklorez", "P_B17Zont" }),
+		["HOG3"] = ("ww9", new[] { "P_B9Kanestra", "P_B9Richag2", "P_B9Leika" }),
+		["HOG4"] = ("ww7", new[] { "P_B7Kusachka", "P_B12Shtopor", "P_B18DragKamen" }),
+		["HOG5"] = ("ww5", new[] { "P_B14GaechKluch", "P_B40Lampada" }),
+		["HOG6"] = ("ww4", new[] { "P_B17Lopata", "P_B12GolovaZmei", "P_B18Moneta" }),
+		["HOG7"] = ("ww19", new[] { "P_B19Drova", "P_B19Kotelok" }),
+		["HOG8"] = ("ww20", new[] { "P_B19Statuetki", "P_B16KamniBelie" }),
+		["HOG9"] = ("ww24", new[] { "P_B16KamniChernie", "P_B36Ploskogubci", "P_B24Ruchka" }),
+		["HOG10"] = ("ww25", new[] { "P_B24Videomagnitofon", "P_B26Molotochek", "P_B35Maslo" }),
+		["HOG11"] = ("ww31", new[] { "P_B26Noj", "P_B29Topor" }),
+		["HOG12"] = ("ww33", new[] { "P_B36Zvezda2", "P_B33Fonar" }),
+		["HOG42"] = ("ww42", new[] { "P_B44Noj" }),
+		["HOG43"] = ("ww43", new[] { "P_B43Noj", "P_B43Spiral" }),
+		["HOG46"] = ("ww46", new[] { "P_B46Moneta3", "P_B38Rukoyatka" }),
+		["HOG49"] = ("ww49", new[] { "P_B48Molotok", "P_B49Maslenka" }),
+	};
+
+	static Levels()
+	{
+		foreach (var hog in hogLevels)
+		{
+			arrayLengths[hog.Key + "Manager.cases"] = hog.Value.rewards.Length;
+			setups[hog.Key + "Manager"] = go => HOGLevel(go.GetComponent<BaseHOGManager>(), hog.Value.back, hog.Value.rewards);
+		}
+	}
+
+	/// <summary>
+	/// A hidden-object level's scene: the picture fills the screen under the main camera (one unit a pixel), which
+	/// carries HOGCameraGestures and the finger recognizer; the background takes missed clicks; each case's fifteen
+	/// objects (a picture and a collider, named after the object's localization key) stand in a grid over the picture,
+	/// and a click on a collider calls ClickObject with the object's number.
+	/// </summary>
+	static void HOGLevel(BaseHOGManager hog, string back, string[] rewards)
+	{
+		hog.backName = back;
+		Camera camera = Camera.main;
+		camera.transform.position = new Vector3(512, 384, -10);
+		camera.orthographicSize = 384;
+		UnityEngine.Object.DestroyImmediate(hog.hogCameraGestures.gameObject);
+		hog.hogCameraGestures = camera.gameObject.AddComponent<HOGCameraGestures>();
+		camera.gameObject.AddComponent<DragPinchRecognizer>();
+
+		var background = new GameObject("background");
+		background.transform.parent = hog.transform;
+		background.transform.position = new Vector3(512, 384, 0);
+		background.AddComponent<BoxCollider>();
+		ClickForward miss = background.AddComponent<ClickForward>();
+		miss.forwardGO = hog;
+		miss.methodName = "ClickBackground";
+
+		for (int c = 0; c < hog.cases.Length; c++)
+		{
+			BaseHOGManager.HOGCaseState state = hog.cases[c];
+			state.predmetName = state.predmetImageName = rewards[c];
+			var caseRoot = new GameObject("case" + (c + 1));
+			caseRoot.transform.parent = hog.transform;
+			for (int j = 0; j < state.objects.Length; j++)
+			{
+				BaseHOGManager.HOGObjState obj = state.objects[j];
+				string key = "hog" + hog.id + "_case" + c + "_" + j;
+				var at = new Vector3(112 + 200 * (j % 5) + 30 * c, 150 + 220 * (j / 5) + 30 * c, 0);
+				UnityEngine.Object.DestroyImmediate(obj.goReserved);
+				obj.goReserved = null;
+				obj.go.name = key + "_picture";
+				obj.go.transform.parent = caseRoot.transform;
+				obj.go.transform.position = at;
+				obj.go.transform.localScale = new Vector3(80, 80, 1);
+				obj.go.AddComponent<MeshRenderer>();
+				obj.collider.name = key;
+				obj.collider.transform.parent = caseRoot.transform;
+				obj.collider.transform.position = at;
+				obj.collider.AddComponent<BoxCollider>();
+				ClickForwardReflection click = obj.collider.AddComponent<ClickForwardReflection>();
+				click.target = hog;
+				click.methodName = "ClickObject";
+				click.SetInt(j + 1, 0);
+			}
+		}
 	}
 
 	public static void Setup(string rootClass, GameObject go)

@@ -107,6 +107,19 @@ public static class Player
 		Physics.UnderPointer = null;
 	}
 
+	/// <summary>Two fingers on the middle of the screen move apart by that many pixels (together when negative), then lift.</summary>
+	public static void Pinch(float pixels)
+	{
+		Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		float gap = 100 + Math.Abs(pixels);
+		for (int i = 0; i <= 6; i++)
+		{
+			float half = (gap + pixels * Math.Min(i, 5) / 5f) / 2;
+			Input.Pointers(i == 0 ? TouchPhase.Began : i == 6 ? TouchPhase.Ended : TouchPhase.Moved, centre - new Vector2(half, 0), centre + new Vector2(half, 0));
+			Frames(FrameTime);
+		}
+	}
+
 	public static void Type(string text)
 	{
 		TouchScreenKeyboard.Type(text);
@@ -126,6 +139,8 @@ public static class Player
 		if (!t.gameObject.activeSelf) return;
 		text.Append(new string(' ', depth * 2)).Append(t.gameObject.name);
 		if (t.gameObject.guiText) text.Append(" \"").Append(t.gameObject.guiText.text).Append('"');
+		if (t.gameObject.camera) text.Append(" at ").Append(t.position.x.ToString("0", CultureInfo.InvariantCulture)).Append(',').Append(t.position.y.ToString("0", CultureInfo.InvariantCulture))
+			.Append(" size ").Append(t.gameObject.camera.orthographicSize.ToString("0.#", CultureInfo.InvariantCulture));
 		text.Append('\n');
 		foreach (Transform child in t) List(child, depth + 1, text);
 	}
@@ -140,11 +155,12 @@ public static class Player
 			case "press" when words.Length >= 3: Press(words[1], words[2], words.Length > 3 ? words[3] : null); break;
 			case "click" when words.Length == 2: Click(words[1]); break;
 			case "drag" when words.Length == 3: Drag(words[1], words[2]); break;
+			case "pinch" when words.Length == 2: Pinch(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
 			case "type": Type(line.Trim().Length > 5 ? line.Trim().Substring(5) : string.Empty); break;
 			case "wait" when words.Length == 2: Frames(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
 			case "list": Console.Write(List()); break;
 			case "quit": return false;
-			default: Console.WriteLine("commands: press <object> <method> [argument] | click <object> | drag <item> <object> | type <text> | wait <seconds> | list | quit"); break;
+			default: Console.WriteLine("commands: press <object> <method> [argument] | click <object> | drag <item> <object> | pinch <pixels> | type <text> | wait <seconds> | list | quit"); break;
 		}
 		return true;
 	}

@@ -251,7 +251,7 @@ namespace UnityEngine
 				.Where(b => !b.destroyed && b.enabled && b.awoken).ToList();
 		}
 
-		/// <summary>Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, then Destroy and level loading.</summary>
+		/// <summary>Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, OnGUI, then Destroy and level loading.</summary>
 		public static void Frame(float deltaTime)
 		{
 			Time.Advance(deltaTime);
@@ -266,6 +266,7 @@ namespace UnityEngine
 			foreach (Coroutine co in coroutines.ToList())
 				if (!co.done && !co.owner.destroyed && Ready(co)) Step(co);
 			foreach (MonoBehaviour b in Running()) if (b.started && !b.destroyed) Call(b, "LateUpdate", null);
+			foreach (MonoBehaviour b in Running()) if (b.started && !b.destroyed) Call(b, "OnGUI", null);
 			foreach (var d in toDestroy.Where(x => x.Value <= Time.time).ToList())
 			{
 				toDestroy.Remove(d);

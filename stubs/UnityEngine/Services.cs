@@ -41,25 +41,29 @@ namespace UnityEngine
 	{
 		static bool down, held, up;
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-		static Touch? touch;
+		static Touch[] fingers = new Touch[0];
 
 		public static Vector3 mousePosition { get; private set; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static Touch[] touches { get { return touch.HasValue ? new[] { touch.Value } : new Touch[0]; } }
+		public static Touch[] touches { get { return (Touch[])fingers.Clone(); } }
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 
 		/// <summary>The example's finger: Began presses, Moved drags, Ended lifts, for the next frame.</summary>
-		public static void Pointer(Vector2 position, TouchPhase phase)
+		public static void Pointer(Vector2 position, TouchPhase phase) { Pointers(phase, position); }
+
+		/// <summary>The example's fingers (two for a pinch), all in the same phase; the first one is the mouse.</summary>
+		public static void Pointers(TouchPhase phase, params Vector2[] positions)
 		{
-			mousePosition = position;
+			mousePosition = positions[0];
 			down = phase == TouchPhase.Began;
 			up = phase == TouchPhase.Ended;
 			held = !up;
-			touch = new Touch { position = position, phase = phase };
+			fingers = new Touch[positions.Length];
+			for (int i = 0; i < positions.Length; i++) fingers[i] = new Touch { fingerId = i, position = positions[i], phase = phase };
 		}
 
 		public static void Key(KeyCode key) { keysDown.Add(key); }
@@ -68,11 +72,11 @@ namespace UnityEngine
 		{
 			keysDown.Clear();
 			down = false;
-			if (up) { up = false; held = false; touch = null; }
-			else if (touch.HasValue) touch = new Touch { position = touch.Value.position, phase = TouchPhase.Stationary };
+			if (up) { up = false; held = false; fingers = new Touch[0]; }
+			else for (int i = 0; i < fingers.Length; i++) fingers[i].phase = TouchPhase.Stationary;
 		}
 
-		internal static void Reset() { down = held = up = false; touch = null; keysDown.Clear(); mousePosition = Vector3.zero; }
+		internal static void Reset() { down = held = up = false; fingers = new Touch[0]; keysDown.Clear(); mousePosition = Vector3.zero; }
 	}
 
 	public struct Ray

@@ -137,5 +137,9 @@ public class PredmetAdder : FadedUIBase {
 			print(predmetPair.First + "   " + predmetPair.Second);
 			AddPredmet(predmetPair.First, predmetPair.Second, null, true);
 		}
+		else if((predmetPair = GSManager.Instance.GetPredmetAdderState()) != null)
+		{
+			hudManager.AddPredmet(predmetPair.First, predmetPair.Second);
+		}
 	}
 }
