@@ -2,6 +2,7 @@
 // a prefab's root class, an array's length, a value that a scene file would hold.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -22,6 +23,9 @@ public static class Levels
 	static readonly Dictionary<string, string[]> extraRoots = new Dictionary<string, string[]>
 	{
 		["ww0"] = new[] { "Pauk1", "Pauk2", "Scene0Aptechka" },
+		// ww1-ww9
+		["ww3"] = new[] { "VoronaAnimation", "Scene3Molniya" },
+		["ww3_1"] = new[] { "SleziAngelaSpawner" },
 	};
 
 	/// <summary>The level's HUD and hint manager by the game's naming, then the table's scene components.</summary>
@@ -53,6 +57,14 @@ public static class Levels
 		["Scene2WindowKniga.back"] = "DragHandler",
 		["Scene2WindowTetrad.back"] = "DragHandler",
 		["Scene2WindowZerkalo.back"] = "DragHandler",
+		["Scene3Manager.spichkaDragHandler"] = "DragHandler",
+		["Scene3WindowPushka.back"] = "DragHandler",
+		["Scene3WindowPushka.poroxDragHandler"] = "DragHandler",
+		["Scene3WindowPushka.yadroDragHandler"] = "DragHandler",
+		["Scene3_1Manager.demonKrilyaDragHandler"] = "DragHandler",
+		["Scene3_1Manager.voronaKruchnieNaDereveCollider"] = "DragHandler",
+		["Scene3_1WindowList.back"] = "DragHandler",
+		["SleziAngelaSpawner.kapli"] = "SleziAngela",
 		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 	};
 
@@ -101,6 +113,8 @@ public static class Levels
 		["Wallpapers.imagesBigNames"] = 9,
 		// ww1-ww9
 		["Scene1WindowDoorSteklom.oskolki"] = 2,
+		["VoronaAnimation.frames"] = 4,
+		["Scene3Molniya.molniya"] = 2,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -135,6 +149,32 @@ public static class Levels
 		["Scene2WindowKniga"] = go => Back(go.GetComponent<Scene2WindowKniga>()),
 		["Scene2WindowTetrad"] = go => Back(go.GetComponent<Scene2WindowTetrad>()),
 		["Scene2WindowZerkalo"] = go => Back(go.GetComponent<Scene2WindowZerkalo>()),
+		["Scene3Manager"] = go => Forward(go.GetComponent<Scene3Manager>().spichkaDragHandler, go.GetComponent<Scene3Manager>()),
+		["Scene3WindowPushka"] = go =>
+		{
+			Scene3WindowPushka window = go.GetComponent<Scene3WindowPushka>();
+			Back(window);
+			Forward(window.poroxDragHandler, window);
+			Forward(window.yadroDragHandler, window);
+		},
+		// the slingshot is dropped on the crow in the tree; its free swing's third step shoots the stone
+		["Scene3_1Manager"] = go =>
+		{
+			Scene3_1Manager scene = go.GetComponent<Scene3_1Manager>();
+			Forward(scene.demonKrilyaDragHandler, scene);
+			Forward(scene.voronaKruchnieNaDereveCollider, scene);
+			scene.rogatkaSvabodnaiya.steps = Steps(3);
+		},
+		["Scene3_1WindowList"] = go => Back(go.GetComponent<Scene3_1WindowList>()),
+		// a tear is a prefab that the spawner copies
+		["SleziAngelaSpawner"] = go =>
+		{
+			Transform tear = go.GetComponent<SleziAngelaSpawner>().kapli;
+			tear.parent = null;
+			Engine.MakeAsset(tear.gameObject);
+		},
+		// the crow on the roof changes its picture now and then
+		["VoronaAnimation"] = go => go.GetComponent<VoronaAnimation>().autoStart = true,
 		// the angel's own glow (a prefab's script of a class that the scene holds is left empty) plays as it comes
 		["Angel"] = go =>
 		{
@@ -142,7 +182,7 @@ public static class Levels
 			glow.transform.parent = go.transform;
 			RotateMoveStepByStep animation = go.GetComponent<Angel>().glow = glow.AddComponent<RotateMoveStepByStep>();
 			animation.target = glow.transform;
-			animation.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep { time = 1f } };
+			animation.steps = Steps(2);
 			animation.autoStart = true;
 		},
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
@@ -178,6 +218,12 @@ public static class Levels
 	static void Forward(GameObject target, MonoBehaviour to)
 	{
 		target.GetComponent<DragHandler>().forwardGO = to;
+	}
+
+	/// <summary>An animation's steps (the first holds the start values), a second each.</summary>
+	static RotateMoveStepByStep.StepByStep[] Steps(int count)
+	{
+		return Enumerable.Range(0, count).Select(i => new RotateMoveStepByStep.StepByStep { time = 1f }).ToArray();
 	}
 
 	/// <summary>A window's back is a part of the window (shown with it) that takes the items dropped on the window.</summary>

@@ -9,6 +9,7 @@ public class ScenesWw1To9Tests : GameTest
 	void SavedGame(string sceneId, StateList state)
 	{
 		GSManager.Instance.AddNewUserAndSetCurrent("Bob");
+		GSManager.Instance.SetOpenMapLevels(new StateList { { "level0", "ww0" } });
 		if (state != null) GSManager.Instance.SetSceneState(sceneId, state);
 	}
 
@@ -90,5 +91,66 @@ public class ScenesWw1To9Tests : GameTest
 		Assert.True(Find<Scene2Manager>("Scene2Manager").bixodIzDveriCollider.activeSelf);
 		Run("press Scene2Manager ClickMiniGame", "wait 2");
 		Assert.True(Refused("MG1"));
+	}
+
+	// ww3
+	[Fact]
+	public void Ww3TheCannonTakesPowderThenTheBallAndTheMatchBurnsTheStatue()
+	{
+		SavedGame("3", null);
+		Start("ww3");
+		Scene3Manager scene = Find<Scene3Manager>("Scene3Manager");
+		Give("P_B3MeshochekSporohom");
+		Give("P_B3Yadro");
+		Give("P_B27Spichki");
+		Run("wait 1", "press Scene3Manager ClickPushka", "wait 2", "drag P_B27Spichki poroxDragHandler", "wait 1");
+		Assert.True(InInventory("P_B27Spichki"));
+		Run("drag P_B3MeshochekSporohom poroxDragHandler", "wait 2", "drag P_B3Yadro yadroDragHandler", "wait 3");
+		Assert.False(scene.windowPushka.isShow);
+		Assert.True(scene.spichkaDragHandler.activeSelf);
+
+		Run("drag P_B27Spichki spichkaDragHandler", "wait 2");
+		Assert.Contains("VideoPlayer: demon_gordinja_death.mp4", log.ToString());
+		Assert.True(scene.statuyaRazrushena.activeSelf);
+		Run("wait 1", "press Scene3Manager ClickPloshad", "wait 2");
+		Assert.Equal("ww3_1", Application.loadedLevelName);
+
+		Start("ww3");
+		Run("wait 2");
+		scene = Find<Scene3Manager>("Scene3Manager");
+		Assert.True(scene.statuyaRazrushena.activeSelf);
+		Assert.False(scene.pushkaCollider.activeSelf);
+		Run("press Scene3Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww2", Application.loadedLevelName);
+	}
+
+	// ww3_1
+	[Fact]
+	public void Ww3_1TheSlingshotDownsTheCrowAndTheLivingWingsKillTheDemon()
+	{
+		SavedGame("3_1", null);
+		Start("ww3_1");
+		Scene3_1Manager scene = Find<Scene3_1Manager>("Scene3_1Manager");
+		Give("P_B3-1Rogatka");
+		Give("P_B01Plakat");
+		Run("drag P_B01Plakat voronaKruchnieNaDereveCollider", "wait 1", "drag P_B3-1Rogatka voronaKruchnieNaDereveCollider", "wait 8");
+		Assert.True(InInventory("P_B01Plakat"));
+		Assert.False(scene.voronaKruchenie.activeSelf);
+		Assert.True(scene.planeta.activeSelf);
+		Run("press Scene3_1Manager ClickList", "wait 2", "press windowList ClickPlaneta", "wait 1", TakeOffered, "wait 2");
+		Assert.True(InInventory("P_B2Planeta"));
+		Run("press Scene3_1Manager ClickBackground", "wait 2", "press Scene3_1Manager ClickGoToBuild", "wait 2");
+		Assert.Equal("ww4", Application.loadedLevelName);
+
+		GSManager.Instance.SetScene36DemonVScene3_1();
+		Start("ww3_1");
+		Run("wait 2");
+		scene = Find<Scene3_1Manager>("Scene3_1Manager");
+		Assert.False(scene.voronaKruchenieNaDereve.activeSelf);
+		Give("P_B3-1KrylyaJivie");
+		Run("drag P_B3-1KrylyaJivie demonKrilyaDragHandler", "wait 2", TakeOffered, "wait 2");
+		Assert.Contains("VideoPlayer: GH_rolik_02.mp4", log.ToString());
+		Assert.False(scene.demon.activeSelf);
+		Assert.True(InInventory("P_B6Runa13"));
 	}
 }
