@@ -65,6 +65,11 @@ public static class Levels
 		["Scene3_1Manager.voronaKruchnieNaDereveCollider"] = "DragHandler",
 		["Scene3_1WindowList.back"] = "DragHandler",
 		["SleziAngelaSpawner.kapli"] = "SleziAngela",
+		["Scene4WindowDver.back"] = "DragHandler",
+		["Scene4WindowDver.lomHandler"] = "DragHandler",
+		["Scene4WindowPodval.back"] = "DragHandler",
+		["Scene4WindowPodval.reshetkaHandler"] = "DragHandler",
+		["Scene4WindowPoster.back"] = "DragHandler",
 		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 	};
 
@@ -166,6 +171,19 @@ public static class Levels
 			scene.rogatkaSvabodnaiya.steps = Steps(3);
 		},
 		["Scene3_1WindowList"] = go => Back(go.GetComponent<Scene3_1WindowList>()),
+		["Scene4WindowDver"] = go =>
+		{
+			Scene4WindowDver window = go.GetComponent<Scene4WindowDver>();
+			Back(window);
+			Forward(window.lomHandler, window);
+		},
+		["Scene4WindowPodval"] = go =>
+		{
+			Scene4WindowPodval window = go.GetComponent<Scene4WindowPodval>();
+			Back(window);
+			Forward(window.reshetkaHandler, window);
+		},
+		["Scene4WindowPoster"] = go => Back(go.GetComponent<Scene4WindowPoster>()),
 		// a tear is a prefab that the spawner copies
 		["SleziAngelaSpawner"] = go =>
 		{

@@ -153,4 +153,51 @@ public class ScenesWw1To9Tests : GameTest
 		Assert.False(scene.demon.activeSelf);
 		Assert.True(InInventory("P_B6Runa13"));
 	}
+
+	// ww4
+	[Fact]
+	public void Ww4TheCrowbarFreesTheDoorAndTheSawOpensTheCellar()
+	{
+		SavedGame("4", null);
+		Start("ww4");
+		Scene4Manager scene = Find<Scene4Manager>("Scene4Manager");
+		Give("P_B4Lom");
+		Run("press Scene4Manager ClickDver", "wait 2", "drag P_B4Lom back", "wait 12");
+		Assert.False(scene.windowDver.doska5.gameObject.activeSelf);
+		Run("press windowDver ClickNajovka", "wait 1", TakeOffered, "wait 3");
+		Assert.True(InInventory("P_B4Pila"));
+		Assert.False(scene.windowDver.isShow);
+		Assert.True(scene.vxodCherzDverCollider.activeSelf);
+
+		Run("press Scene4Manager ClickPodval", "wait 2", "drag P_B4Pila back", "wait 4");
+		Assert.False(scene.windowPodval.isShow);
+		Assert.True(scene.podvalReshetkaSpilenaya.activeSelf);
+		Run("press Scene4Manager ClickPodval", "wait 2");
+		Assert.Equal("ww9", Application.loadedLevelName);
+
+		Start("ww4");
+		Run("wait 2");
+		scene = Find<Scene4Manager>("Scene4Manager");
+		Assert.True(scene.podvalReshetkaSpilenaya.activeSelf);
+		Assert.False(scene.doski.activeSelf);
+		Run("press Scene4Manager ClickVinetka", "wait 2");
+		Assert.Equal("ww4_1", Application.loadedLevelName);
+	}
+
+	// ww4_1
+	[Fact]
+	public void Ww4_1TheOrbIsTakenOnceAndTheBackButtonLeadsToWw4()
+	{
+		SavedGame("4", null);
+		Start("ww4_1");
+		Run("wait 2", "press Scene4_1Manager ClickDerjava", "wait 1", TakeOffered, "wait 2");
+		Assert.True(InInventory("P_B5-1ChastStat3"));
+		Assert.False(Find<Scene4_1Manager>("Scene4_1Manager").derjava.activeSelf);
+		Run("press Scene4_1Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww4", Application.loadedLevelName);
+
+		Start("ww4_1");
+		Run("wait 2");
+		Assert.False(Find<Scene4_1Manager>("Scene4_1Manager").derjava.activeSelf);
+	}
 }
