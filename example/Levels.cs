@@ -70,6 +70,11 @@ public static class Levels
 		["Scene4WindowPodval.back"] = "DragHandler",
 		["Scene4WindowPodval.reshetkaHandler"] = "DragHandler",
 		["Scene4WindowPoster.back"] = "DragHandler",
+		["Scene5WindowZapiska.back"] = "DragHandler",
+		["Scene5_1Manager.karonaHandler"] = "DragHandler",
+		["Scene5_1Manager.mechHandler"] = "DragHandler",
+		["Scene5_1Manager.derjavaHandler"] = "DragHandler",
+		["Scene5_1Manager.ojerelieHandler"] = "DragHandler",
 		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 	};
 
@@ -120,6 +125,7 @@ public static class Levels
 		["Scene1WindowDoorSteklom.oskolki"] = 2,
 		["VoronaAnimation.frames"] = 4,
 		["Scene3Molniya.molniya"] = 2,
+		["BlikAnimate.bliki"] = 3,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -184,6 +190,13 @@ public static class Levels
 			Forward(window.reshetkaHandler, window);
 		},
 		["Scene4WindowPoster"] = go => Back(go.GetComponent<Scene4WindowPoster>()),
+		["Scene5WindowZapiska"] = go => Back(go.GetComponent<Scene5WindowZapiska>()),
+		["Scene5_1Manager"] = go =>
+		{
+			Scene5_1Manager scene = go.GetComponent<Scene5_1Manager>();
+			foreach (GameObject handler in new[] { scene.karonaHandler, scene.mechHandler, scene.derjavaHandler, scene.ojerelieHandler })
+				Forward(handler, scene);
+		},
 		// a tear is a prefab that the spawner copies
 		["SleziAngelaSpawner"] = go =>
 		{

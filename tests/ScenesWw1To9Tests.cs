@@ -9,6 +9,7 @@ public class ScenesWw1To9Tests : GameTest
 	void SavedGame(string sceneId, StateList state)
 	{
 		GSManager.Instance.AddNewUserAndSetCurrent("Bob");
+		GSManager.Instance.ChangeCurrentPlayerName("Bob");
 		GSManager.Instance.SetOpenMapLevels(new StateList { { "level0", "ww0" } });
 		if (state != null) GSManager.Instance.SetSceneState(sceneId, state);
 	}
@@ -199,5 +200,70 @@ public class ScenesWw1To9Tests : GameTest
 		Start("ww4_1");
 		Run("wait 2");
 		Assert.False(Find<Scene4_1Manager>("Scene4_1Manager").derjava.activeSelf);
+	}
+
+	// ww5
+	[Fact]
+	public void Ww5TheNoteComesAfterItsVideoAndHoldsTheFishingRod()
+	{
+		SavedGame("6_1", new StateList { { "isRuna3InPresent", true } });
+		Start("ww5");
+		Run("wait 2");
+		Assert.Contains("VideoPlayer: feedback_04.mp4", log.ToString());
+		Scene5Manager scene = Find<Scene5Manager>("Scene5Manager");
+		Assert.True(scene.zapiska.activeSelf);
+		Run("press Scene5Manager ClickOnZapiska", "wait 2", "press windowZapiska ClickZapiska", "wait 2");
+		Assert.True(scene.windowZapiska.bumaga.listok.activeSelf);
+		Run("press windowZapiska ClickUdochka", "wait 1", TakeOffered, "wait 2");
+		Assert.True(InInventory("P_B7Udochka"));
+		Run("press Scene5Manager ClickBackground", "wait 2");
+		Assert.False(scene.windowZapiska.isShow);
+
+		Run("press Scene5Manager ClickHOG", "wait 2");
+		Assert.True(Refused("HOG5"));
+		Start("ww5");
+		Run("wait 2", "press Scene5Manager ClickOnZapiska", "wait 2");
+		Assert.False(Find<Scene5Manager>("Scene5Manager").windowZapiska.udochka.activeSelf);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "feedback_04"));
+	}
+
+	// ww5_1
+	[Fact]
+	public void Ww5_1TheFourPartsOfTheStatueOpenTheGateToWw6()
+	{
+		SavedGame("5_1", null);
+		Start("ww5_1");
+		foreach (string part in new[] { "P_B5-1ChastStat1", "P_B5-1ChastStat2", "P_B5-1ChastStat3", "P_B01Plakat" }) Give(part);
+		Run("wait 1", "drag P_B01Plakat karonaHandler", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+		Run("drag P_B5-1ChastStat1 karonaHandler", "wait 1", "drag P_B5-1ChastStat2 mechHandler", "wait 1", "drag P_B5-1ChastStat3 derjavaHandler", "wait 1");
+		Assert.False(InInventory("P_B5-1ChastStat3"));
+		Start("ww5_1");
+		Run("wait 2");
+		Assert.True(Find<Scene5_1Manager>("Scene5_1Manager").derjava.activeSelf);
+
+		Give("P_B5-1ChastStat4");
+		Run("drag P_B5-1ChastStat4 ojerelieHandler", "wait 8");
+		Assert.Equal("ww5", Application.loadedLevelName);
+		Assert.True(Find<Scene5Manager>("Scene5Manager").vxodCollider.activeSelf);
+		Run("press Scene5Manager ClickVoitiCherezDver", "wait 2");
+		Assert.Equal("ww6", Application.loadedLevelName);
+	}
+
+	// ww5_2
+	[Fact]
+	public void Ww5_2TheCrownIsTakenOnceAndTheBackButtonLeadsToWw5()
+	{
+		SavedGame("5", null);
+		Start("ww5_2");
+		Run("wait 2", "press Scene5_2Manager ClickKarona", "wait 1", TakeOffered, "wait 2");
+		Assert.True(InInventory("P_B5-1ChastStat1"));
+		Run("press Scene5_2Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww5", Application.loadedLevelName);
+		Assert.False(Find<Scene5Manager>("Scene5Manager").karona.activeSelf);
+
+		Start("ww5_2");
+		Run("wait 2");
+		Assert.False(Find<Scene5_2Manager>("Scene5_2Manager").karona.activeSelf);
 	}
 }
