@@ -75,6 +75,7 @@ public static class Levels
 		["Scene5_1Manager.mechHandler"] = "DragHandler",
 		["Scene5_1Manager.derjavaHandler"] = "DragHandler",
 		["Scene5_1Manager.ojerelieHandler"] = "DragHandler",
+		["Scene6WindowKniga.back"] = "DragHandler",
 		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 	};
 
@@ -126,6 +127,7 @@ public static class Levels
 		["VoronaAnimation.frames"] = 4,
 		["Scene3Molniya.molniya"] = 2,
 		["BlikAnimate.bliki"] = 3,
+		["Scene6Svechi.svechi"] = 5,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -196,6 +198,22 @@ public static class Levels
 			Scene5_1Manager scene = go.GetComponent<Scene5_1Manager>();
 			foreach (GameObject handler in new[] { scene.karonaHandler, scene.mechHandler, scene.derjavaHandler, scene.ojerelieHandler })
 				Forward(handler, scene);
+		},
+		// the things on the runes appear with their rune
+		["Scene6Manager"] = go =>
+		{
+			Scene6Manager scene = go.GetComponent<Scene6Manager>();
+			foreach (GameObject thing in scene.objectsOnRunaIn.Concat(scene.objectsOnRunaOut)) thing.SetActive(false);
+		},
+		["Scene6WindowKniga"] = go => Back(go.GetComponent<Scene6WindowKniga>()),
+		// the runes are dropped on the wall of runes; a rune's way in has four steps, the fourth shows it in place
+		["Scene6_1Manager"] = go =>
+		{
+			Scene6_1Manager scene = go.GetComponent<Scene6_1Manager>();
+			var wall = new GameObject("runaDragHandler");
+			wall.transform.parent = go.transform;
+			wall.AddComponent<DragHandler>().forwardGO = scene;
+			foreach (RotateMoveStepByStep animation in scene.runaInAnim.Concat(scene.runaOutAnim)) animation.steps = Steps(4);
 		},
 		// a tear is a prefab that the spawner copies
 		["SleziAngelaSpawner"] = go =>

@@ -266,4 +266,50 @@ public class ScenesWw1To9Tests : GameTest
 		Run("wait 2");
 		Assert.False(Find<Scene5_2Manager>("Scene5_2Manager").karona.activeSelf);
 	}
+
+	// ww6
+	[Fact]
+	public void Ww6LightsItsCandlesOnceAndGivesTheRuneOfTheBook()
+	{
+		SavedGame("6", null);
+		Start("ww6");
+		Run("wait 2");
+		Scene6Manager scene = Find<Scene6Manager>("Scene6Manager");
+		Assert.All(scene.svechiAnimate.svechi, candle => Assert.True(candle.svecha.activeSelf));
+		Run("press Scene6Manager ClickKnigaWindow", "wait 2", "press windowKniga ClickRuna", "wait 1", TakeOffered, "wait 2");
+		Assert.True(InInventory("P_B6Runa1"));
+		Run("press Scene6Manager ClickBackground", "wait 2");
+		Assert.False(scene.windowKniga.isShow);
+
+		Start("ww6");
+		Run("wait 2");
+		scene = Find<Scene6Manager>("Scene6Manager");
+		Assert.False(scene.isRunaPresent);
+		Assert.True(scene.isShowedBlackScreenAndSvechi);
+		Run("press Scene6Manager ClickMestoDliyaRuna", "wait 2");
+		Assert.Equal("ww6_1", Application.loadedLevelName);
+	}
+
+	// ww6_1
+	[Fact]
+	public void Ww6_1ARunePutInTheWallShowsItsThingInWw6AfterTheVideo()
+	{
+		SavedGame("6", new StateList { { "isShowedBlackScreenAndSvechi", true } });
+		Start("ww6_1");
+		Give("P_B6Runa1");
+		Give("P_B01Plakat");
+		Run("drag P_B01Plakat runaDragHandler", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+		Run("drag P_B6Runa1 runaDragHandler", "wait 3");
+		Assert.True(Find<Scene6_1Manager>("Scene6_1Manager").runaInNaMeste[3].activeSelf);
+		Run("wait 3");
+		Assert.Equal("ww6", Application.loadedLevelName);
+		Assert.Contains("VideoPlayer: feedback_03.mp4", log.ToString());
+		Run("wait 5");
+		Assert.True(Find<Scene6Manager>("Scene6Manager").objectsOnRunaIn[3].activeSelf);
+
+		Start("ww6_1");
+		Run("wait 2");
+		Assert.True(Find<Scene6_1Manager>("Scene6_1Manager").runaInNaMeste[3].activeSelf);
+	}
 }
