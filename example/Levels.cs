@@ -76,6 +76,12 @@ public static class Levels
 		["Scene5_1Manager.derjavaHandler"] = "DragHandler",
 		["Scene5_1Manager.ojerelieHandler"] = "DragHandler",
 		["Scene6WindowKniga.back"] = "DragHandler",
+		["Scene7Manager.rogatkaNaMosteHandler"] = "DragHandler",
+		["Scene7Manager.shitDragHandler"] = "DragHandler",
+		["Scene7WindowGnezdo.back"] = "DragHandler",
+		["Scene7WindowGnezdo.pingvinDragHandler"] = "DragHandler",
+		["Scene7WindowKulon.back"] = "DragHandler",
+		["Scene7WindowKulon.kulonDragHandler"] = "DragHandler",
 		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 	};
 
@@ -128,6 +134,7 @@ public static class Levels
 		["Scene3Molniya.molniya"] = 2,
 		["BlikAnimate.bliki"] = 3,
 		["Scene6Svechi.svechi"] = 5,
+		["Scene7Manager.most"] = 7,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -214,6 +221,32 @@ public static class Levels
 			wall.transform.parent = go.transform;
 			wall.AddComponent<DragHandler>().forwardGO = scene;
 			foreach (RotateMoveStepByStep animation in scene.runaInAnim.Concat(scene.runaOutAnim)) animation.steps = Steps(4);
+		},
+		["Scene7Manager"] = go =>
+		{
+			Scene7Manager scene = go.GetComponent<Scene7Manager>();
+			Forward(scene.rogatkaNaMosteHandler, scene);
+			Forward(scene.shitDragHandler, scene);
+		},
+		// the tweezers close at the third step of their opening
+		["Scene7WindowGnezdo"] = go =>
+		{
+			Scene7WindowGnezdo window = go.GetComponent<Scene7WindowGnezdo>();
+			Back(window);
+			Forward(window.pingvinDragHandler, window);
+			window.pincetOtkriti.steps = Steps(3);
+		},
+		// the nippers are hidden until they cut, and cut as they are shown
+		["Scene7WindowKulon"] = go =>
+		{
+			Scene7WindowKulon window = go.GetComponent<Scene7WindowKulon>();
+			Back(window);
+			Forward(window.kulonDragHandler, window);
+			foreach (RotateMoveStepByStep nippers in new[] { window.kusachkaAnim1, window.kusachkaAnim2 })
+			{
+				nippers.autoStart = true;
+				nippers.gameObject.SetActive(false);
+			}
 		},
 		// a tear is a prefab that the spawner copies
 		["SleziAngelaSpawner"] = go =>

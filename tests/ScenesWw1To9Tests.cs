@@ -312,4 +312,37 @@ public class ScenesWw1To9Tests : GameTest
 		Run("wait 2");
 		Assert.True(Find<Scene6_1Manager>("Scene6_1Manager").runaInNaMeste[3].activeSelf);
 	}
+
+	// ww7
+	[Fact]
+	public void Ww7TheRodFishesTheSlingshotTheShieldTurnsTheBridgeAndTheNippersCutTheMedallion()
+	{
+		SavedGame("7", null);
+		Start("ww7");
+		Scene7Manager scene = Find<Scene7Manager>("Scene7Manager");
+		foreach (string item in new[] { "P_B7Udochka", "P_B7Shit", "P_B7Kusachka", "P_B01Plakat" }) Give(item);
+		Run("wait 1", "drag P_B01Plakat rogatkaNaMosteHandler", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+		Run("drag P_B7Udochka rogatkaNaMosteHandler", "wait 3", "press Scene7Manager VziyatRogatkaIzPola", "wait 1", TakeOffered, "wait 2");
+		Assert.True(InInventory("P_B3-1Rogatka"));
+
+		Run("drag P_B7Shit shitDragHandler", "wait 2");
+		for (int turn = 0; turn < 6; turn++) Run("press Scene7Manager ClickShit", "wait 2");
+		Assert.True(scene.most[6].activeSelf);
+		Assert.True(scene.goTo16_2.activeSelf);
+
+		Run("press Scene7Manager ClickKulonWindow", "wait 2", "drag P_B7Kusachka kulonDragHandler", "wait 4", TakeOffered, "wait 3");
+		Assert.True(InInventory("P_B13Medalyon"));
+		Assert.False(scene.windowKulon.isShow);
+		Run("press Scene7Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww4", Application.loadedLevelName);
+
+		Start("ww7");
+		Run("wait 2");
+		scene = Find<Scene7Manager>("Scene7Manager");
+		Assert.False(scene.kulon.activeSelf);
+		Assert.True(scene.goTo16_2.activeSelf);
+		Run("press Scene7Manager GoTo16_2", "wait 2");
+		Assert.True(Refused("ww16_2"));
+	}
 }
