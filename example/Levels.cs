@@ -82,6 +82,9 @@ public static class Levels
 		["Scene7WindowGnezdo.pingvinDragHandler"] = "DragHandler",
 		["Scene7WindowKulon.back"] = "DragHandler",
 		["Scene7WindowKulon.kulonDragHandler"] = "DragHandler",
+		["Scene8WindowKolba.back"] = "DragHandler",
+		["Scene8WindowSeif.back"] = "DragHandler",
+		["Scene8WindowSeif.runa"] = "RunaPredmetVziat",
 		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 	};
 
@@ -248,6 +251,8 @@ public static class Levels
 				nippers.gameObject.SetActive(false);
 			}
 		},
+		["Scene8WindowKolba"] = go => Back(go.GetComponent<Scene8WindowKolba>()),
+		["Scene8WindowSeif"] = go => Back(go.GetComponent<Scene8WindowSeif>()),
 		// a tear is a prefab that the spawner copies
 		["SleziAngelaSpawner"] = go =>
 		{

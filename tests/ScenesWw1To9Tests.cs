@@ -345,4 +345,29 @@ public class ScenesWw1To9Tests : GameTest
 		Run("press Scene7Manager GoTo16_2", "wait 2");
 		Assert.True(Refused("ww16_2"));
 	}
+
+	// ww8
+	[Fact]
+	public void Ww8TheSafeIsAMiniGameUntilItIsSolvedThenItOpensOnTheRune()
+	{
+		SavedGame("8", null);
+		Start("ww8");
+		Run("wait 2", "press Scene8Manager ClickLom", "wait 1", TakeOffered, "wait 2");
+		Assert.True(InInventory("P_B4Lom"));
+		Run("press Scene8Manager ClickKolbaWindow", "wait 2", "press windowKolba ClickKolba", "wait 1", TakeOffered, "wait 2");
+		Assert.True(InInventory("P_B21Kolba"));
+		Run("press Scene8Manager ClickBackground", "wait 2", "press Scene8Manager ClickSeifWindow", "wait 2");
+		Assert.True(Refused("MG14"));
+
+		GSManager.Instance.SetMGState(14, new StateList { { "isMGDone", true } });
+		Start("ww8");
+		Run("wait 4");
+		Scene8Manager scene = Find<Scene8Manager>("Scene8Manager");
+		Assert.True(scene.dverOtkrit.gameObject.activeSelf);
+		Assert.False(scene.lom.activeSelf);
+		Run("press Scene8Manager ClickSeifWindow", "wait 2", "press windowSeif ClickRuna", "wait 1", TakeOffered, "wait 2");
+		Assert.True(InInventory("P_B6Runa2"));
+		Run("press Scene8Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww1", Application.loadedLevelName);
+	}
 }
