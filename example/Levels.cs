@@ -85,6 +85,9 @@ public static class Levels
 		["Scene8WindowKolba.back"] = "DragHandler",
 		["Scene8WindowSeif.back"] = "DragHandler",
 		["Scene8WindowSeif.runa"] = "RunaPredmetVziat",
+		["Scene9Manager.leikaDragHandler"] = "DragHandler",
+		["Scene9Manager.kanistaDragHandler"] = "DragHandler",
+		["Scene9Manager.richagDragHandler"] = "DragHandler",
 		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 	};
 
@@ -253,6 +256,12 @@ public static class Levels
 		},
 		["Scene8WindowKolba"] = go => Back(go.GetComponent<Scene8WindowKolba>()),
 		["Scene8WindowSeif"] = go => Back(go.GetComponent<Scene8WindowSeif>()),
+		["Scene9Manager"] = go =>
+		{
+			Scene9Manager scene = go.GetComponent<Scene9Manager>();
+			foreach (GameObject handler in new[] { scene.leikaDragHandler, scene.kanistaDragHandler, scene.richagDragHandler })
+				Forward(handler, scene);
+		},
 		// a tear is a prefab that the spawner copies
 		["SleziAngelaSpawner"] = go =>
 		{

@@ -370,4 +370,35 @@ public class ScenesWw1To9Tests : GameTest
 		Run("press Scene8Manager ClickBackButton", "wait 2");
 		Assert.Equal("ww1", Application.loadedLevelName);
 	}
+
+	// ww9
+	[Fact]
+	public void Ww9TheGeneratorIsAMiniGameThenRunsOnPetrolAndTheLeversLightTheHouse()
+	{
+		SavedGame("9", null);
+		Start("ww9");
+		Run("wait 2", "press Scene9Manager ClickSobratMG", "wait 2");
+		Assert.True(Refused("MG2"));
+
+		GSManager.Instance.SetMG2ForScene9Done();
+		Start("ww9");
+		Scene9Manager scene = Find<Scene9Manager>("Scene9Manager");
+		foreach (string item in new[] { "P_B9Leika", "P_B9Kanestra", "P_B9Richag2", "P_B01Plakat" }) Give(item);
+		Run("wait 2", "drag P_B01Plakat leikaDragHandler", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+		Run("drag P_B9Leika leikaDragHandler", "wait 2", "drag P_B9Kanestra kanistaDragHandler", "wait 2",
+			"press Scene9Manager ClickGeneratorStartButton", "wait 2", "press Scene9Manager ClickRichag1", "wait 2");
+		Assert.True(scene.gree1Light.activeSelf);
+		Run("drag P_B9Richag2 richagDragHandler", "wait 1", "press Scene9Manager ClickRichag2", "wait 1");
+		Assert.True(scene.gree2Light.activeSelf);
+		Run("press Scene9Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww4", Application.loadedLevelName);
+		Assert.True(Find<Scene4Manager>("Scene4Manager").svetEtaja1Okna.activeSelf);
+
+		Start("ww9");
+		Run("wait 2");
+		scene = Find<Scene9Manager>("Scene9Manager");
+		Assert.True(scene.tapGeneratorWorks.activeSelf);
+		Assert.True(scene.richag2Vniz.activeSelf);
+	}
 }

@@ -538,7 +538,7 @@ public class Scene9Manager : BaseSceneManager
 		if(CloseOpenedWindows())
 			return;
 		
-		SwitchToScene("mg2");
+		SwitchToScene("MG2");
 	}
 	
 	private void StartAnimLeikaNaMeste()
