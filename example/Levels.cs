@@ -53,6 +53,7 @@ public static class Levels
 		["Scene1WindowDoorSteklom.back"] = "DragHandler",
 		["Scene1WindowDoorSteklom.kamen"] = "RotateMoveStepByStep",
 		["Scene1WindowDoorSteklom.oskolki"] = "RotateMoveStepByStep",
+		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 		["Scene2WindowDver.back"] = "DragHandler",
 		["Scene2WindowKniga.back"] = "DragHandler",
 		["Scene2WindowTetrad.back"] = "DragHandler",
@@ -88,7 +89,6 @@ public static class Levels
 		["Scene9Manager.leikaDragHandler"] = "DragHandler",
 		["Scene9Manager.kanistaDragHandler"] = "DragHandler",
 		["Scene9Manager.richagDragHandler"] = "DragHandler",
-		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 	};
 
 	public static Type FieldClass(string key)
@@ -166,9 +166,9 @@ public static class Levels
 		["Scene0WindowUnderDoor"] = go => Forward(go.GetComponent<Scene0WindowUnderDoor>().posterDragHandler, go.GetComponent<Scene0WindowUnderDoor>()),
 		["Scene0WindowDoorKey"] = go => Forward(go.GetComponent<Scene0WindowDoorKey>().back, go.GetComponent<Scene0WindowDoorKey>()),
 		// ww1-ww9
-		// an animation's step takes a second
 		// the inventory's cells close up in half a second after an item leaves (the windows close after a used item)
 		["JacheikaContainer"] = go => go.GetComponent<JacheikaContainer>().jacheikaMoveHorTime = 0.5f,
+		// an animation's step takes a second
 		["RotateMoveStepByStep"] = go => { foreach (var step in go.GetComponent<RotateMoveStepByStep>().steps) step.time = 1f; },
 		["Scene1WindowDoorSteklom"] = go => Back(go.GetComponent<Scene1WindowDoorSteklom>()),
 		["Scene2WindowDver"] = go => Back(go.GetComponent<Scene2WindowDver>()),
