@@ -39,6 +39,9 @@ public static class Levels
 		["MG14"] = new[] { "SoundManager" },
 		// hidden-object levels: HOG2's doll that blinks
 		["HOG2"] = new[] { "HOG2KuklaGlaz" },
+		// ww1-ww9
+		["ww3"] = new[] { "VoronaAnimation", "Scene3Molniya" },
+		["ww3_1"] = new[] { "SleziAngelaSpawner" },
 	};
 
 	/// <summary>The level's HUD and hint manager by the game's naming, then the table's scene components.</summary>
@@ -70,6 +73,7 @@ public static class Levels
 		["Scene1WindowDoorSteklom.back"] = "DragHandler",
 		["Scene1WindowDoorSteklom.kamen"] = "RotateMoveStepByStep",
 		["Scene1WindowDoorSteklom.oskolki"] = "RotateMoveStepByStep",
+		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 		["Scene2WindowDver.back"] = "DragHandler",
 		["Scene2WindowKniga.back"] = "DragHandler",
 		["Scene2WindowTetrad.back"] = "DragHandler",
@@ -131,6 +135,37 @@ public static class Levels
 		["MG18Manager.knigaDragHandler"] = "DragHandler",
 		// hidden-object levels
 		["HOGTextContainer.findLeftBorder"] = "GUITexture",
+		["Scene3Manager.spichkaDragHandler"] = "DragHandler",
+		["Scene3WindowPushka.back"] = "DragHandler",
+		["Scene3WindowPushka.poroxDragHandler"] = "DragHandler",
+		["Scene3WindowPushka.yadroDragHandler"] = "DragHandler",
+		["Scene3_1Manager.demonKrilyaDragHandler"] = "DragHandler",
+		["Scene3_1Manager.voronaKruchnieNaDereveCollider"] = "DragHandler",
+		["Scene3_1WindowList.back"] = "DragHandler",
+		["SleziAngelaSpawner.kapli"] = "SleziAngela",
+		["Scene4WindowDver.back"] = "DragHandler",
+		["Scene4WindowDver.lomHandler"] = "DragHandler",
+		["Scene4WindowPodval.back"] = "DragHandler",
+		["Scene4WindowPodval.reshetkaHandler"] = "DragHandler",
+		["Scene4WindowPoster.back"] = "DragHandler",
+		["Scene5WindowZapiska.back"] = "DragHandler",
+		["Scene5_1Manager.karonaHandler"] = "DragHandler",
+		["Scene5_1Manager.mechHandler"] = "DragHandler",
+		["Scene5_1Manager.derjavaHandler"] = "DragHandler",
+		["Scene5_1Manager.ojerelieHandler"] = "DragHandler",
+		["Scene6WindowKniga.back"] = "DragHandler",
+		["Scene7Manager.rogatkaNaMosteHandler"] = "DragHandler",
+		["Scene7Manager.shitDragHandler"] = "DragHandler",
+		["Scene7WindowGnezdo.back"] = "DragHandler",
+		["Scene7WindowGnezdo.pingvinDragHandler"] = "DragHandler",
+		["Scene7WindowKulon.back"] = "DragHandler",
+		["Scene7WindowKulon.kulonDragHandler"] = "DragHandler",
+		["Scene8WindowKolba.back"] = "DragHandler",
+		["Scene8WindowSeif.back"] = "DragHandler",
+		["Scene8WindowSeif.runa"] = "RunaPredmetVziat",
+		["Scene9Manager.leikaDragHandler"] = "DragHandler",
+		["Scene9Manager.kanistaDragHandler"] = "DragHandler",
+		["Scene9Manager.richagDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -245,6 +280,11 @@ public static class Levels
 		["Map.roomStates"] = 43,
 		["MapCE.roomStates"] = 10,
 		["ClusterManager.clusterMaterials"] = 5,
+		["VoronaAnimation.frames"] = 4,
+		["Scene3Molniya.molniya"] = 2,
+		["BlikAnimate.bliki"] = 3,
+		["Scene6Svechi.svechi"] = 5,
+		["Scene7Manager.most"] = 7,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -274,9 +314,9 @@ public static class Levels
 		["HintManagerScene0"] = go => HintPoints(go, "TakePoster", "ClickDoor", "OpenUnderDoorWindow", "OpenDoorKeyWindow", "ShpricWindow",
 			"PutPosterUnderDoor", "MoveKeyPoster", "TakeKey", "PutShpric", "OpenDoor", "Shpric", "ww1"),
 		// ww1-ww9
-		// an animation's step takes a second
 		// the inventory's cells close up in half a second after an item leaves (the windows close after a used item)
 		["JacheikaContainer"] = go => go.GetComponent<JacheikaContainer>().jacheikaMoveHorTime = 0.5f,
+		// an animation's step takes a second
 		["RotateMoveStepByStep"] = go => { foreach (var step in go.GetComponent<RotateMoveStepByStep>().steps) step.time = 1f; },
 		["Scene1WindowDoorSteklom"] = go => Back(go.GetComponent<Scene1WindowDoorSteklom>()),
 		["Scene2WindowDver"] = go => Back(go.GetComponent<Scene2WindowDver>()),
@@ -327,6 +367,111 @@ public static class Levels
 				angel.glow.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
 			}
 			angel.glow.autoStart = true;
+		["Scene3Manager"] = go => Forward(go.GetComponent<Scene3Manager>().spichkaDragHandler, go.GetComponent<Scene3Manager>()),
+		["Scene3WindowPushka"] = go =>
+		{
+			Scene3WindowPushka window = go.GetComponent<Scene3WindowPushka>();
+			Back(window);
+			Forward(window.poroxDragHandler, window);
+			Forward(window.yadroDragHandler, window);
+		},
+		// the slingshot is dropped on the crow in the tree; its free swing's third step shoots the stone
+		["Scene3_1Manager"] = go =>
+		{
+			Scene3_1Manager scene = go.GetComponent<Scene3_1Manager>();
+			Forward(scene.demonKrilyaDragHandler, scene);
+			Forward(scene.voronaKruchnieNaDereveCollider, scene);
+			scene.rogatkaSvabodnaiya.steps = Steps(3);
+		},
+		["Scene3_1WindowList"] = go => Back(go.GetComponent<Scene3_1WindowList>()),
+		["Scene4WindowDver"] = go =>
+		{
+			Scene4WindowDver window = go.GetComponent<Scene4WindowDver>();
+			Back(window);
+			Forward(window.lomHandler, window);
+		},
+		["Scene4WindowPodval"] = go =>
+		{
+			Scene4WindowPodval window = go.GetComponent<Scene4WindowPodval>();
+			Back(window);
+			Forward(window.reshetkaHandler, window);
+		},
+		["Scene4WindowPoster"] = go => Back(go.GetComponent<Scene4WindowPoster>()),
+		["Scene5WindowZapiska"] = go => Back(go.GetComponent<Scene5WindowZapiska>()),
+		["Scene5_1Manager"] = go =>
+		{
+			Scene5_1Manager scene = go.GetComponent<Scene5_1Manager>();
+			foreach (GameObject handler in new[] { scene.karonaHandler, scene.mechHandler, scene.derjavaHandler, scene.ojerelieHandler })
+				Forward(handler, scene);
+		},
+		// the things on the runes appear with their rune
+		["Scene6Manager"] = go =>
+		{
+			Scene6Manager scene = go.GetComponent<Scene6Manager>();
+			foreach (GameObject thing in scene.objectsOnRunaIn.Concat(scene.objectsOnRunaOut)) thing.SetActive(false);
+		},
+		["Scene6WindowKniga"] = go => Back(go.GetComponent<Scene6WindowKniga>()),
+		// the runes are dropped on the wall of runes; a rune's way in has four steps, the fourth shows it in place
+		["Scene6_1Manager"] = go =>
+		{
+			Scene6_1Manager scene = go.GetComponent<Scene6_1Manager>();
+			var wall = new GameObject("runaDragHandler");
+			wall.transform.parent = go.transform;
+			wall.AddComponent<DragHandler>().forwardGO = scene;
+			foreach (RotateMoveStepByStep animation in scene.runaInAnim.Concat(scene.runaOutAnim)) animation.steps = Steps(4);
+		},
+		["Scene7Manager"] = go =>
+		{
+			Scene7Manager scene = go.GetComponent<Scene7Manager>();
+			Forward(scene.rogatkaNaMosteHandler, scene);
+			Forward(scene.shitDragHandler, scene);
+		},
+		// the tweezers close at the third step of their opening
+		["Scene7WindowGnezdo"] = go =>
+		{
+			Scene7WindowGnezdo window = go.GetComponent<Scene7WindowGnezdo>();
+			Back(window);
+			Forward(window.pingvinDragHandler, window);
+			window.pincetOtkriti.steps = Steps(3);
+		},
+		// the nippers are hidden until they cut, and cut as they are shown
+		["Scene7WindowKulon"] = go =>
+		{
+			Scene7WindowKulon window = go.GetComponent<Scene7WindowKulon>();
+			Back(window);
+			Forward(window.kulonDragHandler, window);
+			foreach (RotateMoveStepByStep nippers in new[] { window.kusachkaAnim1, window.kusachkaAnim2 })
+			{
+				nippers.autoStart = true;
+				nippers.gameObject.SetActive(false);
+			}
+		},
+		["Scene8WindowKolba"] = go => Back(go.GetComponent<Scene8WindowKolba>()),
+		["Scene8WindowSeif"] = go => Back(go.GetComponent<Scene8WindowSeif>()),
+		["Scene9Manager"] = go =>
+		{
+			Scene9Manager scene = go.GetComponent<Scene9Manager>();
+			foreach (GameObject handler in new[] { scene.leikaDragHandler, scene.kanistaDragHandler, scene.richagDragHandler })
+				Forward(handler, scene);
+		},
+		// a tear is a prefab that the spawner copies
+		["SleziAngelaSpawner"] = go =>
+		{
+			Transform tear = go.GetComponent<SleziAngelaSpawner>().kapli;
+			tear.parent = null;
+			Engine.MakeAsset(tear.gameObject);
+		},
+		// the crow on the roof changes its picture now and then
+		["VoronaAnimation"] = go => go.GetComponent<VoronaAnimation>().autoStart = true,
+		// the angel's own glow (a prefab's script of a class that the scene holds is left empty) plays as it comes
+		["Angel"] = go =>
+		{
+			var glow = new GameObject("glow");
+			glow.transform.parent = go.transform;
+			RotateMoveStepByStep animation = go.GetComponent<Angel>().glow = glow.AddComponent<RotateMoveStepByStep>();
+			animation.target = glow.transform;
+			animation.steps = Steps(2);
+			animation.autoStart = true;
 		},
 		// ww21-ww35: the drop targets hand the item to their window or scene
 		["Scene21WindowKolba"] = DropTargets<Scene21WindowKolba>("flakonDragHandler"),
@@ -613,6 +758,10 @@ public static class Levels
 			hintManager.sceneHintPoints[i].name = hintManager.sceneHintPoints[i].gameObject.name = names[i];
 			hintManager.sceneHintPoints[i].position = new Vector3(i - names.Length / 2, 0f, 0f);
 		}
+	/// <summary>An animation's steps (the first holds the start values), a second each.</summary>
+	static RotateMoveStepByStep.StepByStep[] Steps(int count)
+	{
+		return Enumerable.Range(0, count).Select(i => new RotateMoveStepByStep.StepByStep { time = 1f }).ToArray();
 	}
 
 	/// <summary>A window's back is a part of the window (shown with it) that takes the items dropped on the window.</summary>
