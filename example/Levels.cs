@@ -364,9 +364,10 @@ public static class Levels
 				glow.transform.parent = go.transform;
 				angel.glow = glow.AddComponent<RotateMoveStepByStep>();
 				angel.glow.target = glow.transform;
-				angel.glow.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
+				angel.glow.steps = Steps(2);
 			}
 			angel.glow.autoStart = true;
+		},
 		["Scene3Manager"] = go => Forward(go.GetComponent<Scene3Manager>().spichkaDragHandler, go.GetComponent<Scene3Manager>()),
 		["Scene3WindowPushka"] = go =>
 		{
@@ -463,16 +464,6 @@ public static class Levels
 		},
 		// the crow on the roof changes its picture now and then
 		["VoronaAnimation"] = go => go.GetComponent<VoronaAnimation>().autoStart = true,
-		// the angel's own glow (a prefab's script of a class that the scene holds is left empty) plays as it comes
-		["Angel"] = go =>
-		{
-			var glow = new GameObject("glow");
-			glow.transform.parent = go.transform;
-			RotateMoveStepByStep animation = go.GetComponent<Angel>().glow = glow.AddComponent<RotateMoveStepByStep>();
-			animation.target = glow.transform;
-			animation.steps = Steps(2);
-			animation.autoStart = true;
-		},
 		// ww21-ww35: the drop targets hand the item to their window or scene
 		["Scene21WindowKolba"] = DropTargets<Scene21WindowKolba>("flakonDragHandler"),
 		["Scene21WindowSeif"] = DropTargets<Scene21WindowSeif>("molekuliDragHandler"),
@@ -758,6 +749,8 @@ public static class Levels
 			hintManager.sceneHintPoints[i].name = hintManager.sceneHintPoints[i].gameObject.name = names[i];
 			hintManager.sceneHintPoints[i].position = new Vector3(i - names.Length / 2, 0f, 0f);
 		}
+	}
+
 	/// <summary>An animation's steps (the first holds the start values), a second each.</summary>
 	static RotateMoveStepByStep.StepByStep[] Steps(int count)
 	{
