@@ -78,7 +78,6 @@ public static class Levels
 		["Scene2WindowKniga.back"] = "DragHandler",
 		["Scene2WindowTetrad.back"] = "DragHandler",
 		["Scene2WindowZerkalo.back"] = "DragHandler",
-		["Scene2Manager.doskaNaMeste"] = "RotateMoveStepByStep",
 		// ww10-ww20 with ww16_2
 		["Scene10WindowStul.cepDragHandler"] = "DragHandler",
 		["Scene10WindowChasi.strelkaDragHandler"] = "DragHandler",
@@ -282,7 +281,6 @@ public static class Levels
 		["ClusterManager.clusterMaterials"] = 5,
 		["VoronaAnimation.frames"] = 4,
 		["Scene3Molniya.molniya"] = 2,
-		["BlikAnimate.bliki"] = 3,
 		["Scene6Svechi.svechi"] = 5,
 		["Scene7Manager.most"] = 7,
 	};
