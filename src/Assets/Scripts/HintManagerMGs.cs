@@ -86,4 +86,129 @@ public partial class HintManager
 	{
 		return string.Empty;
 	}
+
+	public static string GetHintMG5(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetMGState(5);
+		bool isPlaceFree = false;
+		for (int i = 0; i < 6; i++)
+			isPlaceFree = isPlaceFree || SceneInt(state, "_state_" + i, -1) == -1;
+		if (!isPlaceFree)
+			return string.Empty;
+		if (Has(predmetNames, "P_B13Krokodil"))
+			return "PutKrakadil";
+		if (Has(predmetNames, "P_B13Jaba"))
+			return "PutJaba";
+		if (Has(predmetNames, "P_B13Slon"))
+			return "PutSlon";
+		if (Has(predmetNames, "P_B13Pingvin"))
+			return "PutPingvin";
+		if (Has(predmetNames, "P_B13Drakon"))
+			return "PutDrakon";
+		if (Has(predmetNames, "P_B13Kenguru"))
+			return "PutKenguru";
+		return string.Empty;
+	}
+
+	// all six animals in their places: the game waits to be played
+	protected static bool IsMG5Waiting(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetMGState(5);
+		bool isAllPlaced = true;
+		for (int i = 0; i < 6; i++)
+			isAllPlaced = isAllPlaced && SceneInt(state, "_state_" + i, -1) != -1;
+		return isAllPlaced || !string.IsNullOrEmpty(GetHintMG5(predmetNames));
+	}
+
+	public static string GetHintMG6(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetMGState(6);
+		if (!SceneBool(state, "isBlackKamniPresent", false) && Has(predmetNames, "P_B16KamniChernie"))
+			return "PutBlackKamni";
+		if (!SceneBool(state, "isWhiteKamniPresent", false) && Has(predmetNames, "P_B16KamniBelie"))
+			return "PutWhiteKamni";
+		return string.Empty;
+	}
+
+	protected static bool IsMG6Waiting(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetMGState(6);
+		bool isKamniPresent = SceneBool(state, "isBlackKamniPresent", false) && SceneBool(state, "isWhiteKamniPresent", false);
+		return IsMGWaiting(GSManager.Instance.GetMG6Done(), isKamniPresent, GetHintMG6(predmetNames));
+	}
+
+	/// <summary>
+	/// The soup of the kitchen: the bowl is emptied into the pot first; the garlic and the wormwood are cut on the
+	/// board one after the other, the pepper ground, the cinnamon crushed, the nut cracked; then the spoon stirs and
+	/// the syringe takes the potion.
+	/// </summary>
+	public static string GetHintMG7(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetMGState(7);
+		bool isKuvshinPresent = SceneBool(state, "isKuvshinPresent", true);
+		bool isKuvshinProbkaNaStole = SceneBool(state, "isKuvshinProbkaNaStole", false);
+		bool isZmeiaVSupe = SceneBool(state, "isZmeiaVSupe", false);
+		bool isOrexVstavlenVortu = SceneBool(state, "isOrexVstavlenVortu", false);
+		bool isOrexRazbit = SceneBool(state, "isOrexRazbit", false);
+		bool isKoricaVTarelke = SceneBool(state, "isKoricaVTarelke", false);
+		bool isKoricaRazrushen = SceneBool(state, "isKoricaRazrushen", false);
+		bool isChesnokNaDoske = SceneBool(state, "isChesnokNaDoske", false);
+		bool isChesnokRezan = SceneBool(state, "isChesnokRezan", false);
+		bool isPolinNaDoske = SceneBool(state, "isPolinNaDoske", false);
+		bool isPolinRezan = SceneBool(state, "isPolinRezan", false);
+		bool isPerecVKofemolke = SceneBool(state, "isPerecVKofemolke", false);
+		bool isPerecSdelanMelkim = SceneBool(state, "isPerecSdelanMelkim", false);
+		bool isSupGotov = SceneBool(state, "isSupGotov", false);
+		bool isPialaFull = SceneBool(state, "isOrexVPiale", false) || SceneBool(state, "isChesnokVPiale", false)
+			|| SceneBool(state, "isPolinVPiale", false) || SceneBool(state, "isKoricVPiale", false) || SceneBool(state, "isPerecVPiale", false);
+		bool isVseVSupe = SceneBool(state, "isJitkostVSupe", false) && SceneBool(state, "isPerecVSupe", false)
+			&& SceneBool(state, "isKoricaVSupe", false) && SceneBool(state, "isChesnokVSupe", false)
+			&& SceneBool(state, "isOrexVSupe", false) && SceneBool(state, "isPolinVSupe", false) && isZmeiaVSupe;
+
+		if (isSupGotov)
+			return Has(predmetNames, "P_B01Shpric") ? "PutSpric" : string.Empty;
+		if (isPialaFull)
+			return "PialaVKastruliu";
+		if (!isKuvshinProbkaNaStole && Has(predmetNames, "P_B12Shtopor"))
+			return "PutShtopor";
+		if (isKuvshinProbkaNaStole && isKuvshinPresent)
+			return "PutKuvshin";
+		if (isChesnokNaDoske || isPolinNaDoske)
+			return "Noj";
+		if (!isChesnokRezan && Has(predmetNames, "P_B12Chesnok"))
+			return "PutChesnokNaStol";
+		if (!isPolinRezan && Has(predmetNames, "P_B12Polyn"))
+			return "PutPolinNaStol";
+		if (!isPerecVKofemolke && Has(predmetNames, "P_B12Peretc"))
+			return "PutPerec";
+		if (isPerecVKofemolke && !isPerecSdelanMelkim)
+			return "Kofemolka";
+		if (!isKoricaVTarelke && Has(predmetNames, "P_B12Korica"))
+			return "PutKorica";
+		if (isKoricaVTarelke && !isKoricaRazrushen)
+			return "RezatKorica";
+		if (!isOrexVstavlenVortu && Has(predmetNames, "P_B12Orehi"))
+			return "PutOrexVrot";
+		if (isOrexVstavlenVortu && !isOrexRazbit)
+			return "Orex";
+		if (!isZmeiaVSupe && Has(predmetNames, "P_B12GolovaZmei"))
+			return "PutGolovaZmei";
+		if (isVseVSupe)
+			return "LojkaVsup";
+		return string.Empty;
+	}
+
+	public static string GetHintMG8(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetMGState(8);
+		if (!SceneBool(state, "isMonetiVstavleni", false) && Has(predmetNames, "P_B20Monety"))
+			return "PutMoneti";
+		return string.Empty;
+	}
+
+	protected static bool IsMG8Waiting(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetMGState(8);
+		return IsMGWaiting(GSManager.Instance.GetMG8Done(), SceneBool(state, "isMonetiVstavleni", false), GetHintMG8(predmetNames));
+	}
 }

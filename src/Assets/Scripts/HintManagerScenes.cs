@@ -378,4 +378,289 @@ public partial class HintManager
 			return "MG4";
 		return string.Empty;
 	}
+
+	public static string GetHintScene12(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("12");
+		bool isPetrushkaNameste = SceneBool(state, "isPetrushkaNameste", true);
+		bool isMasloNameste = SceneBool(state, "isMasloNameste", true);
+		bool isPerecNameste = SceneBool(state, "isPerecNameste", true);
+		bool isTortNameste = SceneBool(state, "isTortNameste", true);
+		bool isJitkostVTorte = SceneBool(state, "isJitkostVTorte", false);
+		bool isXaladelnikRuchkaNameste = SceneBool(state, "isXaladelnikRuchkaNameste", true);
+		bool isKoricaNameste = SceneBool(state, "isKoricaNameste", true);
+
+		if (isXaladelnikRuchkaNameste)
+			return "GetisXaladelnikRuchka";
+		if (isMasloNameste)
+			return "GetisMaslo";
+		if (isKoricaNameste)
+			return "GetKorica";
+		if (isPetrushkaNameste)
+			return "GetPetrushka";
+		if (isPerecNameste)
+			return "GetPerec";
+		// the potion of the kitchen's mini-game MG7 goes into the cake
+		if (!isJitkostVTorte && Has(predmetNames, "P_B12ShpricZelye"))
+			return "PutShpricZelie";
+		if (!isJitkostVTorte && !string.IsNullOrEmpty(GetHintMG7(predmetNames)))
+			return "MG7";
+		if (isJitkostVTorte && isTortNameste)
+			return "GetTort";
+		return string.Empty;
+	}
+
+	public static string GetHintScene13(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("13");
+		bool isOgonGarit = SceneBool(state, "isOgonGarit", true);
+		bool isAmuletNameste = SceneBool(state, "isAmuletNameste", false);
+		bool isMG5Done = SceneBool(state, "isMG5Done", false);
+
+		if (SceneBool(state, "isLegushkaNameste", true))
+			return "GetLegushka";
+		if (SceneBool(state, "isKrakodilNameste", true))
+			return "GetKrakadil";
+		if (SceneBool(state, "isSlonNameste", true))
+			return "GetSlon";
+		if (SceneBool(state, "isOrexNameste", true))
+			return "GetOrex";
+		if (isOgonGarit && Has(predmetNames, "P_B13Ognetushitel"))
+			return "PutOgnetushtel";
+		if (!isOgonGarit && SceneBool(state, "isDrakonNameste", true))
+			return "GetDrakon";
+		if (!isAmuletNameste && Has(predmetNames, "P_B13Medalyon"))
+			return "PutAmulet";
+		if (isAmuletNameste && SceneBool(state, "isKenguruNameste", true))
+			return "GetKenguru";
+		// the animals' mini-game MG5 opens the door to ww14
+		if (!isMG5Done && IsMG5Waiting(predmetNames))
+			return "MG5";
+		return string.Empty;
+	}
+
+	public static string GetHintScene14(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("14");
+		bool isVerevkaRazrezani = SceneBool(state, "isVerevkaRazrezani", false);
+		bool isReshotkaPresent = SceneBool(state, "isReshotkaPresent", true);
+
+		if (SceneBool(state, "isMolekulPresent", true))
+			return "GetMolekul";
+		if (SceneBool(state, "isMaskaSChuchelom", true))
+			return "GetMaskaSChuchelom";
+		if (SceneBool(state, "isMaskaNaKartine", true))
+			return "GetMaskaNaKartine";
+		if (!isVerevkaRazrezani && Has(predmetNames, "P_B11Skalpel"))
+			return "PutSkalpel";
+		if (isVerevkaRazrezani && SceneBool(state, "isRunaPresent", true))
+			return "GetRuna";
+		if (isReshotkaPresent && Has(predmetNames, "P_B14GaechKluch"))
+			return "PutKluch";
+		if (!isReshotkaPresent && SceneBool(state, "isMaskaPodReshotke", true))
+			return "GetMaskaPodReshotkoi";
+		return string.Empty;
+	}
+
+	public static string GetHintScene15(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("15");
+		bool isXaladilnikOtkrit = SceneBool(state, "isXaladilnikOtkrit", false);
+		bool isDemonPresent = SceneBool(state, "isDemonPresent", true);
+
+		if (!isXaladilnikOtkrit && Has(predmetNames, "P_B15RuchkaHolodilnika"))
+			return "PutXaladilnikRuchka";
+		if (isXaladilnikOtkrit && SceneBool(state, "isChesnikPresent", true))
+			return "GetChesnok";
+		if (isXaladilnikOtkrit && SceneBool(state, "isKeyPresent", true))
+			return "GetKey";
+		if (isDemonPresent && Has(predmetNames, "P_B15Tort"))
+			return "PutCake";
+		if (!isDemonPresent && SceneBool(state, "isSkalpelPresent", true))
+			return "GetSkalpel";
+		return string.Empty;
+	}
+
+	public static string GetHintScene16(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("16");
+		// the stones' mini-game MG6 opens the door to ww39
+		if (!SceneBool(state, "isDverOtkrito", false) && IsMG6Waiting(predmetNames))
+			return "MG6";
+		return string.Empty;
+	}
+
+	public static string GetHintScene16_2(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("16_2");
+		if (IsHOGActive(2))
+			return "HOG2";
+		if (!SceneBool(state, "isVerevkaNameste", false) && Has(predmetNames, "P_B16-2Verevka"))
+			return "PutVerevka";
+		return string.Empty;
+	}
+
+	public static string GetHintScene17(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("17");
+		bool isRichagNameste = SceneBool(state, "isRichagNameste", true);
+		bool isRichagDaleko = SceneBool(state, "isRichagDaleko", true);
+		bool isPesokOtkrit = SceneBool(state, "isPesokOtkrit", false);
+
+		if (!isPesokOtkrit && Has(predmetNames, "P_B17Lopata"))
+			return "PutLopata";
+		if (isPesokOtkrit && SceneBool(state, "isMoneyPresent", true))
+			return "GetMoneti";
+		if (isRichagDaleko && Has(predmetNames, "P_B17Zont"))
+			return "PutZont";
+		if (!isRichagDaleko && isRichagNameste)
+			return "GetRichag";
+		return string.Empty;
+	}
+
+	public static string GetHintScene18(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("18");
+		bool isLezviePresent = SceneBool(state, "isLezviePresent", false);
+
+		if (SceneBool(state, "isSpichkiPresent", true))
+			return "GetSpichki";
+		if (!SceneBool(state, "isDver1Open", false) && Has(predmetNames, "P_B18Moneta"))
+			return "PutMoneta";
+		if (!isLezviePresent && Has(predmetNames, "P_B18Gilyotina"))
+			return "PutGilyatina";
+		if (isLezviePresent && !SceneBool(state, "isDver2Open", false))
+			return "ClickLezvie";
+		if (!SceneBool(state, "isDver3Open", false) && Has(predmetNames, "P_B18DragKamen"))
+			return "PutKamen";
+		return string.Empty;
+	}
+
+	public static string GetHintScene19(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("19");
+		bool isDveriBochkiOtkriti = SceneBool(state, "_isDveriBochkiOtkriti", false);
+		bool isRuchkaNameste = SceneBool(state, "_isRuchkaNameste", false);
+		bool isDrovaPresent = SceneBool(state, "isDrovaPresent", false);
+		bool isDrovaGarit = SceneBool(state, "isDrovaGarit", false);
+		bool isKastruliaPresent = SceneBool(state, "isKastruliaPresent", false);
+		bool isKislotaPresent = SceneBool(state, "isKislotaPresent", false);
+		bool isBlydaSdelano = SceneBool(state, "isBlydaSdelano", false);
+
+		if (IsHOGActive(7))
+			return "HOG7";
+		if (SceneBool(state, "isMolekulNaStulePresent", true))
+			return "GetMolekul";
+		if (!isRuchkaNameste && Has(predmetNames, "P_B19Richag"))
+			return "PutRichag";
+		if (isRuchkaNameste && !isDveriBochkiOtkriti)
+			return "ClickRuchka";
+		if (isDveriBochkiOtkriti && SceneBool(state, "isKrasniMolekulPresent", true))
+			return "GetKrasniMolekul";
+		// the fireplace: wood, then the match; the kettle, then the acid; the statuettes melt on the fire
+		if (!isBlydaSdelano)
+		{
+			if (!isDrovaPresent && Has(predmetNames, "P_B19Drova"))
+				return "PutDrova";
+			if (!isKastruliaPresent && Has(predmetNames, "P_B19Kotelok"))
+				return "PutKateol";
+			if (isDrovaPresent && !isDrovaGarit && Has(predmetNames, "P_B27Spichki"))
+				return "PutSpichki";
+			if (isKastruliaPresent && !isKislotaPresent && Has(predmetNames, "P_B19Kislota"))
+				return "PutKislota";
+			if (isKislotaPresent && isDrovaGarit && Has(predmetNames, "P_B19Statuetki"))
+				return "PutStatuetka";
+		}
+		return string.Empty;
+	}
+
+	public static string GetHintScene20(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("20");
+		bool isMoneyPresent = SceneBool(state, "isMoneyPresent", false);
+		bool isKletkaOtkrito = SceneBool(state, "isKletkaOtkrito", true);
+		bool isMGDone = SceneBool(state, "_isMGDone", false) || GSManager.Instance.GetMG8Done();
+
+		if (IsHOGActive(8))
+			return "HOG8";
+		if (isKletkaOtkrito && !isMoneyPresent && Has(predmetNames, "P_B20MeshokDeneg"))
+			return "PutMoney";
+		if (isKletkaOtkrito && Has(predmetNames, "P_B20VechnoePlamya"))
+			return "PutVechnoePlamia";
+		// the hiding place opens with the coins' mini-game MG8
+		if (!isMGDone && IsMG8Waiting(predmetNames))
+			return "MG8";
+		if (isMGDone && SceneBool(state, "isSvechiNameste", true))
+			return "GetSvechi";
+		if (isMGDone && SceneBool(state, "isRunaNameste", true))
+			return "GetRuna";
+		return string.Empty;
+	}
+
+	public static string GetHintScene21(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("21");
+		bool isFlakonPresent = SceneBool(state, "isFlakonPresent", false);
+		bool isKislotaVzyata = SceneBool(state, "isKislotaVzyata", false);
+		bool isZerkaloJitkostPresent = SceneBool(state, "isZerkaloJitkostPresent", false);
+		bool isZerkaloSozdano = SceneBool(state, "isZerkaloSozdano", false);
+		bool isAllMolekul = true;
+
+		if (SceneBool(state, "isGiliotinPresent", true))
+			return "GetGiliotin";
+		if (SceneBool(state, "isMonetiPresent", true))
+			return "GetMoneti";
+		if (!isFlakonPresent && !isKislotaVzyata && Has(predmetNames, "P_B21Kolba"))
+			return "PutFlakon";
+		if (isFlakonPresent && !isKislotaVzyata)
+			return "ClickVintil";
+		if (!isZerkaloJitkostPresent && Has(predmetNames, "P_B21KotelokSerebro"))
+			return "PutKatelokSerebrom";
+		if (isZerkaloJitkostPresent && !isZerkaloSozdano && Has(predmetNames, "P_B22Steklo"))
+			return "PutSteklo";
+		if (SceneBool(state, "isZerkaloPresent", false))
+			return "GetZerkalo";
+		for (int i = 1; i <= 4; i++)
+		{
+			bool isMolekulPresent = SceneBool(state, "isMolekul" + i + "Present", false);
+			if (!isMolekulPresent && Has(predmetNames, "P_B21Molekula" + i))
+				return "PutMolekul" + i;
+			isAllMolekul = isAllMolekul && isMolekulPresent;
+		}
+		if (isAllMolekul && SceneBool(state, "isKamennayaRozaPresent", true))
+			return "GetRoze";
+		return string.Empty;
+	}
+
+	public static string GetHintScene22(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("22");
+		bool isDemonPresent = SceneBool(state, "isDemonPresent", true);
+		bool isTriapkaVnizy = SceneBool(state, "_isTriapkaVnizy", false);
+		bool isStekloNameste = SceneBool(state, "isStekloNameste", true);
+
+		if (isDemonPresent && Has(predmetNames, "P_B22Zerkalo"))
+			return "PutZerkalo";
+		if (!isDemonPresent && SceneBool(state, "_isRichagPresent", true))
+			return "GetRichag";
+		if (!isTriapkaVnizy)
+			return "ClickTriapka";
+		if (SceneBool(state, "isRunaPresent", true))
+			return "GetRuna";
+		if (isStekloNameste && Has(predmetNames, "P_B22Steklorez"))
+			return "PutSteklorez";
+		if (!isStekloNameste && !SceneBool(state, "isStekloVzial", false))
+			return "GetSteklo";
+		if (SceneBool(state, "isRedWineNameste", true))
+			return "GetRedWine";
+		if (SceneBool(state, "_isWhiteWineNameste", true))
+			return "GetWhiteWine";
+		return string.Empty;
+	}
+
+	// the hall ww23 has nothing to take or to use: only its ways on
+	public static string GetHintScene23(string[] predmetNames)
+	{
+		return string.Empty;
+	}
 }
