@@ -211,4 +211,36 @@ public partial class HintManager
 		StateList state = GSManager.Instance.GetMGState(8);
 		return IsMGWaiting(GSManager.Instance.GetMG8Done(), SceneBool(state, "isMonetiVstavleni", false), GetHintMG8(predmetNames));
 	}
+
+	public static string GetHintMG9(string[] predmetNames)
+	{
+		if (!GSManager.Instance.GetMG9DiskPresent() && Has(predmetNames, "P_B33Disc"))
+			return "PutDisk";
+		return string.Empty;
+	}
+
+	protected static bool IsMG9Waiting(string[] predmetNames)
+	{
+		return IsMGWaiting(GSManager.Instance.GetMG9Done(), GSManager.Instance.GetMG9DiskPresent(), GetHintMG9(predmetNames));
+	}
+
+	// the door's lock is all in the game: nothing to put
+	public static string GetHintMG10(string[] predmetNames)
+	{
+		return string.Empty;
+	}
+
+	public static string GetHintMG11(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetMGState(11);
+		if (!SceneBool(state, "isZvezdaPresent", false) && Has(predmetNames, "P_B26Zvezda"))
+			return "PutZvezda";
+		return string.Empty;
+	}
+
+	protected static bool IsMG11Waiting(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetMGState(11);
+		return IsMGWaiting(GSManager.Instance.GetMG11Done(), SceneBool(state, "isZvezdaPresent", false), GetHintMG11(predmetNames));
+	}
 }

@@ -663,4 +663,295 @@ public partial class HintManager
 	{
 		return string.Empty;
 	}
+
+	public static string GetHintScene24(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("24");
+		bool isTumbaOpen = SceneBool(state, "isTumbaOpen", false);
+		bool isOknoOtkrito = SceneBool(state, "isOknoOtkrito", false);
+		bool isMagnitafonPresent = SceneBool(state, "isMagnitafonPresent", false);
+		bool isTVRazbit = SceneBool(state, "isTVRazbit", false);
+
+		if (IsHOGActive(9))
+			return "HOG9";
+		if (!isOknoOtkrito && Has(predmetNames, "P_B24Ruchka"))
+			return "PutRuchka";
+		if (isOknoOtkrito && !SceneBool(state, "isShlangOknaPresent", false) && Has(predmetNames, "P_B24Shlang"))
+			return "PutShlang";
+		if (!isTumbaOpen && Has(predmetNames, "P_B24Kluch"))
+			return "PutKluch";
+		if (isTumbaOpen && SceneBool(state, "isKasetaVTumbePresent", true))
+			return "GetKaseta";
+		if (!isMagnitafonPresent && Has(predmetNames, "P_B24Videomagnitofon"))
+			return "PutMagnitafon";
+		if (isMagnitafonPresent && !isTVRazbit && Has(predmetNames, "P_B24Videozapis"))
+			return "PutKaseta";
+		if (isTVRazbit && SceneBool(state, "isAtveorkaPresent", true))
+			return "GetAtveorka";
+		return string.Empty;
+	}
+
+	public static string GetHintScene25(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("25");
+		bool isRemenNameste = SceneBool(state, "_isRemenNameste", false);
+
+		if (IsHOGActive(10))
+			return "HOG10";
+		if (!isRemenNameste && Has(predmetNames, "P_B25Remen"))
+			return "PutRemen";
+		if (isRemenNameste && !SceneBool(state, "_isMostOtkriti", false))
+			return "ClickRichag";
+		return string.Empty;
+	}
+
+	public static string GetHintScene26(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("26");
+		bool isStekloRazbit = SceneBool(state, "isStekloRazbit", false);
+		bool isShlangPresent = SceneBool(state, "isShlangPresent", true);
+		bool isShlandRazrezon = SceneBool(state, "isShlandRazrezon", false);
+		bool isMGDone = SceneBool(state, "_isMGDone", false) || GSManager.Instance.GetMG11Done();
+
+		if (!SceneBool(state, "isDverSkluchomOtkrit", false) && Has(predmetNames, "P_B26Kluch"))
+			return "PutKluch";
+		if (!isStekloRazbit && Has(predmetNames, "P_B26Molotochek"))
+			return "PutMolotok";
+		if (isStekloRazbit && isShlangPresent && !isShlandRazrezon && Has(predmetNames, "P_B26Noj"))
+			return "PutNoj";
+		if (isShlandRazrezon && isShlangPresent)
+			return "GetShlang";
+		// the way to ww28 opens with the star's mini-game MG11
+		if (!isMGDone && IsMG11Waiting(predmetNames))
+			return "MG11";
+		return string.Empty;
+	}
+
+	public static string GetHintScene27(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("27");
+		bool isSvechiPresent = SceneBool(state, "isSvechiPresent", false);
+		bool isMasloPresent = SceneBool(state, "isMasloPresent", false);
+
+		if (SceneBool(state, "isKluchPresent", true))
+			return "GetKey";
+		// the spell: candles with oil lit, the crystal ball, the lens and the cassette
+		if (!SceneBool(state, "isKasetaSMagieiVzeta", false))
+		{
+			if (!isSvechiPresent && Has(predmetNames, "P_B27SvechiMaslyanie"))
+				return "PutSvechi";
+			if (!SceneBool(state, "isSharNameste", false) && Has(predmetNames, "P_B27HrustalniyShar"))
+				return "PutShar";
+			if (isSvechiPresent && !isMasloPresent && Has(predmetNames, "P_B27OlivMaslo"))
+				return "PutMaslo";
+			if (isMasloPresent && !SceneBool(state, "isSvechiZajeni", false) && Has(predmetNames, "P_B27Spichki"))
+				return "PutSpichki";
+			if (!SceneBool(state, "isObektivPresent", false) && Has(predmetNames, "P_B27Obiektiv"))
+				return "PutObektiv";
+			if (!SceneBool(state, "isKasetaPresent", false) && Has(predmetNames, "P_B27Videokfsseta"))
+				return "PutKaseta";
+		}
+		return string.Empty;
+	}
+
+	public static string GetHintScene28(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("28");
+		bool isArfaPresent = SceneBool(state, "isArfaPresent", false);
+
+		if (SceneBool(state, "isChashaPresent", true))
+			return "GetChasha";
+		if (!isArfaPresent && Has(predmetNames, "P_B28Arfa"))
+			return "PutArfa";
+		if (isArfaPresent && SceneBool(state, "isSvechiPresent", true))
+			return "GetSvechi";
+		return string.Empty;
+	}
+
+	public static string GetHintScene29(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("29");
+		bool isStolBlizko = SceneBool(state, "isStolBlizko", false);
+		bool isKeyNaStole = SceneBool(state, "isKeyNaStole", true);
+
+		if (SceneBool(state, "isDoskiNaReshotke", true))
+			return Has(predmetNames, "P_B29Topor") ? "PutTopor" : string.Empty;
+		// the boards cut away, the table behind the grating can be reached
+		if (!isStolBlizko && Has(predmetNames, "P_B29Arbalet"))
+			return "PutArbolet";
+		if (isStolBlizko && isKeyNaStole)
+			return "GetKluch";
+		if (!isKeyNaStole && !SceneBool(state, "isReshotkaOtkrit", false) && Has(predmetNames, "P_B29KluchOtBashni"))
+			return "PutKluch";
+		return string.Empty;
+	}
+
+	public static string GetHintScene30(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("30");
+		if (!SceneBool(state, "isBatareaNameste", false) && Has(predmetNames, "P_B30Predohranitel"))
+			return "PutPredoxranitel";
+		return string.Empty;
+	}
+
+	public static string GetHintScene31(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("31");
+		if (IsHOGActive(11))
+			return "HOG11";
+		if (!SceneBool(state, "isLesnicaPresent", false) && Has(predmetNames, "P_B31Stremyanka"))
+			return "PutLestica";
+		if (!SceneBool(state, "isZanavesSobran", false))
+			return "ClickZanaves";
+		return string.Empty;
+	}
+
+	public static string GetHintScene32(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("32");
+		if (SceneBool(state, "isKluchPresent", true))
+			return "GetKluch";
+		if (SceneBool(state, "isRemenPresent", true))
+			return "GetRemen";
+		if (!SceneBool(state, "isStenaRazbita", false) && Has(predmetNames, "P_B32Kuvalda"))
+			return "PutKuvald";
+		return string.Empty;
+	}
+
+	public static string GetHintScene33(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("33");
+		bool isDverOpen = SceneBool(state, "isDverOpen", false);
+		bool isYashikOtkrit = SceneBool(state, "isYashikOtkrit", false) || GSManager.Instance.GetMG9Done();
+
+		if (IsHOGActive(12))
+			return "HOG12";
+		if (!SceneBool(state, "isLampaPresent", false) && Has(predmetNames, "P_B33Fonar"))
+			return "PutFonar";
+		if (!isDverOpen && Has(predmetNames, "P_B33Mech"))
+			return "PutMech";
+		if (isDverOpen)
+		{
+			if (SceneBool(state, "isYeadroPresent", true))
+				return "GetYadro";
+			if (SceneBool(state, "isRuna1Present", true))
+				return "GetRuna1";
+			if (SceneBool(state, "isRuna2Present", true))
+				return "GetRuna2";
+		}
+		// the box opens with the disc's mini-game MG9
+		if (!isYashikOtkrit && IsMG9Waiting(predmetNames))
+			return "MG9";
+		if (isYashikOtkrit && SceneBool(state, "isKubokPresent", true))
+			return "GetKubok";
+		if (isYashikOtkrit && SceneBool(state, "isPoroxPresent", true) && Has(predmetNames, "P_B33Meshochek"))
+			return "PutMeshochek";
+		return string.Empty;
+	}
+
+	public static string GetHintScene34(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("34");
+		bool isListiaNaMeshokPresent = SceneBool(state, "isListiaNaMeshokPresent", true);
+		bool isListiaNaLesnice = SceneBool(state, "isListiaNaLesnice", true);
+		bool isButilkaCelaya = SceneBool(state, "isButilkaCelaya", true);
+		bool isDverOtkrit = SceneBool(state, "isDverOtkrit", false) || GSManager.Instance.GetMG10Done();
+		bool isRightChashaPresent = SceneBool(state, "isRightChashaPresent", false);
+		bool isSerdceNaDverePresent = SceneBool(state, "isSerdceNaDverePresent", false);
+		bool isAngelNaDverePresent = SceneBool(state, "isAngelNaDverePresent", false);
+
+		if (isListiaNaMeshokPresent && Has(predmetNames, "P_B34Grabli"))
+			return "PutGrablin";
+		if (!isListiaNaMeshokPresent && SceneBool(state, "isMeshokPresent", true))
+			return "GetMeshok";
+		if (isListiaNaLesnice && Has(predmetNames, "P_B34Sekator"))
+			return "PutSekator";
+		if (!isListiaNaLesnice && SceneBool(state, "isLesnicaPresent", true))
+			return "GetLesnica";
+		if (isButilkaCelaya)
+			return "ClickButilka";
+		if (SceneBool(state, "isSerdceNaPoly", true))
+			return "GetSerdce";
+		if (!isDverOtkrit)
+		{
+			// the door: the cups filled with the wines open its lock, then the heart and the angel open its mini-game MG10
+			if (SceneBool(state, "isAllChashiPresent", true))
+			{
+				if (!SceneBool(state, "isVino1Present", false) && Has(predmetNames, "P_B35VinoBeloe"))
+					return "PutVinoLeft";
+				if (!isRightChashaPresent && Has(predmetNames, "P_B34Chasha"))
+					return "PutChasha";
+				if (isRightChashaPresent && !SceneBool(state, "isVino2Present", false) && Has(predmetNames, "P_B35VinoKrasnoe"))
+					return "PutVinoRight";
+				return string.Empty;
+			}
+			if (!isSerdceNaDverePresent && Has(predmetNames, "P_B34Serdechko"))
+				return "PutSerdce";
+			if (!isAngelNaDverePresent && Has(predmetNames, "P_B34Angelochek"))
+				return "PutAngel";
+			if (isSerdceNaDverePresent && isAngelNaDverePresent)
+				return "MG10";
+		}
+		return string.Empty;
+	}
+
+	public static string GetHintScene35(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("35");
+		bool isShakatulkaOtkrito = SceneBool(state, "isShakatulkaOtkrito", false);
+		bool isSvechiNameste = SceneBool(state, "isSvechiNameste", false);
+		bool isSvechiZajeni = SceneBool(state, "isSvechiZajeni", false);
+		bool isDemonPresent = SceneBool(state, "isDemonPresent", true);
+
+		if (SceneBool(state, "isZvezdochkaPresent", true))
+			return "GetZvezdochka";
+		if (!isShakatulkaOtkrito && Has(predmetNames, "P_B35Balerina"))
+			return "PutBalerina";
+		if (isShakatulkaOtkrito && SceneBool(state, "isArfaPresent", true))
+			return "GetArga";
+		if (!isSvechiNameste && Has(predmetNames, "P_B35Svechi"))
+			return "PutSvechi";
+		if (isSvechiNameste && !isSvechiZajeni && Has(predmetNames, "P_B27Spichki"))
+			return "PutSpichki";
+		if (isSvechiZajeni && isDemonPresent && Has(predmetNames, "P_B35Maslo"))
+			return "PutMaslo";
+		if (!isDemonPresent && SceneBool(state, "isRunaPresent", true))
+			return "GetRuna";
+		return string.Empty;
+	}
+
+	public static string GetHintScene36(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("36");
+		bool isGvozdPresent = SceneBool(state, "isGvozdPresent", true);
+		bool isDvercaPresent = SceneBool(state, "isDvercaPresent", true);
+		bool isElementPresent = SceneBool(state, "isElementPresent", true);
+		bool isShkafDverOtkrit = SceneBool(state, "isShkafDverOtkrit", false);
+		bool isKusokKartinaPresent = SceneBool(state, "isKusokKartinaPresent", true);
+
+		if (SceneBool(state, "isMolotokPresent", true))
+			return "GetMolotok";
+		if (isGvozdPresent && Has(predmetNames, "P_B36Ploskogubci"))
+			return "PutPlaskakupci";
+		if (!isGvozdPresent && SceneBool(state, "isAnglePresent", true))
+			return "GetAngel";
+		if (isDvercaPresent && Has(predmetNames, "P_B36Otvertka"))
+			return "PutAtveorka";
+		if (!isDvercaPresent && isElementPresent)
+			return "GetElement";
+		if (!SceneBool(state, "isZvezda1Present", false) && Has(predmetNames, "P_B36Zvezda1"))
+			return "PutZvezda1";
+		if (!SceneBool(state, "isZvezda2Present", false) && Has(predmetNames, "P_B36Zvezda2"))
+			return "PutZvezda2";
+		if (!isKusokKartinaPresent && SceneBool(state, "isBalerinaPresent", true))
+			return "GetKartinaBalerina";
+		if (!isKusokKartinaPresent && SceneBool(state, "isRunaPresent", true))
+			return "GetKartinaRuna";
+		// the cupboard's current is off once the fuse is taken
+		if (!isElementPresent && !isShkafDverOtkrit)
+			return "ClickShkaf";
+		if (isShkafDverOtkrit && SceneBool(state, "isShkafRunaPresent", true))
+			return "GetShkafRuna";
+		return string.Empty;
+	}
 }
