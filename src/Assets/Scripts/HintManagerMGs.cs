@@ -243,4 +243,88 @@ public partial class HintManager
 		StateList state = GSManager.Instance.GetMGState(11);
 		return IsMGWaiting(GSManager.Instance.GetMG11Done(), SceneBool(state, "isZvezdaPresent", false), GetHintMG11(predmetNames));
 	}
+
+	/// <summary>
+	/// The laboratory: the key is taken; the dry spirit lit with the matches, the spiral and the reagent in place,
+	/// the syringe takes the acid.
+	/// </summary>
+	public static string GetHintMG12(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetMGState(12);
+		bool isSuxoiSpirtPresent = SceneBool(state, "isSuxoiSpirtPresent", false);
+		bool isOgonPresent = SceneBool(state, "isOgonPresent", false);
+		bool isSpiralPresent = SceneBool(state, "isSpiralPresent", false);
+		bool isJitkostPresent = SceneBool(state, "isJitkostPresent", false);
+
+		if (SceneBool(state, "isKeyPresent", true))
+			return "GetKey";
+		if (SceneBool(state, "isJitkostVziat", false))
+			return string.Empty;
+		if (!isSuxoiSpirtPresent && Has(predmetNames, "P_B43Spirt"))
+			return "PutSuxoiSpirt";
+		if (isSuxoiSpirtPresent && !isOgonPresent && Has(predmetNames, "P_B43Spichki"))
+			return "PutSpichki";
+		if (!isSpiralPresent && Has(predmetNames, "P_B43Spiral"))
+			return "PutSpiral";
+		if (!isJitkostPresent && Has(predmetNames, "P_B43ProbirkaReagent"))
+			return "PutJidkost";
+		if (isOgonPresent && isSpiralPresent && isJitkostPresent && Has(predmetNames, "P_B43Shpric"))
+			return "PutShpric";
+		return string.Empty;
+	}
+
+	public static string GetHintMG15(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetMGState(15);
+		int[] monety = { 2, 3, 4, 5, 6, 7, 8, 9, 10, 12 };
+		foreach (int moneta in monety)
+		{
+			if (!SceneBool(state, "moneta" + (moneta - 1), false) && Has(predmetNames, "P_B46Moneta" + moneta))
+				return "Put_Moneta" + moneta;
+		}
+		return string.Empty;
+	}
+
+	// all the coins in the board: the game waits to be played
+	protected static bool IsMG15Waiting(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetMGState(15);
+		bool isVseMonetiNameste = true;
+		for (int i = 0; i < 12; i++)
+			isVseMonetiNameste = isVseMonetiNameste && (i == 0 || i == 10 || SceneBool(state, "moneta" + i, false));
+		return IsMGWaiting(GSManager.Instance.GetMG15Done(), isVseMonetiNameste, GetHintMG15(predmetNames));
+	}
+
+	public static string GetHintMG16(string[] predmetNames)
+	{
+		if (!GSManager.Instance.GetMG16PazlPresent() && Has(predmetNames, "P_B43Pazl"))
+			return "PutPazzle";
+		return string.Empty;
+	}
+
+	protected static bool IsMG16Waiting(string[] predmetNames)
+	{
+		return IsMGWaiting(GSManager.Instance.GetMG16Done(), GSManager.Instance.GetMG16PazlPresent(), GetHintMG16(predmetNames));
+	}
+
+	// the fuse's pieces are all in the game: nothing to put
+	public static string GetHintMG17(string[] predmetNames)
+	{
+		return string.Empty;
+	}
+
+	public static string GetHintMG18(string[] predmetNames)
+	{
+		if (!GSManager.Instance.GetMG18UpBookPresent() && Has(predmetNames, "P_B47KnigaLev"))
+			return "PutBookUp";
+		if (!GSManager.Instance.GetMG18DownBookPresent() && Has(predmetNames, "P_B47KnigaScorp"))
+			return "PutBookDown";
+		return string.Empty;
+	}
+
+	protected static bool IsMG18Waiting(string[] predmetNames)
+	{
+		bool isBooksPresent = GSManager.Instance.GetMG18UpBookPresent() && GSManager.Instance.GetMG18DownBookPresent();
+		return IsMGWaiting(GSManager.Instance.GetMG18Done(), isBooksPresent, GetHintMG18(predmetNames));
+	}
 }

@@ -954,4 +954,382 @@ public partial class HintManager
 			return "GetShkafRuna";
 		return string.Empty;
 	}
+
+	public static string GetHintScene37(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("37");
+		if (SceneBool(state, "isDiskPresent", true))
+			return "GetDisk";
+		if (SceneBool(state, "isMechPresent", true))
+			return "GetMech";
+		if (!SceneBool(state, "isKubokPresent", false) && Has(predmetNames, "P_B37Kubok"))
+			return "PutKubok";
+		return string.Empty;
+	}
+
+	public static string GetHintScene38(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("38");
+		bool isLeftKamenPresent = SceneBool(state, "isLeftKamenPresent", false);
+		bool isRightKamenPresent = SceneBool(state, "isRightKamenPresent", false);
+		bool isKriklyaPresent = SceneBool(state, "isKriklyaPresent", false);
+		bool isMagiaKuvshinDone = SceneBool(state, "isMagiaKuvshinDone", false);
+
+		if (!SceneBool(state, "isPlastinkaPresent", false) && Has(predmetNames, "P_B38Plastinka"))
+			return "PutPlastinka";
+		if (!SceneBool(state, "isRykoyatkaPresent", false) && Has(predmetNames, "P_B38Rukoyatka"))
+			return "PutRukoyatka";
+		if (SceneBool(state, "isYashikOtkrit", false) && SceneBool(state, "isRunaPresent", true))
+			return "GetRuna";
+		// the wings: two crystals and the wings laid out, the star dust of the jug makes them alive
+		if (!isMagiaKuvshinDone)
+		{
+			if (!(isLeftKamenPresent && isRightKamenPresent) && Has(predmetNames, "P_B38Kristal1"))
+				return "PutKamen1";
+			if (!(isLeftKamenPresent && isRightKamenPresent) && Has(predmetNames, "P_B38Kristal2"))
+				return "PutKamen2";
+			if (!isKriklyaPresent && Has(predmetNames, "P_B38Krylya"))
+				return "PutKrilya";
+			if (isLeftKamenPresent && isRightKamenPresent && isKriklyaPresent && Has(predmetNames, "P_B38ZvezdnayaPyl"))
+				return "PutKuvshin";
+		}
+		if (SceneBool(state, "isWingsPresent", false))
+			return "GetWings";
+		return string.Empty;
+	}
+
+	public static string GetHintScene39(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("39");
+		bool isRozePresent = SceneBool(state, "isRozePresent", false);
+		bool isChashaPresent = SceneBool(state, "isChashaPresent", false);
+
+		if (SceneBool(state, "isRunaPresent", true))
+			return "GetRuna";
+		if (!isRozePresent && Has(predmetNames, "P_B39Roza"))
+			return "PutRoze";
+		if (!isChashaPresent && Has(predmetNames, "P_B39ChashaSlez"))
+			return "PutChasha";
+		// the rose and the cup of tears open the hiding place with the key
+		if (isRozePresent && isChashaPresent && SceneBool(state, "isKluchPresent", true))
+			return "GetKluch";
+		if (!SceneBool(state, "isDverOtkrit", false) && Has(predmetNames, "P_B39KluchSklep"))
+			return "PutKluch";
+		return string.Empty;
+	}
+
+	public static string GetHintScene40(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("40");
+		if (SceneBool(state, "isRunaPresent", true))
+			return "GetRuna";
+		if (SceneBool(state, "isKrilyaPresent", true))
+			return "GetKrilya";
+		if (!SceneBool(state, "isPlamiaVzeta", false) && Has(predmetNames, "P_B40Lampada"))
+			return "PutLampa";
+		return string.Empty;
+	}
+
+	public static string GetHintScene41(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("41");
+		bool isPolkaOtkrito = SceneBool(state, "isPolkaOtkrito", false);
+		bool isReshotkaPresent = SceneBool(state, "isReshotkaPresent", true);
+
+		if (SceneBool(state, "isButtonRedPresent", true))
+			return "GetRedButton";
+		if (SceneBool(state, "isButtonGreenPresent", true))
+			return "GetGreenButton";
+		if (SceneBool(state, "isPincetPresent", true))
+			return "GetPincet";
+		if (!isPolkaOtkrito && Has(predmetNames, "P_B41Kluch"))
+			return "PutKluch";
+		if (isPolkaOtkrito && SceneBool(state, "isMonetaPresent", true))
+			return "GetMoneta";
+		if (isPolkaOtkrito && SceneBool(state, "isPazlPresent", true))
+			return "GetPazl";
+		if (isReshotkaPresent && Has(predmetNames, "P_B41Otvertka"))
+		{
+			for (int i = 1; i <= 4; i++)
+			{
+				if (SceneBool(state, "isBolt" + i + "Present", true))
+					return "PutAtveorka" + i;
+			}
+		}
+		if (!isReshotkaPresent && SceneBool(state, "isButtonReshotka", true))
+			return "GetButtonReshotka";
+		return string.Empty;
+	}
+
+	public static string GetHintScene42(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("42");
+		bool isListokNaDoske = SceneBool(state, "isListokNaDoske", false);
+		bool isButton1Present = SceneBool(state, "isButton1Present", false);
+		bool isButton2Present = SceneBool(state, "isButton2Present", false);
+		bool isButton3Present = SceneBool(state, "isButton3Present", false);
+
+		if (IsHOGActive(42))
+			return "HOG42";
+		if (SceneBool(state, "isMonetaPresent", true))
+			return "GetMoneta";
+		if (SceneBool(state, "isListokNaPoly", true))
+			return "GetListok";
+		if (SceneBool(state, "isKarandashNaPoly", true) && Has(predmetNames, "P_B42Pincet"))
+			return "GetKarandash";
+		if (!isListokNaDoske && Has(predmetNames, "P_B42Bumaga"))
+			return "PutListok";
+		if (isListokNaDoske && !SceneBool(state, "isRisunokNaListok", false) && Has(predmetNames, "P_B42Karandash"))
+			return "PutKarandash";
+		if (!SceneBool(state, "isDverOpen", false))
+		{
+			// the door's buttons: Knopka4 is the first, Knopka2 the second, Knopka3 the third
+			if (!isButton1Present && Has(predmetNames, "P_B42Knopka4"))
+				return "PutButton4";
+			if (!isButton3Present && Has(predmetNames, "P_B42Knopka3"))
+				return "PutButton3";
+			if (!isButton2Present && Has(predmetNames, "P_B42Knopka2"))
+				return "PutButton2";
+			if (isButton1Present && isButton2Present && isButton3Present)
+				return "OpenDoorButtons";
+		}
+		return string.Empty;
+	}
+
+	public static string GetHintScene43(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("43");
+		bool isKrishkaOpen = SceneBool(state, "isKrishkaOpen", false);
+		bool isTainikOpen = SceneBool(state, "isTainikOpen", false) || GSManager.Instance.GetMG16Done();
+
+		if (IsHOGActive(43))
+			return "HOG43";
+		if (SceneBool(state, "isMonetaPresent", true))
+			return "GetMoneta";
+		if (!isKrishkaOpen && Has(predmetNames, "P_B43Noj"))
+			return "PutNoj";
+		if (isKrishkaOpen && SceneBool(state, "isElementPresent", true))
+			return "GetElement";
+		if (!SceneBool(state, "isShtormOpen", false))
+			return "ClickShtorm";
+		// the cupboard: its door, its hanger, then the puzzle's mini-game MG16 opens the hiding place
+		if (!SceneBool(state, "isShkafOpen", false) || !SceneBool(state, "isVishelkaOpen", false))
+			return "ClickShkaf";
+		if (!isTainikOpen && IsMG16Waiting(predmetNames))
+			return "MG16";
+		// the key's mini-game MG12
+		if (!string.IsNullOrEmpty(GetHintMG12(predmetNames)))
+			return "MG12";
+		return string.Empty;
+	}
+
+	public static string GetHintScene44(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("44");
+		bool isPalkaPresent = SceneBool(state, "isPalkaPresent", true);
+		bool isNojPresent = SceneBool(state, "isNojPresent", false);
+		bool isSkochPresent = SceneBool(state, "isSkochPresent", false);
+		bool isKabelRazrezan = SceneBool(state, "isKabelRazrezan", false);
+
+		if (SceneBool(state, "isMonetaPresent", true))
+			return "GetMoneta";
+		// the stick: the knife taped to it cuts the cable
+		if (isPalkaPresent)
+		{
+			if (!isNojPresent && Has(predmetNames, "P_B44Noj"))
+				return "PutNoj";
+			if (isNojPresent && !isSkochPresent && Has(predmetNames, "P_B44Skotch"))
+				return "PutSkotch";
+			if (isSkochPresent)
+				return "GetPalka";
+		}
+		if (!isKabelRazrezan && Has(predmetNames, "P_B44Shtik"))
+			return "PutShtik";
+		if (isKabelRazrezan && SceneBool(state, "isKaleosaCelaya", true) && Has(predmetNames, "P_B44Truba"))
+			return "PutTruba";
+		return string.Empty;
+	}
+
+	public static string GetHintScene45(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("45");
+		bool isSvetVkluchion = SceneBool(state, "isSvetVkluchion", false);
+		bool isPakrivalPresent = SceneBool(state, "isPakrivalPresent", true);
+		bool isGlazPrezent = SceneBool(state, "isGlazPrezent", false);
+		bool isBattereyaNezariajenVstavlen = SceneBool(state, "isBattereyaNezariajenVstavlen", false);
+		bool isBattareyaNezariajenPresent = SceneBool(state, "isBattareyaNezariajenPresent", false);
+		bool isBatteryZaryajenVstavlen = SceneBool(state, "isBatteryZaryajenVstavlen", false);
+		bool isTainikOtkrit = SceneBool(state, "isTainikOtkrit", false);
+
+		if (SceneBool(state, "isSkotchPresent", true))
+			return "GetSkotch";
+		// the fuse box: the lever, the short circuit, the lid, the fuse's mini-game MG17, then the light
+		if (!isSvetVkluchion)
+		{
+			if (!SceneBool(state, "isRichagSvetPresent", false))
+				return Has(predmetNames, "P_B45RuchagChit") ? "PutRichag" : string.Empty;
+			if (!SceneBool(state, "isKarotkiPresent", false))
+				return "ClickRichagKarotki";
+			if (!SceneBool(state, "isKrishkaOpen", false))
+				return "ClickOpenKrishka";
+			if (!SceneBool(state, "isMG17PredoxranitelProiden", false) && !GSManager.Instance.GetMG17Done())
+				return "MG17";
+			return "ClickRichagSvetVkluchit";
+		}
+		if (isPakrivalPresent)
+			return "ClickPakrival";
+		if (SceneBool(state, "isShpricPresent", true))
+			return "GetShpric";
+		if (SceneBool(state, "isJgutPresent", true))
+			return "GetJgut";
+		if (!isGlazPrezent && Has(predmetNames, "P_B45Glaz"))
+			return "PutGlaz";
+		if (isGlazPrezent && SceneBool(state, "isProbnikPresent", true))
+			return "GetProbnik";
+		if (!SceneBool(state, "isRengenPresent", false) && Has(predmetNames, "P_B45Snimok"))
+			return "PutRengen";
+		// the hiding place's battery is charged with the electroshock
+		if (!isBattereyaNezariajenVstavlen && Has(predmetNames, "P_B45Batareyka"))
+			return "PutBatareikaNezariajennaya";
+		if (isBattareyaNezariajenPresent)
+			return "GetBatareikaNezariajen";
+		if (SceneBool(state, "isElektrashokIspolzovat", true) && Has(predmetNames, "P_B45BatareykaRazryajena"))
+			return "PutElektrashokBatareikaRazriajena";
+		if (isBattereyaNezariajenVstavlen && !isBatteryZaryajenVstavlen && Has(predmetNames, "P_B45BatareykaZaryad"))
+			return "PutBatareiaZariad";
+		if (isBatteryZaryajenVstavlen && !isTainikOtkrit)
+			return "ShowCodeHint";
+		if (isTainikOtkrit && SceneBool(state, "isMonetaPresent", true))
+			return "GetMoneta";
+		return string.Empty;
+	}
+
+	public static string GetHintScene46(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("46");
+		bool isPalciKrishkaOpen = SceneBool(state, "isPalciKrishkaOpen", false);
+		bool isMG15Proiden = SceneBool(state, "isMG15Proiden", false) || GSManager.Instance.GetMG15Done();
+
+		if (IsHOGActive(46))
+			return "HOG46";
+		if (SceneBool(state, "isAzotPresent", true))
+			return "GetAzot";
+		if (!SceneBool(state, "isShtoriOpen", false))
+			return "ClickShtoriDalnie";
+		if (SceneBool(state, "isRengenPresent", true))
+			return "GetRengen";
+		if (SceneBool(state, "isButulkaCeli", true))
+			return "ClickButilka";
+		if (SceneBool(state, "isMonetaButulkePresent", true))
+			return "MonetaButilki";
+		if (SceneBool(state, "isTrubaPresent", true))
+			return "GetTruba";
+		// the fingers' lock opens the book's shelf
+		if (!isPalciKrishkaOpen)
+			return "Palci";
+		if (SceneBool(state, "isTablekaPresent", true))
+			return "GetTabletki";
+		if (SceneBool(state, "isBookPresent", true))
+			return "GetKniga";
+		// the coins' mini-game MG15 opens the lever's box
+		if (!isMG15Proiden && IsMG15Waiting(predmetNames))
+			return "MG15";
+		if (isMG15Proiden && SceneBool(state, "isRichagPresent", true))
+			return "GetRichag";
+		return string.Empty;
+	}
+
+	public static string GetHintScene47(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("47");
+		bool isKamenRazbit = SceneBool(state, "isKamenRazbit", false);
+		bool isStenaOpen = SceneBool(state, "isStenaOpen", false) || GSManager.Instance.GetMG18Done();
+
+		if (SceneBool(state, "isRichagPresent", true))
+			return "GetRichag";
+		if (SceneBool(state, "isKnigaPresent", true))
+			return "GetKniga";
+		if (!isKamenRazbit && Has(predmetNames, "P_B43KislotaShpric"))
+			return "PutShpric";
+		if (isKamenRazbit && SceneBool(state, "isMonetaPresent", true))
+			return "GetMoneta";
+		// the wall opens with the books' mini-game MG18
+		if (!isStenaOpen && IsMG18Waiting(predmetNames))
+			return "MG18";
+		return string.Empty;
+	}
+
+	public static string GetHintScene48(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("48");
+		bool isZamokZamarojen = SceneBool(state, "isZamokZamarojen", false);
+		bool isZamokOtkrit = SceneBool(state, "isZamokOtkrit", false);
+		bool isNitPorvan = SceneBool(state, "isNitPorvan", false);
+		bool isKatushkaNaUdochke = SceneBool(state, "isKatushkaNaUdochke", false);
+		bool isRagatkaPresent = SceneBool(state, "isRagatkaPresent", false);
+		bool isJgutPresent = SceneBool(state, "isJgutPresent", false);
+
+		if (SceneBool(state, "isMonetaPresent", true))
+			return "GetMoneta";
+		// the boot: the blade cuts the thread, the reel goes on the rod that fishes the eye
+		if (!isNitPorvan && Has(predmetNames, "P_B48Lezvie"))
+			return "PutMech";
+		if (isNitPorvan && SceneBool(state, "isSpichkiPresent", true))
+			return "GetSpichki";
+		if (!isKatushkaNaUdochke && Has(predmetNames, "P_B48Katushka"))
+			return "PutKatushka";
+		if (isKatushkaNaUdochke && SceneBool(state, "isGlazPresent", true))
+			return "GetGlaz";
+		// the slingshot shoots the reel down from the picture
+		if (!isRagatkaPresent && Has(predmetNames, "P_B48Rogatka"))
+			return "PutRogatka";
+		if (isRagatkaPresent && !isJgutPresent && Has(predmetNames, "P_B48Jgyt"))
+			return "PutJgut";
+		if (isRagatkaPresent && isJgutPresent && SceneBool(state, "isKamenPresent", true))
+			return "PutKamen";
+		if (SceneBool(state, "isKatushkaVnizu", false))
+			return "GetKatushka";
+		// the lock: frozen with nitrogen, broken with the hammer
+		if (!isZamokZamarojen && Has(predmetNames, "P_B48Azot"))
+			return "PutAzot";
+		if (isZamokZamarojen && !isZamokOtkrit && Has(predmetNames, "P_B48Molotok"))
+			return "PutMolotok";
+		if (isZamokOtkrit && !SceneBool(state, "isDverOtkrit", false))
+			return "OpenWindowDver";
+		return string.Empty;
+	}
+
+	public static string GetHintScene49(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("49");
+		bool isMasloPresent = SceneBool(state, "isMasloPresent", false);
+
+		if (IsHOGActive(49))
+			return "HOG49";
+		if (SceneBool(state, "isRogatkaPresent", true))
+			return "GetRogatka";
+		if (SceneBool(state, "isMechPresent", true))
+			return "GetMech";
+		if (!isMasloPresent && Has(predmetNames, "P_B49Maslenka"))
+			return "PutMaslenka";
+		if (isMasloPresent && !SceneBool(state, "isLukOpen", false))
+			return "ClickLuk";
+		return string.Empty;
+	}
+
+	public static string GetHintScene50(string[] predmetNames)
+	{
+		StateList state = GSManager.Instance.GetSceneState("50");
+		bool isRichagPresent = SceneBool(state, "isRichagPresent", false);
+
+		if (SceneBool(state, "isMonetaPresent", true))
+			return "ClickRope";
+		if (SceneBool(state, "isMonetaChuchelaPresent", true))
+			return "GetChuchelMoneta";
+		if (!isRichagPresent && Has(predmetNames, "P_B50RichagKrest"))
+			return "PutRichag";
+		if (isRichagPresent)
+			return "FinishingClickRichag";
+		return string.Empty;
+	}
 }
