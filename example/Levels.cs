@@ -78,13 +78,12 @@ public static class Levels
 		["Prefabs/Extras"] = "Extras",
 		["Prefabs/ConceptArt"] = "ConceptArt",
 		["Prefabs/WallPapers"] = "Wallpapers",
-		// hints (issue 5): the hint's sparkle is a particle prefab
-		["HintManagerScene0.hintShowerScenePrf"] = "ParticleSystem",
-		["HintManagerScene0.hintShowerOverPrf"] = "ParticleSystem",
 	};
 
 	public static Type PrefabClass(string path)
 	{
+		// hints (issue 5): the hint's sparkle of every hint manager is a particle prefab
+		if (Regex.IsMatch(path, @"^HintManager\w*\.hintShower(Scene|Over)Prf$")) return typeof(ParticleSystem);
 		if (!prefabs.TryGetValue(path, out string name)) return null;
 		return LevelBuilder.GameType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
 	}
@@ -97,8 +96,6 @@ public static class Levels
 		["ConceptArt.imagesBigNames"] = 13,
 		["Wallpapers.imagesBigNames"] = 9,
 		["FadeListImgs.steps"] = 1,
-		// hints (issue 5): the points where a level's hint shows, named in setups
-		["HintManagerScene0.sceneHintPoints"] = 12,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -124,9 +121,153 @@ public static class Levels
 		["ParticleSystem"] = go => go.name = "hintShower",
 		["Scene0WindowUnderDoor"] = go => Forward(go.GetComponent<Scene0WindowUnderDoor>().posterDragHandler, go.GetComponent<Scene0WindowUnderDoor>()),
 		["Scene0WindowDoorKey"] = go => Forward(go.GetComponent<Scene0WindowDoorKey>().back, go.GetComponent<Scene0WindowDoorKey>()),
-		// hints (issue 5): the points of the level named after its steps, windows to open and exits
-		["HintManagerScene0"] = go => HintPoints(go, "TakePoster", "ClickDoor", "OpenUnderDoorWindow", "OpenDoorKeyWindow", "ShpricWindow",
-			"PutPosterUnderDoor", "MoveKeyPoster", "TakeKey", "PutShpric", "OpenDoor", "Shpric", "ww1"),
+		// hints (issue 5): each hint manager's points of the level, named after the steps of its level (GetHint...), the
+		// windows to open, the exits to the next scenes ('wwN') and the way back from a mini-game ('Back')
+		["HintManagerScene0"] = go => HintPoints(go, "Shpric", "PutPosterUnderDoor", "PutShpric", "MoveKeyPoster",
+			"TakeKey", "OpenDoor", "ShpricWindow", "OpenUnderDoorWindow", "OpenDoorKeyWindow", "TakePoster", "ClickDoor",
+			"ww1"),
+		["HintManagerScene1"] = go => HintPoints(go, "RazbitSteklo", "RazbitStekloWindow", "HOG1", "MG0",
+			"TakeOgnetushitel", "ww0", "ww2", "ww8"),
+		["HintManagerScene2"] = go => HintPoints(go, "Krilya", "PutKrilyaNaDver", "ZerkaloRazbit", "GetMolekul",
+			"PutStatuyaNaDver", "KrilyaWindow", "OpenWindowDoor", "OpenWindowZerkaloRazbit", "MG1", "ww1", "ww3"),
+		["HintManagerScene3"] = go => HintPoints(go, "PutPorox", "PutYadro", "PutSpichki", "OpenWindowPushka", "ww2",
+			"ww3_1"),
+		["HintManagerScene3_1"] = go => HintPoints(go, "PutRogatka", "GetPlaneta", "PutWings", "OpenWindowPlaneta", "ww3",
+			"ww4", "ww5", "ww38"),
+		["HintManagerScene4"] = go => HintPoints(go, "GetMech", "GetNajovka", "PutLom", "PutPila", "OpenWindowGetMech",
+			"OpenWindowPutLom", "HOG6", "ww3_1", "ww4_1", "ww7", "ww9", "ww10"),
+		["HintManagerScene4_1"] = go => HintPoints(go, "GetDerjava", "ww4"),
+		["HintManagerScene5"] = go => HintPoints(go, "GetUdochka", "OpenWindowUdochka", "HOG5", "ww3_1", "ww5_1", "ww5_2",
+			"ww6"),
+		["HintManagerScene5_1"] = go => HintPoints(go, "PutDerjava", "PutMech", "PutKarona", "PutMedalion", "ww5"),
+		["HintManagerScene5_2"] = go => HintPoints(go, "GetKarona", "ww5"),
+		["HintManagerScene6"] = go => HintPoints(go, "GetRuna", "OpenWindowKniga", "GetRunaIn0", "GetRunaOut0",
+			"GetRunaIn1", "GetRunaOut1", "GetRunaIn2", "GetRunaOut2", "GetRunaIn3", "GetRunaOut3", "GetRunaIn4", "GetRunaOut4",
+			"GetRunaIn5", "GetRunaOut5", "ww5", "ww6_1"),
+		["HintManagerScene6_1"] = go => HintPoints(go, "Put_P_B6Runa1", "Put_P_B6Runa2", "Put_P_B6Runa3", "Put_P_B6Runa4",
+			"Put_P_B6Runa5", "Put_P_B6Runa6", "Put_P_B6Runa7", "Put_P_B6Runa8", "Put_P_B6Runa9", "Put_P_B6Runa10",
+			"Put_P_B6Runa11", "Put_P_B6Runa12", "Put_P_B6Runa13", "Put_P_B6Runa14", "PutRuna", "ww6", "ww42"),
+		["HintManagerScene7"] = go => HintPoints(go, "GetRogatka", "GetPingvin", "GetKulon", "PutShit", "OpenWindowGnezdo",
+			"OpenWindowKulon", "HOG4", "TakeKniga", "TakeRogatka", "ClickShit", "ww4", "ww16_2"),
+		["HintManagerScene8"] = go => HintPoints(go, "GetKolba", "GetRuna", "OpenWindowKolba", "OpenWindowGetRuna",
+			"TakeLom", "MG14", "ww1"),
+		["HintManagerScene9"] = go => HintPoints(go, "SobratGenerator", "PutLeika", "PutKanistr", "PutRichag2",
+			"PutRichag3", "HOG3", "StartGenerator", "Richag1", "Richag2", "Richag3", "ww4"),
+		["HintManagerScene10"] = go => HintPoints(go, "PutStrelka", "PutKey", "GetBook", "SobratChasi",
+			"OpenWindowPutStrelka", "OpenWindowKniga", "ww4", "ww11", "ww23"),
+		["HintManagerScene11"] = go => HintPoints(go, "GetStatoskop", "GetStrelka", "PutSkalka", "GetPincet", "PutMaska1",
+			"PutMaska2", "PutMaska3", "GoMG13", "GetShit", "OpenWindowGetStatoskop", "OpenWindowGetStrelka",
+			"OpenWindowPodval", "MG3", "MG4", "ww10", "ww13", "ww15"),
+		["HintManagerScene12"] = go => HintPoints(go, "GetisXaladelnikRuchka", "GetisMaslo", "GetKorica", "GetPerec",
+			"PutShpricZelie", "OpenWindowGetisXaladelnikRuchka", "OpenWindowGetisMaslo", "OpenWindowTort", "GetPetrushka",
+			"MG7", "GetTort", "ww15"),
+		["HintManagerScene13"] = go => HintPoints(go, "GetLegushka", "GetKrakadil", "GetSlon", "GetOrex", "PutOgnetushtel",
+			"GetDrakon", "PutAmulet", "GetKenguru", "OpenWindowLegushka", "OpenWindowKrakadil", "OpenWindowSlon",
+			"OpenWindowStatuetka", "OpenWindowKamen", "MG5", "ww11", "ww14"),
+		["HintManagerScene14"] = go => HintPoints(go, "GetMaskaSChuchelom", "GetMaskaNaKartine", "PutSkalpel", "GetRuna",
+			"PutKluch", "GetMaskaPodReshotkoi", "OpenWindowMakaSChuchelom", "OpenWindowKarina", "OpenWindowManiken",
+			"OpenWindowReshotka", "GetMolekul", "ww13"),
+		["HintManagerScene15"] = go => HintPoints(go, "PutXaladilnikRuchka", "GetChesnok", "GetKey", "PutCake",
+			"OpenWindowXaladilnik", "GetSkalpel", "ww11", "ww12"),
+		["HintManagerScene16"] = go => HintPoints(go, "MG6", "ww16_2", "ww39"),
+		["HintManagerScene16_2"] = go => HintPoints(go, "PutVerevka", "HOG2", "ww7", "ww16", "ww17"),
+		["HintManagerScene17"] = go => HintPoints(go, "PutLopata", "GetMoneti", "PutZont", "GetRichag", "OpenWindowDengi",
+			"OpenWindowReshotka", "ww16_2", "ww18"),
+		["HintManagerScene18"] = go => HintPoints(go, "GetSpichki", "PutKamen", "PutGilyatina", "ClickLezvie", "PutMoneta",
+			"OpenWindowSpichki", "OpenWindowDoor3", "OpenWindowDoor2", "OpenWindowDoor1", "ww17", "ww19", "ww20", "ww21"),
+		["HintManagerScene19"] = go => HintPoints(go, "GetMolekul", "PutDrova", "PutKateol", "PutSpichki", "PutKislota",
+			"PutStatuetka", "PutRichag", "GetKrasniMolekul", "OpenWindowStul", "OpenWindowKamin", "OpenWindowBochka", "HOG7",
+			"ClickRuchka", "ww18", "ww22"),
+		["HintManagerScene20"] = go => HintPoints(go, "PutMoney", "PutVechnoePlamia", "GetSvechi", "GetRuna",
+			"OpenWindowKletka", "OpenWindowTainik", "HOG8", "MG8", "ww18"),
+		["HintManagerScene21"] = go => HintPoints(go, "GetGiliotin", "GetMoneti", "PutFlakon", "ClickVintil",
+			"PutKatelokSerebrom", "PutSteklo", "GetZerkalo", "PutMolekul1", "PutMolekul2", "PutMolekul3", "PutMolekul4",
+			"GetRoze", "OpenWindowListok", "OpenWindowZerkalo", "OpenWindowFlakon", "OpenWindowSeif", "PutMolekul", "ww18"),
+		["HintManagerScene22"] = go => HintPoints(go, "PutSteklorez", "GetRedWine", "GetWhiteWine", "GetRuna", "PutZerkalo",
+			"OpenWindowPolka", "OpenWindowBochka", "GetRichag", "ClickTriapka", "GetSteklo", "ww19"),
+		["HintManagerScene23"] = go => HintPoints(go, "ww10", "ww25", "ww26"),
+		["HintManagerScene24"] = go => HintPoints(go, "PutRuchka", "PutShlang", "PutKluch", "GetKaseta", "PutMagnitafon",
+			"PutKaseta", "GetAtveorka", "OpenWindowOkno", "OpenWindowTumba", "OpenWindowMagnitafon", "OpenWindowTv", "HOG9",
+			"ww26", "ww32"),
+		["HintManagerScene25"] = go => HintPoints(go, "PutRemen", "HOG10", "ClickRichag", "ww23", "ww31"),
+		["HintManagerScene26"] = go => HintPoints(go, "PutKluch", "PutMolotok", "PutNoj", "GetShlang", "OpenWindowDoor",
+			"OpenWindowOgnetushitel", "MG11", "ww23", "ww24", "ww27", "ww28"),
+		["HintManagerScene27"] = go => HintPoints(go, "GetKey", "PutSvechi", "PutShar", "PutMaslo", "PutSpichki",
+			"PutObektiv", "PutKaseta", "OpenWindowKniga", "ww26"),
+		["HintManagerScene28"] = go => HintPoints(go, "PutArfa", "GetSvechi", "OpenWindowAngel", "GetChasha", "ww26", "ww29"),
+		["HintManagerScene29"] = go => HintPoints(go, "PutTopor", "PutArbolet", "GetKluch", "PutKluch", "OpenWindowStol",
+			"ww28", "ww30"),
+		["HintManagerScene30"] = go => HintPoints(go, "PutPredoxranitel", "OpenWindowList", "ww29", "ww37"),
+		["HintManagerScene31"] = go => HintPoints(go, "PutLestica", "HOG11", "ClickZanaves", "ww25", "ww34", "ww36"),
+		["HintManagerScene32"] = go => HintPoints(go, "PutKuvald", "OpenWindowStena", "GetKluch", "GetRemen", "ww24", "ww33"),
+		["HintManagerScene33"] = go => HintPoints(go, "PutFonar", "GetKubok", "PutMeshochek", "PutMech", "GetYadro",
+			"GetRuna1", "GetRuna2", "OpenWindowYashik", "OpenWindowDver", "HOG12", "MG9", "ww32"),
+		["HintManagerScene34"] = go => HintPoints(go, "PutGrablin", "PutSekator", "GetLesnica", "PutVinoLeft", "PutChasha",
+			"PutVinoRight", "PutSerdce", "PutAngel", "ClickButilka", "GetSerdce", "OpenWindowLesnica", "OpenWindowDoor",
+			"OpenWindowButilka", "GetMeshok", "MG10", "ww31", "ww35"),
+		["HintManagerScene35"] = go => HintPoints(go, "PutBalerina", "GetArga", "PutSvechi", "PutSpichki", "PutMaslo",
+			"GetRuna", "OpenWindowBalerina", "OpenWindowSvechi", "GetZvezdochka", "ww34"),
+		["HintManagerScene36"] = go => HintPoints(go, "PutPlaskakupci", "GetAngel", "PutAtveorka", "GetElement",
+			"PutZvezda1", "PutZvezda2", "GetKartinaRuna", "GetKartinaBalerina", "ClickShkaf", "GetShkafRuna",
+			"OpenWindowAngelochek", "OpenWindowPredoxranitel", "OpenWindowKartina", "OpenWindowShkaf", "GetMolotok", "ww31"),
+		["HintManagerScene37"] = go => HintPoints(go, "PutKubok", "OpenWindowKubok", "GetDisk", "GetMech", "ww30"),
+		["HintManagerScene38"] = go => HintPoints(go, "PutPlastinka", "PutRukoyatka", "GetRuna", "PutKamen1", "PutKamen2",
+			"PutKrilya", "PutKuvshin", "GetWings", "OpenWindowRuna", "OpenWindowKrilya", "ww3_1"),
+		["HintManagerScene39"] = go => HintPoints(go, "PutRoze", "PutChasha", "GetKluch", "PutKluch", "OpenWindowKluch",
+			"OpenWindowDver", "GetRuna", "ww16", "ww40"),
+		["HintManagerScene40"] = go => HintPoints(go, "GetRuna", "GetKrilya", "PutLampa", "OpenWindowRuna",
+			"OpenWindowKrilya", "OpenWindowLamp", "ww39"),
+		["HintManagerScene41"] = go => HintPoints(go, "GetRedButton", "GetGreenButton", "GetPincet", "PutAtveorka1",
+			"PutAtveorka2", "PutAtveorka3", "PutAtveorka4", "GetButtonReshotka", "PutKluch", "GetMoneta", "GetPazl",
+			"OpenWindowMedved", "OpenWindowPolka", "OpenWindowReshotka", "ww42"),
+		["HintManagerScene42"] = go => HintPoints(go, "GetListok", "GetKarandash", "PutListok", "PutKarandash",
+			"PutButton4", "PutButton3", "PutButton2", "OpenDoorButtons", "OpenWindowPol", "OpenWindowDoska", "OpenWindowDoor",
+			"PutButton", "HOG42", "GetMoneta", "ww41", "ww43"),
+		["HintManagerScene43"] = go => HintPoints(go, "GetMoneta", "PutNoj", "GetElement", "OpenWindowElement", "HOG43",
+			"ClickShtorm", "ClickShkaf", "MG16", "MG12", "ww42", "ww44"),
+		["HintManagerScene44"] = go => HintPoints(go, "GetMoneta", "PutNoj", "PutSkotch", "GetPalka", "PutShtik",
+			"PutTruba", "OpenWindowMoneta", "OpenWindowNoj", "OpenWindowKaleso", "ww43", "ww45", "ww46", "ww47"),
+		["HintManagerScene45"] = go => HintPoints(go, "GetSkotch", "PutBatareikaNezariajennaya", "GetBatareikaNezariajen",
+			"PutRichag", "ClickRichagKarotki", "ClickOpenKrishka", "ClickRichagSvetVkluchit", "PutRengen",
+			"PutElektrashokBatareikaRazriajena", "PutBatareiaZariad", "ShowCodeHint", "GetMoneta", "GetShpric", "GetJgut",
+			"PutGlaz", "GetProbnik", "MG17", "OpenWindowPredoxranitel", "OpenWindowTainik", "OpenWindowRengen",
+			"OpenWindowElement", "OpenWindowNoga", "OpenWindowProbnik", "ClickPakrival", "ww44"),
+		["HintManagerScene46"] = go => HintPoints(go, "GetRengen", "MonetaButilki", "GetTruba", "Palci", "GetRichag",
+			"GetTabletki", "GetKniga", "OpenWindowRengen", "OpenWindowMoneta", "OpenWindowTruba", "OpenWindowRichag", "HOG46",
+			"GetAzot", "ClickShtoriDalnie", "ClickButilka", "MG15", "ww44"),
+		["HintManagerScene47"] = go => HintPoints(go, "GetRichag", "GetKniga", "PutShpric", "GetMoneta", "OpenWindowRichag",
+			"OpenWindowKniga", "OpenWindowShpric", "MG18", "ww44", "ww48"),
+		["HintManagerScene48"] = go => HintPoints(go, "GetMoneta", "PutAzot", "PutMolotok", "PutMech", "GetSpichki",
+			"PutRogatka", "PutJgut", "GetKatushka", "PutKatushka", "GetGlaz", "PutKamen", "OpenWindowMoneta", "OpenWindowDver",
+			"OpenWindowKorablik", "OpenWindowRogatka", "OpenWindowKatushka", "ww47", "ww49"),
+		["HintManagerScene49"] = go => HintPoints(go, "GetRogatka", "GetMech", "PutMaslenka", "ClickLuk", "OpenWindowStol",
+			"OpenWindowLuk", "HOG49", "ww48", "ww50"),
+		["HintManagerScene50"] = go => HintPoints(go, "GetChuchelMoneta", "PutRichag", "FinishingClickRichag",
+			"OpenWindowMoneta", "OpenWindowRichag", "ClickRope", "ww49"),
+		["HintManagerMG0"] = go => HintPoints(go, "PutPlaneta", "Back"),
+		["HintManagerMG1"] = go => HintPoints(go, "PutMachalka", "Back", "GetStatuetka", "GetMedalion"),
+		["HintManagerMG2"] = go => HintPoints(go, "PutMachalka", "Back"),
+		["HintManagerMG3"] = go => HintPoints(go, "PutKartina", "Back"),
+		["HintManagerMG4"] = go => HintPoints(go, "PutKniga1", "PutKniga2", "Back"),
+		["HintManagerMG5"] = go => HintPoints(go, "PutKrakadil", "PutJaba", "PutSlon", "PutPingvin", "PutDrakon",
+			"PutKenguru", "Put0", "Put1", "Put2", "Put3", "Put4", "Put5", "Back"),
+		["HintManagerMG6"] = go => HintPoints(go, "PutBlackKamni", "PutWhiteKamni", "Back"),
+		["HintManagerMG7"] = go => HintPoints(go, "PutShtopor", "PutKuvshin", "Noj", "PutPerec", "PutChesnokNaStol",
+			"PutPolinNaStol", "PialaVKastruliu", "PutGolovaZmei", "PutKorica", "RezatKorica", "PutOrexVrot", "LojkaVsup",
+			"PutSpric", "Kastrulia", "Doska", "Back", "Kofemolka", "Orex"),
+		["HintManagerMG8"] = go => HintPoints(go, "PutMoneti", "Back"),
+		["HintManagerMG9"] = go => HintPoints(go, "PutDisk", "Back"),
+		["HintManagerMG10"] = go => HintPoints(go, "Back"),
+		["HintManagerMG11"] = go => HintPoints(go, "PutZvezda", "Back"),
+		["HintManagerMG12"] = go => HintPoints(go, "PutSuxoiSpirt", "PutSpichki", "PutSpiral", "PutJidkost", "PutShpric",
+			"Back", "GetKey"),
+		["HintManagerMG13"] = go => HintPoints(go, "Back"),
+		["HintManagerMG14"] = go => HintPoints(go, "PutStatoskop", "Back"),
+		["HintManagerMG15"] = go => HintPoints(go, "Put_Moneta2", "Put_Moneta3", "Put_Moneta4", "Put_Moneta5",
+			"Put_Moneta6", "Put_Moneta7", "Put_Moneta8", "Put_Moneta9", "Put_Moneta10", "Put_Moneta12", "PutMoneta", "Back"),
+		["HintManagerMG16"] = go => HintPoints(go, "PutPazzle", "Back"),
+		["HintManagerMG17"] = go => HintPoints(go, "Back"),
+		["HintManagerMG18"] = go => HintPoints(go, "PutBookUp", "PutBookDown", "Back"),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{
@@ -162,14 +303,17 @@ public static class Levels
 		target.GetComponent<DragHandler>().forwardGO = to;
 	}
 
-	/// <summary>Names the hint manager's points of the level, one place apart.</summary>
+	/// <summary>The hint manager's points of the level, named, one place apart.</summary>
 	static void HintPoints(GameObject go, params string[] names)
 	{
 		HintManager hintManager = go.GetComponent<HintManager>();
+		hintManager.sceneHintPoints = new Transform[names.Length];
 		for (int i = 0; i < names.Length; i++)
 		{
-			hintManager.sceneHintPoints[i].name = hintManager.sceneHintPoints[i].gameObject.name = names[i];
-			hintManager.sceneHintPoints[i].position = new Vector3(i - names.Length / 2, 0f, 0f);
+			var point = new GameObject(names[i]);
+			point.transform.parent = go.transform;
+			point.transform.position = new Vector3(i - names.Length / 2, 0f, 0f);
+			hintManager.sceneHintPoints[i] = point.transform;
 		}
 	}
 

@@ -40,6 +40,15 @@ public class HintTests : GameTest
 		Run("wait 3", "press Scene0Manager TakePoster", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
 		Run("press HUDManager ClickHint", "wait 1");
 		Assert.Equal(new[] { "ClickDoor" }, Shown());
+
+		// ww4 saved: the sword taken, the boards on the door; the crowbar takes them off, then the saw is there
+		StateList scene4 = new StateList();
+		scene4.Add("isMechPresent", false);
+		GSManager.Instance.SetSceneState("4", scene4);
+		Assert.Equal("PutLom", HintManager.GetHintScene4(new[] { "P_B4Lom" }));
+		scene4.Add("isDoskiNaDvere", false);
+		GSManager.Instance.SetSceneState("4", scene4);
+		Assert.Equal("GetNajovka", HintManager.GetHintScene4(new string[0]));
 	}
 
 	[Fact]
@@ -59,6 +68,13 @@ public class HintTests : GameTest
 		Assert.Equal(new[] { "item", "PutPosterUnderDoor" }, Shown());
 		Run("press Scene0Manager HideUnderDoorWindow", "wait 2");
 		Assert.Empty(Shown());
+
+		// the mini-game MG0 wants its planet only while it is missing
+		Assert.Equal("PutPlaneta", HintManager.GetHintMG0(new[] { "P_B2Planeta" }));
+		StateList mg0 = new StateList();
+		mg0.Add("isMissingPlanetPresent", true);
+		GSManager.Instance.SetMGState(0, mg0);
+		Assert.Equal(string.Empty, HintManager.GetHintMG0(new[] { "P_B2Planeta" }));
 	}
 
 	[Fact]
@@ -71,7 +87,18 @@ public class HintTests : GameTest
 		Start("ww0");
 		Run("wait 2", "press HUDManager ClickHint", "wait 1");
 		Assert.Equal(new[] { "ww1" }, Shown());
-		Assert.Equal("RazbitSteklo", HintManager.GetHintScene1(new[] { "P_B02Kamen" }));
+
+		// ww1 done too: the way leads through it to ww2, where the wings wait; with ww2 closed there is no way
+		StateList scene1 = new StateList();
+		scene1.Add("isOgnetushitelOnWall", false);
+		scene1.Add("isStekloRazbita", true);
+		scene1.Add("gameDone", true);
+		GSManager.Instance.SetSceneState("1", scene1);
+		HintManager hints = Find<HintManager>("HintManagerScene0");
+		Assert.Null(hints.GetNavigatePairScene(new string[0], "0"));
+		Find<HUDManager>("HUDManager").OpenMapLevel("ww2");
+		Assert.Equal("1", hints.GetNavigatePairScene(new string[0], "0"));
+		Assert.Equal("Krilya", HintManager.GetHintScene2(new string[0]));
 	}
 
 	[Fact]
