@@ -56,6 +56,7 @@ public static class Levels
 		["Scene13WindowStatuetka.amuletDragHandler"] = "DragHandler",
 		["Scene14WindowManiken.skalpelDragHandler"] = "DragHandler",
 		["Scene14WindowReshotka.reshotkaDragHandler"] = "DragHandler",
+		["Scene15Manager.demonDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -161,6 +162,21 @@ public static class Levels
 		{
 			Scene14WindowReshotka reshotka = go.GetComponent<Scene14WindowReshotka>();
 			foreach (GameObject target in reshotka.reshotkaDragHandler) Forward(target, reshotka);
+		},
+		// the demon and the fridge's closed door take items; the demon's hints (the scene file's keys are not known)
+		["Scene15Manager"] = go =>
+		{
+			Scene15Manager scene = go.GetComponent<Scene15Manager>();
+			Forward(scene.demonDragHandler, scene);
+			scene.dverXaladilnikaZakrit.gameObject.AddComponent<DragHandler>().forwardGO = scene;
+			scene.demonHintslist = new[] { "scene15_demon1", "scene15_demon2", "scene15_demon3" };
+		},
+		// the well takes the rope
+		["Scene16_2Manager"] = go =>
+		{
+			var well = new GameObject("kalodecDragHandler");
+			well.transform.parent = go.transform;
+			well.AddComponent<DragHandler>().forwardGO = go.GetComponent<Scene16_2Manager>();
 		},
 		// the angel that shows itself once: its glow runs by itself and ends it
 		["Angel"] = go =>

@@ -200,4 +200,78 @@ public class ScenesWw10To20Tests : GameTest
 		Run("press Scene14Manager ClickBackButton", "wait 2");
 		Assert.Equal("ww13", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void Ww15TheHandleOpensTheFridgeAndTheCakeEndsTheDemonInItsVideo()
+	{
+		Continue("ww15", new[] { "ww11", "ww15" }, "P_B15Tort", "P_B15RuchkaHolodilnika", "P_B11Kamushek1");
+		Scene15Manager scene = Find<Scene15Manager>("Scene15Manager");
+		Assert.Contains("VideoPlayer: demon_obzhorstva_start.mp4", log.ToString());
+		Assert.True(scene.demon.activeSelf && scene.dverXaladilnikaZakrit.gameObject.activeSelf);
+		Run("press Scene15Manager ClickXaladilnik", "wait 1");
+		Assert.False(scene.windowXaladilnik.isShow);
+
+		Run("drag P_B11Kamushek1 demonDragHandler", "drag P_B15RuchkaHolodilnika dverXaladilnikaZakrit", "wait 21");
+		Assert.True(InInventory("P_B11Kamushek1"));
+		Assert.True(scene.dverXaladilnikaOtkrit.gameObject.activeSelf);
+		Run("press Scene15Manager ClickXaladilnik", "wait 1", "press windowXaladilnik Clickkey", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B10SiniyKluch"));
+		Run("press Scene15Manager ClickBackground", "wait 1", "drag P_B15Tort demonDragHandler", "wait 21");
+		Assert.Contains("VideoPlayer: demon_obzhorstva_death.mp4", log.ToString());
+		Assert.False(scene.demon.activeSelf || InInventory("P_B15Tort"));
+		Assert.True(scene.skalpel.activeSelf);
+
+		Start("ww15");
+		Run("wait 2");
+		scene = Find<Scene15Manager>("Scene15Manager");
+		Assert.False(scene.demon.activeSelf || scene.dverXaladilnikaZakrit.gameObject.activeSelf);
+		Run("press Scene15Manager ClickGoTo12", "wait 2");
+		Assert.Equal("ww12", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Ww16TheGateOpensOnceTheScalesGameIsSolved()
+	{
+		Continue("ww16", new[] { "ww16_2", "ww16" });
+		Scene16Manager scene = Find<Scene16Manager>("Scene16Manager");
+		Assert.True(scene.varotaZakriti.gameObject.activeSelf && scene.mgCollider.activeSelf);
+		Run("press Scene16Manager ClickMG6", "wait 2");
+		AssertRefused("MG6", "ww16");
+
+		Start();
+		StateList mg6 = new StateList();
+		mg6.Add("isMGDone", true);
+		GSManager.Instance.SetMGState(6, mg6);
+		Start("ww16");
+		Run("wait 4");
+		scene = Find<Scene16Manager>("Scene16Manager");
+		Assert.True(MapOpen("ww39") && scene.goTo39Collider.activeSelf && scene.varotaOtkrito.gameObject.activeSelf);
+		Assert.False(scene.varotaZakriti.gameObject.activeSelf || scene.mgCollider.activeSelf);
+		Run("press Scene16Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww16_2", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Ww16_2TheRopeInTheWellLeadsDownToWw17()
+	{
+		Continue("ww16_2", new[] { "ww7", "ww16_2" }, "P_B16-2Verevka", "P_B15Tort");
+		Scene16_2Manager scene = Find<Scene16_2Manager>("Scene16_2Manager");
+		Assert.True(scene.dver16Close.activeSelf);
+		Assert.False(scene.verevka.activeSelf || scene.hOGCollider.activeSelf);
+		Run("press Scene16_2Manager ClickKalodec", "wait 1");
+		Assert.True(scene.windowKalodec.isShow);
+		Run("press Scene16_2Manager ClickBackground", "wait 1");
+		Assert.False(scene.windowKalodec.isShow);
+
+		Run("drag P_B15Tort kalodecDragHandler", "drag P_B16-2Verevka kalodecDragHandler", "wait 21");
+		Assert.True(InInventory("P_B15Tort"));
+		Assert.False(InInventory("P_B16-2Verevka"));
+		Assert.True(scene.verevka.activeSelf && MapOpen("ww17"));
+		Run("press Scene16_2Manager ClickBackButton", "wait 2");
+		AssertRefused("ww7", "ww16_2");
+
+		Start("ww16_2");
+		Run("wait 2", "press Scene16_2Manager ClickKalodec", "wait 2");
+		Assert.Equal("ww17", Application.loadedLevelName);
+	}
 }
