@@ -57,6 +57,11 @@ public static class Levels
 		["Scene14WindowManiken.skalpelDragHandler"] = "DragHandler",
 		["Scene14WindowReshotka.reshotkaDragHandler"] = "DragHandler",
 		["Scene15Manager.demonDragHandler"] = "DragHandler",
+		["Scene17Manager.lopataDragHandler"] = "DragHandler",
+		["Scene17WindowReshotka.zontDragHandler"] = "DragHandler",
+		["Scene18WindowDver1.back"] = "DragHandler",
+		["Scene18WindowDver2.lezvieDragHandler"] = "DragHandler",
+		["Scene18WindowDver3.kamenDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -147,7 +152,7 @@ public static class Levels
 		{
 			Scene12WindowTort tort = go.GetComponent<Scene12WindowTort>();
 			Forward(tort.sprichDragHandler, tort);
-			tort.sprichAnim.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
+			tort.sprichAnim.steps = Steps(3);
 		},
 		["Scene13WindowKamen"] = go => Forward(go.GetComponent<Scene13WindowKamen>().ognetushitelDragHandler, go.GetComponent<Scene13WindowKamen>()),
 		["Scene13WindowStatuetka"] = go => Forward(go.GetComponent<Scene13WindowStatuetka>().amuletDragHandler, go.GetComponent<Scene13WindowStatuetka>()),
@@ -156,7 +161,7 @@ public static class Levels
 		{
 			Scene14WindowManiken maniken = go.GetComponent<Scene14WindowManiken>();
 			Forward(maniken.skalpelDragHandler, maniken);
-			maniken.skalpel.steps = Enumerable.Range(0, 6).Select(i => new RotateMoveStepByStep.StepByStep()).ToArray();
+			maniken.skalpel.steps = Steps(6);
 		},
 		["Scene14WindowReshotka"] = go =>
 		{
@@ -178,6 +183,23 @@ public static class Levels
 			well.transform.parent = go.transform;
 			well.AddComponent<DragHandler>().forwardGO = go.GetComponent<Scene16_2Manager>();
 		},
+		// the spade digs in fourteen steps, the sand goes at the last; the umbrella pulls the lever at its fourth step
+		["Scene17Manager"] = go =>
+		{
+			Scene17Manager scene = go.GetComponent<Scene17Manager>();
+			Forward(scene.lopataDragHandler, scene);
+			scene.lopata.steps = Steps(14);
+		},
+		["Scene17WindowReshotka"] = go =>
+		{
+			Scene17WindowReshotka reshotka = go.GetComponent<Scene17WindowReshotka>();
+			Forward(reshotka.zontDragHandler, reshotka);
+			reshotka.zont.steps = Steps(4);
+		},
+		// the first door's close-up takes the coin anywhere on it
+		["Scene18WindowDver1"] = go => Forward(go.GetComponent<Scene18WindowDver1>().back, go.GetComponent<Scene18WindowDver1>()),
+		["Scene18WindowDver2"] = go => Forward(go.GetComponent<Scene18WindowDver2>().lezvieDragHandler, go.GetComponent<Scene18WindowDver2>()),
+		["Scene18WindowDver3"] = go => Forward(go.GetComponent<Scene18WindowDver3>().kamenDragHandler, go.GetComponent<Scene18WindowDver3>()),
 		// the angel that shows itself once: its glow runs by itself and ends it
 		["Angel"] = go =>
 		{
@@ -188,7 +210,7 @@ public static class Levels
 				glow.transform.parent = go.transform;
 				angel.glow = glow.AddComponent<RotateMoveStepByStep>();
 				angel.glow.target = glow.transform;
-				angel.glow.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
+				angel.glow.steps = Steps(2);
 			}
 			angel.glow.autoStart = true;
 		},
@@ -225,6 +247,12 @@ public static class Levels
 	static void Forward(GameObject target, MonoBehaviour to)
 	{
 		target.GetComponent<DragHandler>().forwardGO = to;
+	}
+
+	/// <summary>The steps of a RotateMoveStepByStep whose code calls back at a later step.</summary>
+	static RotateMoveStepByStep.StepByStep[] Steps(int count)
+	{
+		return Enumerable.Range(0, count).Select(i => new RotateMoveStepByStep.StepByStep()).ToArray();
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>

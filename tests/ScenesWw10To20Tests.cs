@@ -274,4 +274,58 @@ public class ScenesWw10To20Tests : GameTest
 		Run("wait 2", "press Scene16_2Manager ClickKalodec", "wait 2");
 		Assert.Equal("ww17", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void Ww17TheSpadeUncoversTheMoneyAndTheUmbrellaReachesTheLever()
+	{
+		Continue("ww17", new[] { "ww16_2", "ww17" }, "P_B17Lopata", "P_B17Zont");
+		Scene17Manager scene = Find<Scene17Manager>("Scene17Manager");
+		Assert.True(scene.pesok.gameObject.activeSelf && scene.dverZakrito.activeSelf);
+		Assert.False(scene.dengiCollider.activeSelf);
+		Run("press Scene17Manager ClickGoTo18", "wait 2");
+		Assert.Equal("ww17", Application.loadedLevelName);
+
+		Run("drag P_B17Zont lopataDragHandler", "drag P_B17Lopata lopataDragHandler", "wait 21");
+		Assert.True(InInventory("P_B17Zont"));
+		Assert.True(scene.dengiCollider.activeSelf && !scene.pesok.gameObject.activeSelf);
+		Run("press Scene17Manager ClickDengiWindow", "wait 1", "press windowDengi ClickDengi", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B20MeshokDeneg"));
+		Run("press Scene17Manager ClickReshotkaWindow", "wait 1");
+		Assert.False(scene.windowDengi.isShow || scene.windowReshotka.isShow);
+		Run("press Scene17Manager ClickReshotkaWindow", "wait 1");
+		Assert.True(scene.windowReshotka.isShow);
+		Run("drag P_B17Zont zontDragHandler", "wait 21", "press windowReshotka ClickRichag", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B9Richag3"));
+
+		Start("ww17");
+		Run("wait 2", "press Scene17Manager ClickDengiWindow", "wait 1");
+		Assert.False(Find<Scene17Manager>("Scene17Manager").windowDengi.dengi.activeSelf);
+		Run("press Scene17Manager ClickBackground", "wait 1", "press Scene17Manager ClickGoTo16_2", "wait 2");
+		Assert.Equal("ww16_2", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Ww18TheCoinBladeAndStoneOpenTheThreeDoors()
+	{
+		Continue("ww18", new[] { "ww17", "ww18" }, "P_B18Moneta", "P_B18Gilyotina", "P_B18DragKamen");
+		Scene18Manager scene = Find<Scene18Manager>("Scene18Manager");
+		Assert.False(scene.dver1Open.gameObject.activeSelf || scene.dver2Open.activeSelf || scene.dver3Open.gameObject.activeSelf);
+		Run("press Scene18Manager ClicSpichkaWindow", "wait 1", "press windowSpichka ClickSpichka", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B27Spichki"));
+
+		Run("press Scene18Manager ClickBackground", "wait 1", "press Scene18Manager ClicDver1Window", "wait 1", "drag P_B18Gilyotina back", "wait 1");
+		Assert.True(InInventory("P_B18Gilyotina"));
+		Run("drag P_B18Moneta back", "wait 21", "press Scene18Manager ClicDver2Window", "wait 1");
+		Assert.True(scene.dver1Open.gameObject.activeSelf && MapOpen("ww20"));
+		Run("drag P_B18Gilyotina lezvieDragHandler", "wait 21", "press windowDver2 ClickRichag", "wait 3");
+		Assert.True(scene.dver2Open.activeSelf && MapOpen("ww19"));
+		Run("press Scene18Manager ClicDver3Window", "wait 1", "drag P_B18DragKamen kamenDragHandler", "wait 21", "press Scene18Manager ClickBackground", "wait 3");
+		Assert.True(scene.dver3Open.gameObject.activeSelf && scene.windowDver3.kamenFlashing.enabled);
+		Run("press Scene18Manager ClicDver3Window", "wait 2");
+		AssertRefused("ww21", "ww18");
+
+		Start("ww18");
+		Run("wait 2", "press Scene18Manager ClicDver1Window", "wait 2");
+		Assert.Equal("ww20", Application.loadedLevelName);
+	}
 }
