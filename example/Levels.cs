@@ -62,6 +62,14 @@ public static class Levels
 		["Scene18WindowDver1.back"] = "DragHandler",
 		["Scene18WindowDver2.lezvieDragHandler"] = "DragHandler",
 		["Scene18WindowDver3.kamenDragHandler"] = "DragHandler",
+		["Scene19Manager.ruchkaDragHandler"] = "DragHandler",
+		["Scene19WindowKamin.dravaDragHandler"] = "DragHandler",
+		["Scene19WindowKamin.spichkiDraghandler"] = "DragHandler",
+		["Scene19WindowKamin.kateolDragHandler"] = "DragHandler",
+		["Scene19WindowKamin.kolbaDragHandler"] = "DragHandler",
+		["Scene19WindowKamin.statuetkaDraghandler"] = "DragHandler",
+		["Scene20WindowKletka.moneyDragHandler"] = "DragHandler",
+		["Scene20WindowKletka.vechnoePlamiaDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -200,6 +208,21 @@ public static class Levels
 		["Scene18WindowDver1"] = go => Forward(go.GetComponent<Scene18WindowDver1>().back, go.GetComponent<Scene18WindowDver1>()),
 		["Scene18WindowDver2"] = go => Forward(go.GetComponent<Scene18WindowDver2>().lezvieDragHandler, go.GetComponent<Scene18WindowDver2>()),
 		["Scene18WindowDver3"] = go => Forward(go.GetComponent<Scene18WindowDver3>().kamenDragHandler, go.GetComponent<Scene18WindowDver3>()),
+		["Scene19Manager"] = go => Forward(go.GetComponent<Scene19Manager>().ruchkaDragHandler, go.GetComponent<Scene19Manager>()),
+		["Scene19WindowKamin"] = go =>
+		{
+			Scene19WindowKamin kamin = go.GetComponent<Scene19WindowKamin>();
+			foreach (GameObject target in new[] { kamin.dravaDragHandler, kamin.spichkiDraghandler, kamin.kateolDragHandler, kamin.kolbaDragHandler, kamin.statuetkaDraghandler })
+				Forward(target, kamin);
+		},
+		// the demon's hints (the scene file's keys are not known)
+		["Scene20Manager"] = go => go.GetComponent<Scene20Manager>().demonHints = new[] { "scene20_demon1", "scene20_demon2", "scene20_demon3" },
+		["Scene20WindowKletka"] = go =>
+		{
+			Scene20WindowKletka kletka = go.GetComponent<Scene20WindowKletka>();
+			Forward(kletka.moneyDragHandler, kletka);
+			Forward(kletka.vechnoePlamiaDragHandler, kletka);
+		},
 		// the angel that shows itself once: its glow runs by itself and ends it
 		["Angel"] = go =>
 		{

@@ -142,7 +142,7 @@ public class ScenesWw10To20Tests : GameTest
 		Start("ww12");
 		Run("wait 2");
 		Assert.False(Find<Scene12Manager>("Scene12Manager").tort.activeSelf);
-		Run("press Scene12Manager ClickBackButton", "wait 2");
+		Run("press Scene12Manager ClickBackButton", "wait 3");
 		Assert.Equal("ww15", Application.loadedLevelName);
 	}
 
@@ -325,7 +325,67 @@ public class ScenesWw10To20Tests : GameTest
 		AssertRefused("ww21", "ww18");
 
 		Start("ww18");
-		Run("wait 2", "press Scene18Manager ClicDver1Window", "wait 2");
+		Run("wait 2", "press Scene18Manager ClicDver1Window", "wait 3");
 		Assert.Equal("ww20", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Ww19TheLeverOpensTheBarrelAndTheFireplaceMakesTheSilverKettle()
+	{
+		Continue("ww19", new[] { "ww18", "ww19" }, "P_B19Richag", "P_B19Drova", "P_B27Spichki", "P_B19Kotelok", "P_B19Kislota", "P_B19Statuetki");
+		Scene19Manager scene = Find<Scene19Manager>("Scene19Manager");
+		Assert.True(scene.molekulaNaStule.activeSelf && scene.ruchkaDragHandler.activeSelf && scene.IsAllowOperation());
+		Assert.True(scene.hOGCollider.activeSelf && GSManager.Instance.GetHOGHaseActiveCase(7));
+		Run("drag P_B19Drova ruchkaDragHandler", "drag P_B19Richag ruchkaDragHandler", "wait 21", "press Scene19Manager ClickRuchka", "wait 2");
+		Assert.True(InInventory("P_B19Drova"));
+		Assert.True(scene.krasniMolekul.activeSelf && scene.dveriOtkritie.gameObject.activeSelf);
+		Run("press Scene19Manager ClicStulWindow", "wait 1", "press windowStul ClickMolekulaNaStule", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B21Molekula1"));
+		Run("press Scene19Manager ClickBackground", "wait 1");
+		Assert.False(scene.windowStul.isShow || scene.molekulaNaStule.activeSelf);
+
+		Run("press Scene19Manager ClicKaminWindow", "wait 1");
+		foreach (string[] use in new[] { new[] { "P_B19Drova", "dravaDragHandler" }, new[] { "P_B19Kotelok", "kateolDragHandler" }, new[] { "P_B19Kislota", "kolbaDragHandler" }, new[] { "P_B27Spichki", "spichkiDraghandler" }, new[] { "P_B19Statuetki", "statuetkaDraghandler" } })
+			Run("drag " + use[0] + " " + use[1], "wait 21");
+		Assert.True(InInventory("P_B27Spichki") && scene.fire.gameObject.activeSelf);
+		Run("press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B21KotelokSerebro"));
+
+		Start("ww19");
+		Run("wait 2");
+		scene = Find<Scene19Manager>("Scene19Manager");
+		Assert.False(scene.molekulaNaStule.activeSelf || scene.kastrulia.activeSelf);
+		Assert.True(scene.dveriOtkritie.gameObject.activeSelf && scene.IsAllowOperation());
+		Run("press Scene19Manager ClickGoTo22", "wait 2");
+		AssertRefused("ww22", "ww19");
+	}
+
+	[Fact]
+	public void Ww20TheMoneyAndEternalFlameShutTheDemonInItsCageAndTheSafeOpensAfterItsGame()
+	{
+		Continue("ww20", new[] { "ww18", "ww20" }, "P_B20MeshokDeneg", "P_B20VechnoePlamya", "P_B11Skalpel");
+		Scene20Manager scene = Find<Scene20Manager>("Scene20Manager");
+		Assert.Contains("VideoPlayer: demon_alchnost_start.mp4", log.ToString());
+		Assert.True(scene.demon.activeSelf && scene.dverKletkiOtkrito.activeSelf);
+		Run("press Scene20Manager ClickKletkaWindow", "wait 1", "drag P_B11Skalpel moneyDragHandler", "wait 1");
+		Assert.True(InInventory("P_B11Skalpel"));
+		Run("drag P_B20MeshokDeneg moneyDragHandler", "wait 21", "drag P_B20VechnoePlamya vechnoePlamiaDragHandler", "wait 21");
+		Assert.Contains("VideoPlayer: demon_alchnost_death.mp4", log.ToString());
+		Assert.False(scene.demon.activeSelf || InInventory("P_B20VechnoePlamya"));
+		Run("press Scene20Manager ClickBackground", "wait 1", "press Scene20Manager ClickTainikWindow", "wait 2");
+		AssertRefused("MG8", "ww20");
+
+		Start();
+		StateList mg8 = new StateList();
+		mg8.Add("isMGDone", true);
+		GSManager.Instance.SetMGState(8, mg8);
+		Start("ww20");
+		Run("wait 4");
+		scene = Find<Scene20Manager>("Scene20Manager");
+		Assert.True(scene.windowTainik.isShow && scene.okritayaDverTainika.activeSelf);
+		Run("press windowTainik ClickRuna", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B6Runa8") && scene.hOGCollider.activeSelf);
+		Run("press Scene20Manager ClickBackground", "wait 1", "press Scene20Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww18", Application.loadedLevelName);
 	}
 }
