@@ -165,6 +165,20 @@ public static class Levels
 		["Scene9Manager.leikaDragHandler"] = "DragHandler",
 		["Scene9Manager.kanistaDragHandler"] = "DragHandler",
 		["Scene9Manager.richagDragHandler"] = "DragHandler",
+		["Scene15Manager.demonDragHandler"] = "DragHandler",
+		["Scene17Manager.lopataDragHandler"] = "DragHandler",
+		["Scene17WindowReshotka.zontDragHandler"] = "DragHandler",
+		["Scene18WindowDver1.back"] = "DragHandler",
+		["Scene18WindowDver2.lezvieDragHandler"] = "DragHandler",
+		["Scene18WindowDver3.kamenDragHandler"] = "DragHandler",
+		["Scene19Manager.ruchkaDragHandler"] = "DragHandler",
+		["Scene19WindowKamin.dravaDragHandler"] = "DragHandler",
+		["Scene19WindowKamin.spichkiDraghandler"] = "DragHandler",
+		["Scene19WindowKamin.kateolDragHandler"] = "DragHandler",
+		["Scene19WindowKamin.kolbaDragHandler"] = "DragHandler",
+		["Scene19WindowKamin.statuetkaDraghandler"] = "DragHandler",
+		["Scene20WindowKletka.moneyDragHandler"] = "DragHandler",
+		["Scene20WindowKletka.vechnoePlamiaDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -338,7 +352,7 @@ public static class Levels
 		{
 			Scene12WindowTort tort = go.GetComponent<Scene12WindowTort>();
 			Forward(tort.sprichDragHandler, tort);
-			tort.sprichAnim.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
+			tort.sprichAnim.steps = Steps(3);
 		},
 		["Scene13WindowKamen"] = go => Forward(go.GetComponent<Scene13WindowKamen>().ognetushitelDragHandler, go.GetComponent<Scene13WindowKamen>()),
 		["Scene13WindowStatuetka"] = go => Forward(go.GetComponent<Scene13WindowStatuetka>().amuletDragHandler, go.GetComponent<Scene13WindowStatuetka>()),
@@ -347,12 +361,59 @@ public static class Levels
 		{
 			Scene14WindowManiken maniken = go.GetComponent<Scene14WindowManiken>();
 			Forward(maniken.skalpelDragHandler, maniken);
-			maniken.skalpel.steps = Enumerable.Range(0, 6).Select(i => new RotateMoveStepByStep.StepByStep()).ToArray();
+			maniken.skalpel.steps = Steps(6);
 		},
 		["Scene14WindowReshotka"] = go =>
 		{
 			Scene14WindowReshotka reshotka = go.GetComponent<Scene14WindowReshotka>();
 			foreach (GameObject target in reshotka.reshotkaDragHandler) Forward(target, reshotka);
+		},
+		// the demon and the fridge's closed door take items; the demon's hints (the scene file's keys are not known)
+		["Scene15Manager"] = go =>
+		{
+			Scene15Manager scene = go.GetComponent<Scene15Manager>();
+			Forward(scene.demonDragHandler, scene);
+			scene.dverXaladilnikaZakrit.gameObject.AddComponent<DragHandler>().forwardGO = scene;
+			scene.demonHintslist = new[] { "scene15_demon1", "scene15_demon2", "scene15_demon3" };
+		},
+		// the well takes the rope
+		["Scene16_2Manager"] = go =>
+		{
+			var well = new GameObject("kalodecDragHandler");
+			well.transform.parent = go.transform;
+			well.AddComponent<DragHandler>().forwardGO = go.GetComponent<Scene16_2Manager>();
+		},
+		// the spade digs in fourteen steps, the sand goes at the last; the umbrella pulls the lever at its fourth step
+		["Scene17Manager"] = go =>
+		{
+			Scene17Manager scene = go.GetComponent<Scene17Manager>();
+			Forward(scene.lopataDragHandler, scene);
+			scene.lopata.steps = Steps(14);
+		},
+		["Scene17WindowReshotka"] = go =>
+		{
+			Scene17WindowReshotka reshotka = go.GetComponent<Scene17WindowReshotka>();
+			Forward(reshotka.zontDragHandler, reshotka);
+			reshotka.zont.steps = Steps(4);
+		},
+		// the first door's close-up takes the coin anywhere on it
+		["Scene18WindowDver1"] = go => Forward(go.GetComponent<Scene18WindowDver1>().back, go.GetComponent<Scene18WindowDver1>()),
+		["Scene18WindowDver2"] = go => Forward(go.GetComponent<Scene18WindowDver2>().lezvieDragHandler, go.GetComponent<Scene18WindowDver2>()),
+		["Scene18WindowDver3"] = go => Forward(go.GetComponent<Scene18WindowDver3>().kamenDragHandler, go.GetComponent<Scene18WindowDver3>()),
+		["Scene19Manager"] = go => Forward(go.GetComponent<Scene19Manager>().ruchkaDragHandler, go.GetComponent<Scene19Manager>()),
+		["Scene19WindowKamin"] = go =>
+		{
+			Scene19WindowKamin kamin = go.GetComponent<Scene19WindowKamin>();
+			foreach (GameObject target in new[] { kamin.dravaDragHandler, kamin.spichkiDraghandler, kamin.kateolDragHandler, kamin.kolbaDragHandler, kamin.statuetkaDraghandler })
+				Forward(target, kamin);
+		},
+		// the demon's hints (the scene file's keys are not known)
+		["Scene20Manager"] = go => go.GetComponent<Scene20Manager>().demonHints = new[] { "scene20_demon1", "scene20_demon2", "scene20_demon3" },
+		["Scene20WindowKletka"] = go =>
+		{
+			Scene20WindowKletka kletka = go.GetComponent<Scene20WindowKletka>();
+			Forward(kletka.moneyDragHandler, kletka);
+			Forward(kletka.vechnoePlamiaDragHandler, kletka);
 		},
 		// the angel that shows itself once: its glow runs by itself and ends it
 		["Angel"] = go =>
@@ -962,6 +1023,10 @@ public static class Levels
 		Vector3 c = Camera.main.WorldToScreenPoint(center.position);
 		At(go.transform, c.x, c.y + r);
 		Press(go, target, method, args);
+	/// <summary>The steps of a RotateMoveStepByStep whose code calls back at a later step.</summary>
+	static RotateMoveStepByStep.StepByStep[] Steps(int count)
+	{
+		return Enumerable.Range(0, count).Select(i => new RotateMoveStepByStep.StepByStep()).ToArray();
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>
