@@ -325,8 +325,6 @@ public static class Levels
 		["Scene0WindowUnderDoor"] = go => Forward(go.GetComponent<Scene0WindowUnderDoor>().posterDragHandler, go.GetComponent<Scene0WindowUnderDoor>()),
 		["Scene0WindowDoorKey"] = go => Forward(go.GetComponent<Scene0WindowDoorKey>().back, go.GetComponent<Scene0WindowDoorKey>()),
 		// hints (issue 5): the points of the level named after its steps, windows to open and exits
-		["HintManagerScene0"] = go => HintPoints(go, "TakePoster", "ClickDoor", "OpenUnderDoorWindow", "OpenDoorKeyWindow", "ShpricWindow",
-			"PutPosterUnderDoor", "MoveKeyPoster", "TakeKey", "PutShpric", "OpenDoor", "Shpric", "ww1"),
 		// ww1-ww9
 		// the inventory's cells close up in half a second after an item leaves (the windows close after a used item)
 		["JacheikaContainer"] = go => go.GetComponent<JacheikaContainer>().jacheikaMoveHorTime = 0.5f,
@@ -1023,10 +1021,6 @@ public static class Levels
 		Vector3 c = Camera.main.WorldToScreenPoint(center.position);
 		At(go.transform, c.x, c.y + r);
 		Press(go, target, method, args);
-	/// <summary>The steps of a RotateMoveStepByStep whose code calls back at a later step.</summary>
-	static RotateMoveStepByStep.StepByStep[] Steps(int count)
-	{
-		return Enumerable.Range(0, count).Select(i => new RotateMoveStepByStep.StepByStep()).ToArray();
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>
