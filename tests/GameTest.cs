@@ -27,6 +27,12 @@ public abstract class GameTest : IDisposable
 		Player.Start(level);
 	}
 
+	/// <summary>The saved game of a player who has earned every cluster, so that exits between clusters are open.</summary>
+	protected static void EarnClusters()
+	{
+		for (int cluster = 2; cluster <= ClusterController.clustersCount; cluster++) ClusterController.Instance.SetClusterOpen(cluster);
+	}
+
 	/// <summary>The level was asked for: it loaded, or, not yet in the build, it was refused.</summary>
 	protected void AssertLevelAsked(string level)
 	{

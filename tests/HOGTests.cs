@@ -96,10 +96,9 @@ public class HOGTests : GameTest
 		Open(1, 1);
 		for (int j = 0; j < 15; j++) Run("click " + Key(1, 0, j));
 		Run("wait 15");
-		Assert.Contains("Level 'ww1'", log.ToString());
+		Assert.Equal("ww1", Application.loadedLevelName);
 
-		// ww1 is not in the build: ww0's HUD is the same HUD, and it reads the reward back after its fade
-		Start("ww0");
+		// the scene's HUD reads the reward back after its fade and offers it
 		Run("wait 3", "press predmetAdder PredmetMoveToJacheika", "wait 2");
 		Assert.Contains(Object.FindObjectsOfType(typeof(Jacheika)).Cast<Jacheika>(), j => j.predmetName == "P_B02Kamen");
 		Assert.False(GSManager.Instance.SetHOGCaseActive(1, 1));

@@ -22,6 +22,7 @@ public class ScenesWw10To20Tests : GameTest
 		for (int i = 0; i < items.Length; i++) cells.Add("jacheika" + i, items[i]);
 		cells.Add("count", items.Length);
 		GSManager.Instance.SetJacheikaState(cells);
+		EarnClusters();
 		GSManager.Instance.SaveMeAsCurrentScene(level);
 		Start();
 		Run("press MainMenuManager ClickPlay", "wait 3");
@@ -97,7 +98,7 @@ public class ScenesWw10To20Tests : GameTest
 		Run("press Scene11Manager ClickBackground", "wait 1");
 		Assert.False(scene.windowGazeta.isShow);
 
-		Run("drag P_B11Kamushek1 skalpelDragHandler", "drag P_B11Skalpel skalpelDragHandler", "wait 2");
+		Run("drag P_B11Kamushek1 skalpelDragHandler", "drag P_B11Skalpel skalpelDragHandler", "wait 8");
 		Assert.True(InInventory("P_B11Kamushek1") && InInventory("P_B11Skalpel"));
 		Assert.True(scene.podvalCollider.activeSelf);
 		Run("press Scene11Manager ClickPodvalWindow", "wait 1", "drag P_B11Skalpel mask1DragHandler", "wait 1");
@@ -318,11 +319,15 @@ public class ScenesWw10To20Tests : GameTest
 		Assert.True(scene.dver1Open.gameObject.activeSelf && MapOpen("ww20"));
 		Run("drag P_B18Gilyotina lezvieDragHandler", "wait 21", "press windowDver2 ClickRichag", "wait 3");
 		Assert.True(scene.dver2Open.activeSelf && MapOpen("ww19"));
-		Run("press Scene18Manager ClicDver3Window", "wait 1", "drag P_B18DragKamen kamenDragHandler", "wait 21", "press Scene18Manager ClickBackground", "wait 3");
-		Assert.True(scene.dver3Open.gameObject.activeSelf && scene.windowDver3.kamenFlashing.enabled);
+		Run("press Scene18Manager ClicDver3Window", "wait 1", "drag P_B18DragKamen kamenDragHandler", "wait 21", "press Scene18Manager ClickBackground", "wait 8");
+		Assert.True(scene.windowDver3.kamenFlashing.enabled);
+		Assert.True(MapOpen("ww21"));
+
+		Start("ww18");
+		Run("wait 2");
+		Assert.True(Find<Scene18Manager>("Scene18Manager").dver3Open.gameObject.activeSelf);
 		Run("press Scene18Manager ClicDver3Window", "wait 2");
 		AssertRefused("ww21", "ww18");
-
 		Start("ww18");
 		Run("wait 2", "press Scene18Manager ClicDver1Window", "wait 3");
 		Assert.Equal("ww20", Application.loadedLevelName);

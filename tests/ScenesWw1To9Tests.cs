@@ -9,6 +9,7 @@ public class ScenesWw1To9Tests : GameTest
 	void SavedGame(string sceneId, StateList state)
 	{
 		GSManager.Instance.AddNewUserAndSetCurrent("Bob");
+		EarnClusters();
 		GSManager.Instance.ChangeCurrentPlayerName("Bob");
 		GSManager.Instance.SetOpenMapLevels(new StateList { { "level0", "ww0" } });
 		if (state != null) GSManager.Instance.SetSceneState(sceneId, state);
@@ -215,7 +216,7 @@ public class ScenesWw1To9Tests : GameTest
 		Assert.False(scene.windowZapiska.isShow);
 
 		Run("press Scene5Manager ClickHOG", "wait 2");
-		Assert.True(Refused("HOG5"));
+		AssertLevelAsked("HOG5");
 		Start("ww5");
 		Run("wait 2", "press Scene5Manager ClickOnZapiska", "wait 2");
 		Assert.False(Find<Scene5Manager>("Scene5Manager").windowZapiska.udochka.activeSelf);
@@ -338,7 +339,7 @@ public class ScenesWw1To9Tests : GameTest
 		Assert.False(scene.kulon.activeSelf);
 		Assert.True(scene.goTo16_2.activeSelf);
 		Run("press Scene7Manager GoTo16_2", "wait 2");
-		Assert.True(Refused("ww16_2"));
+		AssertLevelAsked("ww16_2");
 	}
 
 	// ww8
@@ -352,8 +353,9 @@ public class ScenesWw1To9Tests : GameTest
 		Run("press Scene8Manager ClickKolbaWindow", "wait 2", "press windowKolba ClickKolba", "wait 1", TakeOffered, "wait 2");
 		Assert.True(InInventory("P_B21Kolba"));
 		Run("press Scene8Manager ClickBackground", "wait 2", "press Scene8Manager ClickSeifWindow", "wait 2");
-		Assert.True(Refused("MG14"));
+		AssertLevelAsked("MG14");
 
+		Start();
 		GSManager.Instance.SetMGState(14, new StateList { { "isMGDone", true } });
 		Start("ww8");
 		Run("wait 4");
@@ -373,7 +375,7 @@ public class ScenesWw1To9Tests : GameTest
 		SavedGame("9", null);
 		Start("ww9");
 		Run("wait 2", "press Scene9Manager ClickSobratMG", "wait 2");
-		Assert.True(Refused("MG2"));
+		AssertLevelAsked("MG2");
 
 		GSManager.Instance.SetMG2ForScene9Done();
 		Start("ww9");

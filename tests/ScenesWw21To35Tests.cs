@@ -21,6 +21,7 @@ public class ScenesWw21To35Tests : GameTest
 		for (int i = 0; i < items.Length; i++) inventory.Add("jacheika" + i, items[i]);
 		inventory.Add("count", items.Length);
 		GSManager.Instance.SetJacheikaState(inventory);
+		EarnClusters();
 	}
 
 	static void Take()
