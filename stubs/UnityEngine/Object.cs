@@ -14,7 +14,7 @@ namespace UnityEngine
 		static int nextId;
 		readonly int id = ++nextId;
 
-		public string name { get; set; }
+		public virtual string name { get; set; }
 
 		public int GetInstanceID() { return id; }
 
@@ -218,6 +218,8 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
+		// a component's name is its object's name
+		public override string name { get { return gameObject != null ? gameObject.name : base.name; } set { if (gameObject != null) gameObject.name = value; else base.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
