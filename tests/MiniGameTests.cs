@@ -321,4 +321,307 @@ public class MiniGameTests : GameTest
 		Assert.True(InInventory("P_B12ShpricZelye"));
 		Assert.Contains("BFG: mini-game 7 finished", log.ToString());
 	}
+
+	[Fact]
+	public void MG8_EachCoinInItsSlotTurnsItsArrowAndAllFourRowsFinish()
+	{
+		MG8Manager mg = Open<MG8Manager>(8, "P_B20Monety");
+		Use("P_B20Monety", "monetiDragHandler");
+		Assert.True(mg.polkaMoneti0[1].activeSelf);
+
+		Leave();
+		mg = Reopen<MG8Manager>(8);
+		Assert.True(Flag(Saved(8), "isMonetiVstavleni"));
+		Quaternion arrow = mg.rotates[1].localRotation;
+		Run("drag polkaMoneti01 pos02", "wait 1");
+		Assert.Equal(arrow, mg.rotates[1].localRotation);
+		Run("drag pos02 pos01", "wait 1");
+		Assert.NotEqual(arrow, mg.rotates[1].localRotation);
+		for (int row = 0; row < 4; row++)
+			for (int i = 0; i < 5; i++)
+				if (row != 0 || i != 1) Run("drag polkaMoneti" + row + i + " pos" + row + i);
+		Run("wait 5");
+		Assert.True(GSManager.Instance.GetMG8Done());
+		AssertAskedFor("ww20");
+
+		Leave();
+		Save(8, "isMonetiVstavleni", true);
+		Reopen<MG8Manager>(8);
+		log.Clear();
+		Skip();
+		AssertAskedFor("ww20");
+	}
+
+	[Fact]
+	public void MG9_PiecesPutAsideWhileTheRingsTurnComeBackInTheirPlaces()
+	{
+		MG9Manager mg = Open<MG9Manager>(9, "P_B33Disc");
+		Use("P_B33Disc", "diskDragHandler");
+		Assert.True(GSManager.Instance.GetMG9DiskPresent());
+		var center = new Vector2(512, 384);
+		// the outer ring: 1 and 7 changed places
+		Run("click disk_left_collider", "wait 1", "click disk_right_collider", "wait 1");
+		Assert.Equal(-1, mg.disk3States[9]);
+		Turn("disk2_handle", center, 200, 63);
+		Run("wait 2");
+		Assert.Equal(9, mg.disk2States[1]);
+		Run("click disk_left_collider", "wait 1", "click disk_right_collider", "wait 1");
+		Run("click disk_left_collider", "wait 1");
+		Assert.Equal(-2, mg.disk2States[1]);
+		Turn("disk2_handle", center, 200, 93);
+		Run("wait 2");
+		Turn("disk2_handle", center, 200, 93);
+		Run("wait 2", "press MG9Manager ClickLeftFree", "wait 1", "press MG9Manager ClickRightFree", "wait 1");
+		Turn("disk2_handle", center, 200, 123);
+		Run("wait 2", "press MG9Manager ClickLeftFree", "wait 1", "press MG9Manager ClickRightFree", "wait 1");
+		Assert.Equal(Enumerable.Range(0, 12), mg.disk2States);
+		// the inner ring: 6 and 7 changed places
+		foreach (float turn in new float[] { 63, 0, 33, 0, -33, 1, 33, 1, -93 })
+		{
+			if (turn == 0) Run("click disk_left_collider");
+			else if (turn == 1) Run("press MG9Manager ClickLeftFree");
+			else Turn("disk3_handle", center, 130, turn);
+			Run("wait 2");
+		}
+		Run("wait 3");
+		AssertAskedFor("ww33");
+		Leave();
+		Assert.True(GSManager.Instance.GetMG9Done());
+
+		Reopen<MG9Manager>(9);
+		log.Clear();
+		Skip();
+		AssertAskedFor("ww33");
+	}
+
+	[Fact]
+	public void MG10_TheAngelsTurnedAThirdApartFreeTheirHearts()
+	{
+		MG10Manager mg = Open<MG10Manager>(10);
+		var center = new Vector2(512, 384);
+		Turn("angels1_handle", center, 160, 60);
+		Run("wait 1");
+		Assert.DoesNotContain("ww34", log.ToString());
+		Turn("angels1_handle", center, 160, 60);
+		Turn("angels2_handle", center, 220, -120);
+		Run("wait 1");
+		AssertAskedFor("ww34");
+		Leave();
+		Assert.True(GSManager.Instance.GetMG10Done());
+
+		Reopen<MG10Manager>(10);
+		log.Clear();
+		Skip();
+		AssertAskedFor("ww34");
+	}
+
+	[Fact]
+	public void MG11_TheDisksTurnedByQuartersBringTheSymbolsHome()
+	{
+		MG11Manager mg = Open<MG11Manager>(11, "P_B26Zvezda");
+		Use("P_B26Zvezda", "zvezdaDragHandler");
+		Assert.True(mg.zvezda.gameObject.activeSelf);
+
+		Leave();
+		mg = Reopen<MG11Manager>(11);
+		Assert.True(mg.zvezda.gameObject.activeSelf);
+		Turn("disks2_handle", new Vector2(662, 534), 60, 92);
+		Run("wait 2");
+		Assert.Equal(new[] { 13, 3, 4, 5 }, mg.disk2Elements);
+		Turn("disks2_handle", new Vector2(662, 534), 60, -92);
+		Run("wait 2");
+		Turn("disks1_handle", new Vector2(362, 534), 60, -92);
+		Run("wait 2");
+		Assert.Equal(new[] { 0, 1, 12, 2 }, mg.disk1Elements);
+		Turn("disks4_handle", new Vector2(662, 234), 60, 92);
+		Run("wait 2");
+		Turn("disks4_handle", new Vector2(662, 234), 60, 92);
+		Run("wait 5");
+		AssertAskedFor("ww26");
+		Leave();
+		Assert.True(GSManager.Instance.GetMG11Done());
+
+		Reopen<MG11Manager>(11);
+		log.Clear();
+		Skip();
+		AssertAskedFor("ww26");
+	}
+
+	[Fact]
+	public void MG12_TheReactionLitGivesTheAcidAndMatchesNeedTheSpiritFirst()
+	{
+		GameTestPlayer();
+		Save(12, "isJitkostPresent", true, "isSpiralPresent", true);
+		MG12Manager mg = Reopen<MG12Manager>(12, "P_B43Spichki", "P_B43Spirt", "P_B43Shpric");
+		Assert.Null(Player.Find("skip"));
+		Run("drag P_B43Spichki suxoi_spichka_jitkost_dragHandler", "wait 1");
+		Assert.True(InInventory("P_B43Spichki"));
+		Use("P_B43Spirt", "suxoi_spichka_jitkost_dragHandler");
+		Run("press MG12Manager ClickKey", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B41Kluch"));
+
+		Leave();
+		mg = Reopen<MG12Manager>(12);
+		Assert.True(mg.spirt.gameObject.activeSelf);
+		Assert.False(GSManager.Instance.GetMG12KluchPresent());
+		Use("P_B43Spichki", "suxoi_spichka_jitkost_dragHandler");
+		Assert.True(mg.rightColbaGreen.gameObject.activeSelf);
+		Use("P_B43Shpric", "shpricDragHandler");
+		Run("press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B43KislotaShpric"));
+		Assert.Contains("BFG: mini-game 12 finished", log.ToString());
+	}
+
+	[Fact]
+	public void MG13_TilesSlideTowardTheGapAndTheFacesInTheBottomRowOpenTheCellar()
+	{
+		MG13Manager mg = Open<MG13Manager>(13);
+		Run("click fishka4", "wait 2");
+		Assert.Equal(1, mg.fishki[4].pos.x);
+		Assert.Equal(0, mg.fishki[4].pos.y);
+		Run("click fishka1", "wait 3");
+		Assert.Equal(0, mg.fishki[0].pos.x);
+		Assert.Equal(2, mg.freeFishkaPos.x);
+
+		Leave();
+		mg = Reopen<MG13Manager>(13);
+		Assert.Equal(1, mg.fishki[0].pos.x);
+		Run("click fishka1", "wait 3", "click fishka2", "wait 3");
+		Assert.True(SceneFlag("11", "isDverPodvalaOtkrito"));
+		AssertAskedFor("ww11");
+
+		Reopen<MG13Manager>(13);
+		log.Clear();
+		Skip();
+		AssertAskedFor("ww11");
+	}
+
+	[Fact]
+	public void MG14_TheDrumsSetTo924OpenTheSafe()
+	{
+		MG14Manager mg = Open<MG14Manager>(14, "P_B08Statoskop");
+		Use("P_B08Statoskop", "statoskopDragHandler");
+		Assert.True(mg.statoskop.activeSelf);
+		Run("press MG14Manager ClickBaraban 0", "press MG14Manager ClickBaraban 0", "wait 1.2");
+		Assert.True(mg.cifri0[1].activeSelf);
+
+		Leave();
+		mg = Reopen<MG14Manager>(14);
+		Assert.True(mg.barabanColliders[0].activeSelf);
+		foreach (var drum in new[] { new[] { 0, 9 }, new[] { 1, 2 }, new[] { 2, 4 } })
+			for (int i = 0; i < drum[1]; i++) Run("press MG14Manager ClickBaraban " + drum[0], "wait 1.2");
+		Run("wait 5");
+		Assert.True(GSManager.Instance.GetMG14Done());
+		AssertAskedFor("ww8");
+
+		Leave();
+		mg = Reopen<MG14Manager>(14);
+		Assert.True(mg.cifri1[2].activeSelf);
+		Save(14, "isStatoskopNameste", true);
+		Leave();
+		Reopen<MG14Manager>(14);
+		log.Clear();
+		Skip();
+		AssertAskedFor("ww8");
+	}
+
+	[Fact]
+	public void MG15_TheCoinsTurnedAndSwappedIntoOrder()
+	{
+		GameTestPlayer();
+		Save(15, "moneta1", true, "moneta2", true, "moneta3", true, "moneta4", true, "moneta5", true, "moneta6", true,
+			"moneta7", true, "moneta8", true, "moneta9", true);
+		MG15Manager mg = Reopen<MG15Manager>(15, "P_B46Moneta12");
+		Use("P_B46Moneta12", "monetiDragHandler");
+		Assert.True(mg.moneti[11].gameObject.activeSelf);
+
+		Leave();
+		mg = Reopen<MG15Manager>(15);
+		Run("press MG15Manager ClickSwap4With6", "wait 2");
+		Assert.Equal(5, mg.monetiStates[4]);
+		Run("press MG15Manager ClickSwap4With6", "wait 2", "press MG15Manager ClickRotateLeft", "wait 15");
+		Assert.Equal(0, mg.monetiStates[0]);
+		Run("press MG15Manager ClickSwap4With6", "wait 12");
+		AssertAskedFor("ww46");
+		Leave();
+		Assert.True(GSManager.Instance.GetMG15Done());
+
+		Reopen<MG15Manager>(15);
+		log.Clear();
+		Skip();
+		AssertAskedFor("ww46");
+	}
+
+	[Fact]
+	public void MG16_PiecesSwappedTwoByTwoCompleteThePicture()
+	{
+		MG16Manager mg = Open<MG16Manager>(16, "P_B43Pazl");
+		Use("P_B43Pazl", "puzlDragHandler");
+		Assert.True(GSManager.Instance.GetMG16PazlPresent());
+
+		Leave();
+		mg = Reopen<MG16Manager>(16);
+		Run("click kubikiPos11", "click kubikiPos12", "wait 1");
+		Assert.False(mg.kubikiPravilni1[1].activeSelf);
+		Run("click kubikiPos11", "click kubikiPos12", "wait 1");
+		Assert.True(mg.kubikiPravilni1[1].activeSelf);
+		Run("click kubikiPos00", "click kubikiPos01", "wait 1", "click kubikiPos23", "click kubikiPos32", "wait 5");
+		AssertAskedFor("ww43");
+		Leave();
+		Assert.True(GSManager.Instance.GetMG16Done());
+
+		Reopen<MG16Manager>(16);
+		log.Clear();
+		Skip();
+		AssertAskedFor("ww43");
+	}
+
+	[Fact]
+	public void MG17_ClampsMovedToFreeHolesUntilNoWiresCross()
+	{
+		MG17Manager mg = Open<MG17Manager>(17);
+		Run("drag 0_0 0_1", "wait 2");
+		Assert.Equal(0, mg.states[0].Second);
+		Run("drag 3_2 1_2", "wait 1");
+		Assert.Equal(1, mg.states[5].First);
+		Run("press MG17Manager ClickReset", "wait 1");
+		Assert.Equal(3, mg.states[5].First);
+
+		Leave();
+		mg = Reopen<MG17Manager>(17);
+		Run("drag 3_2 1_2", "wait 1", "drag 1_1 2_1", "wait 2");
+		Assert.True(GSManager.Instance.GetMG17Done());
+		AssertAskedFor("ww45");
+
+		Reopen<MG17Manager>(17);
+		log.Clear();
+		Skip();
+		AssertAskedFor("ww45");
+	}
+
+	[Fact]
+	public void MG18_BooksSwappedIntoOrderOnBothShelvesLightUp()
+	{
+		MG18Manager mg = Open<MG18Manager>(18, "P_B47KnigaLev", "P_B47KnigaScorp");
+		Use("P_B47KnigaLev", "knigaDragHandler");
+		Use("P_B47KnigaScorp", "knigaDragHandler");
+		Assert.True(mg.knigiUp[4].gameObject.activeSelf);
+
+		Leave();
+		mg = Reopen<MG18Manager>(18);
+		Assert.True(GSManager.Instance.GetMG18DownBookPresent());
+		Run("press MG18Manager ClickBookUp 1", "press MG18Manager ClickBookUp 1", "wait 1");
+		Assert.Equal(new[] { 2, 1, 0, 3, 4, 5 }, mg.statesUp);
+		Run("press MG18Manager ClickBookUp 0", "press MG18Manager ClickBookUp 2", "wait 2");
+		Assert.True(mg.upSvet.activeSelf);
+		Run("press MG18Manager ClickBookDown 3", "press MG18Manager ClickBookDown 5", "wait 7");
+		AssertAskedFor("ww47");
+		Leave();
+		Assert.True(GSManager.Instance.GetMG18Done());
+
+		Reopen<MG18Manager>(18);
+		log.Clear();
+		Skip();
+		AssertAskedFor("ww47");
+	}
 }
