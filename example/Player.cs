@@ -153,7 +153,7 @@ public static class Player
 			case "wait" when words.Length == 2: Frames(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
 			case "list": Console.Write(List()); break;
 			case "quit": return false;
-			default: Console.WriteLine("commands: press <object> <method> [argument] | click <object> | drag <item> <object> | type <text> | wait <seconds> | list | quit"); break;
+			default: Console.WriteLine("commands: press <object> <method> [argument] | click <object> | drag <item or object> <object or x,y> | type <text> | wait <seconds> | list | quit"); break;
 		}
 		return true;
 	}
