@@ -398,6 +398,8 @@ public class MiniGameTests : GameTest
 	public void MG10_TheAngelsTurnedAThirdApartFreeTheirHearts()
 	{
 		MG10Manager mg = Open<MG10Manager>(10);
+		Run("press skipFiller ClickMe", "wait 2");
+		Assert.DoesNotContain("ww34", log.ToString());
 		var center = new Vector2(512, 384);
 		Turn("angels1_handle", center, 160, 60);
 		Run("wait 1");
