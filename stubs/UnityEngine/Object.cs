@@ -14,14 +14,7 @@ namespace UnityEngine
 		static int nextId;
 		readonly int id = ++nextId;
 
-		string ownName;
-
-		/// <summary>A component's name is its object's name, as in Unity.</summary>
-		public string name
-		{
-			get { return this is Component c && c.gameObject != null ? c.gameObject.name : ownName; }
-			set { if (this is Component c && c.gameObject != null) c.gameObject.name = value; else ownName = value; }
-		}
+		public virtual string name { get; set; }
 
 		public int GetInstanceID() { return id; }
 
@@ -225,6 +218,8 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
+		// a component's name is its object's name
+		public override string name { get { return gameObject != null ? gameObject.name : base.name; } set { if (gameObject != null) gameObject.name = value; else base.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
