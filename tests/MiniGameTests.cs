@@ -9,8 +9,7 @@ public class MiniGameTests : GameTest
 	/// <summary>A new player, then the mini-game's level; the items are those the player brought from the scene.</summary>
 	T Open<T>(int n, params string[] items) where T : BaseMGManager
 	{
-		Start();
-		Run("wait 1", "type Bob", "press CreatePlayerWindow ClickOkBtn", "wait 1");
+		GameTestPlayer();
 		return Reopen<T>(n, items);
 	}
 
@@ -19,6 +18,7 @@ public class MiniGameTests : GameTest
 	{
 		Start();
 		Run("wait 1", "type Bob", "press CreatePlayerWindow ClickOkBtn", "wait 1");
+		EarnClusters();
 	}
 
 	T Reopen<T>(int n, params string[] items) where T : BaseMGManager
@@ -45,7 +45,7 @@ public class MiniGameTests : GameTest
 
 	void AssertAskedFor(string level)
 	{
-		Assert.Contains("Level '" + level + "' couldn't be loaded because it is not in the build", log.ToString());
+		AssertLevelAsked(level);
 	}
 
 	static StateList Saved(int mg) { return GSManager.Instance.GetMGState(mg); }
@@ -141,7 +141,7 @@ public class MiniGameTests : GameTest
 		Assert.True(mg.medalion.activeSelf);
 		Run("press MG1Manager ClickMedalion", "wait 2");
 		AssertAskedFor("ww2");
-		Leave();
+		Start();
 		Assert.False(GSManager.Instance.GetMG1MedalionPresent());
 
 		Save(1, "isDoskaChistaya", true);
@@ -196,7 +196,7 @@ public class MiniGameTests : GameTest
 		Assert.True(SceneFlag("11", "isTainikOtkrit"));
 		AssertAskedFor("ww11");
 
-		Leave();
+		Start();
 		Save(3);
 		mg = Reopen<MG3Manager>(3);
 		Assert.True(mg.colliders[0].activeSelf);
@@ -223,7 +223,7 @@ public class MiniGameTests : GameTest
 		Assert.True(GSManager.Instance.GetMG4Done());
 		AssertAskedFor("ww11");
 
-		Leave();
+		Start();
 		Save(4, "_isMissingBook1Present", true, "_isMissingBook2Present", true);
 		Reopen<MG4Manager>(4);
 		log.Clear();
@@ -252,7 +252,7 @@ public class MiniGameTests : GameTest
 		Assert.True(SceneFlag("13", "isMG5Done"));
 		AssertAskedFor("ww13");
 
-		Leave();
+		Start();
 		Save(5, "_state_0", 1, "_state_1", 0, "_state_2", 2, "_state_3", 3, "_state_4", 4, "_state_5", 5);
 		mg = Reopen<MG5Manager>(5);
 		log.Clear();
@@ -284,7 +284,7 @@ public class MiniGameTests : GameTest
 		Assert.True(GSManager.Instance.GetMG6Done());
 		AssertAskedFor("ww16");
 
-		Leave();
+		Start();
 		Save(6, "isBlackKamniPresent", true, "isWhiteKamniPresent", true);
 		Reopen<MG6Manager>(6);
 		log.Clear();
@@ -344,7 +344,7 @@ public class MiniGameTests : GameTest
 		Assert.True(GSManager.Instance.GetMG8Done());
 		AssertAskedFor("ww20");
 
-		Leave();
+		Start();
 		Save(8, "isMonetiVstavleni", true);
 		Reopen<MG8Manager>(8);
 		log.Clear();
@@ -385,7 +385,7 @@ public class MiniGameTests : GameTest
 		}
 		Run("wait 3");
 		AssertAskedFor("ww33");
-		Leave();
+		Start();
 		Assert.True(GSManager.Instance.GetMG9Done());
 
 		Reopen<MG9Manager>(9);
@@ -408,7 +408,7 @@ public class MiniGameTests : GameTest
 		Turn("angels2_handle", center, 220, -120);
 		Run("wait 1");
 		AssertAskedFor("ww34");
-		Leave();
+		Start();
 		Assert.True(GSManager.Instance.GetMG10Done());
 
 		Reopen<MG10Manager>(10);
@@ -440,7 +440,7 @@ public class MiniGameTests : GameTest
 		Turn("disks4_handle", new Vector2(662, 234), 60, 92);
 		Run("wait 5");
 		AssertAskedFor("ww26");
-		Leave();
+		Start();
 		Assert.True(GSManager.Instance.GetMG11Done());
 
 		Reopen<MG11Manager>(11);
@@ -516,11 +516,10 @@ public class MiniGameTests : GameTest
 		Assert.True(GSManager.Instance.GetMG14Done());
 		AssertAskedFor("ww8");
 
-		Leave();
-		mg = Reopen<MG14Manager>(14);
-		Assert.True(mg.cifri1[2].activeSelf);
+		Start("MG14");
+		Assert.True(Find<MG14Manager>("MG14Manager").cifri1[2].activeSelf);
+		Start();
 		Save(14, "isStatoskopNameste", true);
-		Leave();
 		Reopen<MG14Manager>(14);
 		log.Clear();
 		Skip();
@@ -545,7 +544,7 @@ public class MiniGameTests : GameTest
 		Assert.Equal(0, mg.monetiStates[0]);
 		Run("press MG15Manager ClickSwap4With6", "wait 12");
 		AssertAskedFor("ww46");
-		Leave();
+		Start();
 		Assert.True(GSManager.Instance.GetMG15Done());
 
 		Reopen<MG15Manager>(15);
@@ -569,7 +568,7 @@ public class MiniGameTests : GameTest
 		Assert.True(mg.kubikiPravilni1[1].activeSelf);
 		Run("click kubikiPos00", "click kubikiPos01", "wait 1", "click kubikiPos23", "click kubikiPos32", "wait 5");
 		AssertAskedFor("ww43");
-		Leave();
+		Start();
 		Assert.True(GSManager.Instance.GetMG16Done());
 
 		Reopen<MG16Manager>(16);
@@ -618,7 +617,7 @@ public class MiniGameTests : GameTest
 		Assert.True(mg.upSvet.activeSelf);
 		Run("press MG18Manager ClickBookDown 3", "press MG18Manager ClickBookDown 5", "wait 7");
 		AssertAskedFor("ww47");
-		Leave();
+		Start();
 		Assert.True(GSManager.Instance.GetMG18Done());
 
 		Reopen<MG18Manager>(18);
