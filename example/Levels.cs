@@ -52,6 +52,11 @@ public static class Levels
 		["Scene21WindowZerkalo.stekloDragHandler"] = "DragHandler",
 		["Scene22Manager.zerkaloDragHandler"] = "DragHandler",
 		["Scene22WindowPolka.steklorezDragHandler"] = "DragHandler",
+		["Scene24WindowKlyuch.shlangDragHandler"] = "DragHandler",
+		["Scene24WindowMagnitafon.magnitafonDragHandler"] = "DragHandler",
+		["Scene24WindowMagnitafon.kasetaDragHandler"] = "DragHandler",
+		["Scene24WindowOkno.ruchkaDragHandler"] = "DragHandler",
+		["Scene24WindowTumba.kluchDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -81,6 +86,8 @@ public static class Levels
 		["Prefabs/Extras"] = "Extras",
 		["Prefabs/ConceptArt"] = "ConceptArt",
 		["Prefabs/WallPapers"] = "Wallpapers",
+		// ww30-ww32: the angel that shows itself once
+		["Angel/Angel"] = "Angel",
 	};
 
 	public static Type PrefabClass(string path)
@@ -97,6 +104,7 @@ public static class Levels
 		["Wallpapers.imagesBigNames"] = 9,
 		// ww21-ww35: the hints a click on the demon picks from
 		["Scene22Manager.demonHintsList"] = 1,
+		["Scene24Manager.demonHintsList"] = 1,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -121,12 +129,19 @@ public static class Levels
 		["SpriteSheet"] = go => go.AddComponent<MeshRenderer>(),
 		["Scene0WindowUnderDoor"] = go => Forward(go.GetComponent<Scene0WindowUnderDoor>().posterDragHandler, go.GetComponent<Scene0WindowUnderDoor>()),
 		["Scene0WindowDoorKey"] = go => Forward(go.GetComponent<Scene0WindowDoorKey>().back, go.GetComponent<Scene0WindowDoorKey>()),
+		// the inventory closes the gap of a used item in half a second (the code's 20 s would hold every scene that
+		// waits for the inventory, as the windows do that close themselves after an item is used)
+		["JacheikaContainer"] = go => go.GetComponent<JacheikaContainer>().jacheikaMoveHorTime = 0.5f,
 		// ww21-ww35: the drop targets hand the item to their window or scene
 		["Scene21WindowKolba"] = DropTargets<Scene21WindowKolba>("flakonDragHandler"),
 		["Scene21WindowSeif"] = DropTargets<Scene21WindowSeif>("molekuliDragHandler"),
 		["Scene21WindowZerkalo"] = DropTargets<Scene21WindowZerkalo>("jitkostDragHandler", "stekloDragHandler"),
 		["Scene22Manager"] = DropTargets<Scene22Manager>("zerkaloDragHandler"),
 		["Scene22WindowPolka"] = DropTargets<Scene22WindowPolka>("steklorezDragHandler"),
+		["Scene24WindowKlyuch"] = DropTargets<Scene24WindowKlyuch>("shlangDragHandler"),
+		["Scene24WindowMagnitafon"] = DropTargets<Scene24WindowMagnitafon>("magnitafonDragHandler", "kasetaDragHandler"),
+		["Scene24WindowOkno"] = DropTargets<Scene24WindowOkno>("ruchkaDragHandler"),
+		["Scene24WindowTumba"] = DropTargets<Scene24WindowTumba>("kluchDragHandler"),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{

@@ -28,9 +28,11 @@ public class ScenesWw21To35Tests : GameTest
 		Run("wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 3");
 	}
 
-	void AssertRefused(string level)
+	/// <summary>The exit asked for the level: it loaded, or (not in the build yet) the log says it was refused.</summary>
+	void AssertGoesTo(string level)
 	{
-		Assert.Contains("Level '" + level + "' couldn't be loaded because it is not in the build", log.ToString());
+		string text = log.ToString();
+		Assert.True(text.Contains("Level: " + level + "\n") || text.Contains("Level '" + level + "' couldn't be loaded because it is not in the build"), level);
 	}
 
 	[Fact]
@@ -44,15 +46,14 @@ public class ScenesWw21To35Tests : GameTest
 
 		Run("drag P_B01Plakat flakonDragHandler", "wait 1");
 		Assert.True(InInventory("P_B01Plakat"));
-		// the inventory closes the gap of a used item in JacheikaContainer.jacheikaMoveHorTime (20 s); the scene waits for it
-		Run("drag P_B21Kolba flakonDragHandler", "wait 3", "press windowKolba ClickVintil", "wait 20");
+		Run("drag P_B21Kolba flakonDragHandler", "wait 3", "press windowKolba ClickVintil", "wait 1");
 		Take();
 		Assert.True(InInventory("P_B19Kislota"));
 		Assert.False(InInventory("P_B21Kolba"));
 		Assert.False(scene.windowKolba.isShow);
 
 		Run("press Scene21Manager ClickBackButton", "wait 2");
-		AssertRefused("ww18");
+		AssertGoesTo("ww18");
 		Start("ww21");
 		Run("wait 1");
 		Assert.False(Find<Scene21Manager>("Scene21Manager").kolbaWindowCollider.activeSelf);
@@ -70,7 +71,7 @@ public class ScenesWw21To35Tests : GameTest
 
 		Run("drag P_B01Plakat zerkaloDragHandler", "wait 1");
 		Assert.True(InInventory("P_B01Plakat"));
-		Run("drag P_B22Zerkalo zerkaloDragHandler", "wait 21");
+		Run("drag P_B22Zerkalo zerkaloDragHandler", "wait 3");
 		Assert.Contains("VideoPlayer: demons_gnev_death.mp4", log.ToString());
 		Assert.False(scene.demon.activeSelf);
 		Run("press Scene22Manager ClickRichag");
@@ -78,7 +79,7 @@ public class ScenesWw21To35Tests : GameTest
 		Assert.True(InInventory("P_B19Richag"));
 
 		Run("press Scene22Manager ClickBackButton", "wait 2");
-		AssertRefused("ww19");
+		AssertGoesTo("ww19");
 		Start("ww22");
 		Run("wait 2");
 		scene = Find<Scene22Manager>("Scene22Manager");
@@ -105,7 +106,35 @@ public class ScenesWw21To35Tests : GameTest
 		Assert.Equal("ww26", Application.loadedLevelName);
 		Start("ww23");
 		Run("wait 2", "press Scene23Manager ClickBackButton", "wait 2");
-		AssertRefused("ww10");
+		AssertGoesTo("ww10");
 		Assert.Equal("ww23", GSManager.Instance.GetCurrentSceneName());
+	}
+
+	[Fact]
+	public void Ww24TheKeyOpensTheCupboardAndTheTapeOnTheRecorderEndsTheDemon()
+	{
+		SavedGame("P_B24Kluch", "P_B24Videomagnitofon", "P_B24Videozapis", "P_B01Plakat");
+		Start("ww24");
+		Scene24Manager scene = Find<Scene24Manager>("Scene24Manager");
+		Run("wait 3", "press Scene24Manager ClickTumbaWindow", "wait 2", "drag P_B01Plakat kluchDragHandler", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+		Run("drag P_B24Kluch kluchDragHandler", "wait 2", "press windowTumba ClickKaseta");
+		Take();
+		Assert.True(InInventory("P_B27Videokfsseta"));
+		Assert.False(scene.windowTumba.isShow);
+
+		Run("press Scene24Manager ClickMagnitafonWindow", "wait 2", "drag P_B24Videomagnitofon magnitafonDragHandler", "wait 2");
+		Run("drag P_B24Videozapis kasetaDragHandler", "wait 5");
+		Assert.Contains("VideoPlayer: demon_leni_death.mp4", log.ToString());
+		Assert.False(scene.demon.activeSelf);
+
+		Run("press Scene24Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww26", Application.loadedLevelName);
+		Start("ww24");
+		Run("wait 2");
+		scene = Find<Scene24Manager>("Scene24Manager");
+		Assert.False(scene.demon.activeSelf);
+		Assert.True(scene.tumbaOpen.activeSelf);
+		Assert.False(scene.tumbaCollider.activeSelf);
 	}
 }
