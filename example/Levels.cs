@@ -57,6 +57,10 @@ public static class Levels
 		["Scene24WindowMagnitafon.kasetaDragHandler"] = "DragHandler",
 		["Scene24WindowOkno.ruchkaDragHandler"] = "DragHandler",
 		["Scene24WindowTumba.kluchDragHandler"] = "DragHandler",
+		["Scene25Manager.remenDragHandler"] = "DragHandler",
+		["Scene26WindowDver.kluchDragHandler"] = "DragHandler",
+		["Scene26WindowOgnetushitel.molotokDragHandler"] = "DragHandler",
+		["Scene26WindowOgnetushitel.nojDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -132,6 +136,21 @@ public static class Levels
 		// the inventory closes the gap of a used item in half a second (the code's 20 s would hold every scene that
 		// waits for the inventory, as the windows do that close themselves after an item is used)
 		["JacheikaContainer"] = go => go.GetComponent<JacheikaContainer>().jacheikaMoveHorTime = 0.5f,
+		// ww30-ww32: the angel's glow starts by itself and ends the angel; it is the prefab's own part, which the builder
+		// leaves empty when the scene holds a RotateMoveStepByStep
+		["Angel"] = go =>
+		{
+			Angel angel = go.GetComponent<Angel>();
+			if (angel.glow == null)
+			{
+				var glow = new GameObject("glow");
+				glow.transform.parent = go.transform;
+				angel.glow = glow.AddComponent<RotateMoveStepByStep>();
+				angel.glow.target = glow.transform;
+				angel.glow.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
+			}
+			angel.glow.autoStart = true;
+		},
 		// ww21-ww35: the drop targets hand the item to their window or scene
 		["Scene21WindowKolba"] = DropTargets<Scene21WindowKolba>("flakonDragHandler"),
 		["Scene21WindowSeif"] = DropTargets<Scene21WindowSeif>("molekuliDragHandler"),
@@ -142,6 +161,14 @@ public static class Levels
 		["Scene24WindowMagnitafon"] = DropTargets<Scene24WindowMagnitafon>("magnitafonDragHandler", "kasetaDragHandler"),
 		["Scene24WindowOkno"] = DropTargets<Scene24WindowOkno>("ruchkaDragHandler"),
 		["Scene24WindowTumba"] = DropTargets<Scene24WindowTumba>("kluchDragHandler"),
+		["Scene25Manager"] = DropTargets<Scene25Manager>("remenDragHandler"),
+		["Scene26WindowDver"] = DropTargets<Scene26WindowDver>("kluchDragHandler"),
+		["Scene26WindowOgnetushitel"] = go =>
+		{
+			DropTargets<Scene26WindowOgnetushitel>("molotokDragHandler", "nojDragHandler")(go);
+			// the knife's place is behind the glass until the hammer breaks it
+			go.GetComponent<Scene26WindowOgnetushitel>().nojDragHandler.SetActive(false);
+		},
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{

@@ -137,4 +137,48 @@ public class ScenesWw21To35Tests : GameTest
 		Assert.True(scene.tumbaOpen.activeSelf);
 		Assert.False(scene.tumbaCollider.activeSelf);
 	}
+
+	[Fact]
+	public void Ww25TheBeltMakesTheLeverLowerTheBridgeToWw31()
+	{
+		SavedGame("P_B25Remen", "P_B01Plakat");
+		Start("ww25");
+		Scene25Manager scene = Find<Scene25Manager>("Scene25Manager");
+		Run("wait 2", "press Scene25Manager ClickRichag", "wait 1");
+		Assert.False(scene.goto31Collider.activeSelf);
+		Run("drag P_B01Plakat remenDragHandler", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+		Run("drag P_B25Remen remenDragHandler", "wait 2", "press Scene25Manager ClickRichag", "wait 2");
+		Assert.False(InInventory("P_B25Remen"));
+		Assert.True(scene.goto31Collider.activeSelf);
+
+		Run("press Scene25Manager ClickGoTo31", "wait 2");
+		Assert.Equal("ww31", Application.loadedLevelName);
+		Start("ww25");
+		Run("wait 2");
+		Assert.True(Find<Scene25Manager>("Scene25Manager").mostOtkriti.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void Ww26TheHoseIsCutFromTheExtinguisherAndTheKeyOpensTheWayToWw24()
+	{
+		SavedGame("P_B26Molotochek", "P_B26Noj", "P_B26Kluch");
+		Start("ww26");
+		Scene26Manager scene = Find<Scene26Manager>("Scene26Manager");
+		Run("wait 2", "press Scene26Manager ClickOgnetushitelWindow", "wait 2", "drag P_B26Kluch molotokDragHandler", "wait 1");
+		Assert.True(InInventory("P_B26Kluch"));
+		Assert.Null(Player.Find("nojDragHandler"));
+		Run("drag P_B26Molotochek molotokDragHandler", "wait 2", "drag P_B26Noj nojDragHandler", "wait 2", "press windowOgnetushitel ClickShlang");
+		Take();
+		Assert.True(InInventory("P_B24Shlang"));
+		Assert.False(scene.windowOgnetushitel.isShow);
+
+		Run("press Scene26Manager ClickDverWindow", "wait 2", "drag P_B26Kluch kluchDragHandler", "wait 3");
+		Assert.True(scene.praviDverOtkrito.activeSelf);
+		Start("ww26");
+		Run("wait 2");
+		Assert.False(Find<Scene26Manager>("Scene26Manager").ognetushitelCollider.activeSelf);
+		Run("press Scene26Manager ClickDverWindow", "wait 2");
+		Assert.Equal("ww24", Application.loadedLevelName);
+	}
 }
