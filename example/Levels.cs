@@ -61,6 +61,12 @@ public static class Levels
 		["Scene26WindowDver.kluchDragHandler"] = "DragHandler",
 		["Scene26WindowOgnetushitel.molotokDragHandler"] = "DragHandler",
 		["Scene26WindowOgnetushitel.nojDragHandler"] = "DragHandler",
+		["Scene27Manager.kasetObektivDragHandler"] = "DragHandler",
+		["Scene27Manager.sharDragHandler"] = "DragHandler",
+		["Scene27Manager.svechiDragHandler"] = "DragHandler",
+		["Scene27Manager.masloDragHandler"] = "DragHandler",
+		["Scene27Manager.ogonDraghandler"] = "DragHandler",
+		["Scene28WindowAngel.arfaDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -168,6 +174,13 @@ public static class Levels
 			DropTargets<Scene26WindowOgnetushitel>("molotokDragHandler", "nojDragHandler")(go);
 			// the knife's place is behind the glass until the hammer breaks it
 			go.GetComponent<Scene26WindowOgnetushitel>().nojDragHandler.SetActive(false);
+			Steps(go.GetComponent<Scene26WindowOgnetushitel>().molotok, 5);
+		},
+		["Scene27Manager"] = DropTargets<Scene27Manager>("kasetObektivDragHandler", "sharDragHandler", "svechiDragHandler", "masloDragHandler", "ogonDraghandler"),
+		["Scene28WindowAngel"] = go =>
+		{
+			DropTargets<Scene28WindowAngel>("arfaDragHandler")(go);
+			Steps(go.GetComponent<Scene28WindowAngel>().svetAngela, 3);
 		},
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
@@ -216,6 +229,14 @@ public static class Levels
 				Forward(target as GameObject ?? ((Component)target).gameObject, to);
 			}
 		};
+	}
+
+	/// <summary>An animation with as many steps as the code hangs step callbacks on (the last index named + 1).</summary>
+	static void Steps(RotateMoveStepByStep animation, int count)
+	{
+		var steps = new List<RotateMoveStepByStep.StepByStep>(animation.steps);
+		while (steps.Count < count) steps.Add(new RotateMoveStepByStep.StepByStep());
+		animation.steps = steps.ToArray();
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>

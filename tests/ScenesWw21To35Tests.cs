@@ -181,4 +181,65 @@ public class ScenesWw21To35Tests : GameTest
 		Run("press Scene26Manager ClickDverWindow", "wait 2");
 		Assert.Equal("ww24", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void Ww27TheCameraWithCrystalAndLitCandlesCharmsTheTape()
+	{
+		SavedGame("P_B27Videokfsseta", "P_B27Obiektiv", "P_B27HrustalniyShar", "P_B27SvechiMaslyanie", "P_B27OlivMaslo", "P_B27Spichki");
+		Start("ww27");
+		Scene27Manager scene = Find<Scene27Manager>("Scene27Manager");
+		Run("wait 2", "press Scene27Manager ClickKnigaWindow", "wait 2");
+		Assert.True(scene.windowKniga.isShow);
+		Run("press windowKniga ClickKluch");
+		Take();
+		Assert.True(InInventory("P_B26Kluch"));
+		Run("press Scene27Manager ClickBackground", "wait 2");
+		Assert.False(scene.windowKniga.isShow);
+
+		Run("drag P_B27Spichki kasetObektivDragHandler", "wait 1");
+		Assert.True(InInventory("P_B27Spichki"));
+		Run("drag P_B27Videokfsseta kasetObektivDragHandler", "wait 2", "drag P_B27Obiektiv kasetObektivDragHandler", "wait 2",
+			"drag P_B27HrustalniyShar sharDragHandler", "wait 2", "drag P_B27SvechiMaslyanie svechiDragHandler", "wait 2",
+			"drag P_B27OlivMaslo masloDragHandler", "wait 2", "drag P_B27Spichki ogonDraghandler", "wait 6");
+		Take();
+		Assert.True(InInventory("P_B24Videozapis"));
+		Assert.True(InInventory("P_B27Spichki"));
+
+		Start("ww27");
+		Run("wait 2");
+		scene = Find<Scene27Manager>("Scene27Manager");
+		Assert.False(scene.kluch.activeSelf);
+		Assert.False(scene.kasetnica.activeSelf);
+		Assert.False(scene.ogni.activeSelf);
+		Run("press Scene27Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww26", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Ww28TheHarpGivenToTheAngelOpensItsDoorAndFreesTheCandles()
+	{
+		SavedGame("P_B28Arfa", "P_B01Plakat");
+		Start("ww28");
+		Scene28Manager scene = Find<Scene28Manager>("Scene28Manager");
+		Run("wait 2", "press Scene28Manager ClickChasha");
+		Take();
+		Assert.True(InInventory("P_B34Chasha"));
+		Run("press Scene28Manager ClickAngelWindow", "wait 2", "drag P_B01Plakat arfaDragHandler", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+		Run("drag P_B28Arfa arfaDragHandler", "wait 3");
+		Assert.True(scene.otkritiDver.activeSelf);
+		Run("press windowAngel ClickSvecha");
+		Take();
+		Assert.True(InInventory("P_B35Svechi"));
+		Assert.False(scene.windowAngel.isShow);
+
+		Run("press Scene28Manager ClickGoTo29", "wait 2");
+		Assert.Equal("ww29", Application.loadedLevelName);
+		Start("ww28");
+		Run("wait 2");
+		scene = Find<Scene28Manager>("Scene28Manager");
+		Assert.False(scene.chasha.activeSelf);
+		Assert.True(scene.arfa.activeSelf);
+		Assert.False(scene.svechi.activeSelf);
+	}
 }
