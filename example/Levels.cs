@@ -67,6 +67,9 @@ public static class Levels
 		["Scene27Manager.masloDragHandler"] = "DragHandler",
 		["Scene27Manager.ogonDraghandler"] = "DragHandler",
 		["Scene28WindowAngel.arfaDragHandler"] = "DragHandler",
+		["Scene29Manager.toporDragHandler"] = "DragHandler",
+		["Scene29WindowStol.arbaletDragHandler"] = "DragHandler",
+		["Scene29WindowStol.kluchNaZamkeDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -142,8 +145,8 @@ public static class Levels
 		// the inventory closes the gap of a used item in half a second (the code's 20 s would hold every scene that
 		// waits for the inventory, as the windows do that close themselves after an item is used)
 		["JacheikaContainer"] = go => go.GetComponent<JacheikaContainer>().jacheikaMoveHorTime = 0.5f,
-		// ww30-ww32: the angel's glow starts by itself and ends the angel; it is the prefab's own part, which the builder
-		// leaves empty when the scene holds a RotateMoveStepByStep
+		// ww30-ww32: the angel's glow starts by itself, shines a second and ends the angel; it is the prefab's own part,
+		// which the builder leaves empty when the scene holds a RotateMoveStepByStep
 		["Angel"] = go =>
 		{
 			Angel angel = go.GetComponent<Angel>();
@@ -156,6 +159,7 @@ public static class Levels
 				angel.glow.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
 			}
 			angel.glow.autoStart = true;
+			foreach (RotateMoveStepByStep.StepByStep step in angel.glow.steps) step.time = 1;
 		},
 		// ww21-ww35: the drop targets hand the item to their window or scene
 		["Scene21WindowKolba"] = DropTargets<Scene21WindowKolba>("flakonDragHandler"),
@@ -182,6 +186,14 @@ public static class Levels
 			DropTargets<Scene28WindowAngel>("arfaDragHandler")(go);
 			Steps(go.GetComponent<Scene28WindowAngel>().svetAngela, 3);
 		},
+		["Scene29Manager"] = go =>
+		{
+			DropTargets<Scene29Manager>("toporDragHandler")(go);
+			Steps(go.GetComponent<Scene29Manager>().topor, 7);
+		},
+		["Scene29WindowStol"] = DropTargets<Scene29WindowStol>("arbaletDragHandler", "kluchNaZamkeDragHandler"),
+		// the lift's fuse box: a drop target that no field names
+		["Scene30WindowLift"] = go => NewDropTarget(go.GetComponent<Scene30WindowLift>(), "predohranitelDragHandler"),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{
@@ -229,6 +241,14 @@ public static class Levels
 				Forward(target as GameObject ?? ((Component)target).gameObject, to);
 			}
 		};
+	}
+
+	/// <summary>A drop target of the window that its code does not name, shown with the window's picture.</summary>
+	static void NewDropTarget(SceneWindow window, string name)
+	{
+		var target = new GameObject(name);
+		target.transform.parent = window.target;
+		target.AddComponent<DragHandler>().forwardGO = window;
 	}
 
 	/// <summary>An animation with as many steps as the code hangs step callbacks on (the last index named + 1).</summary>

@@ -242,4 +242,57 @@ public class ScenesWw21To35Tests : GameTest
 		Assert.True(scene.arfa.activeSelf);
 		Assert.False(scene.svechi.activeSelf);
 	}
+
+	[Fact]
+	public void Ww29TheAxeTheCrossbowAndTheTowerKeyOpenTheGrilleToWw30()
+	{
+		SavedGame("P_B29Topor", "P_B29Arbalet", "P_B01Plakat");
+		Start("ww29");
+		Scene29Manager scene = Find<Scene29Manager>("Scene29Manager");
+		Run("wait 2", "drag P_B01Plakat toporDragHandler", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+		Run("drag P_B29Topor toporDragHandler", "wait 2");
+		Assert.True(scene.doskiNaPoly.gameObject.activeSelf);
+
+		Run("press Scene29Manager ClickStolWindow", "wait 2", "drag P_B29Arbalet arbaletDragHandler", "wait 2", "press windowStol ClickKeyNaStole");
+		Take();
+		Run("drag P_B29KluchOtBashni kluchNaZamkeDragHandler", "wait 4");
+		Assert.False(InInventory("P_B29KluchOtBashni"));
+		Assert.False(scene.windowStol.isShow);
+		Assert.True(scene.reshotkaOpen.gameObject.activeSelf);
+
+		Run("press Scene29Manager ClickStolWindow", "wait 2");
+		Assert.Equal("ww30", Application.loadedLevelName);
+		Start("ww28");
+		Run("wait 2");
+		Assert.True(Find<Scene28Manager>("Scene28Manager").reshotkaOtkrito.activeSelf);
+	}
+
+	[Fact]
+	public void Ww30TheAngelShowsOnceAndTheFuseLightsTheLiftToWw37()
+	{
+		SavedGame("P_B30Predohranitel", "P_B01Plakat");
+		Start("ww30");
+		Scene30Manager scene = Find<Scene30Manager>("Scene30Manager");
+		Run("wait 0.5");
+		Assert.NotNull(Player.Find("Angel"));
+		Run("wait 2", "press Scene30Manager ClickListokWindow", "wait 2");
+		Assert.Null(Player.Find("Angel"));
+		Assert.True(scene.windowListok.isShow);
+		Run("press Scene30Manager ClickBackground", "wait 2", "press Scene30Manager ClickLiftWindow", "wait 2");
+		Run("drag P_B01Plakat predohranitelDragHandler", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+		Run("drag P_B30Predohranitel predohranitelDragHandler", "wait 3");
+		Assert.False(scene.windowLift.isShow);
+		Assert.True(scene.liftOsveshen.activeSelf);
+
+		Run("press Scene30Manager ClickGoTo37", "wait 2");
+		AssertGoesTo("ww37");
+		Start("ww30");
+		Run("wait 0.5");
+		Assert.Null(Player.Find("Angel"));
+		Assert.True(Find<Scene30Manager>("Scene30Manager").goTo37Collider.activeSelf);
+		Run("wait 1", "press Scene30Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww29", Application.loadedLevelName);
+	}
 }
