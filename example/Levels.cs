@@ -70,6 +70,8 @@ public static class Levels
 		["Scene29Manager.toporDragHandler"] = "DragHandler",
 		["Scene29WindowStol.arbaletDragHandler"] = "DragHandler",
 		["Scene29WindowStol.kluchNaZamkeDragHandler"] = "DragHandler",
+		["Scene31Manager.lesnicaDragHandler"] = "DragHandler",
+		["Scene32WindowStena.molotokDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -192,6 +194,8 @@ public static class Levels
 			Steps(go.GetComponent<Scene29Manager>().topor, 7);
 		},
 		["Scene29WindowStol"] = DropTargets<Scene29WindowStol>("arbaletDragHandler", "kluchNaZamkeDragHandler"),
+		["Scene31Manager"] = DropTargets<Scene31Manager>("lesnicaDragHandler"),
+		["Scene32WindowStena"] = DropTargets<Scene32WindowStena>("molotokDragHandler"),
 		// the lift's fuse box: a drop target that no field names
 		["Scene30WindowLift"] = go => NewDropTarget(go.GetComponent<Scene30WindowLift>(), "predohranitelDragHandler"),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),

@@ -295,4 +295,59 @@ public class ScenesWw21To35Tests : GameTest
 		Run("wait 1", "press Scene30Manager ClickBackButton", "wait 2");
 		Assert.Equal("ww29", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void Ww31TheStepladderLeadsUpToWw36AndTheCurtainShowsTheHiddenObjects()
+	{
+		SavedGame("P_B31Stremyanka", "P_B01Plakat");
+		Start("ww31");
+		Scene31Manager scene = Find<Scene31Manager>("Scene31Manager");
+		Run("wait 3", "press Scene31Manager ClickGoTo36", "wait 2");
+		Assert.Equal("ww31", Application.loadedLevelName);
+		Run("drag P_B01Plakat lesnicaDragHandler", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+		Run("drag P_B31Stremyanka lesnicaDragHandler", "wait 2");
+		Assert.True(scene.lesnica.gameObject.activeSelf);
+		Run("press Scene31Manager ClickZanaves", "wait 2");
+		Assert.True(scene.hOGCollider.activeSelf);
+		Run("press Scene31Manager ClickListokWindow", "wait 2");
+		Assert.True(scene.windowListok.isShow);
+		Run("press Scene31Manager ClickBackground", "wait 2");
+		Assert.False(scene.windowListok.isShow);
+
+		Run("press Scene31Manager ClickGoTo36", "wait 2");
+		AssertGoesTo("ww36");
+		Start("ww31");
+		Run("wait 2");
+		scene = Find<Scene31Manager>("Scene31Manager");
+		Assert.True(scene.zanavesSobran.gameObject.activeSelf);
+		Run("press Scene31Manager ClickGoTo34", "wait 2");
+		Assert.Equal("ww34", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Ww32TheKeyAndBeltAreTakenAndTheSledgehammerBreaksTheWallToWw33()
+	{
+		SavedGame("P_B32Kuvalda", "P_B01Plakat");
+		Start("ww32");
+		Scene32Manager scene = Find<Scene32Manager>("Scene32Manager");
+		Run("wait 3", "press Scene32Manager ClickKluch");
+		Take();
+		Run("press Scene32Manager ClickRemen");
+		Take();
+		Assert.True(InInventory("P_B24Kluch"));
+		Assert.True(InInventory("P_B25Remen"));
+		Run("press Scene32Manager ClickStenaWindow", "wait 2", "drag P_B01Plakat molotokDragHandler", "wait 1");
+		Assert.True(InInventory("P_B01Plakat"));
+		Run("drag P_B32Kuvalda molotokDragHandler", "wait 3");
+		Assert.False(scene.windowStena.isShow);
+
+		Start("ww32");
+		Run("wait 2");
+		scene = Find<Scene32Manager>("Scene32Manager");
+		Assert.False(scene.kluch.activeSelf);
+		Assert.False(scene.remen.activeSelf);
+		Run("press Scene32Manager ClickStenaWindow", "wait 2");
+		Assert.Equal("ww33", Application.loadedLevelName);
+	}
 }
