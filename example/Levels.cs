@@ -72,6 +72,15 @@ public static class Levels
 		["Scene29WindowStol.kluchNaZamkeDragHandler"] = "DragHandler",
 		["Scene31Manager.lesnicaDragHandler"] = "DragHandler",
 		["Scene32WindowStena.molotokDragHandler"] = "DragHandler",
+		["Scene33Manager.mechDragHandler"] = "DragHandler",
+		["Scene33Manager.lampaDragHandler"] = "DragHandler",
+		["Scene33WindowYashik.meshokDragHandler"] = "DragHandler",
+		["Scene34Manager.grablinDragHandler"] = "DragHandler",
+		["Scene34WindowDver.rightChashDragHandler"] = "DragHandler",
+		["Scene34WindowDver.leftVinoDragHandler"] = "DragHandler",
+		["Scene34WindowDver.rightVinoDragHandler"] = "DragHandler",
+		["Scene34WindowDver.angelSerdceDragHandler"] = "DragHandler",
+		["Scene34WindowLesnica.kusachkaDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -196,6 +205,15 @@ public static class Levels
 		["Scene29WindowStol"] = DropTargets<Scene29WindowStol>("arbaletDragHandler", "kluchNaZamkeDragHandler"),
 		["Scene31Manager"] = DropTargets<Scene31Manager>("lesnicaDragHandler"),
 		["Scene32WindowStena"] = DropTargets<Scene32WindowStena>("molotokDragHandler"),
+		["Scene33Manager"] = DropTargets<Scene33Manager>("mechDragHandler", "lampaDragHandler"),
+		["Scene33WindowYashik"] = DropTargets<Scene33WindowYashik>("meshokDragHandler"),
+		["Scene34Manager"] = DropTargets<Scene34Manager>("grablinDragHandler"),
+		["Scene34WindowDver"] = DropTargets<Scene34WindowDver>("rightChashDragHandler", "leftVinoDragHandler", "rightVinoDragHandler", "angelSerdceDragHandler"),
+		["Scene34WindowLesnica"] = go =>
+		{
+			DropTargets<Scene34WindowLesnica>("kusachkaDragHandler")(go);
+			Steps(go.GetComponent<Scene34WindowLesnica>().kusachka, 7);
+		},
 		// the lift's fuse box: a drop target that no field names
 		["Scene30WindowLift"] = go => NewDropTarget(go.GetComponent<Scene30WindowLift>(), "predohranitelDragHandler"),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),

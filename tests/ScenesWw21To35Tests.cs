@@ -350,4 +350,71 @@ public class ScenesWw21To35Tests : GameTest
 		Run("press Scene32Manager ClickStenaWindow", "wait 2");
 		Assert.Equal("ww33", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void Ww33TheSwordOpensTheDoorWithRunesAndTheChestWaitsForMg9()
+	{
+		SavedGame("P_B33Mech", "P_B33Fonar", "P_B33Meshochek");
+		Start("ww33");
+		Scene33Manager scene = Find<Scene33Manager>("Scene33Manager");
+		Run("wait 2", "drag P_B33Meshochek mechDragHandler", "wait 1");
+		Assert.True(InInventory("P_B33Meshochek"));
+		Run("drag P_B33Mech mechDragHandler", "wait 3", "drag P_B33Fonar lampaDragHandler", "wait 2");
+		Assert.True(scene.dverOpen.activeSelf);
+		Assert.False(scene.tma.activeSelf);
+		Run("press Scene33Manager ClickYadroWindow", "wait 2", "press windowYadro ClickRuna1");
+		Take();
+		Assert.True(InInventory("P_B6Runa12"));
+		Run("press Scene33Manager ClickBackground", "wait 2", "press Scene33Manager ClickYashikWindow", "wait 2");
+		AssertGoesTo("MG9");
+
+		var mg9 = new StateList();
+		mg9.Add("isMGDone", true);
+		GSManager.Instance.SetMGState(9, mg9);
+		Start("ww33");
+		Run("wait 2");
+		scene = Find<Scene33Manager>("Scene33Manager");
+		Assert.False(scene.runa1.activeSelf);
+		Assert.True(scene.runa2.activeSelf);
+		Run("press Scene33Manager ClickYashikWindow", "wait 2", "drag P_B33Meshochek meshokDragHandler");
+		Take();
+		Assert.True(InInventory("P_B3MeshochekSporohom"));
+	}
+
+	[Fact]
+	public void Ww34TheRakeTheSecateursAndTheWineCupsLeadThroughMg10ToWw35()
+	{
+		SavedGame("P_B34Grabli", "P_B34Sekator", "P_B34Chasha", "P_B35VinoBeloe", "P_B35VinoKrasnoe", "P_B34Angelochek");
+		Start("ww34");
+		Scene34Manager scene = Find<Scene34Manager>("Scene34Manager");
+		Run("wait 2", "drag P_B34Sekator grablinDragHandler", "wait 1");
+		Assert.True(InInventory("P_B34Sekator"));
+		Run("drag P_B34Grabli grablinDragHandler", "wait 2", "press Scene34Manager ClickMeshok");
+		Take();
+		Run("press Scene34Manager ClickLesnicaWindow", "wait 2", "drag P_B34Sekator kusachkaDragHandler", "wait 3", "press windowLesnica ClickLesnica");
+		Take();
+		Assert.True(InInventory("P_B33Meshochek"));
+		Assert.True(InInventory("P_B31Stremyanka"));
+		Assert.False(scene.listia.activeSelf);
+
+		Run("press Scene34Manager ClickBackground", "wait 2", "press Scene34Manager ClickDverWindow", "wait 2",
+			"drag P_B34Chasha rightChashDragHandler", "wait 2", "drag P_B35VinoBeloe leftVinoDragHandler", "wait 3",
+			"drag P_B35VinoKrasnoe rightVinoDragHandler", "wait 4", "drag P_B34Angelochek angelSerdceDragHandler", "wait 2");
+		Assert.False(scene.chasha.activeSelf);
+		Run("press Scene34Manager ClickBackground", "wait 2", "press Scene34Manager ClickButilkaWindow", "wait 2",
+			"press windowButilka ClickButilka", "wait 2", "press windowButilka ClickSerdce");
+		Take();
+		Run("press Scene34Manager ClickBackground", "wait 2", "press Scene34Manager ClickDverWindow", "wait 2",
+			"drag P_B34Serdechko angelSerdceDragHandler", "wait 4", "press Scene34Manager ClickDverWindow", "wait 2");
+		AssertGoesTo("MG10");
+
+		var mg10 = new StateList();
+		mg10.Add("isMGDone", true);
+		GSManager.Instance.SetMGState(10, mg10);
+		Start("ww34");
+		Run("wait 2");
+		Assert.True(Find<Scene34Manager>("Scene34Manager").otkritayaDver.activeSelf);
+		Run("press Scene34Manager ClickDverWindow", "wait 2");
+		Assert.Equal("ww35", Application.loadedLevelName);
+	}
 }
