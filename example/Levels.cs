@@ -81,6 +81,10 @@ public static class Levels
 		["Scene34WindowDver.rightVinoDragHandler"] = "DragHandler",
 		["Scene34WindowDver.angelSerdceDragHandler"] = "DragHandler",
 		["Scene34WindowLesnica.kusachkaDragHandler"] = "DragHandler",
+		["Scene35WindowShkatulka.kuklaDragHandler"] = "DragHandler",
+		["Scene35WindowSvechi.svechiDragHandler"] = "DragHandler",
+		["Scene35WindowSvechi.ogniDragHandler"] = "DragHandler",
+		["Scene35WindowSvechi.butilkaDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -129,6 +133,7 @@ public static class Levels
 		// ww21-ww35: the hints a click on the demon picks from
 		["Scene22Manager.demonHintsList"] = 1,
 		["Scene24Manager.demonHintsList"] = 1,
+		["Scene35Manager.demonHintsList"] = 1,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -178,7 +183,11 @@ public static class Levels
 		["Scene21WindowZerkalo"] = DropTargets<Scene21WindowZerkalo>("jitkostDragHandler", "stekloDragHandler"),
 		["Scene22Manager"] = DropTargets<Scene22Manager>("zerkaloDragHandler"),
 		["Scene22WindowPolka"] = DropTargets<Scene22WindowPolka>("steklorezDragHandler"),
-		["Scene24WindowKlyuch"] = DropTargets<Scene24WindowKlyuch>("shlangDragHandler"),
+		["Scene24WindowKlyuch"] = go =>
+		{
+			DropTargets<Scene24WindowKlyuch>("shlangDragHandler")(go);
+			Lasts(go.GetComponent<Scene24WindowKlyuch>().shlang, 1);
+		},
 		["Scene24WindowMagnitafon"] = DropTargets<Scene24WindowMagnitafon>("magnitafonDragHandler", "kasetaDragHandler"),
 		["Scene24WindowOkno"] = DropTargets<Scene24WindowOkno>("ruchkaDragHandler"),
 		["Scene24WindowTumba"] = DropTargets<Scene24WindowTumba>("kluchDragHandler"),
@@ -208,11 +217,22 @@ public static class Levels
 		["Scene33Manager"] = DropTargets<Scene33Manager>("mechDragHandler", "lampaDragHandler"),
 		["Scene33WindowYashik"] = DropTargets<Scene33WindowYashik>("meshokDragHandler"),
 		["Scene34Manager"] = DropTargets<Scene34Manager>("grablinDragHandler"),
-		["Scene34WindowDver"] = DropTargets<Scene34WindowDver>("rightChashDragHandler", "leftVinoDragHandler", "rightVinoDragHandler", "angelSerdceDragHandler"),
+		["Scene34WindowDver"] = go =>
+		{
+			DropTargets<Scene34WindowDver>("rightChashDragHandler", "leftVinoDragHandler", "rightVinoDragHandler", "angelSerdceDragHandler")(go);
+			Lasts(go.GetComponent<Scene34WindowDver>().serdce, 1);
+			Lasts(go.GetComponent<Scene34WindowDver>().angel, 1);
+		},
 		["Scene34WindowLesnica"] = go =>
 		{
 			DropTargets<Scene34WindowLesnica>("kusachkaDragHandler")(go);
 			Steps(go.GetComponent<Scene34WindowLesnica>().kusachka, 7);
+		},
+		["Scene35WindowShkatulka"] = DropTargets<Scene35WindowShkatulka>("kuklaDragHandler"),
+		["Scene35WindowSvechi"] = go =>
+		{
+			DropTargets<Scene35WindowSvechi>("svechiDragHandler", "ogniDragHandler", "butilkaDragHandler")(go);
+			Lasts(go.GetComponent<Scene35WindowSvechi>().butilka, 1);
 		},
 		// the lift's fuse box: a drop target that no field names
 		["Scene30WindowLift"] = go => NewDropTarget(go.GetComponent<Scene30WindowLift>(), "predohranitelDragHandler"),
@@ -271,6 +291,13 @@ public static class Levels
 		var target = new GameObject(name);
 		target.transform.parent = window.target;
 		target.AddComponent<DragHandler>().forwardGO = window;
+	}
+
+	/// <summary>An animation that ends by closing its window takes its time (the builder's steps take none), so the
+	/// inventory has closed the gap of the used item when the window asks to close.</summary>
+	static void Lasts(RotateMoveStepByStep animation, float seconds)
+	{
+		foreach (RotateMoveStepByStep.StepByStep step in animation.steps) step.time = seconds / (animation.steps.Length - 1);
 	}
 
 	/// <summary>An animation with as many steps as the code hangs step callbacks on (the last index named + 1).</summary>

@@ -417,4 +417,35 @@ public class ScenesWw21To35Tests : GameTest
 		Run("press Scene34Manager ClickDverWindow", "wait 2");
 		Assert.Equal("ww35", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void Ww35TheBallerinaFreesTheHarpAndTheRoseOilOnTheLitCandlesEndsTheDemon()
+	{
+		SavedGame("P_B35Balerina", "P_B35Svechi", "P_B27Spichki", "P_B35Maslo");
+		Start("ww35");
+		Scene35Manager scene = Find<Scene35Manager>("Scene35Manager");
+		Run("wait 3");
+		Assert.Contains("VideoPlayer: demon_pohot_start.mp4", log.ToString());
+		Run("press Scene35Manager ClickShkatulkaWindow", "wait 2", "drag P_B35Maslo kuklaDragHandler", "wait 1");
+		Assert.True(InInventory("P_B35Maslo"));
+		Run("drag P_B35Balerina kuklaDragHandler", "wait 3", "press windowShkatulka ClickArfa");
+		Take();
+		Assert.True(InInventory("P_B28Arfa"));
+		Assert.False(scene.windowShkatulka.isShow);
+
+		Run("press Scene35Manager ClickSvechiWindow", "wait 2", "drag P_B35Svechi svechiDragHandler", "wait 2",
+			"drag P_B27Spichki ogniDragHandler", "wait 2", "drag P_B35Maslo butilkaDragHandler", "wait 4");
+		Assert.Contains("VideoPlayer: demon_pohot_death.mp4", log.ToString());
+		Assert.False(scene.demon.activeSelf);
+		Assert.True(InInventory("P_B27Spichki"));
+
+		Run("press Scene35Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww34", Application.loadedLevelName);
+		Start("ww35");
+		Run("wait 2");
+		scene = Find<Scene35Manager>("Scene35Manager");
+		Assert.False(scene.demon.activeSelf);
+		Assert.True(scene.runa.activeSelf);
+		Assert.True(scene.shkatulkaKrishkaOtkrito.activeSelf);
+	}
 }

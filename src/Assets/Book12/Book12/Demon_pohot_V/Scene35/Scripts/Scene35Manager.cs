@@ -408,6 +408,7 @@ public class Scene35Manager : BaseSceneManager {
 	}
 
 	public void ShowVideo() {
+		isShowVideo = true;
 		PlayVideoAndroid2();
 	}
 
