@@ -175,7 +175,7 @@ public static class Levels
 				angel.glow.steps = new[] { new RotateMoveStepByStep.StepByStep(), new RotateMoveStepByStep.StepByStep() };
 			}
 			angel.glow.autoStart = true;
-			foreach (RotateMoveStepByStep.StepByStep step in angel.glow.steps) step.time = 1;
+			Lasts(angel.glow, 1);
 		},
 		// ww21-ww35: the drop targets hand the item to their window or scene
 		["Scene21WindowKolba"] = DropTargets<Scene21WindowKolba>("flakonDragHandler"),
