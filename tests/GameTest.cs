@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
 	protected void Start(string level = "MainMenu")
 	{
 		typeof(GSManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		AllowClick.allowClick = true;
 		Player.Start(level);
 	}
 

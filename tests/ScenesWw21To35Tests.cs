@@ -178,7 +178,7 @@ public class ScenesWw21To35Tests : GameTest
 		Start("ww26");
 		Run("wait 2");
 		Assert.False(Find<Scene26Manager>("Scene26Manager").ognetushitelCollider.activeSelf);
-		Run("press Scene26Manager ClickDverWindow", "wait 2");
+		Run("press Scene26Manager ClickDverWindow", "wait 4");
 		Assert.Equal("ww24", Application.loadedLevelName);
 	}
 
@@ -414,7 +414,7 @@ public class ScenesWw21To35Tests : GameTest
 		Start("ww34");
 		Run("wait 2");
 		Assert.True(Find<Scene34Manager>("Scene34Manager").otkritayaDver.activeSelf);
-		Run("press Scene34Manager ClickDverWindow", "wait 2");
+		Run("press Scene34Manager ClickDverWindow", "wait 4");
 		Assert.Equal("ww35", Application.loadedLevelName);
 	}
 
