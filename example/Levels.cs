@@ -179,6 +179,39 @@ public static class Levels
 		["Scene19WindowKamin.statuetkaDraghandler"] = "DragHandler",
 		["Scene20WindowKletka.moneyDragHandler"] = "DragHandler",
 		["Scene20WindowKletka.vechnoePlamiaDragHandler"] = "DragHandler",
+		["Scene24WindowKlyuch.shlangDragHandler"] = "DragHandler",
+		["Scene24WindowMagnitafon.magnitafonDragHandler"] = "DragHandler",
+		["Scene24WindowMagnitafon.kasetaDragHandler"] = "DragHandler",
+		["Scene24WindowOkno.ruchkaDragHandler"] = "DragHandler",
+		["Scene24WindowTumba.kluchDragHandler"] = "DragHandler",
+		["Scene25Manager.remenDragHandler"] = "DragHandler",
+		["Scene26WindowDver.kluchDragHandler"] = "DragHandler",
+		["Scene26WindowOgnetushitel.molotokDragHandler"] = "DragHandler",
+		["Scene26WindowOgnetushitel.nojDragHandler"] = "DragHandler",
+		["Scene27Manager.kasetObektivDragHandler"] = "DragHandler",
+		["Scene27Manager.sharDragHandler"] = "DragHandler",
+		["Scene27Manager.svechiDragHandler"] = "DragHandler",
+		["Scene27Manager.masloDragHandler"] = "DragHandler",
+		["Scene27Manager.ogonDraghandler"] = "DragHandler",
+		["Scene28WindowAngel.arfaDragHandler"] = "DragHandler",
+		["Scene29Manager.toporDragHandler"] = "DragHandler",
+		["Scene29WindowStol.arbaletDragHandler"] = "DragHandler",
+		["Scene29WindowStol.kluchNaZamkeDragHandler"] = "DragHandler",
+		["Scene31Manager.lesnicaDragHandler"] = "DragHandler",
+		["Scene32WindowStena.molotokDragHandler"] = "DragHandler",
+		["Scene33Manager.mechDragHandler"] = "DragHandler",
+		["Scene33Manager.lampaDragHandler"] = "DragHandler",
+		["Scene33WindowYashik.meshokDragHandler"] = "DragHandler",
+		["Scene34Manager.grablinDragHandler"] = "DragHandler",
+		["Scene34WindowDver.rightChashDragHandler"] = "DragHandler",
+		["Scene34WindowDver.leftVinoDragHandler"] = "DragHandler",
+		["Scene34WindowDver.rightVinoDragHandler"] = "DragHandler",
+		["Scene34WindowDver.angelSerdceDragHandler"] = "DragHandler",
+		["Scene34WindowLesnica.kusachkaDragHandler"] = "DragHandler",
+		["Scene35WindowShkatulka.kuklaDragHandler"] = "DragHandler",
+		["Scene35WindowSvechi.svechiDragHandler"] = "DragHandler",
+		["Scene35WindowSvechi.ogniDragHandler"] = "DragHandler",
+		["Scene35WindowSvechi.butilkaDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -299,6 +332,8 @@ public static class Levels
 		["Scene3Molniya.molniya"] = 2,
 		["Scene6Svechi.svechi"] = 5,
 		["Scene7Manager.most"] = 7,
+		["Scene24Manager.demonHintsList"] = 1,
+		["Scene35Manager.demonHintsList"] = 1,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -413,7 +448,8 @@ public static class Levels
 			Forward(kletka.moneyDragHandler, kletka);
 			Forward(kletka.vechnoePlamiaDragHandler, kletka);
 		},
-		// the angel that shows itself once: its glow runs by itself and ends it
+		// ww2, ww14, ww30-ww32: the angel's glow starts by itself, shines a second and ends the angel; it is the prefab's own part,
+		// which the builder leaves empty when the scene holds a RotateMoveStepByStep
 		["Angel"] = go =>
 		{
 			Angel angel = go.GetComponent<Angel>();
@@ -676,6 +712,59 @@ public static class Levels
 		["HintManagerMG16"] = go => HintPoints(go, "PutPazzle", "Back"),
 		["HintManagerMG17"] = go => HintPoints(go, "Back"),
 		["HintManagerMG18"] = go => HintPoints(go, "PutBookUp", "PutBookDown", "Back"),
+		["Scene24WindowKlyuch"] = go =>
+		{
+			DropTargets<Scene24WindowKlyuch>("shlangDragHandler")(go);
+			Lasts(go.GetComponent<Scene24WindowKlyuch>().shlang, 1);
+		},
+		["Scene24WindowMagnitafon"] = DropTargets<Scene24WindowMagnitafon>("magnitafonDragHandler", "kasetaDragHandler"),
+		["Scene24WindowOkno"] = DropTargets<Scene24WindowOkno>("ruchkaDragHandler"),
+		["Scene24WindowTumba"] = DropTargets<Scene24WindowTumba>("kluchDragHandler"),
+		["Scene25Manager"] = DropTargets<Scene25Manager>("remenDragHandler"),
+		["Scene26WindowDver"] = DropTargets<Scene26WindowDver>("kluchDragHandler"),
+		["Scene26WindowOgnetushitel"] = go =>
+		{
+			DropTargets<Scene26WindowOgnetushitel>("molotokDragHandler", "nojDragHandler")(go);
+			// the knife's place is behind the glass until the hammer breaks it
+			go.GetComponent<Scene26WindowOgnetushitel>().nojDragHandler.SetActive(false);
+			Steps(go.GetComponent<Scene26WindowOgnetushitel>().molotok, 5);
+		},
+		["Scene27Manager"] = DropTargets<Scene27Manager>("kasetObektivDragHandler", "sharDragHandler", "svechiDragHandler", "masloDragHandler", "ogonDraghandler"),
+		["Scene28WindowAngel"] = go =>
+		{
+			DropTargets<Scene28WindowAngel>("arfaDragHandler")(go);
+			Steps(go.GetComponent<Scene28WindowAngel>().svetAngela, 3);
+		},
+		["Scene29Manager"] = go =>
+		{
+			DropTargets<Scene29Manager>("toporDragHandler")(go);
+			Steps(go.GetComponent<Scene29Manager>().topor, 7);
+		},
+		["Scene29WindowStol"] = DropTargets<Scene29WindowStol>("arbaletDragHandler", "kluchNaZamkeDragHandler"),
+		["Scene31Manager"] = DropTargets<Scene31Manager>("lesnicaDragHandler"),
+		["Scene32WindowStena"] = DropTargets<Scene32WindowStena>("molotokDragHandler"),
+		["Scene33Manager"] = DropTargets<Scene33Manager>("mechDragHandler", "lampaDragHandler"),
+		["Scene33WindowYashik"] = DropTargets<Scene33WindowYashik>("meshokDragHandler"),
+		["Scene34Manager"] = DropTargets<Scene34Manager>("grablinDragHandler"),
+		["Scene34WindowDver"] = go =>
+		{
+			DropTargets<Scene34WindowDver>("rightChashDragHandler", "leftVinoDragHandler", "rightVinoDragHandler", "angelSerdceDragHandler")(go);
+			Lasts(go.GetComponent<Scene34WindowDver>().serdce, 1);
+			Lasts(go.GetComponent<Scene34WindowDver>().angel, 1);
+		},
+		["Scene34WindowLesnica"] = go =>
+		{
+			DropTargets<Scene34WindowLesnica>("kusachkaDragHandler")(go);
+			Steps(go.GetComponent<Scene34WindowLesnica>().kusachka, 7);
+		},
+		["Scene35WindowShkatulka"] = DropTargets<Scene35WindowShkatulka>("kuklaDragHandler"),
+		["Scene35WindowSvechi"] = go =>
+		{
+			DropTargets<Scene35WindowSvechi>("svechiDragHandler", "ogniDragHandler", "butilkaDragHandler")(go);
+			Lasts(go.GetComponent<Scene35WindowSvechi>().butilka, 1);
+		},
+		// the lift's fuse box: a drop target that no field names
+		["Scene30WindowLift"] = go => NewDropTarget(go.GetComponent<Scene30WindowLift>(), "predohranitelDragHandler"),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{
@@ -1021,6 +1110,29 @@ public static class Levels
 		Vector3 c = Camera.main.WorldToScreenPoint(center.position);
 		At(go.transform, c.x, c.y + r);
 		Press(go, target, method, args);
+	}
+
+	/// <summary>A drop target of the window that its code does not name, shown with the window's picture.</summary>
+	static void NewDropTarget(SceneWindow window, string name)
+	{
+		var target = new GameObject(name);
+		target.transform.parent = window.target;
+		target.AddComponent<DragHandler>().forwardGO = window;
+	}
+
+	/// <summary>An animation that ends by closing its window takes its time (the builder's steps take none), so the
+	/// inventory has closed the gap of the used item when the window asks to close.</summary>
+	static void Lasts(RotateMoveStepByStep animation, float seconds)
+	{
+		foreach (RotateMoveStepByStep.StepByStep step in animation.steps) step.time = seconds / (animation.steps.Length - 1);
+	}
+
+	/// <summary>An animation with as many steps as the code hangs step callbacks on (the last index named + 1).</summary>
+	static void Steps(RotateMoveStepByStep animation, int count)
+	{
+		var steps = new List<RotateMoveStepByStep.StepByStep>(animation.steps);
+		while (steps.Count < count) steps.Add(new RotateMoveStepByStep.StepByStep());
+		animation.steps = steps.ToArray();
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>
