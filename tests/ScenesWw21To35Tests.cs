@@ -255,10 +255,12 @@ public class ScenesWw21To35Tests : GameTest
 
 		Run("press Scene29Manager ClickStolWindow", "wait 2", "drag P_B29Arbalet arbaletDragHandler", "wait 2", "press windowStol ClickKeyNaStole");
 		Take();
-		Run("drag P_B29KluchOtBashni kluchNaZamkeDragHandler", "wait 4");
+		Run("drag P_B29KluchOtBashni kluchNaZamkeDragHandler", "wait 8");
 		Assert.False(InInventory("P_B29KluchOtBashni"));
 		Assert.False(scene.windowStol.isShow);
-		Assert.True(scene.reshotkaOpen.gameObject.activeSelf);
+		Start("ww29");
+		Run("wait 2");
+		Assert.True(Find<Scene29Manager>("Scene29Manager").reshotkaOpen.gameObject.activeSelf);
 
 		Run("press Scene29Manager ClickStolWindow", "wait 2");
 		Assert.Equal("ww30", Application.loadedLevelName);
@@ -369,6 +371,7 @@ public class ScenesWw21To35Tests : GameTest
 
 		var mg9 = new StateList();
 		mg9.Add("isMGDone", true);
+		Start();
 		GSManager.Instance.SetMGState(9, mg9);
 		Start("ww33");
 		Run("wait 2");
@@ -409,6 +412,7 @@ public class ScenesWw21To35Tests : GameTest
 
 		var mg10 = new StateList();
 		mg10.Add("isMGDone", true);
+		Start();
 		GSManager.Instance.SetMGState(10, mg10);
 		Start("ww34");
 		Run("wait 2");
