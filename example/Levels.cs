@@ -2,6 +2,7 @@
 // a prefab's root class, an array's length, a value that a scene file would hold.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -45,6 +46,11 @@ public static class Levels
 		["Scene0WindowUnderDoor.posterDragHandler"] = "DragHandler",
 		["Scene0WindowUnderDoor.posterKeyContainer"] = "LinerTransform",
 		["Scene0WindowDoorKey.back"] = "DragHandler",
+		// ww36–ww50: drop targets of the scenes' windows
+		["Scene36WindowAngelochek.plaskakupciDraghandler"] = "DragHandler",
+		["Scene36WindowKartina.zvezda1DragHandler"] = "DragHandler",
+		["Scene36WindowKartina.zvezda2DragHandler"] = "DragHandler",
+		["Scene36WindowPredaxranitel.atvyorkaDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -88,6 +94,10 @@ public static class Levels
 		["ChangePlayerWindow.userNames"] = 10,
 		["ConceptArt.imagesBigNames"] = 13,
 		["Wallpapers.imagesBigNames"] = 9,
+		// ww36–ww50
+		["Scene36Manager.demonHintsList"] = 1,
+		["Scene36WindowPredaxranitel.bolti"] = 4,
+		["Scene36WindowPredaxranitel.atvyorkaAnim"] = 4,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -139,12 +149,36 @@ public static class Levels
 			StrategyGuide guide = go.GetComponent<Extras>().strategyGuide;
 			for (int page = 3; page < guide.imgNames.Length; page++) guide.imgNames[page].imgs[0] = "page" + page;
 		},
+		// ww36–ww50: windows whose drop targets hand the item to them, step animations with their steps
+		["Scene36WindowAngelochek"] = go =>
+		{
+			Scene36WindowAngelochek window = go.GetComponent<Scene36WindowAngelochek>();
+			Forward(window.plaskakupciDraghandler, window);
+			Steps(window.plaskakupci1, 4);
+			Steps(window.plaskakupci2, 7);
+		},
+		["Scene36WindowKartina"] = go => Forward(go, "zvezda1DragHandler", "zvezda2DragHandler"),
+		["Scene36WindowPredaxranitel"] = go => Forward(go, "atvyorkaDragHandler"),
 	};
 
 	/// <summary>A drop target that hands the dragged item to the window or scene.</summary>
 	static void Forward(GameObject target, MonoBehaviour to)
 	{
 		target.GetComponent<DragHandler>().forwardGO = to;
+	}
+
+	/// <summary>The window's drop targets (its GameObject fields of those names) hand the dragged item to it.</summary>
+	static void Forward(GameObject window, params string[] targets)
+	{
+		MonoBehaviour script = window.GetComponents<MonoBehaviour>().First(m => m is SceneWindow || m is BaseSceneManager);
+		foreach (string target in targets) Forward((GameObject)script.GetType().GetField(target).GetValue(script), script);
+	}
+
+	/// <summary>A step animation with that many steps (the first holds the start values).</summary>
+	static void Steps(RotateMoveStepByStep animation, int length)
+	{
+		animation.steps = new RotateMoveStepByStep.StepByStep[length];
+		for (int i = 0; i < length; i++) animation.steps[i] = new RotateMoveStepByStep.StepByStep { tr = animation.transform };
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>

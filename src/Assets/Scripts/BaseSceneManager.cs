@@ -28,7 +28,10 @@ public abstract class BaseSceneManager : MonoBehaviour
 
 	protected abstract void LoadSceneStates();
 	protected abstract void SaveSceneStates();
-	public abstract void UpdateSceneObjectStates();
+	public virtual void UpdateSceneObjectStates()
+	{
+		UpdateMorf();
+	}
 	public abstract void ClickBackButton();
 
 	protected virtual void Awake()

@@ -1,8 +1,6 @@
 using SystemCollections=System.Collections;
 using System.Xml.Serialization;
 using UnityEngine;
-using pr;
-using gs;
 
 public class Scene41WindowReshotka : SceneWindow {
 	public new Scene41Manager sceneManager;

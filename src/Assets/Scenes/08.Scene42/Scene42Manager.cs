@@ -1,6 +1,4 @@
 using UnityEngine;
-using pr;
-using gs;
 
 [RequireComponent(typeof(AudioSource))]
 public class Scene42Manager : BaseSceneManager {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using pr;
-using gs;
 
 public class Scene42WindowDoska : SceneWindow {
 	public new Scene42Manager sceneManager;
