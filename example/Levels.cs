@@ -51,6 +51,13 @@ public static class Levels
 		["Scene36WindowKartina.zvezda1DragHandler"] = "DragHandler",
 		["Scene36WindowKartina.zvezda2DragHandler"] = "DragHandler",
 		["Scene36WindowPredaxranitel.atvyorkaDragHandler"] = "DragHandler",
+		["Scene37WindowKubok.kubokDragHandler"] = "DragHandler",
+		["Scene38WindowKrilya.leftKamenDragHandler"] = "Scene38DragKamen",
+		["Scene38WindowKrilya.rightKamenDragHandler"] = "Scene38DragKamen",
+		["Scene38WindowKrilya.krilyaDragHandler"] = "DragHandler",
+		["Scene38WindowKrilya.kuvshinDragHandler"] = "DragHandler",
+		["Scene38WindowRuna.plastinkaDragHandler"] = "DragHandler",
+		["Scene38WindowRuna.rykoyatkaDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -98,6 +105,7 @@ public static class Levels
 		["Scene36Manager.demonHintsList"] = 1,
 		["Scene36WindowPredaxranitel.bolti"] = 4,
 		["Scene36WindowPredaxranitel.atvyorkaAnim"] = 4,
+		["Scene37Manager.demonHintsList"] = 1,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -149,16 +157,30 @@ public static class Levels
 			StrategyGuide guide = go.GetComponent<Extras>().strategyGuide;
 			for (int page = 3; page < guide.imgNames.Length; page++) guide.imgNames[page].imgs[0] = "page" + page;
 		},
+		// a step of a step animation takes half a second (the scene files give each step its time)
+		["RotateMoveStepByStep"] = go => Steps(go.GetComponent<RotateMoveStepByStep>(), go.GetComponent<RotateMoveStepByStep>().steps.Length),
+		// the HUD's inventory closes the gap of a used item in half a second (the class's own 20 s would block the scene
+		// after every used item, so that a window that closes itself after an item's animation is refused)
+		["JacheikaContainer"] = go => go.GetComponent<JacheikaContainer>().jacheikaMoveHorTime = 0.5f,
 		// ww36–ww50: windows whose drop targets hand the item to them, step animations with their steps
 		["Scene36WindowAngelochek"] = go =>
 		{
-			Scene36WindowAngelochek window = go.GetComponent<Scene36WindowAngelochek>();
-			Forward(window.plaskakupciDraghandler, window);
-			Steps(window.plaskakupci1, 4);
-			Steps(window.plaskakupci2, 7);
+			Forward(go, "plaskakupciDraghandler");
+			Steps(go.GetComponent<Scene36WindowAngelochek>().plaskakupci1, 4);
+			Steps(go.GetComponent<Scene36WindowAngelochek>().plaskakupci2, 7);
 		},
 		["Scene36WindowKartina"] = go => Forward(go, "zvezda1DragHandler", "zvezda2DragHandler"),
 		["Scene36WindowPredaxranitel"] = go => Forward(go, "atvyorkaDragHandler"),
+		["Scene37WindowKubok"] = go => Forward(go, "kubokDragHandler"),
+		["Scene38WindowKrilya"] = go =>
+		{
+			Scene38WindowKrilya window = go.GetComponent<Scene38WindowKrilya>();
+			Forward(go, "krilyaDragHandler", "kuvshinDragHandler");
+			Kamen(window.leftKamenDragHandler, window, 0);
+			Kamen(window.rightKamenDragHandler, window, 1);
+			Steps(window.rotates, 4);
+		},
+		["Scene38WindowRuna"] = go => Forward(go, "plastinkaDragHandler", "rykoyatkaDragHandler"),
 	};
 
 	/// <summary>A drop target that hands the dragged item to the window or scene.</summary>
@@ -174,11 +196,22 @@ public static class Levels
 		foreach (string target in targets) Forward((GameObject)script.GetType().GetField(target).GetValue(script), script);
 	}
 
-	/// <summary>A step animation with that many steps (the first holds the start values).</summary>
+	/// <summary>A place of ww38's crystal stones (pos 0 left, 1 right): the blue stone or the green one goes to the window.</summary>
+	static void Kamen(GameObject target, Scene38WindowKrilya window, int pos)
+	{
+		// the builder made the field's window anew inside the stone's place: the place belongs to the window that holds it
+		Scene38DragKamen kamen = target.GetComponent<Scene38DragKamen>();
+		if (kamen.manager != null) UnityEngine.Object.DestroyImmediate(kamen.manager.gameObject);
+		kamen.manager = window;
+		kamen.pos = pos;
+		kamen.predmetNames = new[] { "P_B38Kristal1", "P_B38Kristal2" };
+	}
+
+	/// <summary>A step animation with that many steps of half a second (the first holds the start values).</summary>
 	static void Steps(RotateMoveStepByStep animation, int length)
 	{
 		animation.steps = new RotateMoveStepByStep.StepByStep[length];
-		for (int i = 0; i < length; i++) animation.steps[i] = new RotateMoveStepByStep.StepByStep { tr = animation.transform };
+		for (int i = 0; i < length; i++) animation.steps[i] = new RotateMoveStepByStep.StepByStep { tr = animation.transform, time = 0.5f };
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>

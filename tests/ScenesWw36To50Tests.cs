@@ -32,12 +32,6 @@ public class ScenesWw36To50Tests : GameTest
 		Run("press " + obj + " " + method, "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
 	}
 
-	/// <summary>The item is dragged onto the target; the inventory closes its gap slowly (its move time is 20 s).</summary>
-	static void Use(string item, string target)
-	{
-		Run("drag " + item + " " + target, "wait 21");
-	}
-
 	void AssertRefused(string level)
 	{
 		Assert.Contains("Level '" + level + "' couldn't be loaded because it is not in the build", log.ToString());
@@ -53,8 +47,7 @@ public class ScenesWw36To50Tests : GameTest
 		Assert.True(scene.windowKartina.isShow);
 		Assert.True(InInventory("P_B36Otvertka"));
 
-		Use("P_B36Zvezda1", "zvezda1DragHandler");
-		Use("P_B36Zvezda2", "zvezda2DragHandler");
+		Run("drag P_B36Zvezda1 zvezda1DragHandler", "wait 1", "drag P_B36Zvezda2 zvezda2DragHandler", "wait 3");
 		Take("windowKartina", "ClickBalerina");
 		Assert.True(InInventory("P_B35Balerina"));
 		Assert.False(InInventory("P_B36Zvezda1"));
@@ -68,6 +61,53 @@ public class ScenesWw36To50Tests : GameTest
 		Assert.False(Find<Scene36Manager>("Scene36Manager").kustokKartina.activeSelf);
 		Assert.True(Find<Scene36Manager>("Scene36Manager").runa.activeSelf);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "VideoPlayer"));
+	}
+
+	[Fact]
+	public void Ww37CupOnItsPedestalShowsTheSwordThatIsTaken()
+	{
+		Continue("ww37", "P_B37Kubok", "P_B36Zvezda1");
+		var scene = Find<Scene37Manager>("Scene37Manager");
+		Assert.True(scene.demon.activeSelf);
+		Run("press Scene37Manager ClickKubokWindow", "wait 2", "drag P_B36Zvezda1 kubokDragHandler", "wait 2");
+		Assert.True(InInventory("P_B36Zvezda1"));
+		Run("drag P_B37Kubok kubokDragHandler", "wait 5");
+		Assert.False(scene.windowKubok.isShow);
+		Assert.True(scene.mech.activeSelf);
+		Take("Scene37Manager", "ClickMech");
+		Assert.True(InInventory("P_B33Mech"));
+
+		Run("press Scene37Manager ClickBackButton", "wait 2");
+		AssertRefused("ww30");
+		Start("ww37");
+		Run("wait 2");
+		scene = Find<Scene37Manager>("Scene37Manager");
+		Assert.True(scene.kubok.gameObject.activeSelf);
+		Assert.False(scene.mech.activeSelf);
+	}
+
+	[Fact]
+	public void Ww38StonesWingsAndStarDustGiveTheLivingWings()
+	{
+		Continue("ww38", "P_B38Kristal1", "P_B38Kristal2", "P_B38Krylya", "P_B38ZvezdnayaPyl");
+		var scene = Find<Scene38Manager>("Scene38Manager");
+		Run("press Scene38Manager ClickKrilyaWindow", "wait 2", "drag P_B38Kristal1 krilyaDragHandler", "wait 2");
+		Assert.True(InInventory("P_B38Kristal1"));
+		Run("drag P_B38Kristal1 leftKamenDragHandler", "wait 3", "drag P_B38Kristal2 rightKamenDragHandler", "wait 3");
+		Run("drag P_B38Krylya krilyaDragHandler", "wait 3", "drag P_B38ZvezdnayaPyl kuvshinDragHandler", "wait 6");
+		Take("windowKrilya", "ClickWings");
+		Assert.True(InInventory("P_B3-1KrylyaJivie"));
+		Assert.False(scene.windowKrilya.isShow);
+		Assert.True(GSManager.Instance.GetScene36IsDemonVScene3_1());
+
+		Run("press Scene38Manager ClickBackButton", "wait 2");
+		AssertRefused("ww3_1");
+		Start("ww38");
+		Run("wait 2");
+		scene = Find<Scene38Manager>("Scene38Manager");
+		Assert.True(scene.leftBlue.activeSelf);
+		Assert.True(scene.rightGreen.activeSelf);
+		Assert.False(scene.krilyaWindowCollider.activeSelf);
 	}
 
 	[Fact]
