@@ -58,6 +58,10 @@ public static class Levels
 		["Scene38WindowKrilya.kuvshinDragHandler"] = "DragHandler",
 		["Scene38WindowRuna.plastinkaDragHandler"] = "DragHandler",
 		["Scene38WindowRuna.rykoyatkaDragHandler"] = "DragHandler",
+		["Scene39Manager.roseDragHandler"] = "DragHandler",
+		["Scene39WindowDver.kluchDragHandler"] = "DragHandler",
+		["Scene39WindowKluch.chashDragHandler"] = "DragHandler",
+		["Scene40WindowLampa.lampaDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -87,6 +91,8 @@ public static class Levels
 		["Prefabs/Extras"] = "Extras",
 		["Prefabs/ConceptArt"] = "ConceptArt",
 		["Prefabs/WallPapers"] = "Wallpapers",
+		// ww36–ww50
+		["Angel/Angel"] = "Angel",
 	};
 
 	public static Type PrefabClass(string path)
@@ -181,6 +187,21 @@ public static class Levels
 			Steps(window.rotates, 4);
 		},
 		["Scene38WindowRuna"] = go => Forward(go, "plastinkaDragHandler", "rykoyatkaDragHandler"),
+		["Scene39Manager"] = go => Forward(go, "roseDragHandler"),
+		["Scene39WindowDver"] = go => Forward(go, "kluchDragHandler"),
+		["Scene39WindowKluch"] = go => Forward(go, "chashDragHandler"),
+		["Scene40WindowLampa"] = go => Forward(go, "lampaDragHandler"),
+		// the angel that flies through ww39: its own glow starts by itself, and the angel goes when it ends
+		["Angel"] = go =>
+		{
+			var glow = new GameObject("glow");
+			glow.transform.parent = go.transform;
+			Angel angel = go.GetComponent<Angel>();
+			angel.glow = glow.AddComponent<RotateMoveStepByStep>();
+			angel.glow.target = glow.transform;
+			Steps(angel.glow, 2);
+			angel.glow.autoStart = true;
+		},
 	};
 
 	/// <summary>A drop target that hands the dragged item to the window or scene.</summary>

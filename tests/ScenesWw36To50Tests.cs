@@ -111,6 +111,56 @@ public class ScenesWw36To50Tests : GameTest
 	}
 
 	[Fact]
+	public void Ww39RoseAndCupOfTearsGiveTheKeyThatOpensTheWayToWw40()
+	{
+		Continue("ww39", "P_B39Roza", "P_B39ChashaSlez");
+		var scene = Find<Scene39Manager>("Scene39Manager");
+		Assert.Null(Player.Find("Angel"));
+		Run("drag P_B39ChashaSlez roseDragHandler", "wait 2");
+		Assert.True(InInventory("P_B39ChashaSlez"));
+		Run("drag P_B39Roza roseDragHandler", "wait 4");
+		Assert.True(scene.glaza.activeSelf);
+
+		Run("press Scene39Manager ClickKluchWindow", "wait 2", "drag P_B39ChashaSlez chashDragHandler", "wait 6");
+		Take("windowKluch", "ClickKluch");
+		Assert.False(scene.windowKluch.isShow);
+		Run("press Scene39Manager ClickDverWindow", "wait 2", "drag P_B39KluchSklep kluchDragHandler", "wait 6");
+		Assert.True(scene.goto40Collider.activeSelf);
+		Run("press Scene39Manager ClickToTo40", "wait 2");
+		Assert.Equal("ww40", Application.loadedLevelName);
+
+		Start("ww39");
+		Run("wait 2");
+		Assert.True(Find<Scene39Manager>("Scene39Manager").dverOtkrit.gameObject.activeSelf);
+		Assert.False(Find<Scene39Manager>("Scene39Manager").kluchWindowCollider.activeSelf);
+	}
+
+	[Fact]
+	public void Ww40WingsFlameAndRuneAreTakenAndTheWayBackLeadsToWw39()
+	{
+		Continue("ww40", "P_B40Lampada", "P_B36Zvezda1");
+		var scene = Find<Scene40Manager>("Scene40Manager");
+		Run("press Scene40Manager ClickKrilyaWindow", "wait 2");
+		Take("windowKrilya", "ClickKrilya");
+		Run("press Scene40Manager ClickLampaWindow", "wait 2");
+		Assert.False(scene.windowKrilya.isShow);
+		Run("drag P_B36Zvezda1 lampaDragHandler", "wait 2", "drag P_B40Lampada lampaDragHandler", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B36Zvezda1"));
+		Assert.True(InInventory("P_B20VechnoePlamya"));
+		Run("press Scene40Manager ClickRunaWindow", "wait 2");
+		Take("windowRuna", "ClickRuna");
+		Assert.True(InInventory("P_B38Krylya"));
+		Assert.True(InInventory("P_B6Runa5"));
+
+		Run("press Scene40Manager ClickBackground", "wait 2", "press Scene40Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww39", Application.loadedLevelName);
+		Start("ww40");
+		Run("wait 2");
+		Assert.False(Find<Scene40Manager>("Scene40Manager").krilya.activeSelf);
+		Assert.False(Find<Scene40Manager>("Scene40Manager").runa.activeSelf);
+	}
+
+	[Fact]
 	public void TheMorphOfAScene36IsFoundOnceAndCounted()
 	{
 		Continue("ww36");
