@@ -62,6 +62,15 @@ public static class Levels
 		["Scene39WindowDver.kluchDragHandler"] = "DragHandler",
 		["Scene39WindowKluch.chashDragHandler"] = "DragHandler",
 		["Scene40WindowLampa.lampaDragHandler"] = "DragHandler",
+		["Scene41WindowPolka.kluchDragHandler"] = "DragHandler",
+		["Scene41WindowReshotka.avteorka1DragHandler"] = "Scene41DragAtveorka",
+		["Scene41WindowReshotka.avteorka2DragHandler"] = "Scene41DragAtveorka",
+		["Scene41WindowReshotka.avteorka3DragHandler"] = "Scene41DragAtveorka",
+		["Scene41WindowReshotka.avteorka4DragHandler"] = "Scene41DragAtveorka",
+		["Scene42WindowDoska.listokDragHandler"] = "DragHandler",
+		["Scene42WindowDoska.karandashDragHandler"] = "DragHandler",
+		["Scene42WindowDver.buttonDragHandler"] = "DragHandler",
+		["Scene42WindowPol.karandashDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -182,8 +191,9 @@ public static class Levels
 		{
 			Scene38WindowKrilya window = go.GetComponent<Scene38WindowKrilya>();
 			Forward(go, "krilyaDragHandler", "kuvshinDragHandler");
-			Kamen(window.leftKamenDragHandler, window, 0);
-			Kamen(window.rightKamenDragHandler, window, 1);
+			// the blue stone or the green one
+			Place(window.leftKamenDragHandler, window, 0, "P_B38Kristal1", "P_B38Kristal2");
+			Place(window.rightKamenDragHandler, window, 1, "P_B38Kristal1", "P_B38Kristal2");
 			Steps(window.rotates, 4);
 		},
 		["Scene38WindowRuna"] = go => Forward(go, "plastinkaDragHandler", "rykoyatkaDragHandler"),
@@ -191,6 +201,21 @@ public static class Levels
 		["Scene39WindowDver"] = go => Forward(go, "kluchDragHandler"),
 		["Scene39WindowKluch"] = go => Forward(go, "chashDragHandler"),
 		["Scene40WindowLampa"] = go => Forward(go, "lampaDragHandler"),
+		["Scene41WindowPolka"] = go => Forward(go, "kluchDragHandler"),
+		// the four screws of the grate take the screwdriver (the handler reads six names)
+		["Scene41WindowReshotka"] = go =>
+		{
+			Scene41WindowReshotka window = go.GetComponent<Scene41WindowReshotka>();
+			GameObject[] screws = { window.avteorka1DragHandler, window.avteorka2DragHandler, window.avteorka3DragHandler, window.avteorka4DragHandler };
+			for (int i = 0; i < screws.Length; i++) Place(screws[i], window, i + 1, "P_B41Otvertka", "", "", "", "", "");
+		},
+		["Scene42WindowDoska"] = go => Forward(go, "listokDragHandler", "karandashDragHandler"),
+		["Scene42WindowDver"] = go => Forward(go, "buttonDragHandler"),
+		["Scene42WindowPol"] = go =>
+		{
+			Forward(go, "karandashDragHandler");
+			Steps(go.GetComponent<Scene42WindowPol>().pincet1, 3);
+		},
 		// the angel that flies through ww39: its own glow starts by itself, and the angel goes when it ends
 		["Angel"] = go =>
 		{
@@ -217,15 +242,16 @@ public static class Levels
 		foreach (string target in targets) Forward((GameObject)script.GetType().GetField(target).GetValue(script), script);
 	}
 
-	/// <summary>A place of ww38's crystal stones (pos 0 left, 1 right): the blue stone or the green one goes to the window.</summary>
-	static void Kamen(GameObject target, Scene38WindowKrilya window, int pos)
+	/// <summary>A drop place whose handler hands the item to its window by place (ww38's stones, ww41's screws).</summary>
+	static void Place(GameObject target, SceneWindow window, int pos, params string[] names)
 	{
-		// the builder made the field's window anew inside the stone's place: the place belongs to the window that holds it
-		Scene38DragKamen kamen = target.GetComponent<Scene38DragKamen>();
-		if (kamen.manager != null) UnityEngine.Object.DestroyImmediate(kamen.manager.gameObject);
-		kamen.manager = window;
-		kamen.pos = pos;
-		kamen.predmetNames = new[] { "P_B38Kristal1", "P_B38Kristal2" };
+		DragHandler handler = target.GetComponent<DragHandler>();
+		System.Reflection.FieldInfo manager = handler.GetType().GetField("manager");
+		// the builder made the field's window anew inside the place: the place belongs to the window that holds it
+		if (manager.GetValue(handler) is Component made) UnityEngine.Object.DestroyImmediate(made.gameObject);
+		manager.SetValue(handler, window);
+		handler.GetType().GetField("pos").SetValue(handler, pos);
+		handler.predmetNames = names;
 	}
 
 	/// <summary>A step animation with that many steps of half a second (the first holds the start values).</summary>

@@ -26,11 +26,20 @@ public static class Player
 		for (float t = 0; t < seconds - 1e-4f; t += FrameTime) Engine.Frame(FrameTime);
 	}
 
-	/// <summary>The active object of that name (a window made from a prefab may be named without '(Clone)').</summary>
+	/// <summary>The active object of that name, or of that path of names ('windowPol/karandashDragHandler', for objects of
+	/// the same name); a window made from a prefab may be named without '(Clone)'.</summary>
 	public static GameObject Find(string name)
 	{
-		return Engine.Alive().Where(g => g.activeInHierarchy).FirstOrDefault(g => g.name == name)
-			?? Engine.Alive().Where(g => g.activeInHierarchy).FirstOrDefault(g => g.name == name + "(Clone)");
+		string[] path = name.Split('/');
+		return Engine.Alive().Where(g => g.activeInHierarchy).FirstOrDefault(g => Named(g.transform, path, ""))
+			?? Engine.Alive().Where(g => g.activeInHierarchy).FirstOrDefault(g => Named(g.transform, path, "(Clone)"));
+	}
+
+	static bool Named(Transform t, string[] path, string clone)
+	{
+		for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
+			if (t == null || (t.gameObject.name != path[i] && t.gameObject.name != path[i] + clone)) return false;
+		return true;
 	}
 
 	static GameObject Need(string name)

@@ -161,6 +161,64 @@ public class ScenesWw36To50Tests : GameTest
 	}
 
 	[Fact]
+	public void Ww41ScrewsOffTheGrateAndTheKeyOpensTheShelf()
+	{
+		Continue("ww41", "P_B41Otvertka", "P_B41Kluch");
+		var scene = Find<Scene41Manager>("Scene41Manager");
+		Run("press Scene41Manager ClickReshotkaWindow", "wait 2", "drag P_B41Kluch avteorka1DragHandler", "wait 2");
+		Run("drag P_B41Otvertka avteorka1DragHandler", "wait 3", "drag P_B41Otvertka avteorka2DragHandler", "wait 3");
+		Assert.True(InInventory("P_B41Otvertka"));
+		Assert.True(InInventory("P_B41Kluch"));
+		Run("drag P_B41Otvertka avteorka3DragHandler", "wait 3", "drag P_B41Otvertka avteorka4DragHandler", "wait 5");
+		Assert.False(InInventory("P_B41Otvertka"));
+		Take("windowReshotka", "ClickButton");
+		Assert.True(InInventory("P_B42Knopka4"));
+
+		Run("press Scene41Manager ClickPolkaWindow", "wait 2", "press Scene41Manager ClickPolkaWindow", "wait 2");
+		Run("drag P_B41Kluch kluchDragHandler", "wait 5");
+		Take("windowPolka", "ClickMoneta");
+		Assert.True(InInventory("P_B46Moneta6"));
+		Run("press Scene41Manager ClickBackground", "wait 2", "press Scene41Manager ClickGoTo42", "wait 2");
+		Assert.Equal("ww42", Application.loadedLevelName);
+
+		Start("ww41");
+		Run("wait 2");
+		Assert.True(Find<Scene41Manager>("Scene41Manager").reshokaNotPresent.activeSelf);
+		Assert.True(Find<Scene41Manager>("Scene41Manager").polkaOpen.activeSelf);
+	}
+
+	[Fact]
+	public void Ww42DrawingShowsTheOrderOfTheButtonsThatOpenTheDoorToWw43()
+	{
+		Continue("ww42", "P_B42Pincet", "P_B42Knopka2", "P_B42Knopka3", "P_B42Knopka4");
+		Assert.Contains("VideoPlayer: CE_Rolik_01.mp4", log.ToString());
+		var scene = Find<Scene42Manager>("Scene42Manager");
+		Run("press Scene42Manager ClickPolWindow", "wait 2");
+		Take("windowPol", "ClickListok");
+		Run("drag P_B42Pincet windowPol/karandashDragHandler", "wait 4", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B42Karandash"));
+		Run("press Scene42Manager ClickDoskaWindow", "wait 2", "press Scene42Manager ClickDoskaWindow", "wait 2");
+		Run("drag P_B42Knopka2 listokDragHandler", "wait 2");
+		Assert.True(InInventory("P_B42Knopka2"));
+		Run("drag P_B42Bumaga listokDragHandler", "wait 2", "drag P_B42Karandash windowDoska/karandashDragHandler", "wait 3");
+		Assert.True(scene.risunokNaListok.activeSelf);
+
+		Run("press Scene42Manager ClickDverWindow", "wait 2", "press Scene42Manager ClickDverWindow", "wait 2");
+		foreach (string button in new[] { "Knopka2", "Knopka3", "Knopka4" }) Run("drag P_B42" + button + " buttonDragHandler", "wait 2");
+		foreach (int button in new[] { 1, 2, 3, 4, 4, 2, 3, 1 }) Run("press windowDver ClickButton" + button, "wait 0.5");
+		Run("wait 4");
+		Assert.False(scene.windowDver.isShow);
+		Assert.True(scene.dverOpen.gameObject.activeSelf);
+		Run("press Scene42Manager ClickDverWindow", "wait 2");
+		Assert.Equal("ww43", Application.loadedLevelName);
+
+		Start("ww42");
+		Run("wait 2");
+		Assert.True(Find<Scene42Manager>("Scene42Manager").dverOpen.gameObject.activeSelf);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "VideoPlayer"));
+	}
+
+	[Fact]
 	public void TheMorphOfAScene36IsFoundOnceAndCounted()
 	{
 		Continue("ww36");
