@@ -71,6 +71,11 @@ public static class Levels
 		["Scene42WindowDoska.karandashDragHandler"] = "DragHandler",
 		["Scene42WindowDver.buttonDragHandler"] = "DragHandler",
 		["Scene42WindowPol.karandashDragHandler"] = "DragHandler",
+		["Scene43WindowElement.nojDragHandler"] = "DragHandler",
+		["Scene44Manager.palkaDragHandler"] = "DragHandler",
+		["Scene44WindowKalesa.trubaDragHandler"] = "DragHandler",
+		["Scene44WindowNoj.nojDraghandler"] = "DragHandler",
+		["Scene44WindowNoj.skochDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -216,6 +221,18 @@ public static class Levels
 			Forward(go, "karandashDragHandler");
 			Steps(go.GetComponent<Scene42WindowPol>().pincet1, 3);
 		},
+		["Scene43WindowElement"] = go =>
+		{
+			Forward(go, "nojDragHandler");
+			Steps(go.GetComponent<Scene43WindowElement>().nojAnim, 5);
+		},
+		["Scene44Manager"] = go =>
+		{
+			Forward(go, "palkaDragHandler");
+			Steps(go.GetComponent<Scene44Manager>().palkaAnim, 4);
+		},
+		["Scene44WindowKalesa"] = go => Forward(go, "trubaDragHandler"),
+		["Scene44WindowNoj"] = go => Forward(go, "nojDraghandler", "skochDragHandler"),
 		// the angel that flies through ww39: its own glow starts by itself, and the angel goes when it ends
 		["Angel"] = go =>
 		{

@@ -219,6 +219,53 @@ public class ScenesWw36To50Tests : GameTest
 	}
 
 	[Fact]
+	public void Ww43KnifeOpensTheLidAndTheWardrobeLeadsToItsMiniGame()
+	{
+		Continue("ww43", "P_B43Noj", "P_B36Zvezda1");
+		var scene = Find<Scene43Manager>("Scene43Manager");
+		Run("press Scene43Manager ClickShkaf", "wait 2", "press Scene43Manager ClickShkaf", "wait 2");
+		Assert.True(scene.pazl.activeSelf);
+		Run("press Scene43Manager ClickElementWindow", "wait 2", "drag P_B36Zvezda1 nojDragHandler", "wait 2");
+		Assert.True(InInventory("P_B36Zvezda1"));
+		Run("drag P_B43Noj nojDragHandler", "wait 4");
+		Take("windowElement", "ClickElement");
+		Assert.True(InInventory("P_B45Batareyka"));
+		Run("press Scene43Manager ClickBackground", "wait 2");
+		Assert.False(scene.windowElement.isShow);
+
+		Run("press Scene43Manager ClickShkaf", "wait 2");
+		AssertRefused("MG16");
+		Start("ww43");
+		Run("wait 2");
+		Assert.True(Find<Scene43Manager>("Scene43Manager").krishkaOpen.activeSelf);
+		Assert.True(Find<Scene43Manager>("Scene43Manager").pazl.activeSelf);
+		Run("press Scene43Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww42", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Ww44KnifeOnAStickCutsTheCableAndThePipeBreaksTheKaleidoscopeToWw47()
+	{
+		Continue("ww44", "P_B44Noj", "P_B44Skotch", "P_B44Truba");
+		var scene = Find<Scene44Manager>("Scene44Manager");
+		Run("press Scene44Manager ClickKalesaWindow", "wait 1");
+		Assert.False(scene.windowKalesa.isShow);
+		Run("press Scene44Manager ClickNojWindow", "wait 2", "drag P_B44Truba nojDraghandler", "wait 2");
+		Assert.True(InInventory("P_B44Truba"));
+		Run("drag P_B44Noj nojDraghandler", "wait 2", "drag P_B44Skotch skochDragHandler", "wait 2");
+		Take("windowNoj", "ClickPalka");
+		Assert.False(scene.windowNoj.isShow);
+		Run("drag P_B44Shtik palkaDragHandler", "wait 4");
+		Assert.True(scene.provodRazrezen.gameObject.activeSelf);
+
+		Run("press Scene44Manager ClickKalesaWindow", "wait 2", "drag P_B44Truba trubaDragHandler", "wait 4");
+		Assert.True(scene.kaleosaRazbita.activeSelf);
+		Start("ww44");
+		Run("wait 2", "press Scene44Manager ClickKalesaWindow", "wait 2");
+		Assert.Equal("ww47", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void TheMorphOfAScene36IsFoundOnceAndCounted()
 	{
 		Continue("ww36");
