@@ -76,6 +76,12 @@ public static class Levels
 		["Scene44WindowKalesa.trubaDragHandler"] = "DragHandler",
 		["Scene44WindowNoj.nojDraghandler"] = "DragHandler",
 		["Scene44WindowNoj.skochDragHandler"] = "DragHandler",
+		["Scene45WindowElement.batareiaDragHandler"] = "DragHandler",
+		["Scene45WindowPredaxranitel.richagDragHandler"] = "DragHandler",
+		["Scene45WindowProbnik.glazDragHandler"] = "DragHandler",
+		["Scene45WindowRengen.rengenDraghandler"] = "DragHandler",
+		["Scene45WindowTainik.batareiaPoluzariajenDragHandler"] = "DragHandler",
+		["Scene45WindowTainik.batareiaFullDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -126,6 +132,10 @@ public static class Levels
 		["Scene36WindowPredaxranitel.bolti"] = 4,
 		["Scene36WindowPredaxranitel.atvyorkaAnim"] = 4,
 		["Scene37Manager.demonHintsList"] = 1,
+		["Scene45WindowTainik.cifri0"] = 10,
+		["Scene45WindowTainik.cifri1"] = 10,
+		["Scene45WindowTainik.cifri2"] = 10,
+		["Scene45WindowTainik.cifri3"] = 10,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -233,6 +243,11 @@ public static class Levels
 		},
 		["Scene44WindowKalesa"] = go => Forward(go, "trubaDragHandler"),
 		["Scene44WindowNoj"] = go => Forward(go, "nojDraghandler", "skochDragHandler"),
+		["Scene45WindowElement"] = go => Forward(go, "batareiaDragHandler"),
+		["Scene45WindowPredaxranitel"] = go => Forward(go, "richagDragHandler"),
+		["Scene45WindowProbnik"] = go => Forward(go, "glazDragHandler"),
+		["Scene45WindowRengen"] = go => Forward(go, "rengenDraghandler"),
+		["Scene45WindowTainik"] = go => Forward(go, "batareiaPoluzariajenDragHandler", "batareiaFullDragHandler"),
 		// the angel that flies through ww39: its own glow starts by itself, and the angel goes when it ends
 		["Angel"] = go =>
 		{

@@ -266,6 +266,34 @@ public class ScenesWw36To50Tests : GameTest
 	}
 
 	[Fact]
+	public void Ww45FuseBoxLeadsToMG17AndAfterItTheLightComesOn()
+	{
+		Continue("ww45", "P_B45RuchagChit", "P_B45Batareyka");
+		var scene = Find<Scene45Manager>("Scene45Manager");
+		Assert.True(scene.tooDarkHint.activeSelf);
+		Run("press Scene45Manager ClickPredaxranitelWindow", "wait 2");
+		Take("windowPredaxranitel", "ClickSkotch");
+		Run("drag P_B45Batareyka richagDragHandler", "wait 2");
+		Assert.True(InInventory("P_B45Batareyka"));
+		Run("drag P_B45RuchagChit richagDragHandler", "wait 2", "press windowPredaxranitel ClickKarotki", "wait 3");
+		Run("press windowPredaxranitel ClickKrishka", "wait 1", "press windowPredaxranitel ClickMG17", "wait 2");
+		AssertRefused("MG17");
+		Assert.True(InInventory("P_B44Skotch"));
+
+		var mg17 = new StateList();
+		mg17.Add("isMGDone", true);
+		GSManager.Instance.SetMGState(17, mg17);
+		Start("ww45");
+		Run("wait 2", "press Scene45Manager ClickPredaxranitelWindow", "wait 2", "press windowPredaxranitel ClickSvetVkluchit", "wait 3");
+		Run("press Scene45Manager ClickBackground", "wait 3");
+		scene = Find<Scene45Manager>("Scene45Manager");
+		Assert.True(scene.back_svetli.activeSelf);
+		Assert.False(scene.tooDarkHint.activeSelf);
+		Run("press Scene45Manager ClickBackButton", "wait 2");
+		Assert.Equal("ww44", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void TheMorphOfAScene36IsFoundOnceAndCounted()
 	{
 		Continue("ww36");
