@@ -82,6 +82,7 @@ public static class Levels
 		["Scene45WindowRengen.rengenDraghandler"] = "DragHandler",
 		["Scene45WindowTainik.batareiaPoluzariajenDragHandler"] = "DragHandler",
 		["Scene45WindowTainik.batareiaFullDragHandler"] = "DragHandler",
+		["Scene47WindowShpric.shpricDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -136,6 +137,7 @@ public static class Levels
 		["Scene45WindowTainik.cifri1"] = 10,
 		["Scene45WindowTainik.cifri2"] = 10,
 		["Scene45WindowTainik.cifri3"] = 10,
+		["Scene46WindowPalci.palec"] = 5,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -248,6 +250,11 @@ public static class Levels
 		["Scene45WindowProbnik"] = go => Forward(go, "glazDragHandler"),
 		["Scene45WindowRengen"] = go => Forward(go, "rengenDraghandler"),
 		["Scene45WindowTainik"] = go => Forward(go, "batareiaPoluzariajenDragHandler", "batareiaFullDragHandler"),
+		["Scene47WindowShpric"] = go =>
+		{
+			Forward(go, "shpricDragHandler");
+			Steps(go.GetComponent<Scene47WindowShpric>().shpric, 3);
+		},
 		// the angel that flies through ww39: its own glow starts by itself, and the angel goes when it ends
 		["Angel"] = go =>
 		{

@@ -294,6 +294,59 @@ public class ScenesWw36To50Tests : GameTest
 	}
 
 	[Fact]
+	public void Ww46FingersSetAsTheXRayShowsOpenTheBookPlace()
+	{
+		GSManager.Instance.AddNewUserAndSetCurrent("Bob");
+		GSManager.Instance.ChangeCurrentPlayerName("Bob");
+		var ww45 = new StateList();
+		ww45.Add("isRengenPresent", true);
+		GSManager.Instance.SetSceneState("45", ww45);
+		Continue("ww46");
+		var scene = Find<Scene46Manager>("Scene46Manager");
+		Run("press Scene46Manager ClickTrubaWindow", "wait 2", "press windowTruba ClickTruba", "wait 2", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory("P_B44Truba"));
+		Run("press Scene46Manager ClickBackground", "wait 2", "press Scene46Manager ClickPalciWindow", "wait 2", "press Scene46Manager ClickPalciWindow", "wait 2");
+		Assert.True(scene.windowPalci.isShow);
+		foreach (int finger in new[] { 0, 1, 2, 2, 2, 3, 4 }) Run("press windowPalci ClickPalec" + finger);
+		Run("wait 2", "press Scene46Manager ClickBackground", "wait 3", "press Scene46Manager ClickPalciWindow", "wait 2");
+		Assert.True(scene.windowKniga.isShow);
+		Take("windowKniga", "ClickBook");
+		Assert.True(InInventory("P_B47KnigaScorp"));
+
+		Run("press Scene46Manager ClickBackground", "wait 2", "press Scene46Manager ClickRichagWindow", "wait 2");
+		AssertRefused("MG15");
+		Start("ww46");
+		Run("wait 2");
+		Assert.False(Find<Scene46Manager>("Scene46Manager").kniga.activeSelf);
+		Assert.False(Find<Scene46Manager>("Scene46Manager").truba.activeSelf);
+	}
+
+	[Fact]
+	public void Ww47AcidBreaksTheStoneAndAfterMG18TheWallLetsIntoWw48()
+	{
+		Continue("ww47", "P_B43KislotaShpric", "P_B36Zvezda1");
+		var scene = Find<Scene47Manager>("Scene47Manager");
+		Run("press Scene47Manager ClickShpricWindow", "wait 2", "drag P_B36Zvezda1 shpricDragHandler", "wait 2");
+		Assert.True(InInventory("P_B36Zvezda1"));
+		Run("drag P_B43KislotaShpric shpricDragHandler", "wait 4", "press Scene47Manager ClickBackground", "wait 2");
+		Assert.True(scene.kamenOskolki.gameObject.activeSelf);
+		Run("press Scene47Manager ClickShpricWindow", "wait 2");
+		Take("windowShpric", "ClickMoneta");
+		Assert.True(InInventory("P_B46Moneta2"));
+		Run("press Scene47Manager ClickBackground", "wait 2", "press Scene47Manager ClickMG18", "wait 2");
+		AssertRefused("MG18");
+
+		var mg18 = new StateList();
+		mg18.Add("isMGDone", true);
+		GSManager.Instance.SetMGState(18, mg18);
+		Start("ww47");
+		Run("wait 2");
+		Assert.False(Find<Scene47Manager>("Scene47Manager").moneta.activeSelf);
+		Run("press Scene47Manager ClickGoTo48", "wait 2");
+		Assert.Equal("ww48", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void TheMorphOfAScene36IsFoundOnceAndCounted()
 	{
 		Continue("ww36");
