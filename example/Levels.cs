@@ -83,6 +83,13 @@ public static class Levels
 		["Scene45WindowTainik.batareiaPoluzariajenDragHandler"] = "DragHandler",
 		["Scene45WindowTainik.batareiaFullDragHandler"] = "DragHandler",
 		["Scene47WindowShpric.shpricDragHandler"] = "DragHandler",
+		["Scene48WindowRagatka.ragatkaDragHandler"] = "DragHandler",
+		["Scene48WindowRagatka.jgutDragHandler"] = "DragHandler",
+		["Scene48WindowRagatka.kamenDragHandler"] = "DragHandler",
+		["Scene48WindowSapog.mechDragHandler"] = "DragHandler",
+		["Scene48WindowSapog.katushkaDragHandler"] = "DragHandler",
+		["Scene48WindowZamok.azotDragHandler"] = "DragHandler",
+		["Scene48WindowZamok.molotokDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -255,6 +262,9 @@ public static class Levels
 			Forward(go, "shpricDragHandler");
 			Steps(go.GetComponent<Scene47WindowShpric>().shpric, 3);
 		},
+		["Scene48WindowRagatka"] = go => Forward(go, "ragatkaDragHandler", "jgutDragHandler", "kamenDragHandler"),
+		["Scene48WindowSapog"] = go => Forward(go, "mechDragHandler", "katushkaDragHandler"),
+		["Scene48WindowZamok"] = go => Forward(go, "azotDragHandler", "molotokDragHandler"),
 		// the angel that flies through ww39: its own glow starts by itself, and the angel goes when it ends
 		["Angel"] = go =>
 		{

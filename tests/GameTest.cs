@@ -18,10 +18,11 @@ public abstract class GameTest : IDisposable
 		Debug.Output = line => log.AppendLine(line);
 	}
 
-	/// <summary>A new run of the program: the game's singletons are forgotten and the level is loaded.</summary>
+	/// <summary>A new run of the program: the game's singletons and click switch start anew and the level is loaded.</summary>
 	protected void Start(string level = "MainMenu")
 	{
 		typeof(GSManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		AllowClick.allowClick = true;
 		Player.Start(level);
 	}
 

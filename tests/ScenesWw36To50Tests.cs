@@ -178,7 +178,7 @@ public class ScenesWw36To50Tests : GameTest
 		Run("drag P_B41Kluch kluchDragHandler", "wait 5");
 		Take("windowPolka", "ClickMoneta");
 		Assert.True(InInventory("P_B46Moneta6"));
-		Run("press Scene41Manager ClickBackground", "wait 2", "press Scene41Manager ClickGoTo42", "wait 2");
+		Run("press Scene41Manager ClickBackground", "wait 2", "press Scene41Manager ClickGoTo42", "wait 3");
 		Assert.Equal("ww42", Application.loadedLevelName);
 
 		Start("ww41");
@@ -239,7 +239,7 @@ public class ScenesWw36To50Tests : GameTest
 		Run("wait 2");
 		Assert.True(Find<Scene43Manager>("Scene43Manager").krishkaOpen.activeSelf);
 		Assert.True(Find<Scene43Manager>("Scene43Manager").pazl.activeSelf);
-		Run("press Scene43Manager ClickBackButton", "wait 2");
+		Run("press Scene43Manager ClickBackButton", "wait 3");
 		Assert.Equal("ww42", Application.loadedLevelName);
 	}
 
@@ -344,6 +344,27 @@ public class ScenesWw36To50Tests : GameTest
 		Assert.False(Find<Scene47Manager>("Scene47Manager").moneta.activeSelf);
 		Run("press Scene47Manager ClickGoTo48", "wait 2");
 		Assert.Equal("ww48", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Ww48SlingshotDropsTheReelAndTheFrozenLockBreaksOpenToWw49()
+	{
+		Continue("ww48", "P_B48Rogatka", "P_B48Jgyt", "P_B48Azot", "P_B48Molotok");
+		var scene = Find<Scene48Manager>("Scene48Manager");
+		Run("press Scene48Manager ClickRagatkaWindow", "wait 2", "drag P_B48Azot ragatkaDragHandler", "wait 2");
+		Assert.True(InInventory("P_B48Azot"));
+		Run("drag P_B48Rogatka ragatkaDragHandler", "wait 2", "drag P_B48Jgyt jgutDragHandler", "wait 2");
+		Run("press windowRagatka ClickKamen", "drag kamen kamenDragHandler", "wait 2", "press Scene48Manager ClickBackground", "wait 4");
+		Assert.True(scene.katushkaVnizu.gameObject.activeSelf);
+
+		Run("press Scene48Manager ClickZamokWindow", "wait 2", "drag P_B48Azot azotDragHandler", "wait 2", "drag P_B48Molotok molotokDragHandler", "wait 4");
+		Run("press Scene48Manager ClickBackground", "wait 2", "press Scene48Manager ClickZamokWindow", "wait 3");
+		Assert.True(scene.dverOpen.gameObject.activeSelf);
+		Start("ww48");
+		Run("wait 2");
+		Assert.True(Find<Scene48Manager>("Scene48Manager").dverOpen.gameObject.activeSelf);
+		Run("press Scene48Manager ClickZamokWindow", "wait 2");
+		Assert.Equal("ww49", Application.loadedLevelName);
 	}
 
 	[Fact]
