@@ -90,6 +90,8 @@ public static class Levels
 		["Scene48WindowSapog.katushkaDragHandler"] = "DragHandler",
 		["Scene48WindowZamok.azotDragHandler"] = "DragHandler",
 		["Scene48WindowZamok.molotokDragHandler"] = "DragHandler",
+		["Scene49WindowLuk.maslenicaDragHandler"] = "DragHandler",
+		["Scene50WindowRichag.richagDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -145,6 +147,7 @@ public static class Levels
 		["Scene45WindowTainik.cifri2"] = 10,
 		["Scene45WindowTainik.cifri3"] = 10,
 		["Scene46WindowPalci.palec"] = 5,
+		["Scene50Manager.ropes"] = 2,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -265,6 +268,8 @@ public static class Levels
 		["Scene48WindowRagatka"] = go => Forward(go, "ragatkaDragHandler", "jgutDragHandler", "kamenDragHandler"),
 		["Scene48WindowSapog"] = go => Forward(go, "mechDragHandler", "katushkaDragHandler"),
 		["Scene48WindowZamok"] = go => Forward(go, "azotDragHandler", "molotokDragHandler"),
+		["Scene49WindowLuk"] = go => Forward(go, "maslenicaDragHandler"),
+		["Scene50WindowRichag"] = go => Forward(go, "richagDragHandler"),
 		// the angel that flies through ww39: its own glow starts by itself, and the angel goes when it ends
 		["Angel"] = go =>
 		{

@@ -368,6 +368,47 @@ public class ScenesWw36To50Tests : GameTest
 	}
 
 	[Fact]
+	public void Ww49OiledLatchOpensTheHatchToWw50()
+	{
+		Continue("ww49", "P_B49Maslenka", "P_B36Zvezda1");
+		var scene = Find<Scene49Manager>("Scene49Manager");
+		Run("press Scene49Manager ClickRagatkaWindow", "wait 2");
+		Take("windowRagatka", "ClickRogatka");
+		Assert.True(InInventory("P_B48Rogatka"));
+		Run("press Scene49Manager ClickLukWindow", "wait 2", "press Scene49Manager ClickLukWindow", "wait 2");
+		Assert.True(scene.windowLuk.isShow);
+		Run("drag P_B36Zvezda1 maslenicaDragHandler", "wait 2");
+		Assert.True(InInventory("P_B36Zvezda1"));
+		Run("drag P_B49Maslenka maslenicaDragHandler", "wait 3", "press windowLuk ClickRichag", "wait 4");
+		Assert.True(scene.lukOpen.activeSelf);
+
+		Start("ww49");
+		Run("wait 2");
+		Assert.False(Find<Scene49Manager>("Scene49Manager").rogatka.activeSelf);
+		Run("press Scene49Manager ClickLukWindow", "wait 2");
+		Assert.Equal("ww50", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Ww50LeverTurnsTheWheelAndTheGameEndsInTheMainMenuWithItsSavesCleared()
+	{
+		Continue("ww50", "P_B50RichagKrest", "P_B36Zvezda1");
+		Run("press Scene50Manager ClickRichagWindow", "wait 2", "drag P_B36Zvezda1 richagDragHandler", "wait 2");
+		Assert.True(InInventory("P_B36Zvezda1"));
+		Run("drag P_B50RichagKrest richagDragHandler", "wait 3");
+		Assert.True(Find<Scene50Manager>("Scene50Manager").richagRight.activeSelf);
+		Run("press windowRichag ClickRichag", "wait 6");
+		Assert.Contains("BFG: game completed", log.ToString());
+		Assert.Contains("VideoPlayer: CE_Rolik_02.mp4", log.ToString());
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.Null(GSManager.Instance.GetSceneState("50"));
+
+		Start("ww50");
+		Run("wait 2", "press Scene50Manager ClickGoTo49", "wait 2");
+		Assert.Equal("ww49", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void TheMorphOfAScene36IsFoundOnceAndCounted()
 	{
 		Continue("ww36");
