@@ -27,7 +27,7 @@ public class HintManagerScene50 : HintManager
 		// ищем индекс подсказки в массиве sceneHintPoints
 		int indexSceneHintPoints = -1;
 		
-		Scene50Manager.SceneWindow window = null;
+		SceneWindow window = null;
 		Vector2 pos = Vector2.zero;
 
 		if (!string.IsNullOrEmpty(predmetName))

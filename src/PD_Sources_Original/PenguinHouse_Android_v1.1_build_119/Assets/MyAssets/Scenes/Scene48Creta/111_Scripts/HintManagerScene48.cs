@@ -28,7 +28,7 @@ public class HintManagerScene48 : HintManager
 		// ищем индекс подсказки в массиве sceneHintPoints
 		int indexSceneHintPoints = -1;
 		
-		Scene48Manager.SceneWindow window = null;
+		SceneWindow window = null;
 		Vector2 pos = Vector2.zero;
 
 		if (!string.IsNullOrEmpty(predmetName))
