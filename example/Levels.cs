@@ -212,6 +212,52 @@ public static class Levels
 		["Scene35WindowSvechi.svechiDragHandler"] = "DragHandler",
 		["Scene35WindowSvechi.ogniDragHandler"] = "DragHandler",
 		["Scene35WindowSvechi.butilkaDragHandler"] = "DragHandler",
+		// ww36–ww50: drop targets of the scenes' windows
+		["Scene36WindowAngelochek.plaskakupciDraghandler"] = "DragHandler",
+		["Scene36WindowKartina.zvezda1DragHandler"] = "DragHandler",
+		["Scene36WindowKartina.zvezda2DragHandler"] = "DragHandler",
+		["Scene36WindowPredaxranitel.atvyorkaDragHandler"] = "DragHandler",
+		["Scene37WindowKubok.kubokDragHandler"] = "DragHandler",
+		["Scene38WindowKrilya.leftKamenDragHandler"] = "Scene38DragKamen",
+		["Scene38WindowKrilya.rightKamenDragHandler"] = "Scene38DragKamen",
+		["Scene38WindowKrilya.krilyaDragHandler"] = "DragHandler",
+		["Scene38WindowKrilya.kuvshinDragHandler"] = "DragHandler",
+		["Scene38WindowRuna.plastinkaDragHandler"] = "DragHandler",
+		["Scene38WindowRuna.rykoyatkaDragHandler"] = "DragHandler",
+		["Scene39Manager.roseDragHandler"] = "DragHandler",
+		["Scene39WindowDver.kluchDragHandler"] = "DragHandler",
+		["Scene39WindowKluch.chashDragHandler"] = "DragHandler",
+		["Scene40WindowLampa.lampaDragHandler"] = "DragHandler",
+		["Scene41WindowPolka.kluchDragHandler"] = "DragHandler",
+		["Scene41WindowReshotka.avteorka1DragHandler"] = "Scene41DragAtveorka",
+		["Scene41WindowReshotka.avteorka2DragHandler"] = "Scene41DragAtveorka",
+		["Scene41WindowReshotka.avteorka3DragHandler"] = "Scene41DragAtveorka",
+		["Scene41WindowReshotka.avteorka4DragHandler"] = "Scene41DragAtveorka",
+		["Scene42WindowDoska.listokDragHandler"] = "DragHandler",
+		["Scene42WindowDoska.karandashDragHandler"] = "DragHandler",
+		["Scene42WindowDver.buttonDragHandler"] = "DragHandler",
+		["Scene42WindowPol.karandashDragHandler"] = "DragHandler",
+		["Scene43WindowElement.nojDragHandler"] = "DragHandler",
+		["Scene44Manager.palkaDragHandler"] = "DragHandler",
+		["Scene44WindowKalesa.trubaDragHandler"] = "DragHandler",
+		["Scene44WindowNoj.nojDraghandler"] = "DragHandler",
+		["Scene44WindowNoj.skochDragHandler"] = "DragHandler",
+		["Scene45WindowElement.batareiaDragHandler"] = "DragHandler",
+		["Scene45WindowPredaxranitel.richagDragHandler"] = "DragHandler",
+		["Scene45WindowProbnik.glazDragHandler"] = "DragHandler",
+		["Scene45WindowRengen.rengenDraghandler"] = "DragHandler",
+		["Scene45WindowTainik.batareiaPoluzariajenDragHandler"] = "DragHandler",
+		["Scene45WindowTainik.batareiaFullDragHandler"] = "DragHandler",
+		["Scene47WindowShpric.shpricDragHandler"] = "DragHandler",
+		["Scene48WindowRagatka.ragatkaDragHandler"] = "DragHandler",
+		["Scene48WindowRagatka.jgutDragHandler"] = "DragHandler",
+		["Scene48WindowRagatka.kamenDragHandler"] = "DragHandler",
+		["Scene48WindowSapog.mechDragHandler"] = "DragHandler",
+		["Scene48WindowSapog.katushkaDragHandler"] = "DragHandler",
+		["Scene48WindowZamok.azotDragHandler"] = "DragHandler",
+		["Scene48WindowZamok.molotokDragHandler"] = "DragHandler",
+		["Scene49WindowLuk.maslenicaDragHandler"] = "DragHandler",
+		["Scene50WindowRichag.richagDragHandler"] = "DragHandler",
 	};
 
 	public static Type FieldClass(string key)
@@ -253,6 +299,7 @@ public static class Levels
 		["Prefabs/MapCE"] = "MapCE",
 		// hidden-object levels: the letters of a found object's name that fly to it
 		["HOGTextContainer.textAnimatorPref"] = "CharactersAnimateToTarget",
+		// ww36–ww50
 	};
 
 	public static Type PrefabClass(string path)
@@ -334,6 +381,17 @@ public static class Levels
 		["Scene7Manager.most"] = 7,
 		["Scene24Manager.demonHintsList"] = 1,
 		["Scene35Manager.demonHintsList"] = 1,
+		// ww36–ww50
+		["Scene36Manager.demonHintsList"] = 1,
+		["Scene36WindowPredaxranitel.bolti"] = 4,
+		["Scene36WindowPredaxranitel.atvyorkaAnim"] = 4,
+		["Scene37Manager.demonHintsList"] = 1,
+		["Scene45WindowTainik.cifri0"] = 10,
+		["Scene45WindowTainik.cifri1"] = 10,
+		["Scene45WindowTainik.cifri2"] = 10,
+		["Scene45WindowTainik.cifri3"] = 10,
+		["Scene46WindowPalci.palec"] = 5,
+		["Scene50Manager.ropes"] = 2,
 	};
 
 	public static int ArrayLength(string key) { return arrayLengths.TryGetValue(key, out int n) ? n : 0; }
@@ -1010,6 +1068,72 @@ public static class Levels
 		// the map's rooms (issue 12): main map 0-40 with 3_1 and 16_2, the CE map 41-50 (MapHelper's outlines)
 		["Map"] = go => Rooms(go.GetComponent<MapBase>(), Enumerable.Range(0, 41).Select(i => i.ToString()).Concat(new[] { "3_1", "16_2" }).ToArray()),
 		["MapCE"] = go => Rooms(go.GetComponent<MapBase>(), Enumerable.Range(41, 10).Select(i => i.ToString()).ToArray()),
+		// ww36–ww50: windows whose drop targets hand the item to them, step animations with their steps
+		["Scene36WindowAngelochek"] = go =>
+		{
+			Forward(go, "plaskakupciDraghandler");
+			HalfSecondSteps(go.GetComponent<Scene36WindowAngelochek>().plaskakupci1, 4);
+			HalfSecondSteps(go.GetComponent<Scene36WindowAngelochek>().plaskakupci2, 7);
+		},
+		["Scene36WindowKartina"] = go => Forward(go, "zvezda1DragHandler", "zvezda2DragHandler"),
+		["Scene36WindowPredaxranitel"] = go => Forward(go, "atvyorkaDragHandler"),
+		["Scene37WindowKubok"] = go => Forward(go, "kubokDragHandler"),
+		["Scene38WindowKrilya"] = go =>
+		{
+			Scene38WindowKrilya window = go.GetComponent<Scene38WindowKrilya>();
+			Forward(go, "krilyaDragHandler", "kuvshinDragHandler");
+			// the blue stone or the green one
+			Place(window.leftKamenDragHandler, window, 0, "P_B38Kristal1", "P_B38Kristal2");
+			Place(window.rightKamenDragHandler, window, 1, "P_B38Kristal1", "P_B38Kristal2");
+			HalfSecondSteps(window.rotates, 4);
+		},
+		["Scene38WindowRuna"] = go => Forward(go, "plastinkaDragHandler", "rykoyatkaDragHandler"),
+		["Scene39Manager"] = go => Forward(go, "roseDragHandler"),
+		["Scene39WindowDver"] = go => Forward(go, "kluchDragHandler"),
+		["Scene39WindowKluch"] = go => Forward(go, "chashDragHandler"),
+		["Scene40WindowLampa"] = go => Forward(go, "lampaDragHandler"),
+		["Scene41WindowPolka"] = go => Forward(go, "kluchDragHandler"),
+		// the four screws of the grate take the screwdriver (the handler reads six names)
+		["Scene41WindowReshotka"] = go =>
+		{
+			Scene41WindowReshotka window = go.GetComponent<Scene41WindowReshotka>();
+			GameObject[] screws = { window.avteorka1DragHandler, window.avteorka2DragHandler, window.avteorka3DragHandler, window.avteorka4DragHandler };
+			for (int i = 0; i < screws.Length; i++) Place(screws[i], window, i + 1, "P_B41Otvertka", "", "", "", "", "");
+		},
+		["Scene42WindowDoska"] = go => Forward(go, "listokDragHandler", "karandashDragHandler"),
+		["Scene42WindowDver"] = go => Forward(go, "buttonDragHandler"),
+		["Scene42WindowPol"] = go =>
+		{
+			Forward(go, "karandashDragHandler");
+			HalfSecondSteps(go.GetComponent<Scene42WindowPol>().pincet1, 3);
+		},
+		["Scene43WindowElement"] = go =>
+		{
+			Forward(go, "nojDragHandler");
+			HalfSecondSteps(go.GetComponent<Scene43WindowElement>().nojAnim, 5);
+		},
+		["Scene44Manager"] = go =>
+		{
+			Forward(go, "palkaDragHandler");
+			HalfSecondSteps(go.GetComponent<Scene44Manager>().palkaAnim, 4);
+		},
+		["Scene44WindowKalesa"] = go => Forward(go, "trubaDragHandler"),
+		["Scene44WindowNoj"] = go => Forward(go, "nojDraghandler", "skochDragHandler"),
+		["Scene45WindowElement"] = go => Forward(go, "batareiaDragHandler"),
+		["Scene45WindowPredaxranitel"] = go => Forward(go, "richagDragHandler"),
+		["Scene45WindowProbnik"] = go => Forward(go, "glazDragHandler"),
+		["Scene45WindowRengen"] = go => Forward(go, "rengenDraghandler"),
+		["Scene45WindowTainik"] = go => Forward(go, "batareiaPoluzariajenDragHandler", "batareiaFullDragHandler"),
+		["Scene47WindowShpric"] = go =>
+		{
+			Forward(go, "shpricDragHandler");
+			HalfSecondSteps(go.GetComponent<Scene47WindowShpric>().shpric, 3);
+		},
+		["Scene48WindowRagatka"] = go => Forward(go, "ragatkaDragHandler", "jgutDragHandler", "kamenDragHandler"),
+		["Scene48WindowSapog"] = go => Forward(go, "mechDragHandler", "katushkaDragHandler"),
+		["Scene48WindowZamok"] = go => Forward(go, "azotDragHandler", "molotokDragHandler"),
+		["Scene49WindowLuk"] = go => Forward(go, "maslenicaDragHandler"),
+		["Scene50WindowRichag"] = go => Forward(go, "richagDragHandler"),
 	};
 
 	/// <summary>Each room's picture is named after its level and lies over the room's outline in MapHelper.</summary>
@@ -1133,6 +1257,32 @@ public static class Levels
 		var steps = new List<RotateMoveStepByStep.StepByStep>(animation.steps);
 		while (steps.Count < count) steps.Add(new RotateMoveStepByStep.StepByStep());
 		animation.steps = steps.ToArray();
+	}
+
+	/// <summary>The window's drop targets (its GameObject fields of those names) hand the dragged item to it.</summary>
+	static void Forward(GameObject window, params string[] targets)
+	{
+		MonoBehaviour script = window.GetComponents<MonoBehaviour>().First(m => m is SceneWindow || m is BaseSceneManager);
+		foreach (string target in targets) Forward((GameObject)script.GetType().GetField(target).GetValue(script), script);
+	}
+
+	/// <summary>A drop place whose handler hands the item to its window by place (ww38's stones, ww41's screws).</summary>
+	static void Place(GameObject target, SceneWindow window, int pos, params string[] names)
+	{
+		DragHandler handler = target.GetComponent<DragHandler>();
+		System.Reflection.FieldInfo manager = handler.GetType().GetField("manager");
+		// the builder made the field's window anew inside the place: the place belongs to the window that holds it
+		if (manager.GetValue(handler) is Component made) UnityEngine.Object.DestroyImmediate(made.gameObject);
+		manager.SetValue(handler, window);
+		handler.GetType().GetField("pos").SetValue(handler, pos);
+		handler.predmetNames = names;
+	}
+
+	/// <summary>A step animation with that many steps of half a second (the first holds the start values).</summary>
+	static void HalfSecondSteps(RotateMoveStepByStep animation, int length)
+	{
+		animation.steps = new RotateMoveStepByStep.StepByStep[length];
+		for (int i = 0; i < length; i++) animation.steps[i] = new RotateMoveStepByStep.StepByStep { tr = animation.transform, time = 0.5f };
 	}
 
 	/// <summary>A picture that is its own button: a touch on it calls the method (the game's ClickOnGUI).</summary>
