@@ -422,7 +422,7 @@ public static class Levels
 		// the inventory's cells close up in half a second after an item leaves (the windows close after a used item)
 		["JacheikaContainer"] = go => go.GetComponent<JacheikaContainer>().jacheikaMoveHorTime = 0.5f,
 		// an animation's step takes a second
-		["RotateMoveStepByStep"] = go => { foreach (var step in go.GetComponent<RotateMoveStepByStep>().steps) step.time = 1f; },
+		["RotateMoveStepByStep"] = go => { foreach (var step in go.GetComponent<RotateMoveStepByStep>().steps ?? new RotateMoveStepByStep.StepByStep[0]) if (step != null) step.time = 1f; },
 		["Scene1WindowDoorSteklom"] = go => Back(go.GetComponent<Scene1WindowDoorSteklom>()),
 		["Scene2WindowDver"] = go => Back(go.GetComponent<Scene2WindowDver>()),
 		["Scene2WindowKniga"] = go => Back(go.GetComponent<Scene2WindowKniga>()),

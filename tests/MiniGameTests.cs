@@ -583,10 +583,10 @@ public class MiniGameTests : GameTest
 		MG17Manager mg = Open<MG17Manager>(17);
 		Run("drag 0_0 0_1", "wait 2");
 		Assert.Equal(0, mg.states[0].Second);
-		Run("drag 3_2 1_2", "wait 1");
-		Assert.Equal(1, mg.states[5].First);
+		Run("drag 1_1 2_1", "wait 1");
+		Assert.Equal(2, mg.states[7].First);
 		Run("press MG17Manager ClickReset", "wait 1");
-		Assert.Equal(3, mg.states[5].First);
+		Assert.Equal(1, mg.states[7].First);
 
 		Leave();
 		mg = Reopen<MG17Manager>(17);

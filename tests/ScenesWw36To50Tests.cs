@@ -22,6 +22,7 @@ public class ScenesWw36To50Tests : GameTest
 		for (int i = 0; i < items.Length; i++) cells.Add("jacheika" + i, items[i]);
 		cells.Add("count", items.Length);
 		GSManager.Instance.SetJacheikaState(cells);
+		EarnClusters();
 		Start(level);
 		Run("wait 4");
 	}
@@ -34,7 +35,7 @@ public class ScenesWw36To50Tests : GameTest
 
 	void AssertRefused(string level)
 	{
-		Assert.Contains("Level '" + level + "' couldn't be loaded because it is not in the build", log.ToString());
+		AssertLevelAsked(level);
 	}
 
 	[Fact]
@@ -404,6 +405,7 @@ public class ScenesWw36To50Tests : GameTest
 		Assert.Null(GSManager.Instance.GetSceneState("50"));
 
 		Start("ww50");
+		EarnClusters();
 		Run("wait 2", "press Scene50Manager ClickGoTo49", "wait 2");
 		Assert.Equal("ww49", Application.loadedLevelName);
 	}
