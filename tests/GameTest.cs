@@ -16,6 +16,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+		typeof(GSManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Debug.Output = line => log.AppendLine(line);
 	}
 

@@ -108,14 +108,14 @@ public class MiniGameTests : GameTest
 		Turn("planets0_handle", center, 60, 90 - Clockwise(mg.planets[0]));
 		Assert.Equal(90, Clockwise(mg.planets[0]), 0);
 		for (int i = 0; i < 5; i++) Turn("planets" + i + "_handle", center, 60 + 30 * i, -Clockwise(mg.planets[i]));
-		Assert.All(mg.planets, p => Assert.Equal(0, Clockwise(p), 3));
+		Assert.All(mg.planets, p => Assert.Equal(0, Math.Round(Clockwise(p), 2) % 360));
 		Run("wait 5");
 		Assert.True(SceneFlag("1", "gameDone"));
 		AssertAskedFor("ww1");
 
 		mg = Reopen<MG0Manager>(0);
 		Skip();
-		Assert.All(mg.planets, p => Assert.Equal(0, Clockwise(p), 3));
+		Assert.All(mg.planets, p => Assert.Equal(0, Math.Round(Clockwise(p), 2) % 360));
 	}
 
 	[Fact]

@@ -9,6 +9,7 @@ public class ScenesWw1To9Tests : GameTest
 	void SavedGame(string sceneId, StateList state)
 	{
 		GSManager.Instance.AddNewUserAndSetCurrent("Bob");
+		GSManager.Instance.ChangeCurrentPlayerName("Bob");
 		EarnClusters();
 		GSManager.Instance.ChangeCurrentPlayerName("Bob");
 		GSManager.Instance.SetOpenMapLevels(new StateList { { "level0", "ww0" } });
