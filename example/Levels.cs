@@ -365,6 +365,9 @@ public static class Levels
 		["MG15Manager.moneti"] = 12,
 		["MG15Manager.monetiAnims"] = 12,
 		["MG15Manager.svechenie"] = 1,
+		["HintManagerHOG.case1"] = 15,
+		["HintManagerHOG.case2"] = 15,
+		["HintManagerHOG.case3"] = 15,
 		["MG17Manager.connections"] = 16,
 		["MG17Manager.lines"] = 16,
 		["MG17Manager.linesColor"] = 16,
@@ -505,6 +508,14 @@ public static class Levels
 			Scene20WindowKletka kletka = go.GetComponent<Scene20WindowKletka>();
 			Forward(kletka.moneyDragHandler, kletka);
 			Forward(kletka.vechnoePlamiaDragHandler, kletka);
+		},
+		// a hidden-object level's hint shows over an object of the active case that is still to find
+		["HintManagerHOG"] = go =>
+		{
+			HintManagerHOG hint = go.GetComponent<HintManagerHOG>();
+			Transform[][] points = { hint.case1, hint.case2, hint.case3 };
+			for (int c = 0; c < points.Length && c < hint.hogManager.cases.Length; c++)
+				for (int i = 0; i < points[c].Length; i++) points[c][i] = hint.hogManager.cases[c].objects[i].collider.transform;
 		},
 		// ww2, ww14, ww30-ww32: the angel's glow starts by itself, shines a second and ends the angel; it is the prefab's own part,
 		// which the builder leaves empty when the scene holds a RotateMoveStepByStep
