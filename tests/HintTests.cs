@@ -115,4 +115,23 @@ public class HintTests : GameTest
 		Assert.Empty(Shown());
 		Assert.True(Find<HintFiller>("hintFiller").GetPercent() < 67);
 	}
+
+	[Fact]
+	public void AHiddenObjectLevelsHintShowsAnObjectStillToFindAndAMiniGamesItsNextMove()
+	{
+		Start();
+		Run("wait 1", "type Bob", "press CreatePlayerWindow ClickOkBtn", "wait 1");
+		GSManager.Instance.SetHOGCaseActive(1, 1);
+		Start("HOG1");
+		Run("wait 2", "click hog1_case0_0", "wait 1", "press HUDManager ClickHint", "wait 1");
+		BaseHOGManager hog = Find<BaseHOGManager>("HOG1Manager");
+		Vector3 shown = ((ParticleSystem)Object.FindObjectOfType(typeof(ParticleSystem))).transform.position;
+		Assert.Contains(hog.cases[0].objects.Skip(1), o => o.collider.transform.position == shown);
+
+		log.Clear();
+		Start("MG0");
+		Run("wait 2", "press HUDManager ClickHint", "wait 1");
+		Assert.Matches("hint >>\\w+", log.ToString());
+		Assert.NotNull(Object.FindObjectOfType(typeof(ParticleSystem)));
+	}
 }
