@@ -81,6 +81,14 @@ public class MiniGameTests : GameTest
 	static bool SceneFlag(string scene, string key) { return Flag(GSManager.Instance.GetSceneState(scene), key); }
 
 	/// <summary>The finger takes a ring at its handle (r pixels above the centre) and turns it by the angle, clockwise.</summary>
+	/// <summary>Turns the planet to the angle (clockwise from up); a drag across the centre (a planet's random angle near a
+	/// half turn away) has no direction, so the finger turns again from where the planet stands, as a player would.</summary>
+	static void TurnTo(string handle, Vector2 center, float r, Transform planet, float angle)
+	{
+		for (int i = 0; i < 3 && Mathf.Abs(Mathf.Repeat(angle - Clockwise(planet) + 180, 360) - 180) > 0.5f; i++)
+			Turn(handle, center, r, Mathf.Repeat(angle - Clockwise(planet) + 180, 360) - 180);
+	}
+
 	static void Turn(string handle, Vector2 center, float r, float angle)
 	{
 		float a = angle * Mathf.Deg2Rad;
@@ -105,9 +113,9 @@ public class MiniGameTests : GameTest
 		mg = Reopen<MG0Manager>(0);
 		Assert.True(mg.missingPlanet.activeSelf);
 		var center = new Vector2(512, 384);
-		Turn("planets0_handle", center, 60, 90 - Clockwise(mg.planets[0]));
+		TurnTo("planets0_handle", center, 60, mg.planets[0], 90);
 		Assert.Equal(90, Clockwise(mg.planets[0]), 0);
-		for (int i = 0; i < 5; i++) Turn("planets" + i + "_handle", center, 60 + 30 * i, -Clockwise(mg.planets[i]));
+		for (int i = 0; i < 5; i++) TurnTo("planets" + i + "_handle", center, 60 + 30 * i, mg.planets[i], 0);
 		Assert.All(mg.planets, p => Assert.Equal(0, Math.Round(Clockwise(p), 2) % 360));
 		Run("wait 5");
 		Assert.True(SceneFlag("1", "gameDone"));
