@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -26,6 +27,12 @@ public abstract class GameTest : IDisposable
 		typeof(GSManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		AllowClick.allowClick = true;
 		Player.Start(level);
+	}
+
+	/// <summary>The inventory holds the item.</summary>
+	protected static bool InInventory(string item)
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(Jacheika)).Cast<Jacheika>().Any(j => j.predmetName == item);
 	}
 
 	/// <summary>The saved game of a player who has earned every cluster, so that exits between clusters are open.</summary>

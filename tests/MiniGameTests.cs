@@ -62,10 +62,6 @@ public class MiniGameTests : GameTest
 		GSManager.Instance.SetMGState(mg, state);
 	}
 
-	static bool InInventory(string item)
-	{
-		return UnityEngine.Object.FindObjectsOfType(typeof(Jacheika)).Cast<Jacheika>().Any(j => j.predmetName == item);
-	}
 
 	/// <summary>An item used on its place; the inventory then closes its gap, which holds other actions for a while.</summary>
 	static void Use(string item, string place)

@@ -8,10 +8,6 @@ public class Scene0Tests : GameTest
 {
 	Scene0Manager Scene { get { return Find<Scene0Manager>("Scene0Manager"); } }
 
-	static bool InInventory(string item)
-	{
-		return Object.FindObjectsOfType(typeof(Jacheika)).Cast<Jacheika>().Any(j => j.predmetName == item);
-	}
 
 	/// <summary>A new player presses Play on the main menu.</summary>
 	void PlayFirstGame()

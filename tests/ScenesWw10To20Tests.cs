@@ -5,10 +5,6 @@ using Xunit;
 /// <summary>The exploration scenes ww10-ww20 and ww16_2, each continued from a saved game as GSManager writes it.</summary>
 public class ScenesWw10To20Tests : GameTest
 {
-	static bool InInventory(string item)
-	{
-		return Object.FindObjectsOfType(typeof(Jacheika)).Cast<Jacheika>().Any(j => j.predmetName == item);
-	}
 
 	/// <summary>A player whose saved game holds these open map levels and items continues at the level.</summary>
 	void Continue(string level, string[] open, params string[] items)

@@ -16,10 +16,6 @@ public class ScenesWw1To9Tests : GameTest
 		if (state != null) GSManager.Instance.SetSceneState(sceneId, state);
 	}
 
-	static bool InInventory(string item)
-	{
-		return Object.FindObjectsOfType(typeof(Jacheika)).Cast<Jacheika>().Any(j => j.predmetName == item);
-	}
 
 	static void Give(string item)
 	{

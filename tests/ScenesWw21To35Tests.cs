@@ -6,10 +6,6 @@ using Xunit;
 /// <summary>The exploration scenes ww21-ww35: each opens from a saved game, its windows, items, drop targets and exits.</summary>
 public class ScenesWw21To35Tests : GameTest
 {
-	static bool InInventory(string item)
-	{
-		return Object.FindObjectsOfType(typeof(Jacheika)).Cast<Jacheika>().Any(j => j.predmetName == item);
-	}
 
 	/// <summary>A player whose saved game holds the items, written through GSManager as the game writes it.</summary>
 	static void SavedGame(params string[] items)

@@ -5,10 +5,6 @@ using Xunit;
 /// <summary>The exploration scenes ww36–ww50, each reached by continuing a saved game.</summary>
 public class ScenesWw36To50Tests : GameTest
 {
-	static bool InInventory(string item)
-	{
-		return Object.FindObjectsOfType(typeof(Jacheika)).Cast<Jacheika>().Any(j => j.predmetName == item);
-	}
 
 	/// <summary>A player's saved game as GSManager writes it (the map open, these items in the inventory), continued at the level.</summary>
 	void Continue(string level, params string[] items)
