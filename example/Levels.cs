@@ -629,11 +629,11 @@ public static class Levels
 		// the crow on the roof changes its picture now and then
 		["VoronaAnimation"] = go => go.GetComponent<VoronaAnimation>().autoStart = true,
 		// ww21-ww35: the drop targets hand the item to their window or scene
-		["Scene21WindowKolba"] = DropTargets<Scene21WindowKolba>("flakonDragHandler"),
-		["Scene21WindowSeif"] = DropTargets<Scene21WindowSeif>("molekuliDragHandler"),
-		["Scene21WindowZerkalo"] = DropTargets<Scene21WindowZerkalo>("jitkostDragHandler", "stekloDragHandler"),
-		["Scene22Manager"] = DropTargets<Scene22Manager>("zerkaloDragHandler"),
-		["Scene22WindowPolka"] = DropTargets<Scene22WindowPolka>("steklorezDragHandler"),
+		["Scene21WindowKolba"] = go => Forward(go, "flakonDragHandler"),
+		["Scene21WindowSeif"] = go => Forward(go, "molekuliDragHandler"),
+		["Scene21WindowZerkalo"] = go => Forward(go, "jitkostDragHandler", "stekloDragHandler"),
+		["Scene22Manager"] = go => Forward(go, "zerkaloDragHandler"),
+		["Scene22WindowPolka"] = go => Forward(go, "steklorezDragHandler"),
 		// hints (issue 5): each hint manager's points of the level, named after the steps of its level (GetHint...), the
 		// windows to open, the exits to the next scenes ('wwN') and the way back from a mini-game ('Back')
 		["HintManagerScene0"] = go => HintPoints(go, "Shpric", "PutPosterUnderDoor", "PutShpric", "MoveKeyPoster",
@@ -783,57 +783,57 @@ public static class Levels
 		["HintManagerMG18"] = go => HintPoints(go, "PutBookUp", "PutBookDown", "Back"),
 		["Scene24WindowKlyuch"] = go =>
 		{
-			DropTargets<Scene24WindowKlyuch>("shlangDragHandler")(go);
+			Forward(go, "shlangDragHandler");
 			Lasts(go.GetComponent<Scene24WindowKlyuch>().shlang, 1);
 		},
-		["Scene24WindowMagnitafon"] = DropTargets<Scene24WindowMagnitafon>("magnitafonDragHandler", "kasetaDragHandler"),
-		["Scene24WindowOkno"] = DropTargets<Scene24WindowOkno>("ruchkaDragHandler"),
-		["Scene24WindowTumba"] = DropTargets<Scene24WindowTumba>("kluchDragHandler"),
-		["Scene25Manager"] = DropTargets<Scene25Manager>("remenDragHandler"),
-		["Scene26WindowDver"] = DropTargets<Scene26WindowDver>("kluchDragHandler"),
+		["Scene24WindowMagnitafon"] = go => Forward(go, "magnitafonDragHandler", "kasetaDragHandler"),
+		["Scene24WindowOkno"] = go => Forward(go, "ruchkaDragHandler"),
+		["Scene24WindowTumba"] = go => Forward(go, "kluchDragHandler"),
+		["Scene25Manager"] = go => Forward(go, "remenDragHandler"),
+		["Scene26WindowDver"] = go => Forward(go, "kluchDragHandler"),
 		["Scene26WindowOgnetushitel"] = go =>
 		{
-			DropTargets<Scene26WindowOgnetushitel>("molotokDragHandler", "nojDragHandler")(go);
+			Forward(go, "molotokDragHandler", "nojDragHandler");
 			// the knife's place is behind the glass until the hammer breaks it
 			go.GetComponent<Scene26WindowOgnetushitel>().nojDragHandler.SetActive(false);
 			Steps(go.GetComponent<Scene26WindowOgnetushitel>().molotok, 5);
 		},
-		["Scene27Manager"] = DropTargets<Scene27Manager>("kasetObektivDragHandler", "sharDragHandler", "svechiDragHandler", "masloDragHandler", "ogonDraghandler"),
+		["Scene27Manager"] = go => Forward(go, "kasetObektivDragHandler", "sharDragHandler", "svechiDragHandler", "masloDragHandler", "ogonDraghandler"),
 		["Scene28WindowAngel"] = go =>
 		{
-			DropTargets<Scene28WindowAngel>("arfaDragHandler")(go);
+			Forward(go, "arfaDragHandler");
 			Steps(go.GetComponent<Scene28WindowAngel>().svetAngela, 3);
 		},
 		["Scene29Manager"] = go =>
 		{
-			DropTargets<Scene29Manager>("toporDragHandler")(go);
+			Forward(go, "toporDragHandler");
 			Steps(go.GetComponent<Scene29Manager>().topor, 7);
 		},
-		["Scene29WindowStol"] = DropTargets<Scene29WindowStol>("arbaletDragHandler", "kluchNaZamkeDragHandler"),
-		["Scene31Manager"] = DropTargets<Scene31Manager>("lesnicaDragHandler"),
-		["Scene32WindowStena"] = DropTargets<Scene32WindowStena>("molotokDragHandler"),
-		["Scene33Manager"] = DropTargets<Scene33Manager>("mechDragHandler", "lampaDragHandler"),
-		["Scene33WindowYashik"] = DropTargets<Scene33WindowYashik>("meshokDragHandler"),
-		["Scene34Manager"] = DropTargets<Scene34Manager>("grablinDragHandler"),
+		["Scene29WindowStol"] = go => Forward(go, "arbaletDragHandler", "kluchNaZamkeDragHandler"),
+		["Scene31Manager"] = go => Forward(go, "lesnicaDragHandler"),
+		["Scene32WindowStena"] = go => Forward(go, "molotokDragHandler"),
+		["Scene33Manager"] = go => Forward(go, "mechDragHandler", "lampaDragHandler"),
+		["Scene33WindowYashik"] = go => Forward(go, "meshokDragHandler"),
+		["Scene34Manager"] = go => Forward(go, "grablinDragHandler"),
 		["Scene34WindowDver"] = go =>
 		{
-			DropTargets<Scene34WindowDver>("rightChashDragHandler", "leftVinoDragHandler", "rightVinoDragHandler", "angelSerdceDragHandler")(go);
+			Forward(go, "rightChashDragHandler", "leftVinoDragHandler", "rightVinoDragHandler", "angelSerdceDragHandler");
 			Lasts(go.GetComponent<Scene34WindowDver>().serdce, 1);
 			Lasts(go.GetComponent<Scene34WindowDver>().angel, 1);
 		},
 		["Scene34WindowLesnica"] = go =>
 		{
-			DropTargets<Scene34WindowLesnica>("kusachkaDragHandler")(go);
+			Forward(go, "kusachkaDragHandler");
 			Steps(go.GetComponent<Scene34WindowLesnica>().kusachka, 7);
 		},
-		["Scene35WindowShkatulka"] = DropTargets<Scene35WindowShkatulka>("kuklaDragHandler"),
+		["Scene35WindowShkatulka"] = go => Forward(go, "kuklaDragHandler"),
 		["Scene35WindowSvechi"] = go =>
 		{
-			DropTargets<Scene35WindowSvechi>("svechiDragHandler", "ogniDragHandler", "butilkaDragHandler")(go);
+			Forward(go, "svechiDragHandler", "ogniDragHandler", "butilkaDragHandler");
 			Lasts(go.GetComponent<Scene35WindowSvechi>().butilka, 1);
 		},
 		// the lift's fuse box: a drop target that no field names
-		["Scene30WindowLift"] = go => NewDropTarget(go.GetComponent<Scene30WindowLift>(), "predohranitelDragHandler"),
+		["Scene30WindowLift"] = go => Target(go.GetComponent<Scene30WindowLift>().target, "predohranitelDragHandler", go.GetComponent<Scene30WindowLift>()),
 		["CreatePlayerWindow"] = go => go.GetComponent<CreatePlayerWindow>().textBack.pixelInset = new Rect(312, 360, 400, 48),
 		["OptionsWindow"] = go =>
 		{
@@ -1197,20 +1197,6 @@ public static class Levels
 		Forward(window.back, window);
 	}
 
-	/// <summary>The drop targets held in the fields of the window or scene T hand the item to it.</summary>
-	static Action<GameObject> DropTargets<T>(params string[] fields) where T : MonoBehaviour
-	{
-		return go =>
-		{
-			T to = go.GetComponent<T>();
-			foreach (string field in fields)
-			{
-				object target = typeof(T).GetField(field).GetValue(to);
-				Forward(target as GameObject ?? ((Component)target).gameObject, to);
-			}
-		};
-	}
-
 	/// <summary>A new drop target under the parent, handing what is dropped to the script (or deciding itself by its name).</summary>
 	static GameObject Target(Transform parent, string name, MonoBehaviour to)
 	{
@@ -1247,14 +1233,6 @@ public static class Levels
 		Press(go, target, method, args);
 	}
 
-	/// <summary>A drop target of the window that its code does not name, shown with the window's picture.</summary>
-	static void NewDropTarget(SceneWindow window, string name)
-	{
-		var target = new GameObject(name);
-		target.transform.parent = window.target;
-		target.AddComponent<DragHandler>().forwardGO = window;
-	}
-
 	/// <summary>An animation that ends by closing its window takes its time (the builder's steps take none), so the
 	/// inventory has closed the gap of the used item when the window asks to close.</summary>
 	static void Lasts(RotateMoveStepByStep animation, float seconds)
@@ -1270,11 +1248,15 @@ public static class Levels
 		animation.steps = steps.ToArray();
 	}
 
-	/// <summary>The window's drop targets (its GameObject fields of those names) hand the dragged item to it.</summary>
-	static void Forward(GameObject window, params string[] targets)
+	/// <summary>The drop targets held in the fields of those names of the window or scene hand the dragged item to it.</summary>
+	static void Forward(GameObject owner, params string[] targets)
 	{
-		MonoBehaviour script = window.GetComponents<MonoBehaviour>().First(m => m is SceneWindow || m is BaseSceneManager);
-		foreach (string target in targets) Forward((GameObject)script.GetType().GetField(target).GetValue(script), script);
+		MonoBehaviour script = owner.GetComponents<MonoBehaviour>().First(m => m is SceneWindow || m is BaseSceneManager);
+		foreach (string name in targets)
+		{
+			object target = script.GetType().GetField(name).GetValue(script);
+			Forward(target as GameObject ?? ((Component)target).gameObject, script);
+		}
 	}
 
 	/// <summary>A drop place whose handler hands the item to its window by place (ww38's stones, ww41's screws).</summary>
