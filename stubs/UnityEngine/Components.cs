@@ -127,7 +127,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? allCameras.FirstOrDefault();
+				return allCameras.FirstOrDefault(c => c.tag == "MainCamera") ?? allCameras.FirstOrDefault();
 			}
 		}
 

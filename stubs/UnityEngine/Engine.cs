@@ -156,15 +156,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, object which)
-		{
-			foreach (Coroutine co in coroutines.Where(c => c.owner == owner && (which == null || c.methodName == which as string || c.stack.Contains(which))).ToList())
-			{
-				co.done = true;
-				coroutines.Remove(co);
-			}
-		}
-
 		static bool Ready(Coroutine co)
 		{
 			switch (co.waitFor)

@@ -16,8 +16,6 @@ namespace UnityEngine
 
 		public virtual string name { get; set; }
 
-		public int GetInstanceID() { return id; }
-
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
 		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
@@ -176,14 +174,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (MonoBehaviour m in GetComponentsInChildren<MonoBehaviour>())
-				Engine.Call(m, methodName, value == null ? null : new[] { value });
-		}
-
-		public bool CompareTag(string t) { return tag == t; }
-
 		public static GameObject Find(string name)
 		{
 			if (name.Contains("/"))
@@ -198,8 +188,6 @@ namespace UnityEngine
 
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return Engine.Alive().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
@@ -211,7 +199,6 @@ namespace UnityEngine
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
 	public class Component : Object
@@ -228,12 +215,10 @@ namespace UnityEngine
 		public T[] GetComponents<T>() where T : class { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public bool CompareTag(string t) { return gameObject.CompareTag(t); }
 
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(methodName, value, options); }
 
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
@@ -241,7 +226,6 @@ namespace UnityEngine
 		public GUIText guiText { get { return gameObject.guiText; } }
 		public Camera camera { get { return gameObject.camera; } }
 		public Collider collider { get { return gameObject.collider; } }
-		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
 	}
 
 	public class Behaviour : Component
@@ -288,11 +272,6 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine, methodName);
 		}
 
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
-
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 	}
 
 	public class YieldInstruction { }

@@ -39,14 +39,13 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static bool down, held, up;
+		static bool down, up;
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		static Touch[] fingers = new Touch[0];
 
 		public static Vector3 mousePosition { get; private set; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static Touch[] touches { get { return (Touch[])fingers.Clone(); } }
 		public static int touchCount { get { return touches.Length; } }
@@ -61,7 +60,6 @@ namespace UnityEngine
 			mousePosition = positions[0];
 			down = phase == TouchPhase.Began;
 			up = phase == TouchPhase.Ended;
-			held = !up;
 			fingers = new Touch[positions.Length];
 			for (int i = 0; i < positions.Length; i++) fingers[i] = new Touch { fingerId = i, position = positions[i], phase = phase };
 		}
@@ -72,11 +70,11 @@ namespace UnityEngine
 		{
 			keysDown.Clear();
 			down = false;
-			if (up) { up = false; held = false; fingers = new Touch[0]; }
+			if (up) { up = false; fingers = new Touch[0]; }
 			else for (int i = 0; i < fingers.Length; i++) fingers[i].phase = TouchPhase.Stationary;
 		}
 
-		internal static void Reset() { down = held = up = false; fingers = new Touch[0]; keysDown.Clear(); mousePosition = Vector3.zero; }
+		internal static void Reset() { down = up = false; fingers = new Touch[0]; keysDown.Clear(); mousePosition = Vector3.zero; }
 	}
 
 	public struct Ray
@@ -236,7 +234,6 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Texture2D background = new Texture2D();
-		public Color textColor = Color.white;
 	}
 
 	[Serializable]

@@ -32,10 +32,6 @@ namespace UnityEngine
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) { return children[index]; }
-
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Transform Find(string path)
@@ -48,8 +44,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
-		public Transform FindChild(string path) { return Find(path); }
 
 		public Vector3 lossyScale
 		{
@@ -70,8 +64,6 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -79,13 +71,6 @@ namespace UnityEngine
 			Vector3 local = Quaternion.Inverse(rotation) * (p - position);
 			Vector3 s = lossyScale;
 			return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
-		}
-
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.Self ? rotation * translation : translation;
 		}
 
 		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
