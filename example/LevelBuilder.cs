@@ -125,15 +125,18 @@ public static class LevelBuilder
 		if (depth > 3 || type.IsAbstract) return null;
 		var go = new GameObject(name);
 		if (owner != null) go.transform.parent = owner.transform;
+		object made;
 		if (type == typeof(GameObject) || type == typeof(Transform))
 		{
 			Type script = Levels.FieldClass(key);
 			if (script != null && script.Namespace == "UnityEngine") go.AddComponent(script);
 			else if (script != null) AddScript(go, script, depth);
-			return type == typeof(GameObject) ? (object)go : go.transform;
+			made = type == typeof(GameObject) ? (object)go : go.transform;
 		}
-		if (type.Namespace == "UnityEngine") return go.AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
-		return AddScript(go, type, depth);
+		else if (type.Namespace == "UnityEngine") made = go.AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
+		else made = AddScript(go, type, depth);
+		Levels.Field(key, go);
+		return made;
 	}
 
 	/// <summary>A script's object, with the AudioSource that the game's scripted objects carry.</summary>

@@ -266,6 +266,41 @@ public static class Levels
 		return LevelBuilder.GameType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
 	}
 
+	/// <summary>The items that a drop place takes ('Class.field' → its DragHandler's predmetNames in the scene file).</summary>
+	static readonly Dictionary<string, string[]> dropNames = new Dictionary<string, string[]>
+	{
+		// ww0-ww9 with ww3_1, ww4_1, ww5_1, ww5_2, ww6_1
+
+		// ww10-ww20 with ww16_2
+
+		// ww21-ww35
+
+		// ww36-ww50
+
+		// mini-games MG0-MG18
+	};
+
+	/// <summary>The objects ('Class.field') that the scene file holds inactive until the code shows them at their step.</summary>
+	static readonly HashSet<string> startInactive = new HashSet<string>
+	{
+		// ww0-ww9 with ww3_1, ww4_1, ww5_1, ww5_2, ww6_1
+
+		// ww10-ww20 with ww16_2
+
+		// ww21-ww35
+
+		// ww36-ww50
+
+		// mini-games MG0-MG18
+	};
+
+	/// <summary>What the scene file holds for a field's object: the items its drop place takes, whether it starts inactive.</summary>
+	public static void Field(string key, GameObject go)
+	{
+		if (dropNames.TryGetValue(key, out string[] names)) go.GetComponent<DragHandler>().predmetNames = names;
+		if (startInactive.Contains(key)) go.SetActive(false);
+	}
+
 	static readonly Dictionary<string, string> prefabs = new Dictionary<string, string>
 	{
 		["JacheikaContainer.jacheikaPrefab"] = "Jacheika",
@@ -1203,6 +1238,7 @@ public static class Levels
 		var go = new GameObject(name);
 		go.transform.parent = parent;
 		go.AddComponent<DragHandler>().forwardGO = to;
+		if (to != null) Field(to.GetType().Name + "." + name, go);
 		return go;
 	}
 

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// A place where an inventory item (predmet) can be dropped. The item's name goes to forwardGO's
 /// DragPredmetAndRemove(string) (a scene manager or window), which says whether it took it.
-/// Derived handlers decide themselves by the names in predmetNames.
+/// A place given predmetNames takes only those; derived handlers decide themselves by them.
 /// </summary>
 public class DragHandler : MonoBehaviour
 {
@@ -13,7 +13,7 @@ public class DragHandler : MonoBehaviour
 
 	public virtual bool DragPredmet (string name)
 	{
-		if (forwardGO == null) {
+		if (forwardGO == null || (predmetNames != null && predmetNames.Length > 0 && System.Array.IndexOf (predmetNames, name) < 0)) {
 			return false;
 		}
 		MethodInfo method = forwardGO.GetType ().GetMethod ("DragPredmetAndRemove", new System.Type[] { typeof(string) });
