@@ -21,7 +21,6 @@ public static class LevelBuilder
 	/// <summary>What builds the level, or null when its root class is not in the build.</summary>
 	public static Action Loader(string level)
 	{
-		level = Levels.BuildName(level);
 		Type main = GameType(Levels.RootClassName(level));
 		return main == null ? null : (Action)(() => Build(level, main));
 	}

@@ -20,14 +20,6 @@ public static class Levels
 		return level + "Manager";
 	}
 
-	/// <summary>The build's name of a level asked for in another case: Unity finds a level by its name whatever the case,
-	/// and Scene9Manager asks for 'mg2', which the map and MG2Manager itself name 'MG2'.</summary>
-	public static string BuildName(string level)
-	{
-		Match mg = Regex.Match(level, @"^mg(\d+)$", RegexOptions.IgnoreCase);
-		return mg.Success ? "MG" + mg.Groups[1].Value : level;
-	}
-
 	/// <summary>Scene components that no field reaches, by level.</summary>
 	static readonly Dictionary<string, string[]> extraRoots = new Dictionary<string, string[]>
 	{

@@ -50,6 +50,20 @@ public static class Player
 		return go;
 	}
 
+	/// <summary>What only the store's billing plug-in and the offer wall call back: no button of the game calls it.</summary>
+	static readonly string[] pluginCallbacks = { "PurchaseSucceeded", "PurchaseRestoredSucceded", "androidNotificationPurchaseSucceded",
+		"androidNotificationPurchaseFailed", "androidNotificationRestoreSucceded", "androidNotificationRestoreFailed", "EarchSuccessed" };
+
+	/// <summary>Why a finger cannot press it, or null.</summary>
+	static string Refused(MonoBehaviour target, string method)
+	{
+		if (pluginCallbacks.Contains(method)) return method + " is called back only by the store or the offer wall";
+		if (target is HUDManager hud && method == "ClickStrategyGuide" && !hud.strategyGuideBtn) return "the strategy guide button is gone";
+		// the offered item's button is drawn only while the item is shown
+		if (target is PredmetAdder adder && method == "PredmetMoveToJacheika" && (!adder.IsShow || adder.IsWorking)) return "no item is offered";
+		return null;
+	}
+
 	/// <summary>A button: calls the method on the object's script, as ClickOnGUI or ClickForward would.</summary>
 	public static void Press(string name, string method, string argument = null)
 	{
@@ -57,6 +71,8 @@ public static class Player
 		if (go == null) return;
 		MonoBehaviour target = go.GetComponents<MonoBehaviour>().FirstOrDefault(m => Engine.Method(m.GetType(), method) != null);
 		if (target == null) { Debug.Log(name + " has no method " + method); return; }
+		string refused = Refused(target, method);
+		if (refused != null) { Debug.Log("press refused: " + refused); return; }
 		ParameterInfo[] parameters = Engine.Method(target.GetType(), method).GetParameters();
 		object[] args = argument == null || parameters.Length == 0 ? null
 			: new[] { Convert.ChangeType(argument, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
@@ -157,6 +173,8 @@ public static class Player
 		if (!t.gameObject.activeSelf) return;
 		text.Append(new string(' ', depth * 2)).Append(t.gameObject.name);
 		if (t.gameObject.guiText) text.Append(" \"").Append(t.gameObject.guiText.text).Append('"');
+		// an inventory cell shows the picture of the item it holds
+		if (t.gameObject.GetComponent<Jacheika>() is Jacheika cell && !string.IsNullOrEmpty(cell.predmetName)) text.Append(" holds ").Append(cell.predmetName);
 		if (t.gameObject.camera) text.Append(" at ").Append(t.position.x.ToString("0", CultureInfo.InvariantCulture)).Append(',').Append(t.position.y.ToString("0", CultureInfo.InvariantCulture))
 			.Append(" size ").Append(t.gameObject.camera.orthographicSize.ToString("0.#", CultureInfo.InvariantCulture));
 		text.Append('\n');

@@ -98,7 +98,11 @@ public class JournalMapClusterTests : GameTest
 	public void AnEarnedClusterIsReachedWithoutAPurchase()
 	{
 		ReachTheLockedCluster();
-		Run("press ClusterManager EarchSuccessed", "wait 3");
+		// the offer wall's call back, which its stand-in never makes and press refuses
+		Run("press ClusterManager EarchSuccessed");
+		Assert.Equal("Cluster", Application.loadedLevelName);
+		Find<ClusterManager>("ClusterManager").EarchSuccessed();
+		Run("wait 3");
 		Assert.Equal("ww0", Application.loadedLevelName);
 		Assert.False(Globals.IsPurchased());
 		AssertTheSceneGoesTo("ww15");

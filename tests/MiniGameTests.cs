@@ -172,7 +172,7 @@ public class MiniGameTests : GameTest
 		Assert.True(SceneFlag("9", "gameDone"));
 		AssertAskedFor("ww9");
 
-		Start("mg2");
+		Start("MG2");
 		Run("wait 2");
 		Assert.Equal(2, Find<MG2Manager>("MG2Manager").id);
 		log.Clear();

@@ -21,6 +21,23 @@ public class Scene0Tests : GameTest
 		Run("press Scene0Manager TakePoster", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
 	}
 
+	/// <summary>The example's press reaches only what a finger could: not the store's success, not the strategy guide
+	/// button of an unpaid game, not the offered item's button while nothing is offered; list shows a cell's item.</summary>
+	[Fact]
+	public void PressRefusesWhatNoFingerReachesAndListShowsTheInventory()
+	{
+		Start();
+		Run("wait 1", "type Bob", "press CreatePlayerWindow ClickOkBtn", "wait 1", "press MainMenuManager PurchaseSucceeded");
+		Assert.False(Globals.IsPurchased());
+		Run("press MainMenuManager ClickPlay", "wait 3", "press predmetAdder PredmetMoveToJacheika", "press HUDManager ClickStrategyGuide", "wait 1");
+		Assert.Null(Find<Extras>("Extras"));
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Equal(3, Regex.Matches(log.ToString(), "press refused").Count);
+
+		TakePoster();
+		Assert.Contains("Jacheika(Clone) holds P_B01Plakat\n", Player.List());
+	}
+
 	[Fact]
 	public void Ww0OpensAfterItsVideoAndShowsItsSavedState()
 	{
