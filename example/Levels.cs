@@ -604,11 +604,33 @@ public static class Levels
 			foreach (GameObject handler in new[] { scene.karonaHandler, scene.mechHandler, scene.derjavaHandler, scene.ojerelieHandler })
 				Forward(handler, scene);
 		},
-		// the things on the runes appear with their rune
+		// the things on the runes appear with their rune; a touch takes the thing's item (../shared/ITEMS.md; rune In 6's
+		// thing is never taken: that rune ends the standard part)
 		["Scene6Manager"] = go =>
 		{
 			Scene6Manager scene = go.GetComponent<Scene6Manager>();
 			foreach (GameObject thing in scene.objectsOnRunaIn.Concat(scene.objectsOnRunaOut)) thing.SetActive(false);
+			foreach (var (things, method, i, item) in new[]
+			{
+				(scene.objectsOnRunaIn, "VziatObjectOnRunaIn", 0, "P_B19Kotelok"),
+				(scene.objectsOnRunaIn, "VziatObjectOnRunaIn", 1, "P_B33Disc"),
+				(scene.objectsOnRunaIn, "VziatObjectOnRunaIn", 2, "P_B35Maslo"),
+				(scene.objectsOnRunaIn, "VziatObjectOnRunaIn", 3, "P_B9Kanestra"),
+				(scene.objectsOnRunaIn, "VziatObjectOnRunaIn", 4, "P_B27HrustalniyShar"),
+				(scene.objectsOnRunaIn, "VziatObjectOnRunaIn", 5, "P_B38Kristal1"),
+				(scene.objectsOnRunaOut, "VziatObjectOnRunaOut", 0, "P_B16KamniBelie"),
+				(scene.objectsOnRunaOut, "VziatObjectOnRunaOut", 1, "P_B36Zvezda2"),
+				(scene.objectsOnRunaOut, "VziatObjectOnRunaOut", 2, "P_B29Topor"),
+				(scene.objectsOnRunaOut, "VziatObjectOnRunaOut", 3, "P_B18Moneta"),
+				(scene.objectsOnRunaOut, "VziatObjectOnRunaOut", 4, "P_B26Noj"),
+				(scene.objectsOnRunaOut, "VziatObjectOnRunaOut", 5, "P_B38Kristal2"),
+				(scene.objectsOnRunaOut, "VziatObjectOnRunaOut", 6, "P_B38ZvezdnayaPyl"),
+			})
+			{
+				Press(things[i], scene, method, i);
+				things[i].GetComponent<ClickForwardReflection>().SetString(item, 1);
+				things[i].GetComponent<ClickForwardReflection>().SetString(item, 2);
+			}
 		},
 		["Scene6WindowKniga"] = go => Back(go.GetComponent<Scene6WindowKniga>()),
 		// the runes are dropped on the wall of runes; a rune's way in has four steps, the fourth shows it in place
@@ -1326,27 +1348,27 @@ public static class Levels
 	/// <summary>
 	/// Hidden-object levels HOG1–HOG12, HOG42, HOG43, HOG46, HOG49: the scene that opens the level (where it goes back
 	/// to, SwitchToScene("HOGn") in that scene's manager), and per case (as many as the code activates with
-	/// GSManager.SetHOGCaseActive) the item that the case hands back. An item that the opening scene or the scene that
-	/// activates the case uses and that no code hands out; where none is left there, the nearest such item.
+	/// GSManager.SetHOGCaseActive) the item that the case hands back: with ww6's rune things, the items that no code
+	/// hands out, placed so that a game played from ww0 has each before the step that takes it (../shared/ITEMS.md).
 	/// </summary>
 	static readonly Dictionary<string, (string back, string[] rewards)> hogLevels = new Dictionary<string, (string, string[])>
 	{
-		["HOG1"] = ("ww1", new[] { "P_B02Kamen", "P_B39ChashaSlez", "P_B11Kartina" }),
-		["HOG2"] = ("ww16_2", new[] { "P_B22Steklorez", "P_B17Zont" }),
-		["HOG3"] = ("ww9", new[] { "P_B9Kanestra", "P_B9Richag2", "P_B9Leika" }),
-		["HOG4"] = ("ww7", new[] { "P_B7Kusachka", "P_B12Shtopor", "P_B18DragKamen" }),
+		["HOG1"] = ("ww1", new[] { "P_B02Kamen", "P_B9Leika", "P_B11Kartina" }),
+		["HOG2"] = ("ww16_2", new[] { "P_B22Steklorez", "P_B9Richag2" }),
+		["HOG3"] = ("ww9", new[] { "P_B17Zont", "P_B18DragKamen", "P_B12Shtopor" }),
+		["HOG4"] = ("ww7", new[] { "P_B2-2Mochalka", "P_B7Kusachka", "P_B16KamniChernie" }),
 		["HOG5"] = ("ww5", new[] { "P_B14GaechKluch", "P_B40Lampada" }),
-		["HOG6"] = ("ww4", new[] { "P_B17Lopata", "P_B12GolovaZmei", "P_B18Moneta" }),
-		["HOG7"] = ("ww19", new[] { "P_B19Drova", "P_B19Kotelok" }),
-		["HOG8"] = ("ww20", new[] { "P_B19Statuetki", "P_B16KamniBelie" }),
-		["HOG9"] = ("ww24", new[] { "P_B16KamniChernie", "P_B36Ploskogubci", "P_B24Ruchka" }),
-		["HOG10"] = ("ww25", new[] { "P_B24Videomagnitofon", "P_B26Molotochek", "P_B35Maslo" }),
-		["HOG11"] = ("ww31", new[] { "P_B26Noj", "P_B29Topor" }),
-		["HOG12"] = ("ww33", new[] { "P_B36Zvezda2", "P_B33Fonar" }),
-		["HOG42"] = ("ww42", new[] { "P_B44Noj" }),
-		["HOG43"] = ("ww43", new[] { "P_B43Noj", "P_B43Spiral" }),
-		["HOG46"] = ("ww46", new[] { "P_B46Moneta3", "P_B38Rukoyatka" }),
-		["HOG49"] = ("ww49", new[] { "P_B48Molotok", "P_B49Maslenka" }),
+		["HOG6"] = ("ww4", new[] { "P_B17Lopata", "P_B16-2Verevka", "P_B12GolovaZmei" }),
+		["HOG7"] = ("ww19", new[] { "P_B19Drova", "P_B39ChashaSlez" }),
+		["HOG8"] = ("ww20", new[] { "P_B19Statuetki", "P_B27Obiektiv" }),
+		["HOG9"] = ("ww24", new[] { "P_B29Arbalet", "P_B36Ploskogubci", "P_B24Ruchka" }),
+		["HOG10"] = ("ww25", new[] { "P_B26Zvezda", "P_B26Molotochek", "P_B34Grabli" }),
+		["HOG11"] = ("ww31", new[] { "P_B34Sekator", "P_B24Videomagnitofon" }),
+		["HOG12"] = ("ww33", new[] { "P_B33Fonar", "P_B38Rukoyatka" }),
+		["HOG42"] = ("ww42", new[] { "P_B41Otvertka" }),
+		["HOG43"] = ("ww43", new[] { "P_B43Noj", "P_B48Molotok" }),
+		["HOG46"] = ("ww46", new[] { "P_B44Noj", "P_B43Spiral" }),
+		["HOG49"] = ("ww49", new[] { "P_B49Maslenka", "P_B46Moneta3" }),
 	};
 
 	static Levels()
