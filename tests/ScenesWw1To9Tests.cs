@@ -395,4 +395,36 @@ public class ScenesWw1To9Tests : GameTest
 		Assert.True(scene.tapGeneratorWorks.activeSelf);
 		Assert.True(scene.richag2Vniz.activeSelf);
 	}
+
+	// the items of ww6's runes and of the hidden-object cases
+	[Fact]
+	public void Ww6TheThingOfTheRuneSetInTheWallGivesItsItem()
+	{
+		SavedGame("6", new StateList { { "isShowedBlackScreenAndSvechi", true } });
+		Start("ww6_1");
+		Give("P_B6Runa1");
+		Run("drag P_B6Runa1 runaDragHandler", "wait 11", "click objectsOnRunaIn3", "wait 1", TakeOffered, "wait 2");
+		Assert.True(InInventory("P_B9Kanestra"));
+		Assert.False(Find<Scene6Manager>("Scene6Manager").objectsOnRunaIn[3].activeSelf);
+	}
+
+	[Fact]
+	public void Ww3_1sPlanetActivatesTheHiddenObjectCaseWhoseWateringCanWw9Takes()
+	{
+		SavedGame("3_1", null);
+		Start("ww3_1");
+		Give("P_B3-1Rogatka");
+		Run("drag P_B3-1Rogatka voronaKruchnieNaDereveCollider", "wait 8", "press Scene3_1Manager ClickList", "wait 2",
+			"press windowList ClickPlaneta", "wait 1", TakeOffered, "wait 2");
+		Start("HOG1");
+		Run("wait 2");
+		for (int j = 0; j < 15; j++) Run("click hog1_case1_" + j);
+		Run("wait 18", TakeOffered, "wait 2");
+		Assert.True(InInventory("P_B9Leika"));
+
+		GSManager.Instance.SetMG2ForScene9Done();
+		Start("ww9");
+		Run("wait 2", "drag P_B9Leika leikaDragHandler", "wait 2");
+		Assert.False(InInventory("P_B9Leika"));
+	}
 }
