@@ -270,6 +270,34 @@ public static class Levels
 	static readonly Dictionary<string, string[]> dropNames = new Dictionary<string, string[]>
 	{
 		// ww0-ww9 with ww3_1, ww4_1, ww5_1, ww5_2, ww6_1
+		["Scene0WindowUnderDoor.posterDragHandler"] = new[] { "P_B01Plakat" },
+		["Scene0WindowDoorKey.back"] = new[] { "P_B01Shpric", "P_B01Kluch" },
+		["Scene1WindowDoorSteklom.back"] = new[] { "P_B02Kamen" },
+		["Scene2WindowDver.back"] = new[] { "P_B2Wings___", "P_B2Statija___" },
+		["Scene3Manager.spichkaDragHandler"] = new[] { "P_B27Spichki" },
+		["Scene3WindowPushka.back"] = new[] { "P_B3MeshochekSporohom" },
+		["Scene3WindowPushka.poroxDragHandler"] = new[] { "P_B3MeshochekSporohom" },
+		["Scene3WindowPushka.yadroDragHandler"] = new[] { "P_B3Yadro" },
+		["Scene3_1Manager.voronaKruchnieNaDereveCollider"] = new[] { "P_B3-1Rogatka" },
+		["Scene3_1Manager.demonKrilyaDragHandler"] = new[] { "P_B3-1KrylyaJivie" },
+		["Scene4WindowDver.back"] = new[] { "P_B4Lom" },
+		["Scene4WindowDver.lomHandler"] = new[] { "P_B4Lom" },
+		["Scene4WindowPodval.back"] = new[] { "P_B4Pila" },
+		["Scene4WindowPodval.reshetkaHandler"] = new[] { "P_B4Pila" },
+		["Scene5_1Manager.karonaHandler"] = new[] { "P_B5-1ChastStat1" },
+		["Scene5_1Manager.mechHandler"] = new[] { "P_B5-1ChastStat2" },
+		["Scene5_1Manager.derjavaHandler"] = new[] { "P_B5-1ChastStat3" },
+		["Scene5_1Manager.ojerelieHandler"] = new[] { "P_B5-1ChastStat4" },
+		["Scene6_1Manager.runaDragHandler"] = Enumerable.Range(1, 14).Select(i => "P_B6Runa" + i).ToArray(),
+		["Scene7Manager.rogatkaNaMosteHandler"] = new[] { "P_B7Udochka" },
+		["Scene7Manager.shitDragHandler"] = new[] { "P_B7Shit" },
+		["Scene7WindowGnezdo.back"] = new[] { "P_B7Pincet" },
+		["Scene7WindowGnezdo.pingvinDragHandler"] = new[] { "P_B7Pincet" },
+		["Scene7WindowKulon.back"] = new[] { "P_B7Kusachka" },
+		["Scene7WindowKulon.kulonDragHandler"] = new[] { "P_B7Kusachka" },
+		["Scene9Manager.leikaDragHandler"] = new[] { "P_B9Leika" },
+		["Scene9Manager.kanistaDragHandler"] = new[] { "P_B9Kanestra" },
+		["Scene9Manager.richagDragHandler"] = new[] { "P_B9Richag2", "P_B9Richag3" },
 
 		// ww10-ww20 with ww16_2
 
@@ -615,9 +643,7 @@ public static class Levels
 		["Scene6_1Manager"] = go =>
 		{
 			Scene6_1Manager scene = go.GetComponent<Scene6_1Manager>();
-			var wall = new GameObject("runaDragHandler");
-			wall.transform.parent = go.transform;
-			wall.AddComponent<DragHandler>().forwardGO = scene;
+			Target(go.transform, "runaDragHandler", scene);
 			foreach (RotateMoveStepByStep animation in scene.runaInAnim.Concat(scene.runaOutAnim)) animation.steps = Steps(4);
 		},
 		["Scene7Manager"] = go =>
