@@ -272,6 +272,31 @@ public static class Levels
 		// ww0-ww9 with ww3_1, ww4_1, ww5_1, ww5_2, ww6_1
 
 		// ww10-ww20 with ww16_2
+		["Scene10WindowStul.cepDragHandler"] = new[] { "P_B10SiniyKluch" },
+		["Scene10WindowChasi.strelkaDragHandler"] = new[] { "P_B10Strelka" },
+		["Scene11Manager.skalpelDragHandler"] = new[] { "P_B11Skalpel" },
+		["Scene11WindowPodval.mask1DragHandler"] = new[] { "P_B11Kamushek1", "P_B11Kameshek2", "P_B11Kameshek3" },
+		["Scene12WindowTort.sprichDragHandler"] = new[] { "P_B12ShpricZelye" },
+		["Scene13WindowKamen.ognetushitelDragHandler"] = new[] { "P_B13Ognetushitel" },
+		["Scene13WindowStatuetka.amuletDragHandler"] = new[] { "P_B13Medalyon" },
+		["Scene14WindowManiken.skalpelDragHandler"] = new[] { "P_B11Skalpel" },
+		["Scene14WindowReshotka.reshotkaDragHandler"] = new[] { "P_B14GaechKluch" },
+		["Scene15Manager.demonDragHandler"] = new[] { "P_B15Tort" },
+		["Scene15Manager.xaladilnikDragHandler"] = new[] { "P_B15RuchkaHolodilnika" },
+		["Scene16_2Manager.kalodecDragHandler"] = new[] { "P_B16-2Verevka" },
+		["Scene17Manager.lopataDragHandler"] = new[] { "P_B17Lopata" },
+		["Scene17WindowReshotka.zontDragHandler"] = new[] { "P_B17Zont" },
+		["Scene18WindowDver1.back"] = new[] { "P_B18Moneta" },
+		["Scene18WindowDver2.lezvieDragHandler"] = new[] { "P_B18Gilyotina" },
+		["Scene18WindowDver3.kamenDragHandler"] = new[] { "P_B18DragKamen" },
+		["Scene19Manager.ruchkaDragHandler"] = new[] { "P_B19Richag" },
+		["Scene19WindowKamin.dravaDragHandler"] = new[] { "P_B19Drova" },
+		["Scene19WindowKamin.spichkiDraghandler"] = new[] { "P_B27Spichki" },
+		["Scene19WindowKamin.kateolDragHandler"] = new[] { "P_B19Kotelok" },
+		["Scene19WindowKamin.kolbaDragHandler"] = new[] { "P_B19Kislota" },
+		["Scene19WindowKamin.statuetkaDraghandler"] = new[] { "P_B19Statuetki" },
+		["Scene20WindowKletka.moneyDragHandler"] = new[] { "P_B20MeshokDeneg" },
+		["Scene20WindowKletka.vechnoePlamiaDragHandler"] = new[] { "P_B20VechnoePlamya" },
 
 		// ww21-ww35
 
@@ -502,16 +527,11 @@ public static class Levels
 		{
 			Scene15Manager scene = go.GetComponent<Scene15Manager>();
 			Forward(scene.demonDragHandler, scene);
-			scene.dverXaladilnikaZakrit.gameObject.AddComponent<DragHandler>().forwardGO = scene;
+			Target(scene.dverXaladilnikaZakrit.transform, "xaladilnikDragHandler", scene);
 			scene.demonHintslist = new[] { "scene15_demon1", "scene15_demon2", "scene15_demon3" };
 		},
 		// the well takes the rope
-		["Scene16_2Manager"] = go =>
-		{
-			var well = new GameObject("kalodecDragHandler");
-			well.transform.parent = go.transform;
-			well.AddComponent<DragHandler>().forwardGO = go.GetComponent<Scene16_2Manager>();
-		},
+		["Scene16_2Manager"] = go => Target(go.transform, "kalodecDragHandler", go.GetComponent<Scene16_2Manager>()),
 		// the spade digs in fourteen steps, the sand goes at the last; the umbrella pulls the lever at its fourth step
 		["Scene17Manager"] = go =>
 		{

@@ -207,7 +207,7 @@ public class ScenesWw10To20Tests : GameTest
 		Run("press Scene15Manager ClickXaladilnik", "wait 1");
 		Assert.False(scene.windowXaladilnik.isShow);
 
-		Run("drag P_B11Kamushek1 demonDragHandler", "drag P_B15RuchkaHolodilnika dverXaladilnikaZakrit", "wait 21");
+		Run("drag P_B11Kamushek1 demonDragHandler", "drag P_B15RuchkaHolodilnika xaladilnikDragHandler", "wait 21");
 		Assert.True(InInventory("P_B11Kamushek1"));
 		Assert.True(scene.dverXaladilnikaOtkrit.gameObject.activeSelf);
 		Run("press Scene15Manager ClickXaladilnik", "wait 1", "press windowXaladilnik Clickkey", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 2");
