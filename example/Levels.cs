@@ -311,6 +311,8 @@ public static class Levels
 		// ww0-ww9 with ww3_1, ww4_1, ww5_1, ww5_2, ww6_1
 
 		// ww10-ww20 with ww16_2
+		"Scene13WindowKamen.drakonCollider",
+		"Scene19WindowKamin.kolbaDragHandler",
 
 		// ww21-ww35
 
