@@ -274,6 +274,46 @@ public static class Levels
 		// ww10-ww20 with ww16_2
 
 		// ww21-ww35
+		["Scene21WindowKolba.flakonDragHandler"] = new[] { "P_B21Kolba" },
+		["Scene21WindowSeif.molekuliDragHandler"] = new[] { "P_B21Molekula1", "P_B21Molekula2", "P_B21Molekula3", "P_B21Molekula4" },
+		["Scene21WindowZerkalo.jitkostDragHandler"] = new[] { "P_B21KotelokSerebro" },
+		["Scene21WindowZerkalo.stekloDragHandler"] = new[] { "P_B22Steklo" },
+		["Scene22Manager.zerkaloDragHandler"] = new[] { "P_B22Zerkalo" },
+		["Scene22WindowPolka.steklorezDragHandler"] = new[] { "P_B22Steklorez" },
+		["Scene24WindowKlyuch.shlangDragHandler"] = new[] { "P_B24Shlang" },
+		["Scene24WindowMagnitafon.magnitafonDragHandler"] = new[] { "P_B24Videomagnitofon" },
+		["Scene24WindowMagnitafon.kasetaDragHandler"] = new[] { "P_B24Videozapis" },
+		["Scene24WindowOkno.ruchkaDragHandler"] = new[] { "P_B24Ruchka" },
+		["Scene24WindowTumba.kluchDragHandler"] = new[] { "P_B24Kluch" },
+		["Scene25Manager.remenDragHandler"] = new[] { "P_B25Remen" },
+		["Scene26WindowDver.kluchDragHandler"] = new[] { "P_B26Kluch" },
+		["Scene26WindowOgnetushitel.molotokDragHandler"] = new[] { "P_B26Molotochek" },
+		["Scene26WindowOgnetushitel.nojDragHandler"] = new[] { "P_B26Noj" },
+		["Scene27Manager.kasetObektivDragHandler"] = new[] { "P_B27Videokfsseta", "P_B27Obiektiv" },
+		["Scene27Manager.sharDragHandler"] = new[] { "P_B27HrustalniyShar" },
+		["Scene27Manager.svechiDragHandler"] = new[] { "P_B27SvechiMaslyanie" },
+		["Scene27Manager.masloDragHandler"] = new[] { "P_B27OlivMaslo" },
+		["Scene27Manager.ogonDraghandler"] = new[] { "P_B27Spichki" },
+		["Scene28WindowAngel.arfaDragHandler"] = new[] { "P_B28Arfa" },
+		["Scene29Manager.toporDragHandler"] = new[] { "P_B29Topor" },
+		["Scene29WindowStol.arbaletDragHandler"] = new[] { "P_B29Arbalet" },
+		["Scene29WindowStol.kluchNaZamkeDragHandler"] = new[] { "P_B29KluchOtBashni" },
+		["Scene30WindowLift.predohranitelDragHandler"] = new[] { "P_B30Predohranitel" },
+		["Scene31Manager.lesnicaDragHandler"] = new[] { "P_B31Stremyanka" },
+		["Scene32WindowStena.molotokDragHandler"] = new[] { "P_B32Kuvalda" },
+		["Scene33Manager.mechDragHandler"] = new[] { "P_B33Mech" },
+		["Scene33Manager.lampaDragHandler"] = new[] { "P_B33Fonar" },
+		["Scene33WindowYashik.meshokDragHandler"] = new[] { "P_B33Meshochek" },
+		["Scene34Manager.grablinDragHandler"] = new[] { "P_B34Grabli" },
+		["Scene34WindowDver.rightChashDragHandler"] = new[] { "P_B34Chasha" },
+		["Scene34WindowDver.leftVinoDragHandler"] = new[] { "P_B35VinoBeloe" },
+		["Scene34WindowDver.rightVinoDragHandler"] = new[] { "P_B35VinoKrasnoe" },
+		["Scene34WindowDver.angelSerdceDragHandler"] = new[] { "P_B34Angelochek", "P_B34Serdechko" },
+		["Scene34WindowLesnica.kusachkaDragHandler"] = new[] { "P_B34Sekator" },
+		["Scene35WindowShkatulka.kuklaDragHandler"] = new[] { "P_B35Balerina" },
+		["Scene35WindowSvechi.svechiDragHandler"] = new[] { "P_B35Svechi" },
+		["Scene35WindowSvechi.ogniDragHandler"] = new[] { "P_B27Spichki" },
+		["Scene35WindowSvechi.butilkaDragHandler"] = new[] { "P_B35Maslo" },
 
 		// ww36-ww50
 
@@ -288,6 +328,12 @@ public static class Levels
 		// ww10-ww20 with ww16_2
 
 		// ww21-ww35
+		"Scene21WindowZerkalo.stekloDragHandler",
+		"Scene21WindowZerkalo.zerkaloCollider",
+		"Scene26WindowOgnetushitel.nojDragHandler",
+		"Scene26WindowOgnetushitel.shlandCollider",
+		"Scene35WindowSvechi.butilkaDragHandler",
+		"Scene35WindowSvechi.runaCollider",
 
 		// ww36-ww50
 
@@ -829,8 +875,6 @@ public static class Levels
 		["Scene26WindowOgnetushitel"] = go =>
 		{
 			Forward(go, "molotokDragHandler", "nojDragHandler");
-			// the knife's place is behind the glass until the hammer breaks it
-			go.GetComponent<Scene26WindowOgnetushitel>().nojDragHandler.SetActive(false);
 			Steps(go.GetComponent<Scene26WindowOgnetushitel>().molotok, 5);
 		},
 		["Scene27Manager"] = go => Forward(go, "kasetObektivDragHandler", "sharDragHandler", "svechiDragHandler", "masloDragHandler", "ogonDraghandler"),
