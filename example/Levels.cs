@@ -409,8 +409,6 @@ public static class Levels
 		["Scene14WindowReshotka.bolti"] = 4,
 		["Scene14WindowReshotka.kluchAnim"] = 4,
 		["Scene14WindowManiken.razrezi"] = 3,
-		// ww21-ww35: the hints a click on the demon picks from
-		["Scene22Manager.demonHintsList"] = 1,
 		// mini-games MG0-MG18
 		["BlikAnimate.bliki"] = 3,
 		["MG1Manager.fishkaEffects"] = 7,
@@ -463,8 +461,6 @@ public static class Levels
 		["Scene3Molniya.molniya"] = 2,
 		["Scene6Svechi.svechi"] = 5,
 		["Scene7Manager.most"] = 7,
-		["Scene24Manager.demonHintsList"] = 1,
-		["Scene35Manager.demonHintsList"] = 1,
 		// ww36–ww50
 		["Scene36Manager.demonHintsList"] = 1,
 		["Scene36WindowPredaxranitel.bolti"] = 4,
@@ -713,7 +709,12 @@ public static class Levels
 		["Scene21WindowKolba"] = go => Forward(go, "flakonDragHandler"),
 		["Scene21WindowSeif"] = go => Forward(go, "molekuliDragHandler"),
 		["Scene21WindowZerkalo"] = go => Forward(go, "jitkostDragHandler", "stekloDragHandler"),
-		["Scene22Manager"] = go => Forward(go, "zerkaloDragHandler"),
+		// the demon's hints (the scene file's keys are not known)
+		["Scene22Manager"] = go =>
+		{
+			Forward(go, "zerkaloDragHandler");
+			go.GetComponent<Scene22Manager>().demonHintsList = new[] { "scene22_demon1", "scene22_demon2", "scene22_demon3" };
+		},
 		["Scene22WindowPolka"] = go => Forward(go, "steklorezDragHandler"),
 		// hints (issue 5): each hint manager's points of the level, named after the steps of its level (GetHint...), the
 		// windows to open, the exits to the next scenes ('wwN') and the way back from a mini-game ('Back')
@@ -862,6 +863,7 @@ public static class Levels
 		["HintManagerMG16"] = go => HintPoints(go, "PutPazzle", "Back"),
 		["HintManagerMG17"] = go => HintPoints(go, "Back"),
 		["HintManagerMG18"] = go => HintPoints(go, "PutBookUp", "PutBookDown", "Back"),
+		["Scene24Manager"] = go => go.GetComponent<Scene24Manager>().demonHintsList = new[] { "scene24_demon1", "scene24_demon2", "scene24_demon3" },
 		["Scene24WindowKlyuch"] = go =>
 		{
 			Forward(go, "shlangDragHandler");
@@ -905,6 +907,7 @@ public static class Levels
 			Forward(go, "kusachkaDragHandler");
 			Steps(go.GetComponent<Scene34WindowLesnica>().kusachka, 7);
 		},
+		["Scene35Manager"] = go => go.GetComponent<Scene35Manager>().demonHintsList = new[] { "scene35_demon1", "scene35_demon2", "scene35_demon3" },
 		["Scene35WindowShkatulka"] = go => Forward(go, "kuklaDragHandler"),
 		["Scene35WindowSvechi"] = go =>
 		{

@@ -418,6 +418,15 @@ public class ScenesWw21To35Tests : GameTest
 	}
 
 	[Fact]
+	public void Ww35TouchingTheDemonShowsOneOfItsHints()
+	{
+		SavedGame();
+		Start("ww35");
+		Run("wait 3", "press Scene35Manager ClickDemon");
+		Assert.StartsWith("scene35_demon", Find<Scene35Manager>("Scene35Manager").hint._text.text);
+	}
+
+	[Fact]
 	public void Ww35TheBallerinaFreesTheHarpAndTheRoseOilOnTheLitCandlesEndsTheDemon()
 	{
 		SavedGame("P_B35Balerina", "P_B35Svechi", "P_B27Spichki", "P_B35Maslo");
