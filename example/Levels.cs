@@ -319,6 +319,46 @@ public static class Levels
 		["Scene20WindowKletka.vechnoePlamiaDragHandler"] = new[] { "P_B20VechnoePlamya" },
 
 		// ww21-ww35
+		["Scene21WindowKolba.flakonDragHandler"] = new[] { "P_B21Kolba" },
+		["Scene21WindowSeif.molekuliDragHandler"] = new[] { "P_B21Molekula1", "P_B21Molekula2", "P_B21Molekula3", "P_B21Molekula4" },
+		["Scene21WindowZerkalo.jitkostDragHandler"] = new[] { "P_B21KotelokSerebro" },
+		["Scene21WindowZerkalo.stekloDragHandler"] = new[] { "P_B22Steklo" },
+		["Scene22Manager.zerkaloDragHandler"] = new[] { "P_B22Zerkalo" },
+		["Scene22WindowPolka.steklorezDragHandler"] = new[] { "P_B22Steklorez" },
+		["Scene24WindowKlyuch.shlangDragHandler"] = new[] { "P_B24Shlang" },
+		["Scene24WindowMagnitafon.magnitafonDragHandler"] = new[] { "P_B24Videomagnitofon" },
+		["Scene24WindowMagnitafon.kasetaDragHandler"] = new[] { "P_B24Videozapis" },
+		["Scene24WindowOkno.ruchkaDragHandler"] = new[] { "P_B24Ruchka" },
+		["Scene24WindowTumba.kluchDragHandler"] = new[] { "P_B24Kluch" },
+		["Scene25Manager.remenDragHandler"] = new[] { "P_B25Remen" },
+		["Scene26WindowDver.kluchDragHandler"] = new[] { "P_B26Kluch" },
+		["Scene26WindowOgnetushitel.molotokDragHandler"] = new[] { "P_B26Molotochek" },
+		["Scene26WindowOgnetushitel.nojDragHandler"] = new[] { "P_B26Noj" },
+		["Scene27Manager.kasetObektivDragHandler"] = new[] { "P_B27Videokfsseta", "P_B27Obiektiv" },
+		["Scene27Manager.sharDragHandler"] = new[] { "P_B27HrustalniyShar" },
+		["Scene27Manager.svechiDragHandler"] = new[] { "P_B27SvechiMaslyanie" },
+		["Scene27Manager.masloDragHandler"] = new[] { "P_B27OlivMaslo" },
+		["Scene27Manager.ogonDraghandler"] = new[] { "P_B27Spichki" },
+		["Scene28WindowAngel.arfaDragHandler"] = new[] { "P_B28Arfa" },
+		["Scene29Manager.toporDragHandler"] = new[] { "P_B29Topor" },
+		["Scene29WindowStol.arbaletDragHandler"] = new[] { "P_B29Arbalet" },
+		["Scene29WindowStol.kluchNaZamkeDragHandler"] = new[] { "P_B29KluchOtBashni" },
+		["Scene30WindowLift.predohranitelDragHandler"] = new[] { "P_B30Predohranitel" },
+		["Scene31Manager.lesnicaDragHandler"] = new[] { "P_B31Stremyanka" },
+		["Scene32WindowStena.molotokDragHandler"] = new[] { "P_B32Kuvalda" },
+		["Scene33Manager.mechDragHandler"] = new[] { "P_B33Mech" },
+		["Scene33Manager.lampaDragHandler"] = new[] { "P_B33Fonar" },
+		["Scene33WindowYashik.meshokDragHandler"] = new[] { "P_B33Meshochek" },
+		["Scene34Manager.grablinDragHandler"] = new[] { "P_B34Grabli" },
+		["Scene34WindowDver.rightChashDragHandler"] = new[] { "P_B34Chasha" },
+		["Scene34WindowDver.leftVinoDragHandler"] = new[] { "P_B35VinoBeloe" },
+		["Scene34WindowDver.rightVinoDragHandler"] = new[] { "P_B35VinoKrasnoe" },
+		["Scene34WindowDver.angelSerdceDragHandler"] = new[] { "P_B34Angelochek", "P_B34Serdechko" },
+		["Scene34WindowLesnica.kusachkaDragHandler"] = new[] { "P_B34Sekator" },
+		["Scene35WindowShkatulka.kuklaDragHandler"] = new[] { "P_B35Balerina" },
+		["Scene35WindowSvechi.svechiDragHandler"] = new[] { "P_B35Svechi" },
+		["Scene35WindowSvechi.ogniDragHandler"] = new[] { "P_B27Spichki" },
+		["Scene35WindowSvechi.butilkaDragHandler"] = new[] { "P_B35Maslo" },
 
 		// ww36-ww50
 
@@ -335,6 +375,12 @@ public static class Levels
 		"Scene19WindowKamin.kolbaDragHandler",
 
 		// ww21-ww35
+		"Scene21WindowZerkalo.stekloDragHandler",
+		"Scene21WindowZerkalo.zerkaloCollider",
+		"Scene26WindowOgnetushitel.nojDragHandler",
+		"Scene26WindowOgnetushitel.shlandCollider",
+		"Scene35WindowSvechi.butilkaDragHandler",
+		"Scene35WindowSvechi.runaCollider",
 
 		// ww36-ww50
 
@@ -410,8 +456,6 @@ public static class Levels
 		["Scene14WindowReshotka.bolti"] = 4,
 		["Scene14WindowReshotka.kluchAnim"] = 4,
 		["Scene14WindowManiken.razrezi"] = 3,
-		// ww21-ww35: the hints a click on the demon picks from
-		["Scene22Manager.demonHintsList"] = 1,
 		// mini-games MG0-MG18
 		["BlikAnimate.bliki"] = 3,
 		["MG1Manager.fishkaEffects"] = 7,
@@ -464,8 +508,6 @@ public static class Levels
 		["Scene3Molniya.molniya"] = 2,
 		["Scene6Svechi.svechi"] = 5,
 		["Scene7Manager.most"] = 7,
-		["Scene24Manager.demonHintsList"] = 1,
-		["Scene35Manager.demonHintsList"] = 1,
 		// ww36–ww50
 		["Scene36Manager.demonHintsList"] = 1,
 		["Scene36WindowPredaxranitel.bolti"] = 4,
@@ -729,7 +771,12 @@ public static class Levels
 		["Scene21WindowKolba"] = go => Forward(go, "flakonDragHandler"),
 		["Scene21WindowSeif"] = go => Forward(go, "molekuliDragHandler"),
 		["Scene21WindowZerkalo"] = go => Forward(go, "jitkostDragHandler", "stekloDragHandler"),
-		["Scene22Manager"] = go => Forward(go, "zerkaloDragHandler"),
+		// the demon's hints (the scene file's keys are not known)
+		["Scene22Manager"] = go =>
+		{
+			Forward(go, "zerkaloDragHandler");
+			go.GetComponent<Scene22Manager>().demonHintsList = new[] { "scene22_demon1", "scene22_demon2", "scene22_demon3" };
+		},
 		["Scene22WindowPolka"] = go => Forward(go, "steklorezDragHandler"),
 		// hints (issue 5): each hint manager's points of the level, named after the steps of its level (GetHint...), the
 		// windows to open, the exits to the next scenes ('wwN') and the way back from a mini-game ('Back')
@@ -878,6 +925,7 @@ public static class Levels
 		["HintManagerMG16"] = go => HintPoints(go, "PutPazzle", "Back"),
 		["HintManagerMG17"] = go => HintPoints(go, "Back"),
 		["HintManagerMG18"] = go => HintPoints(go, "PutBookUp", "PutBookDown", "Back"),
+		["Scene24Manager"] = go => go.GetComponent<Scene24Manager>().demonHintsList = new[] { "scene24_demon1", "scene24_demon2", "scene24_demon3" },
 		["Scene24WindowKlyuch"] = go =>
 		{
 			Forward(go, "shlangDragHandler");
@@ -891,8 +939,6 @@ public static class Levels
 		["Scene26WindowOgnetushitel"] = go =>
 		{
 			Forward(go, "molotokDragHandler", "nojDragHandler");
-			// the knife's place is behind the glass until the hammer breaks it
-			go.GetComponent<Scene26WindowOgnetushitel>().nojDragHandler.SetActive(false);
 			Steps(go.GetComponent<Scene26WindowOgnetushitel>().molotok, 5);
 		},
 		["Scene27Manager"] = go => Forward(go, "kasetObektivDragHandler", "sharDragHandler", "svechiDragHandler", "masloDragHandler", "ogonDraghandler"),
@@ -923,6 +969,7 @@ public static class Levels
 			Forward(go, "kusachkaDragHandler");
 			Steps(go.GetComponent<Scene34WindowLesnica>().kusachka, 7);
 		},
+		["Scene35Manager"] = go => go.GetComponent<Scene35Manager>().demonHintsList = new[] { "scene35_demon1", "scene35_demon2", "scene35_demon3" },
 		["Scene35WindowShkatulka"] = go => Forward(go, "kuklaDragHandler"),
 		["Scene35WindowSvechi"] = go =>
 		{
