@@ -276,6 +276,45 @@ public static class Levels
 		// ww21-ww35
 
 		// ww36-ww50
+		["Scene36WindowAngelochek.plaskakupciDraghandler"] = new[] { "P_B36Ploskogubci" },
+		["Scene36WindowKartina.zvezda1DragHandler"] = new[] { "P_B36Zvezda1" },
+		["Scene36WindowKartina.zvezda2DragHandler"] = new[] { "P_B36Zvezda2" },
+		["Scene36WindowPredaxranitel.atvyorkaDragHandler"] = new[] { "P_B36Otvertka" },
+		["Scene37WindowKubok.kubokDragHandler"] = new[] { "P_B37Kubok" },
+		["Scene38WindowKrilya.krilyaDragHandler"] = new[] { "P_B38Krylya" },
+		["Scene38WindowKrilya.kuvshinDragHandler"] = new[] { "P_B38ZvezdnayaPyl" },
+		["Scene38WindowRuna.plastinkaDragHandler"] = new[] { "P_B38Plastinka" },
+		["Scene38WindowRuna.rykoyatkaDragHandler"] = new[] { "P_B38Rukoyatka" },
+		["Scene39Manager.roseDragHandler"] = new[] { "P_B39Roza" },
+		["Scene39WindowDver.kluchDragHandler"] = new[] { "P_B39KluchSklep" },
+		["Scene39WindowKluch.chashDragHandler"] = new[] { "P_B39ChashaSlez" },
+		["Scene40WindowLampa.lampaDragHandler"] = new[] { "P_B40Lampada" },
+		["Scene41WindowPolka.kluchDragHandler"] = new[] { "P_B41Kluch" },
+		["Scene42WindowDoska.listokDragHandler"] = new[] { "P_B42Bumaga" },
+		["Scene42WindowDoska.karandashDragHandler"] = new[] { "P_B42Karandash" },
+		["Scene42WindowDver.buttonDragHandler"] = new[] { "P_B42Knopka2", "P_B42Knopka3", "P_B42Knopka4" },
+		["Scene42WindowPol.karandashDragHandler"] = new[] { "P_B42Pincet" },
+		["Scene43WindowElement.nojDragHandler"] = new[] { "P_B43Noj" },
+		["Scene44Manager.palkaDragHandler"] = new[] { "P_B44Shtik" },
+		["Scene44WindowKalesa.trubaDragHandler"] = new[] { "P_B44Truba" },
+		["Scene44WindowNoj.nojDraghandler"] = new[] { "P_B44Noj" },
+		["Scene44WindowNoj.skochDragHandler"] = new[] { "P_B44Skotch" },
+		["Scene45WindowElement.batareiaDragHandler"] = new[] { "P_B45BatareykaRazryajena" },
+		["Scene45WindowPredaxranitel.richagDragHandler"] = new[] { "P_B45RuchagChit" },
+		["Scene45WindowProbnik.glazDragHandler"] = new[] { "P_B45Glaz" },
+		["Scene45WindowRengen.rengenDraghandler"] = new[] { "P_B45Snimok" },
+		["Scene45WindowTainik.batareiaPoluzariajenDragHandler"] = new[] { "P_B45Batareyka" },
+		["Scene45WindowTainik.batareiaFullDragHandler"] = new[] { "P_B45BatareykaZaryad" },
+		["Scene47WindowShpric.shpricDragHandler"] = new[] { "P_B43KislotaShpric" },
+		["Scene48WindowRagatka.ragatkaDragHandler"] = new[] { "P_B48Rogatka" },
+		["Scene48WindowRagatka.jgutDragHandler"] = new[] { "P_B48Jgyt" },
+		["Scene48WindowRagatka.kamenDragHandler"] = new[] { "kamen" },
+		["Scene48WindowSapog.mechDragHandler"] = new[] { "P_B48Lezvie" },
+		["Scene48WindowSapog.katushkaDragHandler"] = new[] { "P_B48Katushka" },
+		["Scene48WindowZamok.azotDragHandler"] = new[] { "P_B48Azot" },
+		["Scene48WindowZamok.molotokDragHandler"] = new[] { "P_B48Molotok" },
+		["Scene49WindowLuk.maslenicaDragHandler"] = new[] { "P_B49Maslenka" },
+		["Scene50WindowRichag.richagDragHandler"] = new[] { "P_B50RichagKrest" },
 
 		// mini-games MG0-MG18
 	};
@@ -290,6 +329,8 @@ public static class Levels
 		// ww21-ww35
 
 		// ww36-ww50
+		"Scene48WindowZamok.molotokDragHandler",
+		"Scene50WindowRichag.richagCollider",
 
 		// mini-games MG0-MG18
 	};
