@@ -461,10 +461,8 @@ public static class Levels
 		["Scene24Manager.demonHintsList"] = 1,
 		["Scene35Manager.demonHintsList"] = 1,
 		// ww36–ww50
-		["Scene36Manager.demonHintsList"] = 1,
 		["Scene36WindowPredaxranitel.bolti"] = 4,
 		["Scene36WindowPredaxranitel.atvyorkaAnim"] = 4,
-		["Scene37Manager.demonHintsList"] = 1,
 		["Scene45WindowTainik.cifri0"] = 10,
 		["Scene45WindowTainik.cifri1"] = 10,
 		["Scene45WindowTainik.cifri2"] = 10,
@@ -1156,6 +1154,9 @@ public static class Levels
 		["Map"] = go => Rooms(go.GetComponent<MapBase>(), Enumerable.Range(0, 41).Select(i => i.ToString()).Concat(new[] { "3_1", "16_2" }).ToArray()),
 		["MapCE"] = go => Rooms(go.GetComponent<MapBase>(), Enumerable.Range(41, 10).Select(i => i.ToString()).ToArray()),
 		// ww36–ww50: windows whose drop targets hand the item to them, step animations with their steps
+		// the demons' hints (the scene file's keys are not known)
+		["Scene36Manager"] = go => go.GetComponent<Scene36Manager>().demonHintsList = new[] { "scene36_demon1", "scene36_demon2", "scene36_demon3" },
+		["Scene37Manager"] = go => go.GetComponent<Scene37Manager>().demonHintsList = new[] { "scene37_demon1", "scene37_demon2", "scene37_demon3" },
 		["Scene36WindowAngelochek"] = go =>
 		{
 			Forward(go, "plaskakupciDraghandler");
