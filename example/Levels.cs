@@ -361,6 +361,45 @@ public static class Levels
 		["Scene35WindowSvechi.butilkaDragHandler"] = new[] { "P_B35Maslo" },
 
 		// ww36-ww50
+		["Scene36WindowAngelochek.plaskakupciDraghandler"] = new[] { "P_B36Ploskogubci" },
+		["Scene36WindowKartina.zvezda1DragHandler"] = new[] { "P_B36Zvezda1" },
+		["Scene36WindowKartina.zvezda2DragHandler"] = new[] { "P_B36Zvezda2" },
+		["Scene36WindowPredaxranitel.atvyorkaDragHandler"] = new[] { "P_B36Otvertka" },
+		["Scene37WindowKubok.kubokDragHandler"] = new[] { "P_B37Kubok" },
+		["Scene38WindowKrilya.krilyaDragHandler"] = new[] { "P_B38Krylya" },
+		["Scene38WindowKrilya.kuvshinDragHandler"] = new[] { "P_B38ZvezdnayaPyl" },
+		["Scene38WindowRuna.plastinkaDragHandler"] = new[] { "P_B38Plastinka" },
+		["Scene38WindowRuna.rykoyatkaDragHandler"] = new[] { "P_B38Rukoyatka" },
+		["Scene39Manager.roseDragHandler"] = new[] { "P_B39Roza" },
+		["Scene39WindowDver.kluchDragHandler"] = new[] { "P_B39KluchSklep" },
+		["Scene39WindowKluch.chashDragHandler"] = new[] { "P_B39ChashaSlez" },
+		["Scene40WindowLampa.lampaDragHandler"] = new[] { "P_B40Lampada" },
+		["Scene41WindowPolka.kluchDragHandler"] = new[] { "P_B41Kluch" },
+		["Scene42WindowDoska.listokDragHandler"] = new[] { "P_B42Bumaga" },
+		["Scene42WindowDoska.karandashDragHandler"] = new[] { "P_B42Karandash" },
+		["Scene42WindowDver.buttonDragHandler"] = new[] { "P_B42Knopka2", "P_B42Knopka3", "P_B42Knopka4" },
+		["Scene42WindowPol.karandashDragHandler"] = new[] { "P_B42Pincet" },
+		["Scene43WindowElement.nojDragHandler"] = new[] { "P_B43Noj" },
+		["Scene44Manager.palkaDragHandler"] = new[] { "P_B44Shtik" },
+		["Scene44WindowKalesa.trubaDragHandler"] = new[] { "P_B44Truba" },
+		["Scene44WindowNoj.nojDraghandler"] = new[] { "P_B44Noj" },
+		["Scene44WindowNoj.skochDragHandler"] = new[] { "P_B44Skotch" },
+		["Scene45WindowElement.batareiaDragHandler"] = new[] { "P_B45BatareykaRazryajena" },
+		["Scene45WindowPredaxranitel.richagDragHandler"] = new[] { "P_B45RuchagChit" },
+		["Scene45WindowProbnik.glazDragHandler"] = new[] { "P_B45Glaz" },
+		["Scene45WindowRengen.rengenDraghandler"] = new[] { "P_B45Snimok" },
+		["Scene45WindowTainik.batareiaPoluzariajenDragHandler"] = new[] { "P_B45Batareyka" },
+		["Scene45WindowTainik.batareiaFullDragHandler"] = new[] { "P_B45BatareykaZaryad" },
+		["Scene47WindowShpric.shpricDragHandler"] = new[] { "P_B43KislotaShpric" },
+		["Scene48WindowRagatka.ragatkaDragHandler"] = new[] { "P_B48Rogatka" },
+		["Scene48WindowRagatka.jgutDragHandler"] = new[] { "P_B48Jgyt" },
+		["Scene48WindowRagatka.kamenDragHandler"] = new[] { "kamen" },
+		["Scene48WindowSapog.mechDragHandler"] = new[] { "P_B48Lezvie" },
+		["Scene48WindowSapog.katushkaDragHandler"] = new[] { "P_B48Katushka" },
+		["Scene48WindowZamok.azotDragHandler"] = new[] { "P_B48Azot" },
+		["Scene48WindowZamok.molotokDragHandler"] = new[] { "P_B48Molotok" },
+		["Scene49WindowLuk.maslenicaDragHandler"] = new[] { "P_B49Maslenka" },
+		["Scene50WindowRichag.richagDragHandler"] = new[] { "P_B50RichagKrest" },
 
 		// mini-games MG0-MG18
 	};
@@ -383,6 +422,8 @@ public static class Levels
 		"Scene35WindowSvechi.runaCollider",
 
 		// ww36-ww50
+		"Scene48WindowZamok.molotokDragHandler",
+		"Scene50WindowRichag.richagCollider",
 
 		// mini-games MG0-MG18
 	};
@@ -509,10 +550,8 @@ public static class Levels
 		["Scene6Svechi.svechi"] = 5,
 		["Scene7Manager.most"] = 7,
 		// ww36–ww50
-		["Scene36Manager.demonHintsList"] = 1,
 		["Scene36WindowPredaxranitel.bolti"] = 4,
 		["Scene36WindowPredaxranitel.atvyorkaAnim"] = 4,
-		["Scene37Manager.demonHintsList"] = 1,
 		["Scene45WindowTainik.cifri0"] = 10,
 		["Scene45WindowTainik.cifri1"] = 10,
 		["Scene45WindowTainik.cifri2"] = 10,
@@ -1224,6 +1263,9 @@ public static class Levels
 		["Map"] = go => Rooms(go.GetComponent<MapBase>(), Enumerable.Range(0, 41).Select(i => i.ToString()).Concat(new[] { "3_1", "16_2" }).ToArray()),
 		["MapCE"] = go => Rooms(go.GetComponent<MapBase>(), Enumerable.Range(41, 10).Select(i => i.ToString()).ToArray()),
 		// ww36–ww50: windows whose drop targets hand the item to them, step animations with their steps
+		// the demons' hints (the scene file's keys are not known)
+		["Scene36Manager"] = go => go.GetComponent<Scene36Manager>().demonHintsList = new[] { "scene36_demon1", "scene36_demon2", "scene36_demon3" },
+		["Scene37Manager"] = go => go.GetComponent<Scene37Manager>().demonHintsList = new[] { "scene37_demon1", "scene37_demon2", "scene37_demon3" },
 		["Scene36WindowAngelochek"] = go =>
 		{
 			Forward(go, "plaskakupciDraghandler");
