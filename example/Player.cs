@@ -103,10 +103,9 @@ public static class Player
 	public static void Drag(string item, string target)
 	{
 		Match point = Regex.Match(target, @"^(-?\d+),(-?\d+)$");
-		GameObject from = Item(item), to = point.Success ? null : Need(target);
-		if (from == null || (to == null && !point.Success)) return;
+		GameObject from = Item(item);
+		if (from == null) return;
 		Vector2 start = ScreenPoint(from);
-		Vector2 end = point.Success ? new Vector2(int.Parse(point.Groups[1].Value), int.Parse(point.Groups[2].Value)) : ScreenPoint(to);
 		Input.Pointer(start, TouchPhase.Began);
 		if (from.GetComponent<Jacheika>() == null)
 		{
@@ -114,6 +113,9 @@ public static class Player
 			from.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
 		}
 		Frames(FrameTime);
+		// the target is looked for under the finger that holds the object: a hidden-object level's tool shows its place when taken
+		GameObject to = point.Success ? null : Need(target);
+		Vector2 end = point.Success ? new Vector2(int.Parse(point.Groups[1].Value), int.Parse(point.Groups[2].Value)) : to != null ? ScreenPoint(to) : start;
 		for (int i = 1; i <= 5; i++)
 		{
 			Input.Pointer(Vector2.Lerp(start, end, i / 5f), TouchPhase.Moved);
