@@ -1349,6 +1349,37 @@ public static class Levels
 		["HOG49"] = ("ww49", new[] { "P_B48Molotok", "P_B49Maslenka" }),
 	};
 
+	/// <summary>
+	/// Each case's special action, by level and case: the tool's collider, whose press calls the manager's method (the
+	/// finger takes the tool), and the place where the tool goes, whose DragHandler hands the tool's name to the manager.
+	/// </summary>
+	static readonly Dictionary<string, (string tool, string method, string place)[]> hogActions = new Dictionary<string, (string, string, string)[]>
+	{
+		["HOG1"] = new[] { ("spichkiCollider", "ClickCase1Spichka", "spichkaDragHandler"), ("porovozCollider", "ClickCase2Porovoz", "porovozikDragHandler"),
+			("plaskakubciCollider", "ClickPlaskakupci", "plaskakupciDragHandler") },
+		["HOG2"] = new[] { ("kluchCollider", "ClickKluch", "kluchDragHandler"), ("atveorkaCollider", "ClickAtveorka", "atveorkaDragHandler") },
+		["HOG3"] = new[] { ("molotokCollider", "ClickMolotok", "molotokDragHandler"), ("tryapkaCollider", "ClickTryapka", "tryapkaDragHandler"),
+			("nojCollider", "ClickNoj", "nojDragHandler") },
+		["HOG4"] = new[] { ("nojCollider", "ClickNoj", "nojDragHandler"), ("lampaCollider", "ClickLampa", "lampaDragHandler"),
+			("venikCollider", "ClickVenik", "venikDragHandler") },
+		["HOG5"] = new[] { ("najovkaCollider", "ClickNojovka", "najovkaDragHandler"), ("monetaCollider", "ClickMoneta", "monetaDragHandler") },
+		["HOG6"] = new[] { ("stakanCollider", "ClickStakan", "stakanDragHandler"), ("kusachkaCollider", "ClickKusachka", "kusachkaDragHandler"),
+			("britvaCollider", "ClickBritva", "britvaDragHandler") },
+		["HOG7"] = new[] { ("maslenkaCollider", "ClickMaslenka", "maslenkaDragHandler"), ("britvaCollider", "ClickBritva", "britvaDragHandler") },
+		["HOG8"] = new[] { ("sirCollider", "ClickSir", "sirDragHandler"), ("lomCollider", "ClickLom", "lomDragHandler") },
+		["HOG9"] = new[] { ("sachekCollider", "ClickSachek", "sachekDragHandler"), ("konservniNojCollider", "ClickKonservniNoj", "konservniNojDragHandler"),
+			("nasosCollider", "ClickNasos", "nasosDragHandler") },
+		["HOG10"] = new[] { ("vilkaCollider", "ClickVilka", "vilkaDragHandler"), ("kluchCollider", "ClickKluch", "kluchDragHandler"),
+			("yaicoCollider", "ClickYaico", "yaicoDragHandler") },
+		["HOG11"] = new[] { ("vilkaCollider", "ClickVilka", "vilkaDragHandler"), ("miskaCollider", "ClickMiska", "miskaDragHandler") },
+		["HOG12"] = new[] { ("shtoporCollider", "ClickShtopor", "shtoporDragHandler"), ("giraCollider", "ClickGira", "giraDragHandler") },
+		["HOG42"] = new[] { ("moneyCollider", "ClickMoney", "moneyDragHandler") },
+		["HOG43"] = new[] { ("magnitCollider", "ClickMagnit", "magnitDragHandler"), ("skochCollider", "ClickSkoch", "skochDragHandler") },
+		["HOG46"] = new[] { ("karandashCollider", "ClickKarandash", "karandashDragHandler"),
+			("taporGalavaCollider", "ClickTapor", "taporGalavaDragHandler") },
+		["HOG49"] = new[] { ("orexakolCollider", "ClickOrexakol", "orexakolDragHandler"), ("coffeCollider", "ClickCoffe", "coffeDragHandler") },
+	};
+
 	static Levels()
 	{
 		foreach (var hog in hogLevels)
@@ -1362,7 +1393,7 @@ public static class Levels
 	/// A hidden-object level's scene: the picture fills the screen under the main camera (one unit a pixel), which
 	/// carries HOGCameraGestures and the finger recognizer; the background takes missed clicks; each case's fifteen
 	/// objects (a picture and a collider, named after the object's localization key) stand in a grid over the picture,
-	/// and a click on a collider calls ClickObject with the object's number.
+	/// and a click on a collider calls ClickObject with the object's number; each case's special action is joined (hogActions).
 	/// </summary>
 	static void HOGLevel(BaseHOGManager hog, string back, string[] rewards)
 	{
@@ -1409,7 +1440,20 @@ public static class Levels
 				click.methodName = "ClickObject";
 				click.SetInt(j + 1, 0);
 			}
+			// the action brings the last of the eight objects listed at the start, listed red until then
+			state.actionIndex = 7;
+			var action = hogActions["HOG" + hog.id][c];
+			var tool = (GameObject)hog.GetType().GetField(action.tool).GetValue(hog);
+			var place = (GameObject)hog.GetType().GetField(action.place).GetValue(hog);
+			Press(tool, hog, action.method);
+			place.AddComponent<DragHandler>().forwardGO = hog;
+			// inactive in the scene file: the code shows the active case's tool, and its place once the tool is taken
+			tool.SetActive(false);
+			place.SetActive(false);
 		}
+		// the actions' animations with as many steps as the code hangs step callbacks on
+		if (hog is HOG6Manager hog6) Steps(hog6.kusachkaAnim, 4);
+		if (hog is HOG10Manager hog10) { Steps(hog10.vilkaAnim, 3); Steps(hog10.yaicoCeliAnim, 6); }
 	}
 
 	public static void Setup(string rootClass, GameObject go)

@@ -94,6 +94,7 @@ public class HOGTests : GameTest
 	public void FindingTheLastObjectFinishesTheCaseAndTheSceneOffersTheReward()
 	{
 		Open(1, 1);
+		Run("drag spichkiCollider spichkaDragHandler");
 		for (int j = 0; j < 15; j++) Run("click " + Key(1, 0, j));
 		Run("wait 15");
 		Assert.Equal("ww1", Application.loadedLevelName);
@@ -102,6 +103,23 @@ public class HOGTests : GameTest
 		Run("wait 3", "press predmetAdder PredmetMoveToJacheika", "wait 2");
 		Assert.Contains(Object.FindObjectsOfType(typeof(Jacheika)).Cast<Jacheika>(), j => j.predmetName == "P_B02Kamen");
 		Assert.False(GSManager.Instance.SetHOGCaseActive(1, 1));
+	}
+
+	[Fact]
+	public void TheKeyDraggedOntoTheBriefcaseBringsItsObjectAndTheCaseFinishes()
+	{
+		Open(2, 1);
+		EarnClusters();
+		string reward = Hog.cases[0].predmetName;
+		// the key falls back when let go anywhere else; the briefcase it opens holds the last object listed
+		Run("click kluchCollider", "wait 1", "drag kluchCollider kluchDragHandler", "wait 5");
+		Assert.True(Hog.cases[0].isActionActive);
+		for (int j = 0; j < 15; j++) Run("click " + Key(2, 0, j));
+		Assert.DoesNotContain(true, Hog.cases[0].objectState);
+		Run("wait 15");
+		Assert.Equal("ww16_2", Application.loadedLevelName);
+		Run("wait 3", "press predmetAdder PredmetMoveToJacheika", "wait 2");
+		Assert.True(InInventory(reward));
 	}
 
 	[Fact]
