@@ -280,7 +280,6 @@ public static class Levels
 		["Scene5_1Manager.mechHandler"] = new[] { "P_B5-1ChastStat2" },
 		["Scene5_1Manager.derjavaHandler"] = new[] { "P_B5-1ChastStat3" },
 		["Scene5_1Manager.ojerelieHandler"] = new[] { "P_B5-1ChastStat4" },
-		["Scene6_1Manager.runaDragHandler"] = Enumerable.Range(1, 14).Select(i => "P_B6Runa" + i).ToArray(),
 		["Scene7Manager.rogatkaNaMosteHandler"] = new[] { "P_B7Udochka" },
 		["Scene7Manager.shitDragHandler"] = new[] { "P_B7Shit" },
 		["Scene7WindowGnezdo.back"] = new[] { "P_B7Pincet" },

@@ -417,7 +417,7 @@ public class ScenesWw1To9Tests : GameTest
 		Run("drag P_B3-1Rogatka voronaKruchnieNaDereveCollider", "wait 8", "press Scene3_1Manager ClickList", "wait 2",
 			"press windowList ClickPlaneta", "wait 1", TakeOffered, "wait 2");
 		Start("HOG1");
-		Run("wait 2");
+		Run("wait 2", "drag porovozCollider porovozikDragHandler", "wait 5");
 		for (int j = 0; j < 15; j++) Run("click hog1_case1_" + j);
 		Run("wait 18", TakeOffered, "wait 2");
 		Assert.True(InInventory("P_B9Leika"));
