@@ -422,6 +422,16 @@ public class MiniGameTests : GameTest
 	}
 
 	[Fact]
+	public void MG10_ASkipEmptiesTheSkipSoMG13sFillsAnew()
+	{
+		Open<MG10Manager>(10);
+		Skip();
+		Reopen<MG13Manager>(13);
+		Run("press skipFiller ClickMe", "wait 2");
+		Assert.DoesNotContain("mini-game 13 skipped", log.ToString());
+	}
+
+	[Fact]
 	public void MG11_TheDisksTurnedByQuartersBringTheSymbolsHome()
 	{
 		MG11Manager mg = Open<MG11Manager>(11, "P_B26Zvezda");

@@ -60,6 +60,7 @@ public class SkipFiller : MonoBehaviour
 	{
 		if (percent >= framesMaxValue) {
 			hudManager.ClickSkip ();
+			SetPercent (0);
 		}
 	}
 }
