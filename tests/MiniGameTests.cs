@@ -592,6 +592,16 @@ public class MiniGameTests : GameTest
 	}
 
 	[Fact]
+	public void MG16_TheLastSwapFinishesOnce()
+	{
+		GameTestPlayer();
+		Save(16, "isPuzlPrezent", true);
+		Reopen<MG16Manager>(16);
+		Run("click kubikiPos00", "click kubikiPos01", "wait 1", "click kubikiPos23", "click kubikiPos32", "wait 5");
+		Assert.Single(log.ToString().Split('\n'), l => l.Contains("mini-game 16 finished"));
+	}
+
+	[Fact]
 	public void MG17_ClampsMovedToFreeHolesUntilNoWiresCross()
 	{
 		MG17Manager mg = Open<MG17Manager>(17);

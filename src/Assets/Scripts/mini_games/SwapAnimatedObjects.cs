@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Moves its object to target in totalSpeed seconds along a curve that leaves towards face (a quadratic curve with
 /// the control point at the start position + face), so two objects swapping places pass each other.
-/// With isCheckBeforeAfter the callBack is called once, by the last of the objects with the same callBack to arrive.
+/// With isCheckBeforeAfter the callBack is called once, by the last of the objects with the same callBack to arrive;
+/// without it, by the first: the others with the same callBack, which the callBack destroys, do not call it again.
 /// </summary>
 public class SwapAnimatedObjects : CalculatePercent
 {
@@ -43,10 +44,10 @@ public class SwapAnimatedObjects : CalculatePercent
 		transform.position = _startPos * ((1 - p) * (1 - p)) + control * (2 * (1 - p) * p) + target * (p * p);
 		if (currentPercent >= 1) {
 			StopCalculate ();
-			_running.Remove (this);
-			if (isCheckBeforeAfter && _running.Exists (s => s && s.callBack == callBack)) {
+			if (!_running.Remove (this) || isCheckBeforeAfter && _running.Exists (s => s && s.callBack == callBack)) {
 				return;
 			}
+			_running.RemoveAll (s => s.callBack == callBack);
 			if (callBack != null) {
 				callBack (this);
 			}
