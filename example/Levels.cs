@@ -457,8 +457,15 @@ public static class Levels
 		["Scene0WindowDoorKey"] = go => Forward(go.GetComponent<Scene0WindowDoorKey>().back, go.GetComponent<Scene0WindowDoorKey>()),
 		// hints (issue 5): the points of the level named after its steps, windows to open and exits
 		// ww1-ww9
-		// the inventory's cells close up in half a second after an item leaves (the windows close after a used item)
-		["JacheikaContainer"] = go => go.GetComponent<JacheikaContainer>().jacheikaMoveHorTime = 0.5f,
+		// the inventory's cells close up in half a second after an item leaves (the windows close after a used item),
+		// and the inventory moves up or down in half a second (each move waits for the last)
+		["JacheikaContainer"] = go =>
+		{
+			JacheikaContainer container = go.GetComponent<JacheikaContainer>();
+			container.jacheikaMoveHorTime = 0.5f;
+			container.moveUpDownTime = 0.2f;
+			container.moveUpDownTimeDelta = 0.05f;
+		},
 		// an animation's step takes a second
 		["RotateMoveStepByStep"] = go => { foreach (var step in go.GetComponent<RotateMoveStepByStep>().steps ?? new RotateMoveStepByStep.StepByStep[0]) if (step != null) step.time = 1f; },
 		["Scene1WindowDoorSteklom"] = go => Back(go.GetComponent<Scene1WindowDoorSteklom>()),

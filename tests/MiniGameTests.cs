@@ -155,6 +155,20 @@ public class MiniGameTests : GameTest
 	}
 
 	[Fact]
+	public void MG1_AChipMovesASecondAfterTheStatuetteIsTaken()
+	{
+		GameTestPlayer();
+		Save(1, "isDoskaChistaya", true);
+		// the inventory up, as the scene left it: the mini-game moves it down
+		var inventory = new StateList();
+		inventory.Add("isJacheikaUpState", true);
+		GSManager.Instance.SetJacheikaState(inventory);
+		MG1Manager mg = Reopen<MG1Manager>(1);
+		Run("press MG1Manager ClickStatuetka", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 1", "drag fishkiNaStoleCollider0 5", "wait 1");
+		Assert.True(mg.fishka0[5].activeSelf);
+	}
+
+	[Fact]
 	public void MG2_PartsGoInTheirOrderAMisplacedOneFallsBackAndLevelMg2IsThisOne()
 	{
 		MG2Manager mg = Open<MG2Manager>(2);
