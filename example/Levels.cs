@@ -278,6 +278,30 @@ public static class Levels
 		// ww36-ww50
 
 		// mini-games MG0-MG18
+		["MG0Manager.hintCollider"] = new[] { "P_B2Planeta" },
+		["MG1Manager.doskaCollider"] = new[] { "P_B2-2Mochalka" },
+		["MG3Manager.kartinaDragHandler"] = new[] { "P_B11Kartina" },
+		["MG4Manager.missingBook1Colloder"] = new[] { "P_B11Kniga1" },
+		["MG4Manager.missingBook2Colloder"] = new[] { "P_B11Kniga2" },
+		["MG6Manager.blackDragHandler"] = new[] { "P_B16KamniChernie" },
+		["MG6Manager.whiteDragHandler"] = new[] { "P_B16KamniBelie" },
+		["MG7Manager.shtoporDragHandler"] = new[] { "P_B12Shtopor" },
+		["MG7Manager.orexDragHandler"] = new[] { "P_B12Orehi" },
+		["MG7Manager.koricaDragHandler"] = new[] { "P_B12Korica" },
+		["MG7Manager.pestiDragHandler"] = new[] { "Pestik" },
+		["MG7Manager.perecDragHandler"] = new[] { "P_B12Peretc" },
+		["MG7Manager.doska"] = new[] { "P_B12Polyn", "P_B12Chesnok", "Noj" },
+		["MG7Manager.kastrulia"] = new[] { "Kuvshin", "Piala", "P_B12GolovaZmei", "Lojka", "P_B01Shpric" },
+		["MG8Manager.monetiDragHandler"] = new[] { "P_B20Monety" },
+		["MG9Manager.diskDragHandler"] = new[] { "P_B33Disc" },
+		["MG11Manager.zvezdaDragHandler"] = new[] { "P_B26Zvezda" },
+		["MG12Manager.suxoi_spichka_jitkost_dragHandler"] = new[] { "P_B43Spirt", "P_B43Spichki", "P_B43ProbirkaReagent" },
+		["MG12Manager.spiralDragHandler"] = new[] { "P_B43Spiral" },
+		["MG12Manager.shpricDragHandler"] = new[] { "P_B43Shpric" },
+		["MG14Manager.statoskopDragHandler"] = new[] { "P_B08Statoskop" },
+		["MG15Manager.monetiDragHandler"] = new[] { 2, 3, 4, 5, 6, 7, 8, 9, 10, 12 }.Select(i => "P_B46Moneta" + i).ToArray(),
+		["MG16Manager.puzlDragHandler"] = new[] { "P_B43Pazl" },
+		["MG18Manager.knigaDragHandler"] = new[] { "P_B47KnigaLev", "P_B47KnigaScorp" },
 	};
 
 	/// <summary>The objects ('Class.field') that the scene file holds inactive until the code shows them at their step.</summary>
