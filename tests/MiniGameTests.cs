@@ -155,6 +155,20 @@ public class MiniGameTests : GameTest
 	}
 
 	[Fact]
+	public void MG1_AChipMovesASecondAfterTheStatuetteIsTaken()
+	{
+		GameTestPlayer();
+		Save(1, "isDoskaChistaya", true);
+		// the inventory up, as the scene left it: the mini-game moves it down
+		var inventory = new StateList();
+		inventory.Add("isJacheikaUpState", true);
+		GSManager.Instance.SetJacheikaState(inventory);
+		MG1Manager mg = Reopen<MG1Manager>(1);
+		Run("press MG1Manager ClickStatuetka", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 1", "drag fishkiNaStoleCollider0 5", "wait 1");
+		Assert.True(mg.fishka0[5].activeSelf);
+	}
+
+	[Fact]
 	public void MG2_PartsGoInTheirOrderAMisplacedOneFallsBackAndLevelMg2IsThisOne()
 	{
 		MG2Manager mg = Open<MG2Manager>(2);
@@ -422,6 +436,16 @@ public class MiniGameTests : GameTest
 	}
 
 	[Fact]
+	public void MG10_ASkipEmptiesTheSkipSoMG13sFillsAnew()
+	{
+		Open<MG10Manager>(10);
+		Skip();
+		Reopen<MG13Manager>(13);
+		Run("press skipFiller ClickMe", "wait 2");
+		Assert.DoesNotContain("mini-game 13 skipped", log.ToString());
+	}
+
+	[Fact]
 	public void MG11_TheDisksTurnedByQuartersBringTheSymbolsHome()
 	{
 		MG11Manager mg = Open<MG11Manager>(11, "P_B26Zvezda");
@@ -579,6 +603,16 @@ public class MiniGameTests : GameTest
 		log.Clear();
 		Skip();
 		AssertAskedFor("ww43");
+	}
+
+	[Fact]
+	public void MG16_TheLastSwapFinishesOnce()
+	{
+		GameTestPlayer();
+		Save(16, "isPuzlPrezent", true);
+		Reopen<MG16Manager>(16);
+		Run("click kubikiPos00", "click kubikiPos01", "wait 1", "click kubikiPos23", "click kubikiPos32", "wait 5");
+		Assert.Single(log.ToString().Split('\n'), l => l.Contains("mini-game 16 finished"));
 	}
 
 	[Fact]
