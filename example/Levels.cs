@@ -422,7 +422,6 @@ public static class Levels
 		["MG12Manager.spiralDragHandler"] = new[] { "P_B43Spiral" },
 		["MG12Manager.shpricDragHandler"] = new[] { "P_B43Shpric" },
 		["MG14Manager.statoskopDragHandler"] = new[] { "P_B08Statoskop" },
-		["MG15Manager.monetiDragHandler"] = new[] { 2, 3, 4, 5, 6, 7, 8, 9, 10, 12 }.Select(i => "P_B46Moneta" + i).ToArray(),
 		["MG16Manager.puzlDragHandler"] = new[] { "P_B43Pazl" },
 		["MG18Manager.knigaDragHandler"] = new[] { "P_B47KnigaLev", "P_B47KnigaScorp" },
 	};
