@@ -4,21 +4,6 @@ using Xunit;
 /// <summary>A drop place takes only its own items (the scene file's predmetNames), and only once its step shows it.</summary>
 public class DropPlaceTests : GameTest
 {
-	/// <summary>A player's saved game that played ww0 and holds these items, continued at the level.</summary>
-	void Continue(string level, params string[] items)
-	{
-		GSManager.Instance.AddNewUserAndSetCurrent("Bob");
-		GSManager.Instance.ChangeCurrentPlayerName("Bob");
-		GSManager.Instance.SetOpenMapLevels(new StateList { { "level0", "ww0" } });
-		var cells = new StateList();
-		for (int i = 0; i < items.Length; i++) cells.Add("jacheika" + i, items[i]);
-		cells.Add("count", items.Length);
-		GSManager.Instance.SetJacheikaState(cells);
-		EarnClusters();
-		Start(level);
-		Run("wait 4");
-	}
-
 	[Fact]
 	public void AnItemDroppedOnAnotherItemsPlaceGoesBack()
 	{

@@ -41,6 +41,23 @@ public abstract class GameTest : IDisposable
 		for (int cluster = 2; cluster <= ClusterController.clustersCount; cluster++) ClusterController.Instance.SetClusterOpen(cluster);
 	}
 
+	/// <summary>A player's saved game as GSManager writes it (the map open, these items in the inventory), continued at the level.</summary>
+	protected void Continue(string level, params string[] items)
+	{
+		GSManager.Instance.AddNewUserAndSetCurrent("Bob");
+		GSManager.Instance.ChangeCurrentPlayerName("Bob");
+		var map = new StateList();
+		map.Add("level0", "ww1");
+		GSManager.Instance.SetOpenMapLevels(map);
+		var cells = new StateList();
+		for (int i = 0; i < items.Length; i++) cells.Add("jacheika" + i, items[i]);
+		cells.Add("count", items.Length);
+		GSManager.Instance.SetJacheikaState(cells);
+		EarnClusters();
+		Start(level);
+		Run("wait 4");
+	}
+
 	/// <summary>The level was asked for: it loaded, or, not yet in the build, it was refused.</summary>
 	protected void AssertLevelAsked(string level)
 	{

@@ -5,24 +5,6 @@ using Xunit;
 /// <summary>The exploration scenes ww36–ww50, each reached by continuing a saved game.</summary>
 public class ScenesWw36To50Tests : GameTest
 {
-
-	/// <summary>A player's saved game as GSManager writes it (the map open, these items in the inventory), continued at the level.</summary>
-	void Continue(string level, params string[] items)
-	{
-		GSManager.Instance.AddNewUserAndSetCurrent("Bob");
-		GSManager.Instance.ChangeCurrentPlayerName("Bob");
-		var map = new StateList();
-		map.Add("level0", "ww1");
-		GSManager.Instance.SetOpenMapLevels(map);
-		var cells = new StateList();
-		for (int i = 0; i < items.Length; i++) cells.Add("jacheika" + i, items[i]);
-		cells.Add("count", items.Length);
-		GSManager.Instance.SetJacheikaState(cells);
-		EarnClusters();
-		Start(level);
-		Run("wait 4");
-	}
-
 	/// <summary>The scene offers an item and the player takes it with the offer's button.</summary>
 	static void Take(string obj, string method)
 	{
