@@ -116,7 +116,9 @@ public static class LevelBuilder
 			asset.name = name;
 			return asset;
 		}
-		Component root = roots.FirstOrDefault(r => r && type.IsInstanceOfType(r) && type.Namespace != "UnityEngine");
+		// the objects that every level reaches through Instance fill only fields of their own class
+		Component root = roots.FirstOrDefault(r => r && type.IsInstanceOfType(r) && type.Namespace != "UnityEngine"
+			&& (r.GetType() == type || !Levels.Common.Contains(r.GetType())));
 		if (root != null) return root;
 		if (type == typeof(GameObject) && Levels.PrefabClass(key) != null) return Prefab(key);
 		// a prefab cannot point into the scene: the game's code hands it the scene's script

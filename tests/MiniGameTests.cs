@@ -443,6 +443,10 @@ public class MiniGameTests : GameTest
 		Reopen<MG13Manager>(13);
 		Run("press skipFiller ClickMe", "wait 2");
 		Assert.DoesNotContain("mini-game 13 skipped", log.ToString());
+		// filled anew, it skips MG13, whose moving tiles are not the fader's
+		Skip();
+		Assert.Contains("mini-game 13 skipped", log.ToString());
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	[Fact]
