@@ -429,9 +429,7 @@ public static class Levels
 	/// <summary>The objects ('Class.field') that the scene file holds inactive until the code shows them at their step.</summary>
 	static readonly HashSet<string> startInactive = new HashSet<string>
 	{
-		// ww0-ww9 with ww3_1, ww4_1, ww5_1, ww5_2, ww6_1
-
-		// ww10-ww20 with ww16_2
+		// ww10-ww20 with ww16_2 (ww0-ww9 and the mini-games set theirs at the start)
 		"Scene13WindowKamen.drakonCollider",
 		"Scene19WindowKamin.kolbaDragHandler",
 
@@ -446,8 +444,6 @@ public static class Levels
 		// ww36-ww50
 		"Scene48WindowZamok.molotokDragHandler",
 		"Scene50WindowRichag.richagCollider",
-
-		// mini-games MG0-MG18
 	};
 
 	/// <summary>What the scene file holds for a field's object: the items its drop place takes, whether it starts inactive.</summary>
