@@ -41,6 +41,16 @@ public abstract class GameTest : IDisposable
 		for (int cluster = 2; cluster <= ClusterController.clustersCount; cluster++) ClusterController.Instance.SetClusterOpen(cluster);
 	}
 
+	/// <summary>The saved inventory holds these items, and every cluster is earned.</summary>
+	protected static void SaveInventoryAndClusters(string[] items)
+	{
+		var cells = new StateList();
+		for (int i = 0; i < items.Length; i++) cells.Add("jacheika" + i, items[i]);
+		cells.Add("count", items.Length);
+		GSManager.Instance.SetJacheikaState(cells);
+		EarnClusters();
+	}
+
 	/// <summary>A player's saved game as GSManager writes it (the map open, these items in the inventory), continued at the level.</summary>
 	protected void Continue(string level, params string[] items)
 	{
@@ -49,11 +59,7 @@ public abstract class GameTest : IDisposable
 		var map = new StateList();
 		map.Add("level0", "ww1");
 		GSManager.Instance.SetOpenMapLevels(map);
-		var cells = new StateList();
-		for (int i = 0; i < items.Length; i++) cells.Add("jacheika" + i, items[i]);
-		cells.Add("count", items.Length);
-		GSManager.Instance.SetJacheikaState(cells);
-		EarnClusters();
+		SaveInventoryAndClusters(items);
 		Start(level);
 		Run("wait 4");
 	}

@@ -14,11 +14,7 @@ public class ScenesWw10To20Tests : GameTest
 		StateList map = new StateList();
 		for (int i = 0; i < open.Length; i++) map.Add("level" + i, open[i]);
 		GSManager.Instance.SetOpenMapLevels(map);
-		StateList cells = new StateList();
-		for (int i = 0; i < items.Length; i++) cells.Add("jacheika" + i, items[i]);
-		cells.Add("count", items.Length);
-		GSManager.Instance.SetJacheikaState(cells);
-		EarnClusters();
+		SaveInventoryAndClusters(items);
 		GSManager.Instance.SaveMeAsCurrentScene(level);
 		Start();
 		Run("press MainMenuManager ClickPlay", "wait 3");

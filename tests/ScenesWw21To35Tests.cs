@@ -13,11 +13,7 @@ public class ScenesWw21To35Tests : GameTest
 		typeof(GSManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		GSManager.Instance.AddNewUserAndSetCurrent("Bob");
 		GSManager.Instance.ChangeCurrentPlayerName("Bob");
-		var inventory = new StateList();
-		for (int i = 0; i < items.Length; i++) inventory.Add("jacheika" + i, items[i]);
-		inventory.Add("count", items.Length);
-		GSManager.Instance.SetJacheikaState(inventory);
-		EarnClusters();
+		SaveInventoryAndClusters(items);
 	}
 
 	static void Take()
