@@ -119,4 +119,16 @@ public class Scene0Tests : GameTest
 		Assert.True(hud.jacheikaContainer.rightButton.enabled);
 		Assert.False(hud.jacheikaContainer.leftButton.enabled);
 	}
+	/// <summary>A 15th item taken while the view shows the first cells: the view brings its new cell in, and the scene goes on.</summary>
+	[Fact]
+	public void ANewItemPastAFullInventoryIsBroughtIntoViewAndTheSceneGoesOn()
+	{
+		Continue("ww4", "P_B02Kamen", "P_B11Kartina", "P_B12GolovaZmei", "P_B12Shtopor", "P_B14GaechKluch", "P_B16-2Verevka", "P_B16KamniBelie",
+			"P_B16KamniChernie", "P_B17Lopata", "P_B17Zont", "P_B18DragKamen", "P_B18Moneta", "P_B19Drova", "P_B19Kotelok");
+		Run("press Scene4Manager ClickPodval", "wait 2", "press windowPodval VziyatMech", "wait 1", "press predmetAdder PredmetMoveToJacheika", "wait 3");
+		Assert.True(InInventory("P_B5-1ChastStat2"));
+
+		Run("press Scene4Manager ClickBackground", "wait 2", "press Scene4Manager ClickVinetka", "wait 2");
+		Assert.Equal("ww4_1", Application.loadedLevelName);
+	}
 }

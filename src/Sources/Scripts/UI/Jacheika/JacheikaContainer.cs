@@ -332,7 +332,7 @@ public class JacheikaContainer : MonoBehaviour
 	    if(jacheikaEmpty == -1)
 	    {
 		    AddJacheika(string.Empty);
-		    AnimateRight();
+		    AnimateSetPredmetVizible(jacheiki.Count - 1);
 		    jacheikaEmpty = getFirstFreeJacheikaIndex();
 	    }
 	
