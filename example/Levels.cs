@@ -589,7 +589,7 @@ public static class Levels
 		{
 			Jacheika cell = go.GetComponent<Jacheika>();
 			UnityEngine.Object.DestroyImmediate(cell.jacheikaGUITex.gameObject);
-			cell.jacheikaGUITex = go.guiTexture ?? go.AddComponent<GUITexture>();
+			cell.jacheikaGUITex = go.guiTexture != null ? go.guiTexture : go.AddComponent<GUITexture>();
 			cell.jacheikaGUITex.pixelInset = new Rect(0, 0, 90, 90);
 			cell.predmetGUITex.pixelInset = new Rect(5, 5, 80, 80);
 		},
