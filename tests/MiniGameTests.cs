@@ -137,10 +137,14 @@ public class MiniGameTests : GameTest
 		Run("drag fishkiNaStoleCollider0 5", "wait 1");
 		Assert.True(mg.fishka0[5].activeSelf);
 		Assert.False(mg.fishkiNaMeste[0].activeSelf);
-		Run("drag 5 0", "wait 1");
-		Assert.True(mg.fishkiNaMeste[0].activeSelf);
-		for (int i = 1; i < 7; i++) Run("drag fishkiNaStoleCollider" + i + " " + i);
+		// every chip placed, the last one rightly, but two on each other's place: the box stays shut
+		Run("drag fishkiNaStoleCollider5 0");
+		for (int i = 1; i < 7; i++) if (i != 5) Run("drag fishkiNaStoleCollider" + i + " " + i);
 		Run("wait 8");
+		Assert.False(Flag(Saved(1), "isShkatulkaOtkrita"));
+		Run("drag 0 5", "drag 5 0", "wait 1");
+		Assert.True(mg.fishkiNaMeste[0].activeSelf);
+		Run("drag fishkiNaStoleCollider5 5", "wait 8");
 		Assert.True(Flag(Saved(1), "isShkatulkaOtkrita"));
 		Assert.True(mg.medalion.activeSelf);
 		Run("press MG1Manager ClickMedalion", "wait 2");

@@ -459,7 +459,7 @@ public class MG1Manager : BaseMGManager {
 	private bool CeckForFinish() {
 		bool success = true;
 		for(int i=0; i<7; i++) {
-			if(fishkiCurrentPos[i] == -1) {
+			if(fishkiCurrentPos[i] != i) {
 				success = false;
 				break;
 			}
