@@ -408,9 +408,9 @@ public class ClickForwardReflection : MonoBehaviour
 		
 		object[] mass = GetSortedObjectList ();
 		if (mass.Length == 0) {
-			methodInfo.Invoke (target, null);
+			methodInfo.Invoke (scripts[componentIndex], null);
 		} else {
-			methodInfo.Invoke (target, mass);
+			methodInfo.Invoke (scripts[componentIndex], mass);
 		}
 	}
 	

@@ -358,7 +358,7 @@ public class ClickOnGUI : MonoBehaviour {
 			return;
 		}
 		
-		if (calculateAlpha) {
+		if (calculateAlpha && guiTexture != null) {
 			Rect screenRect = guiTexture.GetScreenRect();
 			int x = (int)((Input.mousePosition.x - screenRect.x) / Globals.ResizeUIFactorHor);
 			int y = (int)((Input.mousePosition.y - screenRect.y) / Globals.ResizeUIFactorVert);
@@ -396,9 +396,9 @@ public class ClickOnGUI : MonoBehaviour {
 		MethodInfo myMethod = methods[methodIndex];
 		object[] args = GetSortedObjectList();
 		if (args.Length == 0) {
-			myMethod.Invoke (target, null);
+			myMethod.Invoke (componentList[componentIndex], null);
 		} else {
-			myMethod.Invoke(target, args);
+			myMethod.Invoke(componentList[componentIndex], args);
 		}
 	}
 }
