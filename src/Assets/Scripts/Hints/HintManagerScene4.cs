@@ -67,7 +67,7 @@ public class HintManagerScene4 : HintManager
 					hintName = "OpenWindowGetMech";
 				else
 				{
-					targetWindow = sceneManager.windowDver;
+					targetWindow = sceneManager.windowPodval;
 					targetPoint = hudManager.PredmetScreenPosAndSetVizibleGet("P_B4Pila");
 					if (targetPoint == Vector2.zero)
 						print("Predmet with name P_B4Pila not found");
