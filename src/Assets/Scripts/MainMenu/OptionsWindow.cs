@@ -107,6 +107,7 @@ public class OptionsWindow : UIBaseElement {
 		
 		float tempSoundVolume = Globals.GetSoundVolume();
 		tempSoundVolume = Mathf.Clamp01(tempSoundVolume);
+		soundVolume = tempSoundVolume;
 		
 		Rect sliderPosition = slider1Btn.pixelInset;
 		sliderPosition.x = minValue + (maxValue - minValue) * tempSoundVolume;
@@ -114,6 +115,7 @@ public class OptionsWindow : UIBaseElement {
 		
 		float tempMusicVolume = Globals.GetMusicVolume();
 		tempMusicVolume = Mathf.Clamp01(tempMusicVolume);
+		musicVolume = tempMusicVolume;
 		
 		sliderPosition = slider2Btn.pixelInset;
 		sliderPosition.x = minValue + (maxValue - minValue) * tempMusicVolume;
