@@ -327,6 +327,10 @@ public class Scene3Manager : BaseSceneManager
 	    {
 	        Invoke("PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK);
 		}
+	    else
+	    {
+	        AndroidVideoPlayBackFinish(string.Empty);
+	    }
     }
     private void PrepareAndroidVideoPlayBackFinish()
     {
