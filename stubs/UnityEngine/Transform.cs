@@ -93,7 +93,8 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 
-		public void RotateAround(Vector3 axis, float angle) { Rotate(axis, angle, Space.World); }
+		// the old two-argument form takes its angle in radians
+		public void RotateAround(Vector3 axis, float angle) { Rotate(axis, angle * Mathf.Rad2Deg, Space.World); }
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{

@@ -77,7 +77,7 @@ public class RotateMoveStepByStep : CalculatePercent {
 				target.RotateAround(Vector3.forward, -totalRotatedAngle);
 			}
 			totalRotatedAngle = 0;
-			target.RotateAround(Vector3.forward, steps[0].angle);
+			target.RotateAround(Vector3.forward, steps[0].angle * Mathf.Deg2Rad);
 		}
 
 		if (isCalculatePosition) {
