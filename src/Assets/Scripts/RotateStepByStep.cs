@@ -60,7 +60,7 @@ public class RotateStepByStep : CalculatePercent {
 		base.Update ();
 
 		float newAngle = currentPercent * steps[_currentIndex].angle;
-		float r =  (newAngle - _currentAngle) * Mathf.Deg2Rad;
+		float r =  newAngle - _currentAngle;
 		_currentAngle = newAngle;
 		totalRotatedAngle += r;
 		target.Rotate(Vector3.forward, r);
