@@ -144,6 +144,8 @@ public class Scene0Manager : BaseSceneManager {
 		AllowClick.allowClick = false;
 		if (VideoPlayer.PlayVideo("rolik_01.mp4")) {
 			Invoke("PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK);
+		} else {
+			AndroidVideoPlayBackFinish(string.Empty);
 		}
 	}
 
