@@ -91,6 +91,8 @@ public class Scene34WindowDver : SceneWindow
 				angelSerdceDragHandler.SetActive(false);
 			}
 		}
+		serdce.gameObject.SetActive (sceneManager.isSerdceNaDverePresent);
+		angel.gameObject.SetActive (sceneManager.isAngelNaDverePresent);
 		sceneManager.UpdateSceneObjectStates ();
 	}
 	
