@@ -124,7 +124,7 @@ public class Scene43WindowElement : SceneWindow {
 	}
 
 	private void StartNojAnim() {
-		_otherProcesses = false;
+		_otherProcesses = true;
 		// ножом открываем крышку
 		sceneManager.KrishkaOtkrit();
 		element.SetActive(true);
