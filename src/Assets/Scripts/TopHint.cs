@@ -27,7 +27,7 @@ public class TopHint : MonoBehaviour
 
     public void WSimpleShowAnimated()
     {
-        ShowAnimated(string.Empty, null);
+        ShowAnimated(_text.text, null);
     }
     
     public void ShowAnimated(string text, AudioClip audioClip)
@@ -51,7 +51,7 @@ public class TopHint : MonoBehaviour
 		
 		_text.gameObject.SetActive(true);
 		_black.gameObject.SetActive(true);
-		if (audio) { audio.PlayOneShot(audioClip); } else { audio.Play(); }
+		if (audio) { if (audioClip) { audio.PlayOneShot(audioClip); } else { audio.Play(); } }
     }
 
 	public void HideAnimated()
