@@ -150,6 +150,10 @@ public class Scene6Manager : BaseSceneManager
 		{
 			Invoke( "PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK );
 		}
+		else
+		{
+			PrepareAndroidVideoPlayBackFinish();
+		}
 	}
 	
 	private void PrepareAndroidVideoPlayBackFinish()
