@@ -196,6 +196,7 @@ public class HOG7Manager : BaseHOGManager
 		if(cases[1].isActionActive)
 		{
 			britvaCollider.SetActive(false);
+			britvaNaSmeste.SetActive(false);
 			latka.gameObject.SetActive(false);
 			
 		}
