@@ -141,7 +141,7 @@ public class MainMenuWindowsTests : GameTest
 
 		Run("press Extras ClickConceptArtBtn", "press 1_ConceptArt ClickImg 8", "wait 1", "click big");
 		Assert.Null(Player.Find("1_Wallpapers"));
-		Assert.Equal("conceptArt1", Find<ConceptArt>("1_ConceptArt").big.texture.name);
+		Assert.Equal("conceptArt10", Find<ConceptArt>("1_ConceptArt").big.texture.name);
 		Run("press 1_ConceptArt ClickClose", "wait 1", "press Extras ClickCloseBtn", "wait 1");
 		Assert.Null(Player.Find("Extras"));
 	}

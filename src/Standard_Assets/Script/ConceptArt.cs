@@ -126,7 +126,7 @@ public class ConceptArt : CalculatePercent
 		
 		//next image
 		activeImageIndex++;
-		if(activeImageIndex > 8)
+		if(activeImageIndex >= imgs.Length)
 			activeImageIndex = 0;
 		
 		if(big.texture != null)
