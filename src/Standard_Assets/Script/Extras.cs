@@ -188,9 +188,12 @@ public class Extras : UIBaseElement
 		
 		//unload
 		Resources.UnloadAsset(border.texture);
-		Resources.UnloadAsset(conceptArtBtn.texture);
-		Resources.UnloadAsset(strategyGuideBtn.texture);
-		Resources.UnloadAsset(wallpapersBtn.texture);
+		if(isExtraFull)
+		{
+			Resources.UnloadAsset(conceptArtBtn.texture);
+			Resources.UnloadAsset(strategyGuideBtn.texture);
+			Resources.UnloadAsset(wallpapersBtn.texture);
+		}
 		
 		//unload section elements
 		strategyGuide.UnloadAssets();
