@@ -138,6 +138,10 @@ public class Scene15Manager : BaseSceneManager
         {
             base.Invoke("PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK);
         }
+        else
+        {
+            PrepareAndroidVideoPlayBackFinish();
+        }
     }
 
     private void PrepareAndroidVideoPlayBackFinish()
@@ -313,6 +317,10 @@ public class Scene15Manager : BaseSceneManager
         if (VideoPlayer.PlayVideo("demon_obzhorstva_death.mp4"))
         {
             base.Invoke("PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK);
+        }
+        else
+        {
+            PrepareAndroidVideoPlayBackFinish();
         }
     }
 

@@ -106,6 +106,10 @@ public class Scene37Manager : BaseSceneManager
 		{
 			Invoke("PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK);
 		}
+		else
+		{
+			PrepareAndroidVideoPlayBackFinish();
+		}
 	}
 	
 	private void PrepareAndroidVideoPlayBackFinish()

@@ -139,6 +139,10 @@ public class Scene24Manager : BaseSceneManager
         {
             Invoke("PrepareAndroidVideoPlayBackFinish",Constants.VIDEO_TIME_FOR_BLACK);
         }
+        else
+        {
+            PrepareAndroidVideoPlayBackFinish();
+        }
     }
     void PrepareAndroidVideoPlayBackFinish()
     {
@@ -525,6 +529,10 @@ public class Scene24Manager : BaseSceneManager
         if(isSuccess)
         {
             Invoke("PrepareAndroidVideoPlayBackFinish",Constants.VIDEO_TIME_FOR_BLACK);
+        }
+        else
+        {
+            PrepareAndroidVideoPlayBackFinish();
         }
     }
     void DemonDiePlayBackFinish()

@@ -325,6 +325,10 @@ public class Scene50Manager : BaseSceneManager
   {
    Invoke("PrepareAndroidVideoPlayBackFinish",Constants.VIDEO_TIME_FOR_BLACK);
   }
+  else
+  {
+   PrepareAndroidVideoPlayBackFinish();
+  }
  }
 
  private void PrepareAndroidVideoPlayBackFinish()

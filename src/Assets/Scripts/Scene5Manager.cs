@@ -111,6 +111,10 @@ public class Scene5Manager : BaseSceneManager
   {
    Invoke("PrepareAndroidVideoPlayBackFinish",Constants.VIDEO_TIME_FOR_BLACK);
   }
+  else
+  {
+   PrepareAndroidVideoPlayBackFinish();
+  }
  }
 
  private void PrepareAndroidVideoPlayBackFinish()

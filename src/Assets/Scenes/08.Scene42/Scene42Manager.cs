@@ -121,6 +121,8 @@ public class Scene42Manager : BaseSceneManager {
 		AllowClick.allowClick = false;
 		if(VideoPlayer.PlayVideo("CE_Rolik_01.mp4")) {
 			Invoke("PrepareAndroidVideoPlayBackFinish",Constants.VIDEO_TIME_FOR_BLACK);
+		} else {
+			PrepareAndroidVideoPlayBackFinish();
 		}
 	}
 

@@ -201,6 +201,8 @@ public class Scene36Manager : BaseSceneManager
 		AllowClick.allowClick = false;
 		if(VideoPlayer.PlayVideo("demon_zavist_start.mp4"))
 			Invoke("PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK);	//Для начала черный экран
+		else
+			PrepareAndroidVideoPlayBackFinish();
 	}
 		
 	void PrepareAndroidVideoPlayBackFinish()

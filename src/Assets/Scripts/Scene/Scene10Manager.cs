@@ -112,6 +112,10 @@ public class Scene10Manager : BaseSceneManager
 		{
 		    Invoke("PrepareAndroidVideoPlayBackFinish",Constants.VIDEO_TIME_FOR_BLACK);
 		}
+		else
+		{
+		    PrepareAndroidVideoPlayBackFinish();
+		}
 	}
 	
 	void PrepareAndroidVideoPlayBackFinish()

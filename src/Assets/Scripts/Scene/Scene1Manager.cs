@@ -104,6 +104,10 @@ public class Scene1Manager : BaseSceneManager
 		{
 		    Invoke("PrepareAndroidVideoPlayBackFinish",Constants.VIDEO_TIME_FOR_BLACK);
 		}
+		else
+		{
+		    PrepareAndroidVideoPlayBackFinish();
+		}
 	}
 	
 	void PrepareAndroidVideoPlayBackFinish()

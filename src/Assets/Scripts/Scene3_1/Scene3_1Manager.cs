@@ -353,6 +353,8 @@ public class Scene3_1Manager : BaseSceneManager {
 		
 		if (VideoPlayer.PlayVideo("GH_rolik_02.mp4")) {
 			Invoke("PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK);
+		} else {
+			PrepareAndroidVideoPlayBackFinish();
 		}
 	}
 	private void PrepareAndroidVideoPlayBackFinish() {

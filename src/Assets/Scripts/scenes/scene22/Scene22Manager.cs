@@ -144,6 +144,8 @@ public class Scene22Manager : BaseSceneManager {
         isFirstVideo = true;
         if (VideoPlayer.PlayVideo("demon_gnev_start.mp4")) {
             Invoke("PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK);
+        } else {
+            PrepareAndroidVideoPlayBackFinish();
         }
     }
 
@@ -411,6 +413,8 @@ public class Scene22Manager : BaseSceneManager {
         AllowClick.allowClick = false;
         if (VideoPlayer.PlayVideo("demons_gnev_death.mp4")) {
             Invoke("PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK);
+        } else {
+            PrepareAndroidVideoPlayBackFinish();
         }
     }
 

@@ -333,6 +333,10 @@ public class Scene6_1Manager : BaseSceneManager
 		{
 			Invoke( "PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK );
 		}
+		else
+		{
+			PrepareAndroidVideoPlayBackFinish();
+		}
 	}
 	
 	private void PrepareAndroidVideoPlayBackFinish()

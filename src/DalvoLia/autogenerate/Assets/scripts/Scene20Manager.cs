@@ -139,6 +139,10 @@ public class Scene20Manager : BaseSceneManager
         {
             Invoke("PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK);
         }
+        else
+        {
+            PrepareAndroidVideoPlayBackFinish();
+        }
     }
     void PrepareAndroidVideoPlayBackFinish()
     {
@@ -427,6 +431,10 @@ public class Scene20Manager : BaseSceneManager
         if (isVideoPLaying)
         {
             Invoke("PrepareAndroidVideoPlayBackFinish", Constants.VIDEO_TIME_FOR_BLACK);
+        }
+        else
+        {
+            PrepareAndroidVideoPlayBackFinish();
         }
     }
     private void DemonDiePlayBackFinish()

@@ -128,6 +128,10 @@ public class Scene35Manager : BaseSceneManager {
 		{
 			Invoke("PrepareAndroidVideoPlayBackFinish",Constants.VIDEO_TIME_FOR_BLACK);
 		}
+		else
+		{
+			PrepareAndroidVideoPlayBackFinish();
+		}
 	}
 
 	private void PrepareAndroidVideoPlayBackFinish() {
@@ -420,6 +424,10 @@ public class Scene35Manager : BaseSceneManager {
 		if (VideoPlayer.PlayVideo("demon_pohot_death.mp4") == true)
 		{
 			Invoke("PrepareAndroidVideoPlayBackFinish",Constants.VIDEO_TIME_FOR_BLACK);
+		}
+		else
+		{
+			PrepareAndroidVideoPlayBackFinish();
 		}
 	}
 	
