@@ -57,7 +57,7 @@ public static class Levels
 		["Scene0WindowUnderDoor.posterDragHandler"] = "DragHandler",
 		["Scene0WindowUnderDoor.posterKeyContainer"] = "LinerTransform",
 		["Scene0WindowDoorKey.back"] = "DragHandler",
-		// ww0's door-key window: the syringe that pushes the key out and the key that opens the door (issue 5's hint walk)
+		// ww0's door-key window: the syringe that pushes the key out and the key that opens the door
 		["Scene0WindowDoorKey.syringeOriginal"] = "RotateMoveStepByStep",
 		["Scene0WindowDoorKey.syringeShadow"] = "RotateMoveStepByStep",
 		["Scene0WindowDoorKey.key"] = "FadeListImgs",
@@ -474,13 +474,13 @@ public static class Levels
 		["Prefabs/Extras"] = "Extras",
 		["Prefabs/ConceptArt"] = "ConceptArt",
 		["Prefabs/WallPapers"] = "Wallpapers",
-		// hints (issue 5): the hint's sparkle is a particle prefab
+		// hints: the hint's sparkle is a particle prefab
 		["HintManagerScene0.hintShowerScenePrf"] = "ParticleSystem",
 		["HintManagerScene0.hintShowerOverPrf"] = "ParticleSystem",
 		// ww1-ww9
 		// ww10-ww20 with ww16_2
 		["Angel/Angel"] = "Angel",
-		// journal and map (issue 12)
+		// journal and map
 		["Prefabs/Journal"] = "Journal",
 		["Prefabs/Map"] = "Map",
 		["Prefabs/MapCE"] = "MapCE",
@@ -491,7 +491,7 @@ public static class Levels
 
 	public static Type PrefabClass(string path)
 	{
-		// hints (issue 5): the hint's sparkle of every hint manager is a particle prefab
+		// hints: the hint's sparkle of every hint manager is a particle prefab
 		if (Regex.IsMatch(path, @"^HintManager\w*\.hintShower(Scene|Over)Prf$")) return typeof(ParticleSystem);
 		if (!prefabs.TryGetValue(path, out string name)) return null;
 		return LevelBuilder.GameType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
@@ -505,7 +505,7 @@ public static class Levels
 		["ConceptArt.imagesBigNames"] = 13,
 		["Wallpapers.imagesBigNames"] = 9,
 		["FadeListImgs.steps"] = 1,
-		// hints (issue 5): the points where a level's hint shows, named in setups
+		// hints: the points where a level's hint shows, named in setups
 		["HintManagerScene0.sceneHintPoints"] = 12,
 		// ww1-ww9
 		["Scene1WindowDoorSteklom.oskolki"] = 2,
@@ -556,7 +556,7 @@ public static class Levels
 		["MG17Manager.connections"] = 16,
 		["MG17Manager.lines"] = 16,
 		["MG17Manager.linesColor"] = 16,
-		// the book button's opening animation, the map's rooms (issue 12)
+		// the book button's opening animation, the map's rooms
 		["HUDBook.bookAnimFrames"] = 4,
 		["Map.podlojkaFrames"] = 4,
 		["MapCE.podlojkaFrames"] = 4,
@@ -601,7 +601,7 @@ public static class Levels
 		["ParticleSystem"] = go => go.name = "hintShower",
 		["Scene0WindowUnderDoor"] = go => Forward(go.GetComponent<Scene0WindowUnderDoor>().posterDragHandler, go.GetComponent<Scene0WindowUnderDoor>()),
 		["Scene0WindowDoorKey"] = go => Forward(go.GetComponent<Scene0WindowDoorKey>().back, go.GetComponent<Scene0WindowDoorKey>()),
-		// hints (issue 5): the points of the level named after its steps, windows to open and exits
+		// hints: the points of the level named after its steps, windows to open and exits
 		// ww1-ww9
 		// the inventory's cells close up in half a second after an item leaves (the windows close after a used item),
 		// and the inventory moves up or down in half a second (each move waits for the last)
@@ -842,7 +842,7 @@ public static class Levels
 			go.GetComponent<Scene22Manager>().demonHintsList = new[] { "scene22_demon1", "scene22_demon2", "scene22_demon3" };
 		},
 		["Scene22WindowPolka"] = go => Forward(go, "steklorezDragHandler"),
-		// hints (issue 5): each hint manager's points of the level, named after the steps of its level (GetHint...), the
+		// hints: each hint manager's points of the level, named after the steps of its level (GetHint...), the
 		// windows to open, the exits to the next scenes ('wwN') and the way back from a mini-game ('Back')
 		["HintManagerScene0"] = go => HintPoints(go, "Shpric", "PutPosterUnderDoor", "PutShpric", "MoveKeyPoster",
 			"TakeKey", "OpenDoor", "ShpricWindow", "OpenUnderDoorWindow", "OpenDoorKeyWindow", "TakePoster", "ClickDoor",
@@ -1284,7 +1284,7 @@ public static class Levels
 			mg.statesUp = new[] { 2, 1, 0, 3, 4, 5 };
 			mg.statesDown = new[] { 0, 1, 2, 5, 4, 3 };
 		},
-		// the map's rooms (issue 12): main map 0-40 with 3_1 and 16_2, the CE map 41-50 (MapHelper's outlines)
+		// the map's rooms: main map 0-40 with 3_1 and 16_2, the CE map 41-50 (MapHelper's outlines)
 		["Map"] = go => Rooms(go.GetComponent<MapBase>(), Enumerable.Range(0, 41).Select(i => i.ToString()).Concat(new[] { "3_1", "16_2" }).ToArray()),
 		["MapCE"] = go => Rooms(go.GetComponent<MapBase>(), Enumerable.Range(41, 10).Select(i => i.ToString()).ToArray()),
 		// ww36–ww50: windows whose drop targets hand the item to them, step animations with their steps
