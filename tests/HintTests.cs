@@ -133,5 +133,11 @@ public class HintTests : GameTest
 		Run("wait 2", "press HUDManager ClickHint", "wait 1");
 		Assert.Matches("hint >>\\w+", log.ToString());
 		Assert.NotNull(Object.FindObjectOfType(typeof(ParticleSystem)));
+
+		// MG13 has no step to show: the hint points back
+		log.Clear();
+		Start("MG13");
+		Run("wait 2", "press HUDManager ClickHint", "wait 1");
+		Assert.Contains("hint >>Back", log.ToString());
 	}
 }

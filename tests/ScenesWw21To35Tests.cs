@@ -189,7 +189,9 @@ public class ScenesWw21To35Tests : GameTest
 
 		Run("drag P_B27Spichki kasetObektivDragHandler", "wait 1");
 		Assert.True(InInventory("P_B27Spichki"));
-		Run("drag P_B27Videokfsseta kasetObektivDragHandler", "wait 2", "drag P_B27Obiektiv kasetObektivDragHandler", "wait 2",
+		Run("drag P_B27Videokfsseta kasetObektivDragHandler", "wait 2", "press Scene27Manager ClickKasetObektivMesta");
+		Assert.Equal("scene27_obektiv", scene.hint._text.text);
+		Run("wait 2", "drag P_B27Obiektiv kasetObektivDragHandler", "wait 2",
 			"drag P_B27HrustalniyShar sharDragHandler", "wait 2", "drag P_B27SvechiMaslyanie svechiDragHandler", "wait 2",
 			"drag P_B27OlivMaslo masloDragHandler", "wait 2", "drag P_B27Spichki ogonDraghandler", "wait 6");
 		Take();

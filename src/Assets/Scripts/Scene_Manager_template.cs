@@ -17,7 +17,7 @@ public class Scene_Manager_template : BaseSceneManager {
 	protected override void LoadSceneStates()
 	{
 		
-		StateList sl = null;
+		StateList sl = GSManager.Instance.GetSceneState(id);
 		if (sl == null)
 		{
 			_isDerjavaPresent = true;

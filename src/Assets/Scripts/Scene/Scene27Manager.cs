@@ -371,13 +371,13 @@ public class Scene27Manager : BaseSceneManager
 			return;
 		}
 
-		if(!isKasetaPresent)
+		if(!isObektivPresent)
 		{
 			ShowHintCloseWindow("scene27_obektiv", null);
 			return;
 		}
 
-		if(!isObektivPresent)
+		if(!isKasetaPresent)
 		{
 			ShowHintCloseWindow("scene27_kaseta", null);
 			return;

@@ -27,12 +27,16 @@ public class HintManagerMG13 : HintManager {
 		string[] jachNames = hudManager.GetJacheikaPredmetNames();
 		hintSceneName = GetHintMG13(jachNames);
 		
+		int ind = -1;
+		
+		Vector2 placeScreenPos = Vector2.zero;
 		if (!string.IsNullOrEmpty(hintSceneName))
 		{
 			for (int i = 0; i < sceneHintPoints.Length; i++)
 			{
 				if (sceneHintPoints[i].name == hintSceneName)
 				{
+					ind = i;
 					break;
 				}
 			}
@@ -44,10 +48,13 @@ public class HintManagerMG13 : HintManager {
 			{
 				if (sceneHintPoints[i].name == hintSceneName)
 				{
+					ind = i;
 					break;
 				}
 			}
 		}
+		
+		StartCoroutine(CreateHints(ind, hintSceneName, placeScreenPos, null, null));
 		
 		return null;
 	}
